@@ -1,0 +1,24 @@
+using Android.App;
+using Android.Views;
+using Android.Widget;
+using Android.Database;
+using SelviZa.Common.DataLayer.Data;
+using SelviZa.Data.Interface;
+using SelviZa.Presentation;
+using SelviZa.Utilities;
+using MangoStaticData.StaticContent.Enum;
+using System.ComponentModel;
+using Java.Util.Logging;
+using DORTADOR.CommonUtilities.DataAccess;
+using Microsoft.Extensions.Caching.Memory;
+using Microsoft.Extensions.Options;
+
+namespace SelviZa.Adapter
+{
+    public enum MonthDisplayType
+    {
+        [Description("MM")] Number = 0,
+        [Description("MMM")] Short = 1,
+        [Description("MMMM")] Long = 2,
+    }
+}

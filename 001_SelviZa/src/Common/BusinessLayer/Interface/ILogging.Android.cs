@@ -1,0 +1,23 @@
+using System;
+using SelviZa.Data.Enum;
+
+namespace SelviZa.Common.BusinessLayer.Interface
+{
+    /// <summary>
+    /// Interface for all logging functionality. This is so that each platform (mobile vs desktop) can have its own mechanism
+    /// for logging, but just share the call the same calls through this interface.
+    /// </summary>
+    public interface ILogging
+    {
+        string GetTypeString(LoggingType type);
+        void Debug(LoggingType type, string message, bool sendToXamarinInsights = true);
+        void Debug(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
+        void Error(LoggingType type, string message, bool sendToXamarinInsights = true);
+        void Error(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
+        void Info(LoggingType type, string message, bool sendToXamarinInsights = true);
+        void Info(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
+        void SystemState();
+        void NetworkState();
+        void DeviceState();
+    }
+}

@@ -1,0 +1,6 @@
+namespace SelviZa.Common.BusinessLayer
+{
+    public partial class Invoice
+    {
+    }
+}

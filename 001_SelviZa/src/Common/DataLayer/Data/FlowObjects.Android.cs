@@ -1,0 +1,43 @@
+using Android.Database;
+using SelviZa.BusinessLayer;
+using SelviZa.Common.DataLayer.Utility;
+using SelviZa.Common.Utilities;
+using SelviZa.Data;
+using SelviZa.Data.Interface;
+using SelviZa.Data.Objects;
+using SelviZa.Data.Objects.Collection;
+using SelviZa.Data.Utility.Base;
+using System;
+
+namespace SelviZa.Common.DataLayer.Data
+{
+    public enum TransactionType
+    {
+        Sales = 0,
+        FutureOrder = 1,
+        Prompt = 2,
+    }
+
+    public enum MessageSentBy
+    {
+        Unkown = 0,
+        Employee = 1,
+        Driver = 2,
+    }
+
+}
+
+namespace SelviZa.Common.Utilities
+{
+    public interface IInstanceProvider
+    {
+        Type Provided { get; }
+
+        object CreateCopy(object toBeCopied);
+    }
+
+    public interface IInstanceProvider<T> : IInstanceProvider
+    {
+        T CreateTypedCopy(T toBeCopied);
+    }
+}

@@ -1,0 +1,27 @@
+using Android.Database;
+using SelviZa.Data.Objects;
+using SelviZa.Data.Objects.Collection;
+using SelviZa.Data.Utility.Base;
+
+namespace SelviZa.Common.DataLayer.Data
+{
+    public enum LoadOrderType
+    {
+        Product = 0,
+        EquipmentParts = 1,
+    }
+    
+    public enum LoadReceivedType
+    {
+        No = 0,
+        Full = 1,
+        Partial = 2,
+    }
+
+    public enum OrderInvoiceStatus
+    {
+        Completed = 0,
+        InProgress = 1,
+        Canceled = 2,
+    }
+}

@@ -1,0 +1,24 @@
+using System;
+using SelviZa.BusinessLayer.Interface;
+using SelviZa.Common.DataLayer.Utility.Extensions;
+using SQLite;
+
+namespace SelviZa.Common.DataLayer.Data
+{
+    public class TransactionEquipmentCylinderCount : Transaction
+    {
+        [PrimaryKey, AutoIncrement]
+        public long ID { get; set; }
+
+        public long EquipmentId { get; set; }
+
+        public string SerialNumber { get; set; }
+
+        public int CylinderCount { get; set; }
+
+        /// <summary>
+        /// Time the cylinder count was taken.
+        /// </summary>
+        public DateTime Timestamp { get; set; }
+    }
+}

@@ -1,0 +1,19 @@
+using System.Xml.Serialization;
+using SelviZa.Common.DataLayer.Data;
+using SelviZa.Common.DataLayer.Utility;
+using SelviZa.Common.Utility;
+using SelviZa.Data;
+using SelviZa.Data.Interface;
+using SelviZa.Data.Objects;
+using SelviZa.Data.Utility.Base;
+
+namespace SelviZa.Common.DataLayer.Utility
+{
+    public enum MangoMobileForm
+    {
+        MorningLoad = 0,
+        AfternoonLoad = 1,
+        RouteInput = 2,
+        Axon = 3,
+    }
+}

@@ -1,0 +1,8 @@
+namespace SelviZa.Common.DataLayer.Utility
+{
+    public enum RMLiveDatabaseType
+    {
+        Invoice,
+        Inventory,
+    }
+}

@@ -1,0 +1,4 @@
+namespace SelviZa.Utilities
+{
+    public delegate void OptimizationCompelteEventHandler( object sender, OptimizationCompelteEventArgs e );
+}

@@ -1,0 +1,13 @@
+namespace SelviZa.Data.Enum
+{
+    /// <summary>
+    /// Values are implicit from zero; reordering members changes stored numbers.
+    /// </summary>
+    public enum EquipmentLoadStatus
+    {
+        OnTruck = 0,
+        Installed,
+        Uninstalled,
+        Unload,
+    }
+}

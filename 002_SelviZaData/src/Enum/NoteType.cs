@@ -1,0 +1,14 @@
+namespace SelviZa.Data.Enum
+{
+    /// <summary>
+    /// Implicit numbering from zero; append new note kinds at the end.
+    /// </summary>
+    public enum NoteType
+    {
+        Note = 0,
+        Photo,
+        Text,
+        CustomerPhoto,
+        SkipPhoto
+    }
+}

@@ -1,0 +1,11 @@
+namespace SelviZa.Data.Enum
+{
+    /// <summary>
+    /// Explicit values for the two inspections a day.
+    /// </summary>
+    public enum VehicleInspectionType
+    {
+        Morning = 0,
+        Afternoon = 1,
+    }
+}

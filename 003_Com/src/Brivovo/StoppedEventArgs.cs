@@ -1,0 +1,21 @@
+using System;
+using Android.Runtime;
+
+namespace Com.Brivovo {
+
+	/// <summary>
+	/// Holds the onStopped event; P0 is null if Java passed null.
+	/// </summary>
+	public class StoppedEventArgs : global::System.EventArgs {
+
+		public StoppedEventArgs (global::Com.Brivovo.SwipeEvent p0)
+		{
+			this.p0 = p0;
+		}
+
+		global::Com.Brivovo.SwipeEvent p0;
+		public global::Com.Brivovo.SwipeEvent P0 {
+			get { return p0; }
+		}
+	}
+}
