@@ -1,0 +1,22 @@
+// Stand-in for Xamarin.Android's Java.Lang.Object (no Java VM here): see stubs/Mono.Android.
+// Every peer gets a handle of its own; the JNI side (Object.Jni.cs, Java.Interop) maps handles
+// back to their objects.
+using System;
+using Android.Runtime;
+
+namespace Java.Lang
+{
+    public partial class Object : IJavaObject, IDisposable
+    {
+        public Object() { }
+
+        public Object(IntPtr handle, JniHandleOwnership transfer)
+        {
+            SetHandle(handle, transfer);
+        }
+
+        public virtual void Dispose() { Dispose(true); }
+
+        protected virtual void Dispose(bool disposing) { }
+    }
+}
