@@ -3,6 +3,10 @@ using Android.App;
 using Android.Content;
 using Android.OS;
 using Android.Widget;
+using SelviZa.Common.DataLayer.Data;
+using SelviZa.Common.DataLayer.Utility;
+using SelviZa.Data.Enum;
+using System.Linq;
 
 namespace SelviZa.Presentation
 {
@@ -76,6 +80,16 @@ namespace SelviZa.Presentation
 			intent.PutExtra("DeliveryOrderId", deliveryOrderId);
 			
 			activity.StartActivityForResult(intent, Resource.Id.btnContinue);
+		}
+
+		/// <summary>
+		/// Shows the text of the messages still queued for RMLive, one a line; with none queued the
+		/// screen closes at once.
+		/// </summary>
+		public static void DisplayRMLiveQuoteMessages(Activity activity)
+		{
+			var messages = DataAccess.TransactionDatabase.Table<TransactionRMLiveResponse>().Where(d => d.RMLiveResponse == RMLiveResponse.Message).ToList();
+			DisplayOrderScheduleMessage(activity, string.Join(System.Environment.NewLine, messages.Select(d => d.Data.Split('|')).Where(d => d.Length > 1).Select(d => d[1])));
 		}
 	}
 }
