@@ -5,7 +5,7 @@ using Android.Widget;
 using SelviZa.Common.Utilities;
 using System;
 using System.Collections.Generic;
-using static SelviZa.DayEndPaymentReport;
+using static SelviZa.Adapter.DayEndPaymentReport;
 
 namespace SelviZa.Adapter
 {

@@ -1,5 +1,4 @@
 using System.ComponentModel;
-using AAR;
 using Android.Bluetooth;
 using Android.Content;
 using Android.Database;
@@ -11,25 +10,14 @@ using Android.Text.Format;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using DORTADOR.CommonUtilities.Utility;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.Xml;
 using SelviZa.Common.Utilities;
-using SelviZa.Common.Utility;
 using SelviZa.Data;
-using SelviZa.Data.DB_Utility;
 using SelviZa.Data.Enum;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility;
-using SelviZa.Data.Utility.Collection;
-using SelviZa.Presentation.BusinessLayer;
-using SelviZa.Presentation.ControlAdapter;
-using SelviZa.Presentation.Controls;
 
 namespace SelviZa.Adapter
 {

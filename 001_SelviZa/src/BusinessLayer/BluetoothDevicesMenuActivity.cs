@@ -13,7 +13,6 @@ using SelviZa.BusinessLayer;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.DataLayer.Data;
 using static SelviZa.Common.BusinessLayer.Bluetooth;
-using SelviZa.Common.Presentation;
 using SelviZa.Common.Utilities;
 using SelviZa.Presentation;
 using Android.Bluetooth;

@@ -5,7 +5,7 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using SelviZa.Common.BusinessLayer.Axon;
+using static SelviZa.Common.BusinessLayer.Axon;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 

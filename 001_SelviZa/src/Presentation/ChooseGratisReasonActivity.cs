@@ -8,7 +8,7 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using System;
 using System.Collections.Generic;
 using System.Linq;

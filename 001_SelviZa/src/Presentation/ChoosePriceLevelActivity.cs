@@ -9,7 +9,7 @@ using Android.Widget;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 using System;

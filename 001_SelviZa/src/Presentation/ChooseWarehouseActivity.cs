@@ -10,7 +10,6 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.BusinessLayer.Extension;
 using SelviZa.Common.BusinessLayer;
 
 namespace SelviZa.Presentation

@@ -11,7 +11,6 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using Mango_Mobile.Android;
 
 namespace SelviZa.Presentation
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using Android;
-using MangoMobile.Droid.Resources;
+using MRes = SelviZa.Resource;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Data.Data;
@@ -17,7 +17,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using SelviZa.Adapter;
-using MangoMobile.Droid.Util;
 
 namespace SelviZa.Presentation
 {

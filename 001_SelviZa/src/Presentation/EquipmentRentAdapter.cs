@@ -8,7 +8,7 @@ namespace SelviZa.Presentation
     using System.Collections.Generic;
 
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 
     using System;

@@ -19,6 +19,7 @@ namespace SelviZa.Presentation
   using Android.Widget;
   using Android.Views.InputMethods;
   using SelviZa.Common.BusinessLayer.Interface;
+  using ProductAdapater = SelviZa.Presentation.ProductAdapter;
 
   [Activity(Label = "@string/FuelCapacityActivity", ScreenOrientation = Android.Content.PM.ScreenOrientation.Portrait)]
   [MangoMobileActivity(TitleResourceId = Resource.String.ButtonFuelCapacity)]

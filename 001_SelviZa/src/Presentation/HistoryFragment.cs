@@ -9,18 +9,14 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 
-using Localization.Resources.Forms.Generics;
 
 using SelviZa.Adapter;
 using SelviZa.Data;
 using SelviZa.Data.Data;
 using SelviZa.Data.Enum;
-using SelviZa.Data.Global;
-using SelviZa.Data.Log;
-using SelviZa.Data.Utility;
-using SelviZa.Common.Converters;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
+using FlagImagesEnum = SelviZa.Data.Enum.StopFlagImages;
 
 
 namespace SelviZa.Presentation

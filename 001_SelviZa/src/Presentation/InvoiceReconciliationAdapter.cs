@@ -7,8 +7,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using Mango.Core;
-using Mango.Core.Repositories;
 using Android.Content.PM;
 using Android.Util;
 

@@ -15,7 +15,6 @@ using System.Collections.Generic;
 using Android.Locations;
 using Android.Graphics;
 using System.Linq;
-using SelviZa.Presentation.UI;
 using Java.Lang.Reflect;
 using SelviZa.Common.Utilities;
 using System.Reflection;

@@ -5,11 +5,10 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;
-using SelviZa.Common.BusinessLayer.Invoice;
+using static SelviZa.Common.BusinessLayer.Invoice;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Data.Enum;
-using SelviZa.Presentation.Common;
 using System;
 
 namespace SelviZa.Presentation

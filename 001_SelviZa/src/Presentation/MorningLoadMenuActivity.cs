@@ -4,7 +4,7 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 using SelviZa.Utilities;
@@ -18,7 +18,6 @@ using Syncfusion.CalculateEngine;
 using Android.Content;
 using System.Linq.Expressions;
 using Android.Runtime;
-using static SelviZa.Presentation.PrintReport;
 using System.Threading;
 using Environment = System.Environment;
 

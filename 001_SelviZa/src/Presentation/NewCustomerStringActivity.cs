@@ -6,7 +6,7 @@ using Android.Views;
 using Android.Views.InputMethods;
 using Android.Widget;
 
-using SelviZa.BusinessLayer.InputFilters;
+using static SelviZa.BusinessLayer.InputFilters;
 
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;

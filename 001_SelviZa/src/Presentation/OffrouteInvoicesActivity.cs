@@ -19,7 +19,6 @@ using SelviZa.Common;
 using SelviZa.Data;
 using SelviZa.Data.Enum;
 using SelviZa.Presentation;
-using SelviZa.Data.Settings;
 
 namespace SelviZa.Presentation
 {

@@ -7,7 +7,6 @@ using Android.Views.InputMethods;
 using Android.Widget;
 using SelviZa.Adapter;
 using SelviZa.Common.BusinessLayer.Interface;
-using SelviZa.Common.DataLayer.Data.Enumerated;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Data.Enum;
 using System;

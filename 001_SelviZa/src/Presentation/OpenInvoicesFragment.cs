@@ -9,7 +9,6 @@ using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
-using Mango_Mobile.Android;
 
 namespace SelviZa.Presentation
 {

@@ -13,7 +13,7 @@ namespace SelviZa.Presentation
     using SelviZa.Presentation;
 
     using SelviZa.Common.DataLayer.Data;
-    using SelviZa.Common.DataLayer.Utility.DataAccess;
+    using static SelviZa.Common.DataLayer.Utility.DataAccess;
 
     [Activity(
         Label = "@string/PARInputActivity",

@@ -14,7 +14,7 @@ using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 

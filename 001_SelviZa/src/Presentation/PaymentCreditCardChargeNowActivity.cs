@@ -19,8 +19,6 @@ using Android.Graphics.Pdf;
 using System.Dynamic;
 using System.Security.Cryptography;
 
-using SelviZa.Common.ClassLayer;
-using SelviZa.Common.DataLayer.DataAccess;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Adapter;
 using SelviZa.BusinessLayer;

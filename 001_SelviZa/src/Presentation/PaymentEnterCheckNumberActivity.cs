@@ -8,12 +8,10 @@ namespace SelviZa.Presentation
     using Android.Widget;
     using Android.OS;
 
-    using BusinessLayer.InputFilters;
-    using BusinessLayer.Logic;
+    using static BusinessLayer.InputFilters;
 
-    using Common.DataLayer.Business;
     using Common.DataLayer.Data;
-    using Common.DataLayer.Utility.DataAccess;
+    using static Common.DataLayer.Utility.DataAccess;
 
     [Activity(Label = "@string/PaymentEnterCheckNumberActivity", ScreenOrientation = ScreenOrientation.Portrait)]
     [SelviZaActivity(TitleResourceId = Resource.String.PaymentEnterCheckNumberActivity)]

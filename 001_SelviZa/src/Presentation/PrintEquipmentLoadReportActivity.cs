@@ -11,10 +11,7 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common;
 using SelviZa.Common.BusinessLayer.Interface;
-using SelviZa.Common.Controls.Utils;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.Presentation.EventArgs;
-using SelviZa.Common.Presentation.Forms;
 using SelviZa.Common.Utilities;
 using Math = System.Math;
 

@@ -12,9 +12,9 @@ using SelviZa.BusinessLayer.Interface;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
 using DataAccess = SelviZa.Common.DataLayer.Utility.DataAccess;
-using Database = SelviZa.Common.DataLayer.Utility.DataAccess.Database;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using Logging = SelviZa.Common.BusinessLayer.Interface.Logging;
-using Resource = MangoMobile.Mobile.Resource;
+using Resource = SelviZa.Resource;
 
 namespace SelviZa.Presentation
 {

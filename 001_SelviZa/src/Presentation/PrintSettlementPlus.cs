@@ -3,21 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using SelviZa.Data.Enum;
 using SelviZa.BusinessLayer.Interface;
-using SelviZa.DataLayer;
-using SelviZa.DataLayer.Data;
-using SelviZa.DataLayer.Utility;
-using SelviZa.Utilities.Data.Enum;
-using SelviZa.Utilities.SimpleHelpers;
 using SQLite;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.Data.Enum;
-using SelviZa.Common.Presentation;
 using Android.Content;
 using SelviZa.Common.Utilities;
-using SelviZa.Common.BusinessLayer.Interface.MangoPayInterfaces.MangoPayMerchantData;
-using SelviZa.Common.Data;
 
 namespace SelviZa.Presentation
 {

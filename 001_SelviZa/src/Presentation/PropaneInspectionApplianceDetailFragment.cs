@@ -8,7 +8,7 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 
-using SelviZa.BusinessLayer.InputFilters;
+using static SelviZa.BusinessLayer.InputFilters;
 using SelviZa.Common.DataLayer.Data;
 
 namespace SelviZa.Presentation

@@ -5,7 +5,6 @@ using Android.Widget;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using MangoMobile.Resources;
 using System.IO;
 using System.Linq.Expressions;
 using static Android.Widget.AdapterView;

@@ -11,7 +11,6 @@ using SelviZa.BusinessLayer;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
-using SelviZa.Presentation.ListItem;
 using Android.Text;
 
 namespace SelviZa.Presentation

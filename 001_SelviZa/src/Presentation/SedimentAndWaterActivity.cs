@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using MangoMobileException;
 
 namespace SelviZa.Presentation
 {

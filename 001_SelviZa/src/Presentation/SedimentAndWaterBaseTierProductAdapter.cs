@@ -9,7 +9,6 @@ using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using SelviZa.Common.BusinessLayer;
-using MangoMobileException;
 
 namespace SelviZa.Presentation
 {

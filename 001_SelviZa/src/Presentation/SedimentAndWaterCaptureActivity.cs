@@ -7,12 +7,11 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using SelviZa.BusinessLayer.InputFilters;
+using static SelviZa.BusinessLayer.InputFilters;
 using SelviZa.Common.BusinessLayer;
 using Java.Lang;
 using SelviZa.Common.DataLayer.Data;
 using Math = System.Math;
-using SelviZa.Common.DataLayer.BarCodeScanning;
 using SelviZa.Common.DataLayer.Utility;
 
 namespace SelviZa.Presentation

@@ -8,7 +8,6 @@ using SelviZa.Common.DataLayer.Data;
 using Android.Support.V4.View;
 using Java.Lang;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.BusinessLayer.Common;
 using Java.Util;
 using ZXing.Mobile;
 using ZXing;

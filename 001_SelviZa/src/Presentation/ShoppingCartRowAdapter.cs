@@ -8,7 +8,7 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 

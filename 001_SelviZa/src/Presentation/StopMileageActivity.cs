@@ -8,10 +8,10 @@ using Android.Views;
 using Android.Widget;
 using Android.OS;
 using Android.Views.InputMethods;
-using SelviZa.BusinessLayer.InputFilters;
+using static SelviZa.BusinessLayer.InputFilters;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Data.Enum;
 
 

@@ -5,8 +5,7 @@ using Android.App;
 using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
-using SelviZa.Presentation.Common;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 
 namespace SelviZa.Presentation
 {

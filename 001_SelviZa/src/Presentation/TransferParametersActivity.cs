@@ -10,13 +10,13 @@ using Android.Widget;
 using Android.Content.Res;
 using Android.Views.InputMethods;
 using SelviZa.Common.BusinessLayer;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Utilities;
 using SelviZa.Common.DataLayer.Utility;
-using XamarinMDaemon;
 using Android.Icu.Text;
 using SelviZa.Adapter;
 using AdvComms;
+using PackageInstallerStatus = Android.Content.PM.PackageInstallStatus;
 
 namespace SelviZa.Presentation
 {

@@ -6,10 +6,7 @@ using Android.Views;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.BusinessLayer;
-using SelviZa.Presentation.Utilities;
 using SelviZa.Common.Utilities;
-using SelviZa.Presentation.UIObjects;
-using SelviZa.Print.Eclipse;
 
 using Android.Content;
 using Android.Views.InputMethods;

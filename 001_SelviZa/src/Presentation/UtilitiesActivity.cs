@@ -16,9 +16,8 @@ using SelviZa.Common.DataLayer.Utility;
 using SelviZa.BusinessLayer;
 using SelviZa.Utilities;
 using SelviZa.Data.Enum;
-using MangoMobile.Utility;
 
-using SelviZa.Common.BusinessLayer.Bluetooth;
+using static SelviZa.Common.BusinessLayer.Bluetooth;
 
 namespace SelviZa.Presentation
 {

@@ -10,7 +10,6 @@ using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Data.Enum;
 using SelviZa.Common.Utilities;
-using SelviZa.Common.DataLayer.Data.Extensions;
 using System.Globalization;
 using System.Linq;
 using Android.Graphics;

@@ -9,7 +9,6 @@ using Android.Widget;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
-using SelviZa.Data.Helpers;
 using SelviZa.Presentation;
 using System;
 using System.Linq;

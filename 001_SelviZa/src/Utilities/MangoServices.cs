@@ -5,10 +5,8 @@ using SelviZa.Data.Enum;
 using SelviZa.Common.Utilities;
 using Android.Content;
 using Android.App;
-using MangoMobile.Core.BusinessFacade.Helpers;
 using Java.Lang;
 
-using MangoMobile.RMLive;
 
 namespace SelviZa.Utilities
 {

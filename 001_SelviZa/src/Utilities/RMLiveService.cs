@@ -12,7 +12,6 @@ using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
-using SelviZa.Data.Utility;
 
 namespace SelviZa.Utilities
 {

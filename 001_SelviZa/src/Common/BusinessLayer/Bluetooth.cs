@@ -5,7 +5,6 @@ using System.Xml.Serialization;
 using System.IO;
 using Android.Content;
 using Java.Util;
-using InterdataBinding;
 using System.Net.Sockets;
 using Android.Content.Res;
 

@@ -4,8 +4,6 @@ using System.Linq;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Enum;
-using SelviZa.Common.DataLayer.Utility.Printing;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;

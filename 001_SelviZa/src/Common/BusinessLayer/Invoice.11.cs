@@ -1,9 +1,7 @@
 using Android.App;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;
-using SelviZa.Common.BusinessLayer.Manager;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Interface;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using SelviZa.Data;

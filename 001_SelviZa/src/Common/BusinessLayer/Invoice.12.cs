@@ -3,7 +3,6 @@ using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using SelviZa.Data;
-using SelviZa.Data.Const;
 using SelviZa.Data.Enum;
 using SelviZa.Utilities;
 using System;

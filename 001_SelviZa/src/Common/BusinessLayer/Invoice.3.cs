@@ -5,7 +5,6 @@ using System.Reflection;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
-using SelviZa.CustomLibrary;
 using SelviZa.Data.Enum;
 using SQLite;
 using TransactionPar = SelviZa.Common.DataLayer.Data.TransactionPAR;

@@ -14,7 +14,6 @@ using System.Threading;
 using Android.Content;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
-using SelviZa.Card;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.BusinessLayer.Interface;
 using Android.App;

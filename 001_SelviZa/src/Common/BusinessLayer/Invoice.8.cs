@@ -5,11 +5,9 @@ namespace SelviZa.Common.BusinessLayer
     using System.Linq;
     using Common.DataLayer.Data;
     using Common.DataLayer.Utility;
-    using Common.DataLayer.View;
     using Common.Utilities;
     using Interface;
     using SelviZa.BusinessLayer;
-    using SelviZa.BusinessLayer.Dialog;
     using static SelviZa.BusinessLayer.Printer;
     using static SelviZa.Data.Enum;
     using static SelviZa.Common.DataLayer.Utility.DataAccess;

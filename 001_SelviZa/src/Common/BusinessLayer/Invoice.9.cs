@@ -1,14 +1,12 @@
 using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.DataAccess;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text.RegularExpressions;
-using SelviZa.BusinessLayer.Security;
 
 namespace SelviZa.Common.BusinessLayer 
 {

@@ -2,14 +2,10 @@ using System;
 using System.Linq;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.Extensions;
 using SelviZa.Common.Utilities;
-using MangoMobile.CommonUI.Bus;
 using SelviZa.Data.Enum;
 using System.Collections.Generic;
 using SelviZa.BusinessLayer;
-using SelviZa.BusinessLayer.Bus;
-using MangoMobile.CommonUI.Utility;
 using SelviZa.Presentation;
 
 namespace SelviZa.Common.BusinessLayer

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Threading;
 using System.Text;
 using System.ComponentModel;
-using SelviZa.Data.Models;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 using SelviZa.Common.BusinessLayer.Interface;

@@ -1,4 +1,4 @@
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 
 namespace SelviZa.Common.BusinessLayer
 {

@@ -1,6 +1,6 @@
 using SelviZa.Common.DataLayer.Data;
 using System;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 
 
 namespace SelviZa.Common.BusinessLayer

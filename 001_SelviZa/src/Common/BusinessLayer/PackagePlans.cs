@@ -5,7 +5,6 @@ namespace SelviZa.Common.BusinessLayer
     using SelviZa.Common.DataLayer.Data;
     using SelviZa.Common.DataLayer.Utility;
     using SelviZa.Data.Enum;
-    using SelviZa.Framework.AndroidUiLibrary.Utility;
     using SelviZa.Common.BusinessLayer.Interface;
     using System.Linq;
     using Android.App;

@@ -1,5 +1,4 @@
 using Android.Content;
-using DORTADOR.CommonUtilities.DataAccess;
 using Javax;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Presentation;

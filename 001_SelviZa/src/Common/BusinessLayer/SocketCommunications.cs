@@ -9,7 +9,7 @@ using System.Security.Cryptography.X509Certificates;
 using System.Text;
 using System.Threading;
 using SelviZa.Common.BusinessLayer.Interface;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Data.Data;
 using SelviZa.Data.Enum;
 

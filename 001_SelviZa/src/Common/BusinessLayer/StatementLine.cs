@@ -1,4 +1,3 @@
-using SelviZa.Common.BusinessLayer.Printing;
 using System;
 using static SelviZa.BusinessLayer.Printer;
 
