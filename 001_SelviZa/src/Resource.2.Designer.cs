@@ -3,7 +3,7 @@
 namespace SelviZa {
 	public partial class Resource {
 		
-		public class Array {
+		public partial class Array {
 			
 			// aapt resource value: 0x7f010000
 			public const int DriverInstructionsMappingAction = 2130771968;
@@ -461,7 +461,7 @@ namespace SelviZa {
 			}
 		}
 		
-		public class Color {
+		public partial class Color {
 			
 			// aapt resource value: 0x7f030000
 			public const int radio_button_color = 2130903040;
@@ -489,7 +489,7 @@ namespace SelviZa {
 			}
 		}
 		
-		public class Dimension {
+		public partial class Dimension {
 			
 			// aapt resource value: 0x7f040000
 			public const int historyMargin = 2130968576;
@@ -508,7 +508,7 @@ namespace SelviZa {
 			}
 		}
 		
-		public class Drawable {
+		public partial class Drawable {
 			
 			// aapt resource value: 0x7f050000
 			public const int accept = 2131034112;
