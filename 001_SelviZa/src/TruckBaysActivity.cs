@@ -9,7 +9,7 @@ using Android.Views;
 using Android.Widget;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
-using static SelviZa.Common.DataLayer.Utility.DataAccess;
+using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 using SelviZa.Presentation;

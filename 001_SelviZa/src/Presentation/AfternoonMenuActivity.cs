@@ -14,6 +14,7 @@ using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;
+using ReportType = SelviZa.Presentation.PreviewReport;
 using SelviZa.Data.Enum;
 using SelviZa.Utilities;
 using SelviZa.Common.Utilities;

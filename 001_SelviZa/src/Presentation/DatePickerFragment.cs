@@ -1,14 +1,13 @@
 using System;
 using Android.App;
 using Android.OS;
-using Android.Widget;
 
 namespace SelviZa.Presentation
 {
     /// <summary>
     /// Date picker dialog that starts at the given date and hands the picked date to the handler.
     /// </summary>
-    public class DatePickerFragment : DialogFragment, DatePickerDialog.IOnDateSetListener
+    public class DatePickerFragment : DialogFragment
     {
         public const string TAG = "DatePickerFragment";
 
@@ -23,12 +22,7 @@ namespace SelviZa.Presentation
         public override Dialog OnCreateDialog(Bundle savedInstanceState)
         {
             // DatePickerDialog counts months from 0.
-            return new DatePickerDialog(Activity, this, date.Year, date.Month - 1, date.Day);
-        }
-
-        public void OnDateSet(DatePicker view, int year, int month, int dayOfMonth)
-        {
-            dateSelectedHandler(new DateTime(year, month + 1, dayOfMonth));
+            return new DatePickerDialog(Activity, (sender, e) => dateSelectedHandler(e.Date), date.Year, date.Month - 1, date.Day);
         }
     }
 }

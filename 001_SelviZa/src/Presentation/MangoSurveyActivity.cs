@@ -1,6 +1,7 @@
 using Android.App;
 using Android.Content;
 using Android.OS;
+using Environment = System.Environment;
 using Android.Runtime;
 using Android.Text;
 using Android.Text.Style;

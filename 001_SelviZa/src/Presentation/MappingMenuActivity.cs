@@ -11,7 +11,6 @@ using SelviZa.Common.DataLayer.Data;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Data.Enum;
 using SelviZa.Utilities;
-using Suggestion = SelviZa.Data.Enum.Suggestion;
 using Android.Content.PM;
 using Newtonsoft.Json;
 using SelviZa.Common.DataLayer.Utility;

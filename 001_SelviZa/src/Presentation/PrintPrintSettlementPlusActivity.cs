@@ -8,7 +8,6 @@ using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
-using ZXing;
 using ZXing.Mobile;
 using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;

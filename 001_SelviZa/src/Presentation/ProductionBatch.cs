@@ -1,5 +1,6 @@
 using Android.App;
 using Android.OS;
+using Environment = System.Environment;
 using Android.Content;
 using Android.Content.PM;
 using System.Collections.Generic;

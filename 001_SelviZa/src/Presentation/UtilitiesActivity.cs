@@ -17,6 +17,7 @@ using SelviZa.BusinessLayer;
 using SelviZa.Utilities;
 using SelviZa.Data.Enum;
 
+using SelviZa.Common.BusinessLayer;
 using static SelviZa.Common.BusinessLayer.Bluetooth;
 
 namespace SelviZa.Presentation

@@ -14,7 +14,7 @@ using SelviZa.Common.DataLayer.Utility;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.Utilities;
-using static SelviZa.Data.Enum;
+using SelviZa.Data.Enum;
 
 namespace SelviZa.Utilities
 {

@@ -1,6 +1,7 @@
 using Android.Content;
 using Android.Content.PM;
 using Android.OS;
+using Environment = System.Environment;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;

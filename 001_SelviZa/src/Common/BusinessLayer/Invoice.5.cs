@@ -9,7 +9,6 @@ using System.IO;
 using System.Text.RegularExpressions;
 using Android.Graphics;
 using Android.Media;
-using System.Diagnostics;
 using System.Threading;
 using Android.Content;
 using SelviZa.Common.Utilities;

@@ -9,7 +9,7 @@ namespace SelviZa.Common.BusinessLayer
     using Interface;
     using SelviZa.BusinessLayer;
     using static SelviZa.BusinessLayer.Printer;
-    using static SelviZa.Data.Enum;
+    using SelviZa.Data.Enum;
     using static SelviZa.Common.DataLayer.Utility.DataAccess;
 
     /// <summary>

@@ -1,5 +1,6 @@
 using System;
 using SelviZa.Common.DataLayer.Data;
+using SelviZa.Common.DataLayer.Utility;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using ITEM = SelviZa.Common.DataLayer.Data.TransactionInvoiceDetail;
 

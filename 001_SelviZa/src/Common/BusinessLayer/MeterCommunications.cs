@@ -1,4 +1,5 @@
 using SelviZa.Common.DataLayer.Data;
+using SelviZa.Common.DataLayer.Utility;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 using System;

@@ -8,6 +8,7 @@ using Android.Content;
 using Android.Webkit;
 using Android.Support.V4.Content;
 using Android.OS;
+using Environment = System.Environment;
 using ICSharpCode.SharpZipLib.Zip;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
