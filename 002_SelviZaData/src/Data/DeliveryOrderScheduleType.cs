@@ -9,5 +9,8 @@ namespace SelviZa.Data.Data
         OnDate,
         BeforeTime,
         OnTime,
+        DeliverBy = BeforeTime,
+        DeliverATime = OnTime,
+        PickupATime = 4,
     }
 }

@@ -9,5 +9,13 @@ namespace SelviZa.Data.Enum
         Installed,
         Uninstalled,
         Unload,
+        INSTALLED = Installed,
+        DeletedFromRadio = 4,
+        Dirty,
+        LoadedForRoute,
+        NONE,
+        New,
+        StillNeedToUnload,
+        Verified,
     }
 }

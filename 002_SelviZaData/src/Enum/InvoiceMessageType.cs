@@ -13,6 +13,16 @@ namespace SelviZa.Data.Enum
         PostReceipt,
         LeaseReceipt,
         DTRHeader,
-        DTRFooter
+        DTRFooter,
+        Customer_Sales = Header,
+        Invoice = Header,
+        Trailer = Footer,
+        PostReceiptMessage = PostReceipt,
+        Printed = PostReceipt,
+        RemitToMessage = RemitTo,
+        Remittance = RemitTo,
+        BeginPrinting = 9,
+        EndPrinting,
+        Undefined,
     }
 }

@@ -7,6 +7,8 @@ namespace SelviZa.Data.Enum
     {
         Debug = 0,
         Error = 1,
-        Info = 2
+        Info = 2,
+        Critical = 3,
+        Information = Info,
     }
 }

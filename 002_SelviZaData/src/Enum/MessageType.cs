@@ -20,6 +20,16 @@ namespace SelviZa.Data.Enum
         [Description("FreeEMail")]
         FreeEMail = 5,
         [Description("AudioFile")]
-        AudioFile = 9
+        AudioFile = 9,
+        [Description("Custom")]
+        Custom = 10,
+        [Description("SMS")]
+        SMT = SMS,
+        [Description("Voice")]
+        AVT = Voice,
+        [Description("Fax")]
+        FXT = FAX,
+        [Description("EMail")]
+        EMT = EMail
     }
 }

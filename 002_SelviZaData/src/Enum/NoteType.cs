@@ -9,6 +9,7 @@ namespace SelviZa.Data.Enum
         Photo,
         Text,
         CustomerPhoto,
-        SkipPhoto
+        SkipPhoto,
+        Image = 5,
     }
 }

@@ -10,5 +10,9 @@ namespace SelviZa.Data.Enum
         ETA = 2,
         Reply = 3,
         OptimizationResult = 4,
+        Accept = Accepted,
+        Reject = Rejected,
+        Message = Reply,
+        Optimization = OptimizationResult,
     }
 }

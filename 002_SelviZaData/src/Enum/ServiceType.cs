@@ -7,6 +7,11 @@ namespace SelviZa.Data.Enum
     {
         OnRoute = 0,
         OffRoute,
-        Reservice
+        Reservice,
+        Off = OffRoute,
+        Edit = 3,
+        Logical,
+        OnDemand,
+        Sale,
     }
 }

@@ -41,5 +41,17 @@ namespace SelviZa.Data.Enum
         /// Any new checkbox must take the next power of two, 0x20.
         /// </summary>
         CheckBox5 = 0x10,
+        Flag1 = CheckBox1,
+        Flag2 = CheckBox2,
+        Flag3 = CheckBox3,
+        Flag4 = CheckBox4,
+        First = CheckBox1,
+        Second = CheckBox2,
+        Third = CheckBox3,
+        Fourth = CheckBox4,
+        StopFlags_1 = CheckBox1,
+        StopFlags_2 = CheckBox2,
+        StopFlags_4 = CheckBox3,
+        StopFlags_8 = CheckBox4,
     }
 }

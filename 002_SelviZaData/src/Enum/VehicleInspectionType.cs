@@ -7,5 +7,7 @@ namespace SelviZa.Data.Enum
     {
         Morning = 0,
         Afternoon = 1,
+        FullPre = Morning,
+        EndOfDay = Afternoon,
     }
 }

@@ -8,5 +8,14 @@ namespace SelviZa.Data.Enum
         Empty = 0,
         Running,
         Stopped,
+        NotStarted = Empty,
+        Started = Running,
+        Completed = Stopped,
+        Clocked = 3,
+        Hours,
+        NotClocked,
+        NotSet,
+        Rate,
+        Simulated,
     }
 }

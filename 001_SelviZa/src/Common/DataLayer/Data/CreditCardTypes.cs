@@ -24,6 +24,8 @@ namespace SelviZa.Common.DataLayer.Data
         Discover = 0x8,
 
         [CreditCardType("Diner's Club/Carte Blanche", 16, 3, "38")]
-        DinersClub = 0x10
+        DinersClub = 0x10,
+
+        Invalid = None
     }
 }

@@ -19,6 +19,8 @@ namespace SelviZa.Common.DataLayer.Data
         Level4 = 4,
         Level5 = 5,
         Level6 = 6,
-        Other = 7
+        Other = 7,
+        Current = None,
+        Over120 = Other
     }
 }

@@ -37,6 +37,7 @@ namespace SelviZa.Common.DataLayer.Data
         None = 0,
         Allowed = 1,
         Required = 2,
+        NotDisplayed = None,
     }
 
     public enum InvoiceDetailDiscountType
@@ -56,6 +57,7 @@ namespace SelviZa.Common.DataLayer.Data
         AllowAlternateHeading = 0,
         AllowInvoiceForReceiptCustomers = 1,
         NoOptions = 2,
+        NotInvoice = 3,
     }
 
     public enum ItemDiscountType

@@ -16,6 +16,8 @@ namespace SelviZa.Common.DataLayer.Data
         Sales = 0,
         FutureOrder = 1,
         Prompt = 2,
+        Standard = Sales,
+        Delivery = Sales,
     }
 
     public enum MessageSentBy

@@ -10,5 +10,7 @@ namespace SelviZa.Common.DataLayer.Data
         [System.ComponentModel.Description("Manual Input")] Manual = 5,
         [System.ComponentModel.Description("LCR-II Direct")] LCRIIDirect = 6,
         [System.ComponentModel.Description("LCR-II Dual Dongle")] LCRIIDualDongle = 7,
+        BTU3 = 8,
+        Partial = 9,
     }
 }

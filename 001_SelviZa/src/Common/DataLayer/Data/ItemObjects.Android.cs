@@ -16,6 +16,9 @@ namespace SelviZa.Common.DataLayer.Data
         No = 0,
         Full = 1,
         Partial = 2,
+        NothingReceived = No,
+        AllReceived = Full,
+        PartiallyReceived = Partial,
     }
 
     public enum OrderInvoiceStatus

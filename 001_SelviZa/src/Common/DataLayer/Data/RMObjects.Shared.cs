@@ -10,6 +10,7 @@ namespace SelviZa.Common.DataLayer.Data
         Prompt = 1,
         DoorScan = 2,
         OpenStop = 3,
+        Off = None,
     }
 
     public enum EquipmentOrderType
@@ -35,5 +36,6 @@ namespace SelviZa.Common.DataLayer.Data
         Transfer = 2,
         ReRoute = 3,
         ReRouteTransfer = 4,
+        Delivery = Standard,
     }
 }

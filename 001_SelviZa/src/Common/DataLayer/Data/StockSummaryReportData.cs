@@ -75,7 +75,7 @@ namespace SelviZa.Common.DataLayer.Data
             // returns whose code is marked as damaged goods, so damaged returns do not add back to
             // stock.
             sqlQuery += "SELECT ProductID, 0 AS CarryOver, 0 AS CheckedOut, 0 AS CheckedIn, SUM(Quantity) AS Sold FROM TransactionInvoiceDetail WHERE " +
-                " Type <> " + (int)TransactionDetailType.FuelSurcharge + " AND Type <> " + (int)TransactionDetailType.Promotional + " AND Type <> " + (int)TransactionDetailType.Recurring + 
+                " Type <> " + (int)LineItemType.FuelSurcharge + " AND Type <> " + (int)LineItemType.Promotional + " AND Type <> " + (int)LineItemType.Recurring + 
                 " AND (ReturnCode is null OR NOT EXISTS(SELECT InventoryCode.Code From InventoryCode WHERE InventoryCode.Code = TransactionInvoiceDetail.ReturnCode AND InventoryCode.DamagedGoods = 1)) GROUP BY ProductID";
             sqlQuery += ") GROUP BY ProductID";
 

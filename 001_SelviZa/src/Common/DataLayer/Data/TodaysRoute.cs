@@ -381,7 +381,7 @@ namespace SelviZa.Common.DataLayer.Data
                     }
                     else
                     {
-                        result = DataAccess.Database.Find<ScheduledStop>(row => row.TransactionInvoiceHeaderID == null && row.CalendarType != SelviZa.Data.Enum.CalendarType.Skip &&
+                        result = DataAccess.Database.Find<ScheduledStop>(row => row.TransactionInvoiceHeaderID == null && row.CalendarType != CalendarType.Skip &&
                                                       row.Deleted == false) == null;
 
                     }

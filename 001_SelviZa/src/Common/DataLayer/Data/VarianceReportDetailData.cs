@@ -57,12 +57,12 @@ namespace SelviZa.Common.DataLayer.Data
             bool baseRelationLoadReferenceExists = DataAccess.Database.Table<Product>().Any(d => d.BaseRelationLoadReference == true);
 
             // post truck load
-            List<TruckInventory> list = DataAccess.Database.Table<TruckInventory>().Where(item => item.LoadType == SelviZa.Data.Enum.LoadType.Morning || item.LoadType == SelviZa.Data.Enum.LoadType.Additional).ToList();
+            List<TruckInventory> list = DataAccess.Database.Table<TruckInventory>().Where(item => item.LoadType == SelviZa.Data.Enum.TruckLoadType.Morning || item.LoadType == SelviZa.Data.Enum.TruckLoadType.Additional).ToList();
             // Morning and Additional loads count as checked out.
             List<VarianceReportDetailData> loadDetails = list.Select<TruckInventory, VarianceReportDetailData>(detail => new VarianceReportDetailData { CheckedOut = detail.QuantityChecker, Product = detail.Product }).ToList();
 
             // post truck unload
-            list = DataAccess.Database.Table<TruckInventory>().Where(item => item.LoadType == SelviZa.Data.Enum.LoadType.Close || item.LoadType == SelviZa.Data.Enum.LoadType.Afternoon).ToList();
+            list = DataAccess.Database.Table<TruckInventory>().Where(item => item.LoadType == SelviZa.Data.Enum.TruckLoadType.Close || item.LoadType == SelviZa.Data.Enum.TruckLoadType.Afternoon).ToList();
             // Close and Afternoon unloads count as checked in, with broken quantities recorded as
             // factory damaged.
             List<VarianceReportDetailData> unloadDetails = list.Select<TruckInventory, VarianceReportDetailData>(detail => new VarianceReportDetailData { CheckedIn = detail.QuantityChecker, FactoryDamaged = detail.BrokenQuantityChecker, Product = detail.Product }).ToList();

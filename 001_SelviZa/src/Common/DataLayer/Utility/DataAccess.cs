@@ -42,7 +42,7 @@ namespace SelviZa.Common.DataLayer.Utility
 
         #endregion
 
-        public enum DebugProgrammer { None, Frank, Chris, Cameron }
+        public enum DebugProgrammer { None, Frank, Chris, Cameron, Talvalor }
         public static DebugProgrammer Debugger = DebugProgrammer.None;
 
         #region Properties
