@@ -30,7 +30,7 @@ namespace SelviZa.Data.Enum
         AfternoonStarting = Afternoon,
         Unload = Afternoon,
         Returns = Afternoon,
-        Request = LoadRequest,
+        Request = CreateLoadOrder,
         LoadOrder = CreateLoadOrder,
         ReturnStartingInventory = ReturnedStock,
         Additional = ReloadOut,

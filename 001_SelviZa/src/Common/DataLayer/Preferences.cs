@@ -6,7 +6,6 @@ namespace SelviZa.Common.DataLayer
     using System.Threading;
     using System.Xml;
     using System.Xml.Serialization;
-    using SelviZa.Common.UIComponents;
 
     /// <summary>
     /// Settings are kept as XML in the app's personal folder.

@@ -1,13 +1,9 @@
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Common.BusinessLayer;
-using SelviZa.Common.BusinessLayer.Factories.Base;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.DataLayer.Utility.DataService;
 using SelviZa.Common.Utilities;
-using SelviZa.Common.Utilities.Databinding;
 using SelviZa.Data.Enum;
-using SelviZa.UI.Interface;
 using SQLite;
 using System;
 using System.Collections.Generic;
@@ -38,7 +34,7 @@ namespace SelviZa.Common.DataLayer.Data
 			{
 				if (product == null)
 				{
-					foreach (TransactionInvoiceDetail detail in SaleType.Sale == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails)
+					foreach (TransactionInvoiceDetail detail in TransactionType.Sales == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails)
 					{
 						SetDisountPriceListDiscountPrice(detail.Product);
 					}
@@ -86,7 +82,7 @@ namespace SelviZa.Common.DataLayer.Data
 			bool didSetPrice = false;
 			try
 			{
-				List<TransactionInvoiceDetail> invoiceDetails = SaleType.Sale == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails;
+				List<TransactionInvoiceDetail> invoiceDetails = TransactionType.Sales == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails;
 				
 				AdvancedPricing qualifiedList = GetQualifiedList(product);
 				List<TransactionInvoiceDetail> acceptedDetails = GetQualifiedDetails(qualifiedList, invoiceDetails, product);

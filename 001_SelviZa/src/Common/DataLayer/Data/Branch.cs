@@ -1,6 +1,5 @@
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.DataLayer.Utility.DataService;
 using SelviZa.Common.Utilities;
 using SelviZa.Data.Enum;
 using SQLite;

@@ -1,8 +1,6 @@
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.Utility;
 using SelviZa.Data;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {

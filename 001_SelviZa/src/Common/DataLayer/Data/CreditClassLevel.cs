@@ -1,13 +1,8 @@
 using SelviZa.BusinessLayer;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.Utility;
 using SelviZa.Data;
 using SelviZa.Data.Enum;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {

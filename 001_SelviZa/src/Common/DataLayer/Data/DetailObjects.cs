@@ -1,4 +1,3 @@
-using SelviZa.Data.Objects;
 
 namespace SelviZa.Common.DataLayer.Data
 {

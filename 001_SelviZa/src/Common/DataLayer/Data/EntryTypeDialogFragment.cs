@@ -1,5 +1,4 @@
 using SelviZa.Data.Enum;
-using SelviZa.Data.Utility;
 
 namespace SelviZa.Common.DataLayer.Data
 {

@@ -4,9 +4,6 @@ using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using SelviZa.Data;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility.Base;
 using System;
 
 namespace SelviZa.Common.DataLayer.Data

@@ -1,4 +1,3 @@
-using SelviZa.Data.Utility;
 using SelviZa.Presentation;
 using System.Collections.Generic;
 using System.Security.Cryptography;

@@ -7,8 +7,6 @@ using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Data.Enum;
 using SQLite;
-using static SelviZa.Data.Enum.CameraEnum;
-using static SelviZa.Data.Enum.InvoiceEnum;
 
 namespace SelviZa.Common.DataLayer.Data
 {

@@ -1,7 +1,4 @@
 using Android.Database;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {

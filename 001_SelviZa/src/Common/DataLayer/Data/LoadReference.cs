@@ -1,6 +1,4 @@
 using Android.Widget;
-using SelviZaCore.BusinessLayer.Component;
-using SelviZa.BusinessLayer.Process;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Data.Enum;

@@ -4,10 +4,8 @@ using Android.App;
 using Android.Views;
 using Android.Widget;
 using SelviZa.BusinessLayer.Interface;
-using SelviZa.BusinessLayer.Pricing;
 using SelviZa.Data;
 using SelviZa.Data.Enum;
-using SelviZa.Data.Struct;
 
 namespace SelviZa.Common.DataLayer.Data
 {

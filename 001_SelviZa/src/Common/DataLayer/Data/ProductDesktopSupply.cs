@@ -1,7 +1,5 @@
 using SelviZa.BusinessLayer;
 using SelviZa.Data;
-using SelviZa.Data.Utility;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {

@@ -1,6 +1,3 @@
-using SelviZa.Data.Utility.Base;
-using SelviZa.Data.Utility;
-using SelviZa.Data.Objects;
 
 namespace SelviZa.Common.DataLayer.Data
 {

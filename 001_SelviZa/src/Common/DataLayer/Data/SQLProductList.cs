@@ -51,7 +51,7 @@ namespace SelviZa.Common.DataLayer.Data
 
                     // Loading rows are also keyed by loading route and date, so the same product
                     // and bay loaded for another route or day is not returned.
-                    if ((int)LoadType == (int)TruckInventoryLoadType.Loading) {
+                    if ((int)LoadType == (int)SelviZa.Data.Enum.TruckLoadType.LoadOrder) {
                         query += " AND LoadRouteCode = ? AND LoadDate = ?";
                         param.Add(LoadRouteCode);
                         param.Add(LoadDate);

@@ -8,7 +8,6 @@ using SelviZa.Common.DataLayer.Data;
 using System.Linq.Expressions;
 using SQLite;
 using Newtonsoft.Json;
-using SelviZa.Common.Utilities.Exceptions;
 
 namespace SelviZa.Common.DataLayer.Data
 {
@@ -254,7 +253,7 @@ namespace SelviZa.Common.DataLayer.Data
                     {
                         color = DataAccess.HandheldClassSettings.StopColor_Special;
                         var deliveryOrder = DataAccess.Database.Find<DeliveryOrder>(this.DeliveryOrderID);
-                        if(deliveryOrder != null && deliveryOrder.HighPriority)
+                        if(deliveryOrder != null && deliveryOrder.HighPriorityOverride)
                         {
                             color = DataAccess.HandheldClassSettings.StopColor_HighPriority;
                         }

@@ -1,5 +1,4 @@
 using System;
-using SelviZa.Common.DataLayer.Interface;
 using SelviZa.Data.Enum;
 using System.Collections.Generic;
 using System.Linq;

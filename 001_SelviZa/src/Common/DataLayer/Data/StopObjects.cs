@@ -1,9 +1,6 @@
 using SelviZa.BusinessLayer;
 using SelviZa.Data;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {

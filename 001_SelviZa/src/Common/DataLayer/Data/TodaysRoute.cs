@@ -5,7 +5,6 @@ using System.Linq;
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Utilities;
-using SelviZa.Common.BusinessLayer.Utilities;
 using SelviZa.Data.Enum;
 using SelviZa.Common.BusinessLayer.Interface;
 

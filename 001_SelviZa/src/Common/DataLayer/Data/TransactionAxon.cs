@@ -1,6 +1,5 @@
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Data.Enum;
-using SelviZa.UI.Interface;
 using SQLite;
 using System;
 

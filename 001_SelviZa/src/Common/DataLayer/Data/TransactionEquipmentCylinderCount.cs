@@ -1,6 +1,5 @@
 using System;
 using SelviZa.BusinessLayer.Interface;
-using SelviZa.Common.DataLayer.Utility.Extensions;
 using SQLite;
 
 namespace SelviZa.Common.DataLayer.Data

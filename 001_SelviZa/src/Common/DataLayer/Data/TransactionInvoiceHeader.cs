@@ -3,9 +3,7 @@ using System;
 using System.Linq;
 using SelviZa.BusinessLayer.Interface;
 using Newtonsoft.Json;
-using SelviZa.Common.DataLayer.Data.Utility;
 using SelviZa.Data.Enum;
-using MangoMobile.Print.Data.Print;
 
 namespace SelviZa.Common.DataLayer.Data {
     public class TransactionInvoiceHeader : Transaction, IData {

@@ -1,6 +1,5 @@
 using System;
 using SelviZa.BusinessLayer.Interface;
-using SelviZa.Common.AssetLayer.Synchronization;
 using SelviZa.Common.DataLayer.Utility;
 using SQLite;
 using System.Xml.Serialization;

@@ -1,5 +1,4 @@
 using SelviZa.BusinessLayer.Interface;
-using SelviZa.Common.AssetLayer.Synchronization;
 using SelviZa.Common.DataLayer.Utility;
 using SQLite;
 using System;

@@ -1,4 +1,3 @@
-using Localization = SelviZa.Common.DataLayer.Utility.Localization;
 using System;
 using SelviZa.BusinessLayer.Interface;
 using CommonDataUtilities = SelviZa.Common.DataLayer.Utility.DataAccess;

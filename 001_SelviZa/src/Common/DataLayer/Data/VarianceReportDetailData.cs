@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using AndroidActivity = Android.App.Activity;
 
 using SelviZa.Common.DataLayer.Utility;
-using SelviZaCore.BusinessLayer.Component;
 
 namespace SelviZa.Common.DataLayer.Data
 {

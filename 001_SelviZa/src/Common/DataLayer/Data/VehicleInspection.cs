@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using SQLite;
-using SelviZa.Data.Servers;
-using SelviZa.Common.RestClient;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Data.Enum;

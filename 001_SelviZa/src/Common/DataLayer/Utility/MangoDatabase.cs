@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.Dynamic;
 using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
@@ -144,7 +145,7 @@ namespace SelviZa.Common.DataLayer.Utility
 
         public int InsertWithId(object obj, MangoDatabase rmLiveDatabase)
         {
-            var ret = Connection.InsertWithId(obj);
+            var ret = Connection.InsertOrReplace(obj);
             if (rmLiveDatabase != null)
             {
                 // sqlite-net can write the key it assigns back into the object. The ID is saved
@@ -198,7 +199,7 @@ namespace SelviZa.Common.DataLayer.Utility
 
         public int InsertAllWithId(IEnumerable objects)
         {
-            return (Connection.InsertAllWithId(objects));
+            return (Connection.InsertAll(objects, "OR REPLACE"));
         }
 
         public List<T> Query<T>(string query, params object[] args) where T : new()
@@ -206,9 +207,52 @@ namespace SelviZa.Common.DataLayer.Utility
             return (Connection.Query<T>(query, args));
         }
 
-        public List<object> Query(string query, params object[] args)
+        /// <summary>
+        /// Rows as dynamic objects whose members are the result's column names, holding long,
+        /// double, string, byte[] or null as SQLite gives them.
+        /// </summary>
+        public List<dynamic> Query(string query, params object[] args)
         {
-            return (Connection.Query(query, args));
+            var rows = new List<dynamic>();
+            var stmt = SQLite3.Prepare2(Connection.Handle, query);
+            try
+            {
+                for (int i = 0; i < args.Length; i++)
+                {
+                    object arg = args[i];
+                    if (arg == null)
+                        SQLite3.BindNull(stmt, i + 1);
+                    else if (arg is bool b)
+                        SQLite3.BindInt(stmt, i + 1, b ? 1 : 0);
+                    else if (arg is double || arg is float || arg is decimal)
+                        SQLite3.BindDouble(stmt, i + 1, Convert.ToDouble(arg));
+                    else if (arg is string || arg is DateTime || arg is Guid)
+                        SQLite3.BindText(stmt, i + 1, arg.ToString(), -1, new IntPtr(-1));
+                    else
+                        SQLite3.BindInt64(stmt, i + 1, Convert.ToInt64(arg));
+                }
+                while (SQLite3.Step(stmt) == SQLite3.Result.Row)
+                {
+                    IDictionary<string, object> row = new ExpandoObject();
+                    for (int c = 0; c < SQLite3.ColumnCount(stmt); c++)
+                    {
+                        switch (SQLite3.ColumnType(stmt, c))
+                        {
+                            case SQLite3.ColType.Integer: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnInt64(stmt, c); break;
+                            case SQLite3.ColType.Float: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnDouble(stmt, c); break;
+                            case SQLite3.ColType.Text: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnString(stmt, c); break;
+                            case SQLite3.ColType.Blob: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnByteArray(stmt, c); break;
+                            default: row[SQLite3.ColumnName16(stmt, c)] = null; break;
+                        }
+                    }
+                    rows.Add(row);
+                }
+            }
+            finally
+            {
+                SQLite3.Finalize(stmt);
+            }
+            return (rows);
         }
 
         public int Update(object obj, MangoDatabase rmLiveDatabase = null)

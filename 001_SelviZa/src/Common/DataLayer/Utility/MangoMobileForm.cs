@@ -1,11 +1,8 @@
 using System.Xml.Serialization;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.Utility;
 using SelviZa.Data;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Utility
 {
