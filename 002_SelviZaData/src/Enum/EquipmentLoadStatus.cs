@@ -17,5 +17,7 @@ namespace SelviZa.Data.Enum
         New,
         StillNeedToUnload,
         Verified,
+        Support,
+        Removal,
     }
 }

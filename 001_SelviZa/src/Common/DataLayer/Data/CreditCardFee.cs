@@ -69,7 +69,7 @@ namespace SelviZa.Common.DataLayer.Data
             fee.Amount = FeePercent ? System.Math.Max(MinimumFee, System.Math.Round(charge * (FeeRate / 100), 2, System.MidpointRounding.AwayFromZero)) : FeeRate;
             // Tax is computed on the rounded fee amount for the current stop's customer and the
             // fee's product, then rounded to cents.
-            fee.SalesTax = System.Math.Round(BusinessLayer.SalesTax.Calculate(QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop, Product.Get(this.ProductID), fee.Amount, true), 2, System.MidpointRounding.AwayFromZero);
+            fee.SalesTax = System.Math.Round(SelviZa.BusinessLayer.SalesTax.Calculate(QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop, Product.Get(this.ProductID), fee.Amount, true), 2, System.MidpointRounding.AwayFromZero);
 
             return fee;
         }

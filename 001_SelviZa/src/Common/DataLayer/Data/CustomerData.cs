@@ -255,7 +255,7 @@ namespace SelviZa.Common.DataLayer.Data
         public int PhotoNumber { get; set; }
         public byte[] Bitmap { get; set; }
         public bool Locked { get; set; }
-        public string PhotoDate { get; set; } = "";
+        public DateTime? PhotoDate { get; set; }
     }
 
     public class OpenItem : IData

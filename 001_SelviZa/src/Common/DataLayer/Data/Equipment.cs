@@ -130,7 +130,7 @@ namespace SelviZa.Common.DataLayer.Data
         /// The serial number, or the second one when useSerialNumber2 is set; empty when no
         /// equipment has this ID.
         /// </summary>
-        internal static string GetSerialNumber(long? equipmentID, bool useSerialNumber2)
+        internal static string GetSerialNumber(long? equipmentID, bool useSerialNumber2 = false)
         {
             Equipment equipment = equipmentID.HasValue ? DataAccess.Database.Find<Equipment>(equipmentID.Value) : null;
             if (equipment == null)

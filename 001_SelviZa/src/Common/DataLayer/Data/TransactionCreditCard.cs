@@ -21,6 +21,8 @@ namespace SelviZa.Common.DataLayer.Data
         /// </summary>
         [Indexed]
         public Guid TransactionInvoiceHeaderGUID { get; set; }
+
+        public string InvoiceNumber { get; set; } = "";
         
         /// <summary>
         /// Type tells apart the kinds of card transaction recorded against the invoice.

@@ -6,7 +6,7 @@ using SelviZa.Common.DataLayer.Utility;
 
 namespace SelviZa.Common.DataLayer.Data
 {
-    public class TransactionInventoryBatchCode : Transaction
+    public class TransactionInventoryBatchCode : Transaction, IData
     {
         [PrimaryKey, AutoIncrement]
         public long ID { get; set; }

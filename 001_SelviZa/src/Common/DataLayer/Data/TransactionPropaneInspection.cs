@@ -5,7 +5,7 @@ using SQLite;
 
 namespace SelviZa.Common.DataLayer.Data
 {
-    public class TransactionPropaneInspection : Transaction
+    public class TransactionPropaneInspection : Transaction, IData
     {
         [PrimaryKey, AutoIncrement]
         public long ID { get; set; }

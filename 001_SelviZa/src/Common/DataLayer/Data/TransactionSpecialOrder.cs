@@ -34,5 +34,6 @@ namespace SelviZa.Common.DataLayer.Data
 
         public int Iteration { get; set; }
         public long ScheduledStopID { get; set; }
+        public string CalendarId { get; set; } = "";
     }
 }

@@ -95,7 +95,7 @@ namespace SelviZa.Common.DataLayer.Data
                         // defaults are merged in unless settings hide them.
                         if (stop.DeliveryOrderID != null)
                         {
-                            var deliveryDefaultProducts = DefaultProductListItem.Load(null, stop.DeliveryOrder);
+                            var deliveryDefaultProducts = DefaultProductListItem.Load(null, stop.DeliveryOrder, false);
 
                             defaultProducts = deliveryDefaultProducts.Where(data => data.Product.Type == ProductType.Standard).ToList();
 
