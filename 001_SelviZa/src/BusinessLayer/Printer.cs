@@ -67,6 +67,10 @@ namespace SelviZa.BusinessLayer
             V = 0x56,
             W = 0x57,
             X = 0x58,
+            Bold0_85x11 = N,
+            Bold0_55x10 = M,
+            // A flag put on a font to print it bold where the printer can.
+            BeingBolded = 0x100,
         }
 
         public enum Justification
@@ -674,6 +678,7 @@ namespace SelviZa.BusinessLayer
         /// <returns></returns>
         private byte[] GetFont(Font font)
         {
+            font &= ~Font.BeingBolded;
             byte[] retValue = new byte[0];
             switch (this.Settings.Type)
             {
@@ -747,8 +752,9 @@ namespace SelviZa.BusinessLayer
         /// </summary>
         /// <param name="font"></param>
         /// <returns></returns>
-        public int GetCharactersPerLine(Font font)
+        public int GetCharactersPerLine(Font font = Font.A)
         {
+            font &= ~Font.BeingBolded;
             int charactersPerLine = 0;
 
             // Any type without a case returns 0. Zero-width output centres nothing and makes
@@ -3880,7 +3886,7 @@ namespace SelviZa.BusinessLayer
         /// </summary>
         /// <param name="type"></param>
         /// <param name="stop"></param>
-        public void PrintMessages(InvoiceMessageType messageType, CustomerStop stop, bool printAsInvoice, bool isShoppingCart = false, bool printAsReceipt = false, bool printPicklist = false)
+        public void PrintMessages(InvoiceMessageType messageType, CustomerStop stop = null, bool printAsInvoice = false, bool isShoppingCart = false, bool printAsReceipt = false, bool printPicklist = false)
         {
             //NOTE: THe same method is used by the sales run for messages; the stop is passed in as null because there is none.
             try

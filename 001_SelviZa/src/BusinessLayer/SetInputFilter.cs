@@ -27,7 +27,7 @@ namespace SelviZa.BusinessLayer
             Init(editText, maxWholeLength, maxDecimalLength, maxValue, minValue, (minValue < 0));
         }
 
-        public void Numeric(EditText editText, int maxWholeLength, int maxDecimalLength, bool allowNegative)
+        public void Numeric(EditText editText, int maxWholeLength, int maxDecimalLength, bool allowNegative = false)
         {
             Init(editText, maxWholeLength, maxDecimalLength, null, null, allowNegative);
         }

@@ -73,7 +73,7 @@ namespace SelviZa.Common.BusinessLayer
             // show zero.
             string priceLabel = (((PrimaryStop.CustomerStop.SuppressPrices || printAsReceipt) && !QuickEntryInvoice.Instance.CustomerInvoice.Header.PrintAsInvoice) || printPicklist ? "" : ((detail.PackagePlanProduct) ? 0.0m : priceToDisplay).ToPriceString(true)); //build the price string
             // Gratis takes priority over package plan, and both replace the numeric total.
-            string totalLabel = (detail.GratisReasonID.HasValue) ? ((HandheldClassSettings.GratisLabel.Length > 0) ? HandheldClassSettings.GratisLabel : "GRATIS") : ((detail.PackagePlanProduct) ? "PKG PLAN" : GetReverseNegativeQuantitiesOnInvoice(totalPriceToDisplay).ToTotalString(roundToNearestDecimals: true)); //build the amount string
+            string totalLabel = (detail.GratisReasonID.HasValue) ? ((HandheldClassSettings.GratisLabel.Length > 0) ? HandheldClassSettings.GratisLabel : "GRATIS") : ((detail.PackagePlanProduct) ? "PKG PLAN" : GetReverseNegativeQuantitiesOnInvoice(totalPriceToDisplay).ToTotalString(true)); //build the amount string
 
             // Rental items print their own description line first and then use rentLine in the
             // description column, unless details are grouped by product code and price.
@@ -215,7 +215,7 @@ namespace SelviZa.Common.BusinessLayer
                 {
                     // The discount is the current line total minus the pre-discount total, so it
                     // normally prints as a negative amount.
-                    string discountline = "Discount:  " + ((detail.LineTotal - totalPriceToDisplay).ToPriceString(roundToNearestDecimals: true)).PadLeft(12);
+                    string discountline = "Discount:  " + ((detail.LineTotal - totalPriceToDisplay).ToPriceString(true)).PadLeft(12);
                     printer.Print(lineFont, Printer.Justification.Left, discountline.PadLeft(printer.GetCharactersPerLine(Printer.Font.A)));
                 }
             }

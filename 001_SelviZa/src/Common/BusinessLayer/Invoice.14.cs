@@ -55,12 +55,12 @@ namespace SelviZa.Common.BusinessLayer
                 total = lines.Where(d => d.Type == LineItemType.Miscellaneous).Sum(d => d.LineTotal);
             else if (Is(type, TotalType.PrechargeDue))
                 total = lines.Where(d => d.Type == LineItemType.PrePay).Sum(d => d.LineTotal);
-            else if (Is(type, TotalType.ExtraCharge))
+            else if (Is(type, TotalType.ExtraCharge, TotalType.Pillage))
                 total = lines.Where(d => d.Product != null && d.Product.ShowAsExtraCharge).Sum(d => d.LineTotal);
             // Sales leave out the extra charges, which print on a line of their own.
             else if (Is(type, TotalType.Sales, TotalType.Sale, TotalType.AuthorityTotal, TotalType.InvoiceNetTotal))
                 total = lines.Where(d => d.Product == null || !d.Product.ShowAsExtraCharge).Sum(d => d.LineTotal);
-            else if (Is(type, TotalType.Subtotal, TotalType.Pillage))
+            else if (Is(type, TotalType.Total))
                 total = lines.Where(d => d.Type != LineItemType.Deposit).Sum(d => d.LineTotal);
             else if (Is(type, TotalType.Credit))
                 total = lines.Where(d => d.LineTotal < 0).Sum(d => d.LineTotal);

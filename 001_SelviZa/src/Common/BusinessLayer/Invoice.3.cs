@@ -216,7 +216,7 @@ namespace SelviZa.Common.BusinessLayer
                                 // A permanent price change keeps the driver's price. Otherwise the
                                 // price is looked up again through Pricing for this customer and
                                 // stop.
-                                detailDB.Price = defaultProduct.PermanentPriceChange ? defaultProduct.Price : Pricing.Price(Customer, invoiceData.CustomerStop, defaultProduct.Product);
+                                detailDB.Price = defaultProduct.PermanentPriceChange ? defaultProduct.Price : Pricing.Price(Customer, invoiceData.CustomerStop, defaultProduct.Product, null, 1M);
                                 detailDB.PriceChange = defaultProduct.PermanentPriceChange;
                                 detailDB.QuantityChange = defaultProduct.PermanentQuantityChange;
                                 detailDB.Quantity = defaultProduct.DefaultQuantity;

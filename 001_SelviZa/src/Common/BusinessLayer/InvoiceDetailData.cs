@@ -1273,7 +1273,7 @@ namespace SelviZa.Common.BusinessLayer
 		/// Lines go to ForwardSaleDetails for future-order headers and to Details otherwise.
 		/// Companion lines are added before this one.
 		/// </summary>
-		public TransactionInvoiceDetail Add(long productID, decimal quantity, decimal price, long? gratisReasonID, LineItemType lineItemType = LineItemType.RequiredCOGSItem, EquipmentService service = null, int insertIndex = -1, bool contractOverage = false)
+		public TransactionInvoiceDetail Add(long productID, decimal quantity, decimal price, long? gratisReasonID = null, LineItemType lineItemType = LineItemType.RequiredCOGSItem, EquipmentService service = null, int insertIndex = -1, bool contractOverage = false)
 		{
 			TransactionInvoiceDetail detail = new TransactionInvoiceDetail(lineItemType);
 			var collection = Invoice.Header.SaleType == TransactionType.FutureOrder ? ForwardSaleDetails : Details;

@@ -63,7 +63,7 @@ namespace SelviZa.Common.BusinessLayer
           {
             if (bgwWorker != null)
             {
-              bgwWorker.ReportProgress(0, new StatusData(String.Format(parentForm.GetString(Resource.String.ConnectingToServer), remoteEndPoint.Address)));
+              bgwWorker.ReportProgress(0, new StatusData(String.Format(parentForm.GetString(Resource.String.ConnectingToServer), remoteEndPoint.Address), true));
             }
             socketException = null;
             CommunicationsBackgroundWorker = bgwWorker;
@@ -82,7 +82,7 @@ namespace SelviZa.Common.BusinessLayer
               }
               if (bgwWorker != null && isConnectionSuccessful == false)
               {
-                bgwWorker.ReportProgress(0, new StatusData(String.Format(parentForm.GetString(Resource.String.ConnectingToServerWaitingIteration), timerMultiplier)));
+                bgwWorker.ReportProgress(0, new StatusData(String.Format(parentForm.GetString(Resource.String.ConnectingToServerWaitingIteration), timerMultiplier), true));
               }
             }
             if (isConnectionSuccessful == false)
@@ -93,7 +93,7 @@ namespace SelviZa.Common.BusinessLayer
                 Logger.Error(LoggingType.Communication, "Error connecting to server", socketException);
                 if (bgwWorker != null)
                 {
-                  bgwWorker.ReportProgress(0, new StatusData(String.Format(parentForm.GetString(Resource.String.ErrorConnectingToHandheldServer), socketException.Message)));
+                  bgwWorker.ReportProgress(0, new StatusData(String.Format(parentForm.GetString(Resource.String.ErrorConnectingToHandheldServer), socketException.Message), true));
                 }
                 // The rethrown exception is caught below and only logged, so callers see a null
                 // result rather than an exception.
@@ -104,7 +104,7 @@ namespace SelviZa.Common.BusinessLayer
                 Logger.Debug(LoggingType.Communication, "In Connect(), timeout connecting to server");
                 if (bgwWorker != null)
                 {
-                  bgwWorker.ReportProgress(0, new StatusData(parentForm.GetString(Resource.String.NotConnected)));
+                  bgwWorker.ReportProgress(0, new StatusData(parentForm.GetString(Resource.String.NotConnected), true));
                 }
               }
             }

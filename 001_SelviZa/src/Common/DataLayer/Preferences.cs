@@ -59,7 +59,7 @@ namespace SelviZa.Common.DataLayer
         /// Returns false when the file is missing or cannot be read; Current then keeps its earlier
         /// value.
         /// </summary>
-        public static bool Load(bool set)
+        public static bool Load(bool set = true)
         {
             bool restored = false;
             string fileName = Path.Combine(ConfigurationPath, FileName);

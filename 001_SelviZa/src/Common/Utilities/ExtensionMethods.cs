@@ -131,7 +131,7 @@ namespace SelviZa.Common.Utilities
 		/// Uses "N", so the result has group separators. The product's own decimal count wins only
 		/// when its override flag is set. An unknown productID falls back to the branch setting.
 		/// </summary>
-		public static string ToQuantityString(this decimal total, long? productID)
+		public static string ToQuantityString(this decimal total, long? productID = null)
         {
             int numberOfDecimals = 0;
 

@@ -10,11 +10,12 @@ namespace SelviZa.Common.BusinessLayer.Interface
     public interface ILogging
     {
         string GetTypeString(LoggingType type);
-        void Debug(LoggingType type, string message, bool sendToXamarinInsights = true);
+        // RMLive logs with the message alone; its type is then RMLive.
+        void Debug(LoggingType type = LoggingType.RMLive, string message = "", bool sendToXamarinInsights = true);
         void Debug(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
         void Error(LoggingType type, string message, bool sendToXamarinInsights = true);
         void Error(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
-        void Info(LoggingType type, string message, bool sendToXamarinInsights = true);
+        void Info(LoggingType type = LoggingType.RMLive, string message = "", bool sendToXamarinInsights = true);
         void Info(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
         void SystemState();
         void NetworkState();
