@@ -146,7 +146,7 @@ namespace SelviZa.Common.BusinessLayer
                         DataAccess
                         .TransactionDatabase
                         .Table<TransactionNote>()
-                        .Where(data => data.Type == (int)SpecialRequestType.ForwardSales && data.InvoiceNumber == Header.InvoiceNumber)
+                        .Where(data => (int)data.Type == (int)SpecialRequestType.ForwardSales && data.InvoiceNumber == Header.InvoiceNumber)
                         .ToList();
 
                         foreach (var note in notes) {

@@ -62,7 +62,7 @@ namespace SelviZa.Common.BusinessLayer
         private const string ArcPassword = "ARC_PASSWORD_PLACEHOLDER";
         private const int ConnectionTimeout = 15; //seconds
         private static int messageBufferSize = 262144;
-        private static string UpdateFolder = Path.Combine(Path.GetDirectoryName(DatabaseFile.DataDatabaseFilePath), "Update");
+        private static string UpdateFolder = Path.Combine(Path.GetDirectoryName(DataLayer.Utility.DataAccess.DataDatabaseFilePath), "Update");
         #endregion
 
         #region Connection Functionality
