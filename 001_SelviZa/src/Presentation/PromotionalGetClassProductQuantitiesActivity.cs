@@ -56,10 +56,7 @@ namespace SelviZa.Presentation
 
             TruckStatusHelper truckStatusHelper = new TruckStatusHelper();
 
-            List<TruckStatusData> truckStatus = truckStatusHelper.GetTruckStatusData(ignorePendingOutgoingGoods: false,
-                                                                                     ignorePendingIncomingGoods: false,
-                                                                                     ignorePendingReceipt: false,
-                                                                                     ignoreOffloading: false);
+            List<TruckStatusData> truckStatus = truckStatusHelper.GetTruckStatusData(false, false, false, false);
 
             //Get Items for promotion
             List<OutOfStockHelper.OutOfStockCombinedProduct> outOfStockCombinedProductList = OutOfStockHelper.GetCombinedProductList();

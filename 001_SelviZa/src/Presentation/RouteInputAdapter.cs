@@ -136,14 +136,14 @@ namespace SelviZa.Presentation
                     if (customer != null)
                     {
                         //CREDIT MESSAGE
-                        string status = customer.Status(debugMessage: true);
+                        string status = customer.Status();
                         // An empty status means no credit message, and the badge stays hidden.
                         if (status.Length > 0)
                         {
                             textViewCreditButton.Visibility = ViewStates.Visible;
                             textViewCreditButton.Text = status;
-                            textViewCreditButton.SetBackgroundColor(customer.CreditButtonBackgroundColor(debugMessage: true));
-                            textViewCreditButton.SetTextColor(customer.CreditButtonTextColor(debugMessage: true));
+                            textViewCreditButton.SetBackgroundColor(customer.CreditButtonBackgroundColor());
+                            textViewCreditButton.SetTextColor(customer.CreditButtonTextColor());
                         }
                         else
                         {

@@ -53,7 +53,7 @@ namespace SelviZa.Presentation
             }
             catch (Exception ex)
             {
-                log.Error(LoggingType.Printer, "Error printing " + GetType().Name, ex);
+                log.Error(LoggingType.Printer, "Error printing " + this.GetType().Name, ex);
             }
             finally
             {

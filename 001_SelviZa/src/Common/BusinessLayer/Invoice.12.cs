@@ -307,7 +307,7 @@ namespace SelviZa.Common.BusinessLayer
         {
             logging.Debug(LoggingType.PrintInvoice, "Print Invoice - PrintPar - START", true);
             // Return lines, shopping carts and a null detail print nothing.
-            if (!this.isShoppingCart && detail != null && (!detail.ReturnCode.HasValue && DataAccess.HandheldClassSettings.PrintPAROnInvoice))
+            if (!this.isShoppingCart && detail != null && (detail.ReturnCode == null && DataAccess.HandheldClassSettings.PrintPAROnInvoice))
             {
                 // The PAR is looked up on the current stop of the active quick-entry invoice, not
                 // in this invoice's data. The HasValue test keeps an item with no product from
