@@ -76,6 +76,7 @@ namespace SelviZa.Common.DataLayer.Data
     {
         [PrimaryKey, AutoIncrement]
         public long ID { get; set; }
+        public string Description { get; set; } = "";
     }
 
     public class ScheduleSubArea : IData
@@ -84,6 +85,7 @@ namespace SelviZa.Common.DataLayer.Data
         public long ID { get; set; }
         [Indexed]
         public long ScheduleAreaID { get; set; }
+        public string Description { get; set; } = "";
     }
 
     /// <summary>

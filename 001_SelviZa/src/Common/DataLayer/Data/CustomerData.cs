@@ -88,36 +88,6 @@ namespace SelviZa.Common.DataLayer.Data
     }
 
     /// <summary>
-    /// Up to five past deliveries of a product to a stop, newest first.
-    /// </summary>
-    public class LastFiveDeliveries : IData
-    {
-        [PrimaryKey, AutoIncrement]
-        public long ID { get; set; }
-        [Indexed]
-        public long CustomerStopID { get; set; }
-        public long ProductID { get; set; }
-        public DateTime? DeliveryDate1 { get; set; }
-        public decimal Quantity1 { get; set; }
-        public decimal Quantity2 { get; set; }
-        public decimal Quantity3 { get; set; }
-        public decimal Quantity4 { get; set; }
-        public decimal Quantity5 { get; set; }
-
-        /// <summary>
-        /// The average of the nonzero quantities, or 0 without history.
-        /// </summary>
-        internal static decimal GetAverage(long customerStopID, long productID)
-        {
-            LastFiveDeliveries row = DataAccess.Database.Find<LastFiveDeliveries>(d => d.CustomerStopID == customerStopID && d.ProductID == productID);
-            if (row == null)
-                return 0;
-            decimal[] quantities = new[] { row.Quantity1, row.Quantity2, row.Quantity3, row.Quantity4, row.Quantity5 }.Where(q => q != 0).ToArray();
-            return quantities.Length == 0 ? 0 : quantities.Average();
-        }
-    }
-
-    /// <summary>
     /// The customer's count of each kind of deposit item (bottles, pallets) held at a stop.
     /// </summary>
     public class CustomerDeposit : IData
@@ -226,24 +196,6 @@ namespace SelviZa.Common.DataLayer.Data
         public decimal ContractPrice { get; set; }
         public decimal ContractMaxPriceDiscount { get; set; }
         public bool ContractUseCustomerPrice { get; set; }
-    }
-
-    public class CustomerReleaseCode : IData
-    {
-        [PrimaryKey, AutoIncrement]
-        public long ID { get; set; }
-        [Indexed]
-        public long CustomerID { get; set; }
-        public CustomerReleaseCodeType Type { get; set; }
-        public string Code { get; set; } = "";
-
-        /// <summary>
-        /// The customer's release code of this type, or empty when there is none.
-        /// </summary>
-        internal static string Get(long customerID, CustomerReleaseCodeType type)
-        {
-            return DataAccess.Database.Find<CustomerReleaseCode>(d => d.CustomerID == customerID && d.Type == type)?.Code ?? "";
-        }
     }
 
     public class CustomerPhoto : IData

@@ -175,7 +175,7 @@ namespace SelviZa.Common.DataLayer.Data
                                         var overageIndex = (QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Details.IndexOf(this) + 1);
                                         PrePayOverageDetail = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Add(ProductID, overage, 
                                             Pricing.Price(QuickEntryInvoice.Instance.Customer, QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop, 
-                                            Product, null, overage, prePayOverage: true), type: LineItemType.PrePayOverage, insertPosition: overageIndex, deleteWhenZero: false);
+                                            Product, null, overage, prePayOverage: true), lineItemType: LineItemType.PrePayOverage, insertIndex: overageIndex - 1);
                                     }
                                     else
                                     {

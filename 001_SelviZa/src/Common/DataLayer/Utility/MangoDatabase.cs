@@ -317,6 +317,7 @@ namespace SelviZa.Common.DataLayer.Utility
                         CreateTable<TruckInventoryReload>();
                         CreateTable<CustomerStopLocationUpdate>();
                         CreateTable<EquipmentLoad>();
+                        CreateTable<CustomerReleaseCode>();
                         break;
                     case DatabaseType.Transaction:
                     case DatabaseType.RMLive:
