@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
+using static SelviZa.Common.DataLayer.Data.TransactionInvoiceHeader;
 using SelviZa.Presentation;
 
 namespace SelviZa.Adapter

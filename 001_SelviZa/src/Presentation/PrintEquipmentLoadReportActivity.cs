@@ -93,7 +93,7 @@ namespace SelviZa.Presentation
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             // Preferences are reloaded on the worker thread before printing.
-            Common.BusinessLayer.Preferences.Load(true);
+            Common.DataLayer.Preferences.Load(true);
             report.Print(this);
         }
         private void worker_ProgressChanged(object sender, ProgressChangedEventArgs e)

@@ -95,7 +95,7 @@ namespace SelviZa.Presentation
 		private void worker_DoWork(object sender, DoWorkEventArgs e)
 		{
             // Reloads preferences before printing on the worker thread.
-            SelviZa.Common.BusinessLayer.Preferences.Load(true);
+            SelviZa.Common.DataLayer.Preferences.Load(true);
 
 			report.Print(this);
 		}

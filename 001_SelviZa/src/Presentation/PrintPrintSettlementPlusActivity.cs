@@ -106,7 +106,7 @@ namespace SelviZa.Presentation
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             //load preferences in our thread because yes they're static but the UI thread might be updating them while we are printing
-            SelviZa.Common.BusinessLayer.Preferences.Load(true);
+            SelviZa.Common.DataLayer.Preferences.Load(true);
             // This runs on a worker thread, so the report must not touch views directly.
             report.Print(this);
         }

@@ -106,7 +106,7 @@ namespace SelviZa.Presentation
         void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             // When we have a printer control, we need to load our preferences.
-            Common.BusinessLayer.Preferences.Load(true);
+            Common.DataLayer.Preferences.Load(true);
 
             // Send the report to the printer control.
             this.report.Print(this);

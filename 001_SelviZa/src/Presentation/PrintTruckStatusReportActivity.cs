@@ -106,7 +106,7 @@ namespace SelviZa.Presentation
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
             // Settings are reloaded on the worker thread before printing reads them.
-            SelviZa.Common.BusinessLayer.Preferences.Load(true);
+            SelviZa.Common.DataLayer.Preferences.Load(true);
             report.Print(this);
         }
 

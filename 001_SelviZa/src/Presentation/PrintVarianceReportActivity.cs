@@ -91,7 +91,7 @@ namespace SelviZa.Presentation
         /// </summary>
         private void worker_DoWork(object sender, DoWorkEventArgs e)
         {
-            Common.BusinessLayer.Preferences.Load(true);
+            Common.DataLayer.Preferences.Load(true);
             report.Print(this);
         }
 

@@ -120,7 +120,7 @@ namespace SelviZa.Presentation
             // Only when out-of-stock sales are prohibited on a delivery are products with no stock
             // removed; the adapter holds this same list, so removal must happen before it is
             // built.
-            if (DataAccess.HandheldClassSettings.OutOfStockAction == OutOfStockValue.ProhibitSale && QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == Data.Enum.CallCycleInvoiceType.Delivery)
+            if (DataAccess.HandheldClassSettings.OutOfStockAction == OutOfStockValue.ProhibitSale && QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.Delivery)
             {
                 // Only an exact zero is removed; a negative stock figure left by the subtraction
                 // above stays in the list.
@@ -258,7 +258,7 @@ namespace SelviZa.Presentation
                 // Deliveries add a promotional line; other sale types go in as a forward sale line
                 // with the quantity and the promotion's code, or an empty code if the promotion is
                 // not found.
-                if (QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == Data.Enum.CallCycleInvoiceType.Delivery)
+                if (QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.Delivery)
                 {
                     // Every row is passed on, including those left at zero.
                     QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.AddPromotionalProduct(promotionalPriceDetail, value, 1);
@@ -283,7 +283,7 @@ namespace SelviZa.Presentation
 
             if (quantityAllowed - productList.Sum(sum => sum.Quantity) > 0) // Still got allocation to select
             {
-                if (DataAccess.HandheldClassSettings.OutOfStockAction == OutOfStockValue.ProhibitSale && QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == Data.Enum.CallCycleInvoiceType.Delivery)
+                if (DataAccess.HandheldClassSettings.OutOfStockAction == OutOfStockValue.ProhibitSale && QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.Delivery)
                 {
                     // On a prohibited-stock delivery the popup limit is the lower of this
                     // product's stock and what is still unallocated, e.g. stock 4 with 6 left
@@ -320,7 +320,7 @@ namespace SelviZa.Presentation
                 }
                 else
                 {
-                    if (DataAccess.HandheldClassSettings.OutOfStockAction == OutOfStockValue.ProhibitSale && QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == Data.Enum.CallCycleInvoiceType.Delivery)
+                    if (DataAccess.HandheldClassSettings.OutOfStockAction == OutOfStockValue.ProhibitSale && QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.Delivery)
                     {
                         // The limit is its current quantity, capped by stock on a prohibited-stock
                         // delivery, so the total can never rise above the allowance.

@@ -31,9 +31,9 @@ namespace SelviZa.Presentation
             List<EquipmentLoad> equipmentList;
 
             if (this.cleanEquipment)
-                equipmentList = DataAccess.Database.Table<EquipmentLoad>().Where(data => data.Status == EquipmentLoad.LoadStatus.Support).ToList();
+                equipmentList = DataAccess.Database.Table<EquipmentLoad>().Where(data => data.Status == Data.Enum.EquipmentLoadStatus.Support).ToList();
             else
-                equipmentList = DataAccess.Database.Table<EquipmentLoad>().Where(data => data.Status == EquipmentLoad.LoadStatus.Removal).ToList();
+                equipmentList = DataAccess.Database.Table<EquipmentLoad>().Where(data => data.Status == Data.Enum.EquipmentLoadStatus.Removal).ToList();
 
             FindViewById<ListView>(Resource.Id.listEquipment).Adapter = new TruckStatusEquipmentAdapter(this, equipmentList);
         }

@@ -194,7 +194,7 @@ namespace SelviZa.Presentation
             {
                 DataAccess.Database.Execute("ATTACH DATABASE '" + DataAccess.LoggingAppDatabasePath + "' AS ViewLogDB");
 
-                List<LogData> loggingRecords = DataAccess.Database.Table<LogData>().Where(find => find.Level.Equals(LogData.LoggingLevel.Error)).ToList();
+                List<LogData> loggingRecords = DataAccess.Database.Table<LogData>().Where(find => find.Level.Equals(LoggingLevel.Error)).ToList();
 
                 DataAccess.Database.Execute("DETACH DATABASE ViewLogDB");
             }

@@ -189,7 +189,7 @@ namespace SelviZa.Common.BusinessLayer
                         CreditCards.ForEach(card => {
                             card.RouteId = Header.RouteId;
                             card.InvoiceNumber = Header.InvoiceNumber;
-                            card.TransactionInvoiceHeaderGuid = Header.GUID;
+                            card.TransactionInvoiceHeaderGUID = Header.GUID;
                         });
                         DataAccess.TransactionDatabase.UpdateAll(CreditCards, database);
                     }

@@ -34,7 +34,7 @@ namespace SelviZa.Common.DataLayer.Data
 			{
 				if (product == null)
 				{
-					foreach (TransactionInvoiceDetail detail in TransactionType.Sales == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails)
+					foreach (TransactionInvoiceDetail detail in SaleType.Sale == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails)
 					{
 						SetDisountPriceListDiscountPrice(detail.Product);
 					}
@@ -82,7 +82,7 @@ namespace SelviZa.Common.DataLayer.Data
 			bool didSetPrice = false;
 			try
 			{
-				List<TransactionInvoiceDetail> invoiceDetails = TransactionType.Sales == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails;
+				List<TransactionInvoiceDetail> invoiceDetails = SaleType.Sale == QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType ? QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails : QuickEntryInvoice.Instance.CustomerInvoice.AllForwardSaleDetails;
 				
 				AdvancedPricing qualifiedList = GetQualifiedList(product);
 				List<TransactionInvoiceDetail> acceptedDetails = GetQualifiedDetails(qualifiedList, invoiceDetails, product);

@@ -159,5 +159,15 @@ namespace SelviZa.Common.DataLayer.Data {
             UsedAlternateHeading = DataLayer.Utility.DataAccess.HandheldClassSettings.DefaultToAlternateInvoiceLabel;
             PrintAsInvoice = false;
         }
+
+        /// <summary>
+        /// The names the day-end report gives an ordinary sale; whether it was charged shows in
+        /// the balance left after its payments.
+        /// </summary>
+        public static class SaleTypes
+        {
+            public const TransactionType Cash = TransactionType.Sales;
+            public const TransactionType Charge = TransactionType.Sales;
+        }
     }
 }
