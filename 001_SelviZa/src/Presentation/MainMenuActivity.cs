@@ -287,7 +287,7 @@ namespace SelviZa.Presentation
                             int minutesDueIn;
                             DeliveryOrder order = DataAccess.Database.Find<DeliveryOrder>(stop.DeliveryOrderID.Value);
 
-                            if (order.ScheduleType >= ScheduleType.Time)
+                            if (order.ScheduleType >= Data.Data.DeliveryOrderScheduleType.DeliverATime)
                             {
                                 if (order.PromiseTime.HasValue)
                                 {
