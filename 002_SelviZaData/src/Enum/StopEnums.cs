@@ -20,7 +20,8 @@ namespace SelviZa.Data.Enum
         Hexagon = 8,
         Octogon = 9,
         Star = 10,
-        Diamond = 11
+        Diamond = 11,
+        NA = None,
     }
 
     /// <summary>

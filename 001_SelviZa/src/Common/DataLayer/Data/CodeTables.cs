@@ -6,7 +6,7 @@ namespace SelviZa.Common.DataLayer.Data
 {
     /// <summary>
     /// Reason codes for returned or damaged goods; DamagedGoods codes keep the goods off the truck
-    /// counts.
+    /// counts, ReturnedGoods codes are those offered for a return.
     /// </summary>
     public class InventoryCode : IData
     {
@@ -16,6 +16,7 @@ namespace SelviZa.Common.DataLayer.Data
         public string Code { get; set; } = "";
         public string Reason { get; set; } = "";
         public bool DamagedGoods { get; set; }
+        public bool ReturnedGoods { get; set; }
     }
 
     public class DeliveryOrderReductionCode : IData
