@@ -1,3 +1,4 @@
+using SelviZa.Common.BusinessLayer;
 using SelviZa.Common.DataLayer.Utility;
 using System.Collections.Generic;
 using System.Linq;
@@ -18,12 +19,12 @@ namespace SelviZa.Common.DataLayer.Data
 
 		/// <summary>
 		/// By-line discount lists: the price before the lists less the tier's discount for the
-		/// line's quantity (a percentage or an amount, by the list's type). False when no by-line
-		/// list of the stop covers the product or it has no tier.
+		/// line's quantity (a percentage or an amount, by the list's type). False without an open
+		/// invoice, or when no by-line list of its stop covers the product or the list has no tier.
 		/// </summary>
 		internal static bool GetQualifiedPrice(Product product, decimal quantity, decimal originalPrice, ref decimal price)
 		{
-			AdvancedPricing list = GetQualifiedList(product);
+			AdvancedPricing list = QuickEntryInvoice.Instance.CustomerInvoice == null ? null : GetQualifiedList(product);
 			AdvancedPricingQuantityDiscount tier = list != null && list.DiscountByLineItem ? GetQuantityDiscount(list, quantity) : null;
 			if (tier == null)
 				return false;
