@@ -145,7 +145,7 @@ namespace SelviZa.Common.BusinessLayer
                         DataAccess
                         .TransactionDatabase
                         .Table<TransactionNote>()
-                        .Where(data => data.Type == (int)SpecialRequestType.ForwardSales && data.InvoiceNumber == Header.InvoiceNumber)
+                        .Where(data => (int)data.Type == (int)SpecialRequestType.ForwardSales && data.InvoiceNumber == Header.InvoiceNumber)
                         .ToList();
 
                         foreach (var note in notes) {
@@ -188,7 +188,7 @@ namespace SelviZa.Common.BusinessLayer
                         CreditCards.ForEach(card => {
                             card.RouteId = Header.RouteId;
                             card.InvoiceNumber = Header.InvoiceNumber;
-                            card.TransactionInvoiceHeaderGuid = Header.GUID;
+                            card.TransactionInvoiceHeaderGUID = Header.GUID;
                         });
                         DataAccess.TransactionDatabase.UpdateAll(CreditCards, database);
                     }
@@ -215,7 +215,7 @@ namespace SelviZa.Common.BusinessLayer
                                 // A permanent price change keeps the driver's price. Otherwise the
                                 // price is looked up again through Pricing for this customer and
                                 // stop.
-                                detailDB.Price = defaultProduct.PermanentPriceChange ? defaultProduct.Price : Pricing.Price(Customer, invoiceData.CustomerStop, defaultProduct.Product);
+                                detailDB.Price = defaultProduct.PermanentPriceChange ? defaultProduct.Price : Pricing.Price(Customer, invoiceData.CustomerStop, defaultProduct.Product, null, 1M);
                                 detailDB.PriceChange = defaultProduct.PermanentPriceChange;
                                 detailDB.QuantityChange = defaultProduct.PermanentQuantityChange;
                                 detailDB.Quantity = defaultProduct.DefaultQuantity;

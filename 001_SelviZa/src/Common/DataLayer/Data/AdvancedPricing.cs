@@ -1,13 +1,9 @@
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Common.BusinessLayer;
-using SelviZa.Common.BusinessLayer.Factories.Base;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.DataLayer.Utility.DataService;
 using SelviZa.Common.Utilities;
-using SelviZa.Common.Utilities.Databinding;
 using SelviZa.Data.Enum;
-using SelviZa.UI.Interface;
 using SQLite;
 using System;
 using System.Collections.Generic;

@@ -4,9 +4,6 @@ using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
 using SelviZa.Data;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility.Base;
 using System;
 
 namespace SelviZa.Common.DataLayer.Data
@@ -16,6 +13,8 @@ namespace SelviZa.Common.DataLayer.Data
         Sales = 0,
         FutureOrder = 1,
         Prompt = 2,
+        Standard = Sales,
+        Delivery = Sales,
     }
 
     public enum MessageSentBy

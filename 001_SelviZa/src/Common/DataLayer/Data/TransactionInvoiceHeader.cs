@@ -3,9 +3,7 @@ using System;
 using System.Linq;
 using SelviZa.BusinessLayer.Interface;
 using Newtonsoft.Json;
-using SelviZa.Common.DataLayer.Data.Utility;
 using SelviZa.Data.Enum;
-using MangoMobile.Print.Data.Print;
 
 namespace SelviZa.Common.DataLayer.Data {
     public class TransactionInvoiceHeader : Transaction, IData {
@@ -160,6 +158,16 @@ namespace SelviZa.Common.DataLayer.Data {
         public TransactionInvoiceHeader() {
             UsedAlternateHeading = DataLayer.Utility.DataAccess.HandheldClassSettings.DefaultToAlternateInvoiceLabel;
             PrintAsInvoice = false;
+        }
+
+        /// <summary>
+        /// The names the day-end report gives an ordinary sale; whether it was charged shows in
+        /// the balance left after its payments.
+        /// </summary>
+        public static class SaleTypes
+        {
+            public const TransactionType Cash = TransactionType.Sales;
+            public const TransactionType Charge = TransactionType.Sales;
         }
     }
 }
