@@ -4,7 +4,6 @@ global using MangoMobileActivityAttribute = SelviZa.SelviZaActivityAttribute;
 using System;
 using System.Linq;
 using Android.App;
-using Android.Content;
 using Android.OS;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
@@ -40,11 +39,6 @@ namespace SelviZa
             var attribute = (SelviZaActivityAttribute)Attribute.GetCustomAttribute(GetType(), typeof(SelviZaActivityAttribute));
             if (attribute != null && attribute.TitleResourceId != 0)
                 Title = GetString(attribute.TitleResourceId);
-        }
-
-        public void StartActivityForResult(Type activityType, int requestCode)
-        {
-            StartActivityForResult(new Intent(this, activityType), requestCode);
         }
 
         /// <summary>
