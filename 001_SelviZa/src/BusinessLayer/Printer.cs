@@ -14,6 +14,7 @@ using SelviZa.BralaDex.BusinessLayer;
 using Android.App;
 using Android.Content;
 using SelviZa.Common.BusinessLayer;
+using SelviZa.Common.DataLayer;
 using SelviZa.Common.BusinessLayer.Interface;
 using Android.OS;
 using SelviZa.Utilities;

@@ -19,6 +19,7 @@ using ZXing.Net.Mobile.Android;
 using SelviZa.Utilities;
 using SelviZa.Common;
 using SelviZa.Common.BusinessLayer;
+using SelviZa.Common.DataLayer;
 using SelviZa.Common.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
