@@ -1,4 +1,6 @@
 // Stand-in for Xamarin.Android's Android.Runtime (no Android here): see stubs/Mono.Android.
+using System;
+
 namespace Android.Runtime
 {
     public enum JniHandleOwnership
@@ -9,8 +11,15 @@ namespace Android.Runtime
         DoNotRegister = 16,
     }
 
-    public interface IJavaObject : System.IDisposable
+    public interface IJavaObject : IDisposable
     {
-        System.IntPtr Handle { get; }
+        IntPtr Handle { get; }
+    }
+
+    public static class Extensions
+    {
+        /// <summary>The object as a wrapper of type T, for the same Java object.</summary>
+        public static TResult JavaCast<TResult>(this IJavaObject instance) where TResult : class, IJavaObject
+            => instance == null ? null : instance as TResult ?? (TResult)(object)Java.Lang.Object.GetObject(instance.Handle, JniHandleOwnership.DoNotTransfer, typeof(TResult));
     }
 }
