@@ -85,9 +85,11 @@ namespace Java.Interop
 
             public bool GetBooleanValue(string field, IJavaPeerable self) => As<bool>(Get(field, self));
             public int GetInt32Value(string field, IJavaPeerable self) => As<int>(Get(field, self));
+            public sbyte GetSByteValue(string field, IJavaPeerable self) => As<sbyte>(Get(field, self));
             public JniObjectReference GetObjectValue(string field, IJavaPeerable self) => new JniObjectReference(JavaSide.Ref(Get(field, self)));
             public void SetValue(string field, IJavaPeerable self, bool value) => Set(field, self, value);
             public void SetValue(string field, IJavaPeerable self, int value) => Set(field, self, value);
+            public void SetValue(string field, IJavaPeerable self, sbyte value) => Set(field, self, value);
             public void SetValue(string field, IJavaPeerable self, JniObjectReference value) => Set(field, self, JavaSide.Deref(value.Handle));
         }
 

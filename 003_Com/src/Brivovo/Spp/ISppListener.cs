@@ -64,7 +64,7 @@ namespace Com.Brivovo.Spp {
 				global::Android.Runtime.JNIEnv.StartCreateInstance ("mono/com/brivovo/spp/SppListenerImplementor", "()V"),
 				JniHandleOwnership.TransferLocalRef)
 		{
-			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Java.Lang.IJavaObject) this).Handle, "()V");
+			global::Android.Runtime.JNIEnv.FinishCreateInstance (((global::Android.Runtime.IJavaObject) this).Handle, "()V");
 			this.sender = sender;
 		}
 
