@@ -8,7 +8,6 @@ using SelviZa.Presentation;
 using SelviZa.Utilities;
 using MangoStaticData.StaticContent.Enum;
 using System.ComponentModel;
-using Java.Util.Logging;
 using DORTADOR.CommonUtilities.DataAccess;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Options;

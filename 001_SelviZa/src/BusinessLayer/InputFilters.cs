@@ -6,7 +6,6 @@ using Android.Text;
 using Android.Views;
 using Android.Widget;
 using Java.Lang;
-using Java.Lang.Reflect;
 using Java.Util;
 using System;
 using System.Text.RegularExpressions;

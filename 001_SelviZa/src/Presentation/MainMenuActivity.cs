@@ -16,7 +16,6 @@ using Android.Locations;
 using Android.Graphics;
 using System.Linq;
 using SelviZa.Presentation.UI;
-using Java.Lang.Reflect;
 using SelviZa.Common.Utilities;
 using System.Reflection;
 using System.IO;

@@ -1,6 +1,5 @@
 using Android.Content;
 using DORTADOR.CommonUtilities.DataAccess;
-using Javax;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Presentation;
 
