@@ -16,7 +16,7 @@ using Java.Interop;
 
 namespace Android.Host
 {
-    [AttributeUsage(AttributeTargets.Class)]
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
     public sealed class JavaClassAttribute : Attribute
     {
         public JavaClassAttribute(string name, params string[] interfaces) { Name = name; Interfaces = interfaces; }
@@ -36,8 +36,17 @@ namespace Android.Host
     public class JavaObject
     {
         public IntPtr Handle { get; internal set; }
+        /// <summary>The Java class it was made as (one implementation may serve several).</summary>
+        public string ClassName { get; internal set; }
         /// <summary>Its managed peer, once binding code has wrapped it.</summary>
         public Java.Lang.Object Peer => JavaSide.PeerOf(Handle);
+
+        /// <summary>Answers a member no [Java] member names; false when it has none.</summary>
+        protected internal virtual bool Answer(string member, object[] args, out object result)
+        {
+            result = null;
+            return false;
+        }
     }
 
     public static class JavaSide
@@ -62,7 +71,7 @@ namespace Android.Host
         public static void Register(Assembly assembly)
         {
             foreach (var t in assembly.GetTypes())
-                if (t.GetCustomAttribute<JavaClassAttribute>(false) is JavaClassAttribute a)
+                foreach (var a in t.GetCustomAttributes<JavaClassAttribute>(false))
                     lock (gate) classes[a.Name] = t;
         }
 
@@ -166,7 +175,7 @@ namespace Android.Host
                 case null: return null;
                 case string _: return "java/lang/String";
                 case ClassObject c: return c.Name;
-                case JavaObject o: return o.GetType().GetCustomAttributes<JavaClassAttribute>(true).First().Name;
+                case JavaObject o: return o.ClassName ?? o.GetType().GetCustomAttributes<JavaClassAttribute>(true).First().Name;
                 case Java.Lang.Object p: return PeerNames(p.GetType()).FirstOrDefault() ?? p.GetType().FullName.Replace('.', '/');
                 case var v: return v.GetType().FullName.Replace('.', '/');
             }
@@ -187,10 +196,8 @@ namespace Android.Host
             {
                 case string _: return className == "java/lang/String" || className == "java/lang/CharSequence";
                 case JavaObject o:
-                    for (var t = o.GetType(); t != null; t = t.BaseType)
-                        if (t.GetCustomAttribute<JavaClassAttribute>(false) is JavaClassAttribute a && (a.Name == className || a.Interfaces.Contains(className)))
-                            return true;
-                    return false;
+                    if (o.ClassName == className) return true;
+                    return o.GetType().GetCustomAttributes<JavaClassAttribute>(true).Any(a => a.Name == className || a.Interfaces.Contains(className));
                 case Java.Lang.Object p:
                     return PeerNames(p.GetType()).Concat(p.GetType().GetInterfaces().Select(i => i.GetCustomAttribute<RegisterAttribute>()?.Name)).Contains(className);
                 default: return false;
@@ -218,9 +225,9 @@ namespace Android.Host
 
         internal static IEnumerable<string> JavaClassesOf(IntPtr handle)
         {
-            if (Deref(handle) is JavaObject o)
-                for (var t = o.GetType(); t != null; t = t.BaseType)
-                    if (t.GetCustomAttribute<JavaClassAttribute>(false) is JavaClassAttribute a) yield return a.Name;
+            if (!(Deref(handle) is JavaObject o)) yield break;
+            if (o.ClassName != null) yield return o.ClassName;
+            foreach (var a in o.GetType().GetCustomAttributes<JavaClassAttribute>(true)) yield return a.Name;
         }
 
         // ---- objects and calls
@@ -230,17 +237,25 @@ namespace Android.Host
         internal static IntPtr New(string className, bool generated = false)
         {
             var impl = Implementation(className);
-            if (impl != null) return Add(Activator.CreateInstance(impl, true), null);
+            if (impl != null) return Add(Create(impl, className), null);
             if (generated) return Add(null, null);
             throw Unsupported(className, "<init>");
+        }
+
+        /// <summary>A new object of a Java class, made on the Java side (by a stand-in).</summary>
+        public static JavaObject Create(string className) => Create(Implementation(className) ?? throw Unsupported(className, "<init>"), className);
+
+        static JavaObject Create(Type impl, string className)
+        {
+            var o = (JavaObject)Activator.CreateInstance(impl, true);
+            o.ClassName = className;
+            return o;
         }
 
         internal static void Init(IntPtr handle, string signature, object[] args)
         {
             if (!(Deref(handle) is JavaObject o)) return;
-            var m = Find(o.GetType(), "<init>." + signature, false);
-            if (m != null) Invoke(m, o, args);
-            else if (signature != "()V") throw Unsupported(ClassNameOf(handle), "<init>." + signature);
+            if (signature != "()V" || Find(o.GetType(), "<init>.()V", false) != null) CallImplementation(handle, "<init>." + signature, args);
         }
 
         /// <summary>A call to the Java class's own implementation (what binding code makes).</summary>
@@ -253,10 +268,16 @@ namespace Android.Host
                 if (sm == null) throw Unsupported(className, member);
                 return Invoke(sm, null, args);
             }
+            return CallImplementation(self, member, args);
+        }
+
+        static object CallImplementation(IntPtr self, string member, object[] args)
+        {
             var o = Deref(self) as JavaObject;
             var m = o == null ? null : Find(o.GetType(), member, false);
-            if (m == null) throw Unsupported(ClassNameOf(self), member);
-            return Invoke(m, o, args);
+            if (m != null) return Invoke(m, o, args);
+            if (o != null && o.Answer(member, args, out var result)) return result;
+            throw Unsupported(ClassNameOf(self), member);
         }
 
         internal static object CallVirtual(IntPtr self, string member, object[] args)
@@ -264,11 +285,7 @@ namespace Android.Host
             int dot = member.IndexOf('.');
             var peer = PeerOf(self);
             var d = peer == null ? null : Connector(peer.GetType(), member.Substring(0, dot), member.Substring(dot + 1));
-            if (d != null) return CallManaged(d, self, member.Substring(dot + 1), args);
-            var o = Deref(self) as JavaObject;
-            var m = o == null ? null : Find(o.GetType(), member, false);
-            if (m == null) throw Unsupported(ClassNameOf(self), member);
-            return Invoke(m, o, args);
+            return d != null ? CallManaged(d, self, member.Substring(dot + 1), args) : CallImplementation(self, member, args);
         }
 
         internal static Java.Lang.UnsupportedOperationException Unsupported(string className, string member)

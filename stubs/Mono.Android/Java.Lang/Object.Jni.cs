@@ -71,5 +71,18 @@ namespace Java.Lang
         public T[] ToArray<T>() => (T[])JNIEnv.GetArray(Handle, JniHandleOwnership.DoNotTransfer, typeof(T));
 
         public static implicit operator Object(string value) => value == null ? null : new String(value);
+
+        object held;
+
+        /// <summary>The .NET object this one holds (see ToJavaObject), or this object itself.</summary>
+        public T ToNetObject<T>() => (T)(held ?? this);
+
+        internal static Object Hold(object value) => new Object { held = value };
+    }
+
+    public static class JavaObjectExtensions
+    {
+        /// <summary>A Java object holding a .NET one, so it can go where Java objects go (adapters, filters).</summary>
+        public static Object ToJavaObject<T>(this T value) => value == null ? null : value as Object ?? Object.Hold(value);
     }
 }
