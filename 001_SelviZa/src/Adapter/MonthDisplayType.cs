@@ -7,7 +7,6 @@ using SelviZa.Data.Interface;
 using SelviZa.Presentation;
 using SelviZa.Utilities;
 using System.ComponentModel;
-using Java.Util.Logging;
 using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.Options;
 
