@@ -1,0 +1,28 @@
+// Stand-in for Android's BluetoothAdapter (no Android here): the phone's Bluetooth, as the host sets it
+// in Android.Host.Hardware.
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+using Android.Host;
+
+namespace Android.Bluetooth
+{
+    public sealed partial class BluetoothAdapter : Java.Lang.Object
+    {
+        static readonly BluetoothAdapter defaultAdapter = new BluetoothAdapter();
+
+        BluetoothAdapter() { }
+
+        public static BluetoothAdapter DefaultAdapter { get { return defaultAdapter; } }
+
+        public bool IsEnabled { get { return Hardware.BluetoothEnabled; } }
+
+        public ICollection<BluetoothDevice> BondedDevices { get { return Hardware.PairedDevices(); } }
+
+        public BluetoothDevice GetRemoteDevice(string address)
+        {
+            if (address == null || !Regex.IsMatch(address, "^([0-9A-F]{2}:){5}[0-9A-F]{2}$"))
+                throw new Java.Lang.IllegalArgumentException(address + " is not a valid Bluetooth address");
+            return Hardware.PairedDevices().Find(d => d.Address == address) ?? new BluetoothDevice(address, null, null);
+        }
+    }
+}
