@@ -6,7 +6,6 @@ using Android.Util;
 using Android.OS;
 using Android.Content;
 using Android.Content.PM;
-using Android.Hardware;
 
 using System;
 

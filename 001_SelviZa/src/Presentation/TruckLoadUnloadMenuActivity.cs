@@ -5,7 +5,6 @@ using Android.OS;
 using Android.Widget;
 using Android.Views;
 using Android.Database;
-using Android.Database.Sqlite;
 using Android.Content;
 using Android.Content.PM;
 using Java.Lang;

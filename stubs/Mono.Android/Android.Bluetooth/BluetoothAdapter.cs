@@ -1,5 +1,4 @@
-// Stand-in for Android's BluetoothAdapter (no Android here): the phone's Bluetooth, as the host sets it
-// in Android.Host.Hardware.
+// Stand-in for Android's BluetoothAdapter (no Android here): the host's Bluetooth (Android.Host.Hardware).
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
 using Android.Host;

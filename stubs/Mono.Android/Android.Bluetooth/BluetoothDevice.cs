@@ -1,5 +1,4 @@
-// Stand-in for Android's BluetoothDevice (no Android here): a remote device, paired or not; a paired
-// one has the host's stand-in behind it (Android.Host.IBluetoothPeer).
+// Stand-in for Android's BluetoothDevice (no Android here): a paired one has a device stand-in behind it.
 using Android.Host;
 using Java.Util;
 

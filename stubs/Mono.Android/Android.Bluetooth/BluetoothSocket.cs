@@ -1,5 +1,4 @@
-// Stand-in for Android's BluetoothSocket (no Android here): an RFCOMM link to the paired device's
-// stand-in; its streams are System.IO.Stream, as Xamarin gives them.
+// Stand-in for Android's BluetoothSocket (no Android here): an RFCOMM link to the device stand-in.
 using System;
 using System.IO;
 using Android.Host;

@@ -1,5 +1,4 @@
-// Stand-in for Android's Cursor and MatrixCursor (no Android here): rows a content provider answers
-// with, for whoever queried it (the host reads them).
+// Stand-in for Android's Cursor and MatrixCursor (no Android here): a content provider's rows.
 using System.Collections.Generic;
 using Android.Runtime;
 

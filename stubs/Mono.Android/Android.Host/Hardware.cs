@@ -1,7 +1,6 @@
-// Stand-in for the device's radios and sensors as the host sees them (no Android here): Bluetooth
-// pairing, the GPS position, a contactless card held to the phone, the camera's picture, the phone's
-// ids. Device stand-ins plug in here; the Android classes (Android.Bluetooth, .Locations, .Nfc,
-// .Telephony) read from it.
+// Stand-in for the phone's radios and sensors as the host sets them (no Android here).
+// Bluetooth pairing, the GPS position, a contactless card, the camera's picture, the phone's ids:
+// device stand-ins plug in here; Android.Bluetooth, .Locations, .Nfc and .Telephony read from it.
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,5 +1,4 @@
-// Stand-in for Android's GnssStatus, GpsStatus and GpsSatellite (no Android here): the satellites the
-// GPS stand-in sees (Android.Host.Hardware.Satellites), all used in the fix while it has a position.
+// Stand-in for Android's GnssStatus, GpsStatus and GpsSatellite (no Android here).
 using System.Collections.Generic;
 using Java.Lang;
 using Java.Util;

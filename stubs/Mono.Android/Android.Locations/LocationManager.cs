@@ -1,6 +1,6 @@
-// Stand-in for Android's LocationManager, LocationProvider and Criteria (no Android here): one
-// provider, "gps", always enabled, reporting the position the host gives (Android.Host.Hardware):
-// a fix on each new position and then, while it stays there, one a second, each with its own time;
+// Stand-in for Android's LocationManager, LocationProvider and Criteria (no Android here).
+// One provider, "gps", always enabled, reporting the position the host gives (Android.Host.Hardware):
+// a fix on each new position and then one a second while it stays there, each with its own time;
 // listeners get them on the UI thread, at most once per their minimum time.
 using System;
 using System.Collections.Generic;

@@ -1,5 +1,4 @@
-// Stand-in for Android's IsoDep (no Android here): APDUs to the card the host presented, answered by
-// the host's responder.
+// Stand-in for Android's IsoDep (no Android here): APDUs go to the host's card responder.
 namespace Android.Nfc.Tech
 {
     public sealed partial class IsoDep : Java.Lang.Object

@@ -1,5 +1,4 @@
-// Stand-in for Android's NfcAdapter and Tag (no Android here): the phone's NFC reader; a card the host
-// holds to it (Android.Host.Hardware.PresentTag) goes to the activity's reader callback.
+// Stand-in for Android's NfcAdapter and Tag (no Android here): cards come from Android.Host.Hardware.
 using System;
 using Android.App;
 using Android.Content;

@@ -1,5 +1,4 @@
-// Stand-in for Android's TelephonyManager (no Android here): the phone's ids as the host gives them
-// (Android.Host.Hardware.DeviceId).
+// Stand-in for Android's TelephonyManager (no Android here): ids from Android.Host.Hardware.
 using Android.Host;
 
 namespace Android.Telephony

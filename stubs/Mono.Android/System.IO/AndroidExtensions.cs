@@ -1,5 +1,4 @@
-// Stand-in for Xamarin.Android's System.IO.AndroidExtensions (no Android here): whether a Bluetooth
-// input stream has bytes to read without blocking.
+// Stand-in for Xamarin.Android's System.IO.AndroidExtensions (no Android here).
 using Android.Host;
 
 namespace System.IO

@@ -1,5 +1,4 @@
 using Android.Content;
-using Android.Hardware;
 using Android.Locations;
 using Android.OS;
 using Android.Provider;
