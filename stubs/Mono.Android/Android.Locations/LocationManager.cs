@@ -1,7 +1,7 @@
 // Stand-in for Android's LocationManager, LocationProvider and Criteria (no Android here).
 // One provider, "gps", always enabled, reporting the position the host gives (Android.Host.Hardware):
-// a fix on each new position and then one a second while it stays there, each with its own time;
-// listeners get them on the UI thread, at most once per their minimum time.
+// a fix on each new position, on each request and then one a second while it stays there, each with
+// its own time; listeners get them on the UI thread, at most once per their minimum time.
 using System;
 using System.Collections.Generic;
 using System.Threading;
@@ -44,6 +44,7 @@ namespace Android.Locations
                 requests.RemoveAll(r => r.Listener == listener);
                 requests.Add(new Request { Listener = listener, MinTime = minTime });
             }
+            Fix(false);
         }
 
         public void RemoveUpdates(ILocationListener listener)
