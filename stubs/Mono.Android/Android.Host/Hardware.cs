@@ -37,9 +37,9 @@ namespace Android.Host
             return app;
         }
 
-        /// <summary>Reads what the app writes (Read gives 0 once the app has closed) and writes the
-        /// device's replies.</summary>
-        protected abstract void Serve(Stream link);
+        /// <summary>Reads what the app writes (Read gives 0 once the app has closed; Available says
+        /// what is waiting) and writes the device's replies.</summary>
+        protected abstract void Serve(Link link);
     }
 
     /// <summary>One end of an in-process duplex byte link. Read blocks until bytes come or the
