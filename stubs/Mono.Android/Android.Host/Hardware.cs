@@ -67,6 +67,9 @@ namespace Android.Host
         /// <summary>Bytes that a Read would give now.</summary>
         public int Available { get { if (inbox == null) return 0; lock (inbox) return inbox.Bytes.Count; } }
 
+        /// <summary>True once either end has closed the link.</summary>
+        public bool Closed { get { Pipe pipe = inbox ?? outbox; lock (pipe) return pipe.Closed; } }
+
         public override int Read(byte[] buffer, int offset, int count)
         {
             if (inbox == null) throw new NotSupportedException();
