@@ -172,7 +172,7 @@ namespace Android.Host
                     }
                     if (pulse != null)
                     {
-                        while (link.Available > 0) link.Read(buffer, 0, buffer.Length);
+                        while (link.Available > 0 && link.Read(buffer, 0, buffer.Length) > 0) { }
                         link.Write(pulse, 0, pulse.Length);
                         int n;
                         while ((n = link.Read(buffer, 0, buffer.Length)) > 0 && Array.IndexOf(buffer, (byte)0, 0, n) < 0) { }
