@@ -1,0 +1,92 @@
+// Stands in for Android's Android.Content.PM.PackageManager (no Android here): the app's own package as its Properties/AndroidManifest.xml declares it.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
+using Android.Host;
+using Android.OS;
+
+namespace Android.Content.PM
+{
+    public class PackageManager : Java.Lang.Object
+    {
+        internal static readonly PackageManager Instance = new PackageManager();
+        static ManifestInfo manifest;
+        readonly PackageInstaller installer = new PackageInstaller();
+
+        internal static ManifestInfo Manifest { get { return manifest ?? (manifest = new ManifestInfo(Path.Combine(Device.AppFolder, "Properties", "AndroidManifest.xml"))); } }
+
+        public PackageInstaller PackageInstaller { get { return installer; } }
+
+        public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
+        {
+            Own(packageName);
+            return new PackageInfo { PackageName = Manifest.Package, VersionName = Manifest.VersionName, VersionCode = Manifest.VersionCode, RequestedPermissions = Manifest.Permissions.ToList() };
+        }
+
+        public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
+        {
+            Own(packageName);
+            var meta = new Bundle();
+            foreach (var kv in Manifest.MetaData) meta.Values[kv.Key] = kv.Value;
+            return new ApplicationInfo { PackageName = Manifest.Package, MetaData = (flags & PackageInfoFlags.MetaData) != 0 ? meta : null };
+        }
+
+        public Intent GetLaunchIntentForPackage(string packageName)
+        {
+            if (packageName != Manifest.Package) return null;
+            var intent = new Intent(Android.App.Application.Context, Device.FindLauncher(Device.App)).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
+            return intent.SetFlags(ActivityFlags.NewTask);
+        }
+
+        // Only the app itself is installed on this device.
+        static void Own(string packageName)
+        {
+            if (packageName != Manifest.Package) throw new NameNotFoundException(packageName);
+        }
+
+        public class NameNotFoundException : Android.Util.AndroidException
+        {
+            public NameNotFoundException(string name) : base(name) { }
+        }
+
+        internal sealed class ManifestInfo
+        {
+            static readonly XNamespace A = "http://schemas.android.com/apk/res/android";
+            public readonly string Package, VersionName, Label;
+            public readonly int VersionCode;
+            public readonly string[] Permissions;
+            public readonly Dictionary<string, string> MetaData;
+
+            public ManifestInfo(string file)
+            {
+                XElement root = XDocument.Load(file).Root;
+                XElement application = root.Element("application");
+                Package = (string)root.Attribute("package");
+                VersionName = (string)root.Attribute(A + "versionName");
+                VersionCode = (int?)root.Attribute(A + "versionCode") ?? 0;
+                Label = (string)application?.Attribute(A + "label");
+                Permissions = root.Elements("uses-permission").Select(e => (string)e.Attribute(A + "name")).ToArray();
+                MetaData = (application?.Elements("meta-data") ?? Enumerable.Empty<XElement>())
+                    .ToDictionary(e => (string)e.Attribute(A + "name"), e => (string)e.Attribute(A + "value"));
+            }
+        }
+    }
+
+    public class PackageItemInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+        public Bundle MetaData { get; set; }
+    }
+
+    public class ApplicationInfo : PackageItemInfo { }
+
+    public class PackageInfo : Java.Lang.Object
+    {
+        public string PackageName { get; set; }
+        public string VersionName { get; set; }
+        public int VersionCode { get; set; }
+        public IList<string> RequestedPermissions { get; set; }
+    }
+}

@@ -1,0 +1,364 @@
+// Stands in for the Android device and system (no Android here): the UI thread and its looper, the activity back stack, services, and what the user sees (dialogs, toasts, notifications, intents for other apps).
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.ExceptionServices;
+using System.Threading;
+using Android.App;
+using Android.Content;
+using Android.OS;
+
+namespace Android.Host
+{
+    public static class Device
+    {
+        static string dataFolder;
+        static Assembly app;
+        static Thread ui;
+        static readonly object sync = new object();
+        static int outstanding;
+        static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
+        internal static readonly List<Activity> Stack = new List<Activity>();
+
+        public static readonly List<Dialog> Dialogs = new List<Dialog>();
+        public static readonly List<string> Toasts = new List<string>();
+        public static readonly List<Notification> Notifications = new List<Notification>();
+        public static readonly List<Intent> OutsideIntents = new List<Intent>();
+        public static readonly List<string> Installs = new List<string>();
+        public static readonly List<Exception> Crashes = new List<Exception>();
+
+        // The one folder holding everything the device keeps; HOME points at it, so System.Environment's Personal folder is inside.
+        public static string DataFolder
+        {
+            get { if (dataFolder == null) DataFolder = "host-data"; return dataFolder; }
+            set
+            {
+                dataFolder = Path.GetFullPath(value);
+                Directory.CreateDirectory(dataFolder);
+                System.Environment.SetEnvironmentVariable("HOME", dataFolder);
+            }
+        }
+
+        // The app's assembly: the launcher's, or the loaded one that declares a main launcher activity.
+        public static Assembly App
+        {
+            get
+            {
+                return app ?? (app = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && FindLauncher(a) != null))
+                    ?? throw new InvalidOperationException("no app assembly is loaded");
+            }
+            set { app = value; }
+        }
+
+        internal static string AppFolder { get { return Path.GetDirectoryName(App.Location); } }
+
+        internal static Java.IO.File Folder(string relative)
+        {
+            string path = Path.Combine(DataFolder, relative);
+            Directory.CreateDirectory(path);
+            return new Java.IO.File(path);
+        }
+
+        public static Type FindLauncher(Assembly assembly)
+        {
+            Type[] types;
+            try { types = assembly.GetTypes(); } catch (ReflectionTypeLoadException e) { types = e.Types.Where(t => t != null).ToArray(); }
+            return types.FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t) && t.GetCustomAttribute<ActivityAttribute>()?.MainLauncher == true);
+        }
+
+        public static Activity CurrentActivity { get { lock (sync) return Stack.LastOrDefault(); } }
+
+        // Starts the UI thread (once) and the launcher activity on a fresh back stack.
+        public static void Start(Type launcher)
+        {
+            App = launcher.Assembly;
+            lock (sync)
+            {
+                if (ui == null)
+                {
+                    var ready = new ManualResetEventSlim();
+                    ui = new Thread(() =>
+                    {
+                        Looper.PrepareMain();
+                        SynchronizationContext.SetSynchronizationContext(new UiContext());
+                        ready.Set();
+                        Looper.Loop();
+                    }) { IsBackground = true, Name = "main" };
+                    ui.Start();
+                    ready.Wait();
+                }
+            }
+            RunOnUi(() =>
+            {
+                foreach (Activity a in Stack.ToList()) Destroy(a, false);
+                Dialogs.Clear();
+                var intent = new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
+                StartActivity(intent, null, -1);
+            });
+        }
+
+        static Looper Main { get { return Looper.MainLooper ?? throw new InvalidOperationException("the device has not been started"); } }
+
+        public static void Post(Action action) { Main.Post(action, 0); }
+        internal static void Post(Action action, long delayMillis) { Main.Post(action, delayMillis); }
+
+        // Runs the action on the UI thread and waits for it; its exception is thrown here.
+        public static void RunOnUi(Action action)
+        {
+            if (Main.IsCurrent) { action(); return; }
+            ExceptionDispatchInfo error = null;
+            using (var done = new ManualResetEventSlim())
+            {
+                Main.Post(() => { try { action(); } catch (Exception e) { error = ExceptionDispatchInfo.Capture(e); } finally { done.Set(); } }, 0);
+                done.Wait();
+            }
+            error?.Throw();
+        }
+
+        // Waits until the UI thread has nothing due and no background operation is outstanding; false if that did not happen in time.
+        public static bool WaitIdle(int timeoutMillis = 60000)
+        {
+            long end = System.Environment.TickCount64 + timeoutMillis;
+            int quiet = 0;
+            while (quiet < 3)
+            {
+                if (System.Environment.TickCount64 > end) return false;
+                Thread.Sleep(10);
+                quiet = Main.Idle && Volatile.Read(ref outstanding) == 0 ? quiet + 1 : 0;
+            }
+            return true;
+        }
+
+        // The back key: it cancels a cancelable dialog on top, or goes to the current activity.
+        public static void Back()
+        {
+            RunOnUi(() =>
+            {
+                Dialog top = Dialogs.LastOrDefault();
+                if (top != null) { if (top.Cancelable) top.Cancel(); return; }
+                CurrentActivity?.OnBackPressed();
+            });
+        }
+
+        public static void Menu(string idName)
+        {
+            throw new InvalidOperationException("the app has no options menu (menu " + idName + ")");
+        }
+
+        // The user's answer to the dialog on top: a button by its text or positive/negative/neutral, or a list row by number.
+        public static void Answer(string buttonOrRow)
+        {
+            Dialog top = Dialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog is open");
+            if (!top.Answer(buttonOrRow)) throw new ArgumentException("the dialog has no button or row " + buttonOrRow);
+        }
+
+        public static string Describe(Dialog dialog) { return dialog.Describe(); }
+        public static string Describe(Notification n) { return n.Describe(); }
+
+        // An exception nothing caught on the UI thread: printed, kept, and handed to the app's AppDomain.UnhandledException handlers.
+        internal static void Crash(Exception e)
+        {
+            Crashes.Add(e);
+            Console.Error.WriteLine("crash: " + e);
+            var handlers = (UnhandledExceptionEventHandler)typeof(AppContext).GetField("UnhandledException", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
+            handlers?.Invoke(AppDomain.CurrentDomain, new UnhandledExceptionEventArgs(e, false));
+        }
+
+        sealed class UiContext : SynchronizationContext
+        {
+            public override void Post(SendOrPostCallback d, object state) { Main.Post(() => d(state), 0); }
+            public override void Send(SendOrPostCallback d, object state) { RunOnUi(() => d(state)); }
+            public override void OperationStarted() { Interlocked.Increment(ref outstanding); }
+            public override void OperationCompleted() { Interlocked.Decrement(ref outstanding); }
+            public override SynchronizationContext CreateCopy() { return this; }
+        }
+
+        // ---- activities ----
+
+        // The app's activity named by a class name: its [Activity(Name)], or its .NET full name.
+        internal static Type ActivityType(string className)
+        {
+            if (className == null) return null;
+            return App.GetTypes().FirstOrDefault(t => typeof(Activity).IsAssignableFrom(t)
+                && (t.GetCustomAttribute<ActivityAttribute>()?.Name == className || t.FullName == className || className.EndsWith("." + t.Name)));
+        }
+
+        internal static void StartActivity(Intent intent, object requester, int requestCode)
+        {
+            Type type = intent.ComponentType ?? ActivityType(intent.Component?.ClassName);
+            if (type == null)
+            {
+                lock (sync) OutsideIntents.Add(intent);
+                return;
+            }
+            intent = new Intent(intent);
+            Post(() => Launch(type, intent, requester, requestCode));
+        }
+
+        static void Launch(Type type, Intent intent, object requester, int requestCode)
+        {
+            bool singleTop = type.GetCustomAttribute<ActivityAttribute>()?.LaunchMode == Android.Content.PM.LaunchMode.SingleTop
+                || (intent.Flags & ActivityFlags.SingleTop) != 0;
+            if ((intent.Flags & ActivityFlags.ClearTop) != 0)
+            {
+                int at = Stack.FindLastIndex(a => a.GetType() == type && !a.IsFinishing);
+                if (at >= 0)
+                {
+                    foreach (Activity above in Stack.Skip(at + 1).ToList()) Destroy(above, false);
+                    if (!singleTop) Destroy(Stack[at], false);
+                }
+            }
+            Activity top = Stack.LastOrDefault();
+            if (singleTop && top != null && top.GetType() == type && !top.IsFinishing)
+            {
+                top.PerformPause();
+                top.PerformNewIntent(intent);
+                top.PerformResume();
+                return;
+            }
+            var activity = (Activity)Activator.CreateInstance(type);
+            activity.PerformLaunch(intent, requester, requestCode);
+            top?.PerformPause();
+            lock (sync) Stack.Add(activity);
+            activity.PerformCreate();
+            if (!activity.IsFinishing) { activity.PerformStart(); activity.PerformResume(); }
+            top?.PerformStop();
+        }
+
+        internal static void Recreate(Activity activity)
+        {
+            Post(() =>
+            {
+                if (!Stack.Contains(activity)) return;
+                Destroy(activity, false);
+                Launch(activity.GetType(), activity.Intent, activity.Requester, activity.RequestCode);
+            });
+        }
+
+        internal static void Finish(Activity activity) { Post(() => Destroy(activity, true)); }
+
+        static void Destroy(Activity activity, bool deliver)
+        {
+            int at = Stack.IndexOf(activity);
+            if (at < 0) return;
+            bool wasTop = at == Stack.Count - 1;
+            lock (sync) Stack.RemoveAt(at);
+            activity.PerformPause();
+            Activity below = wasTop ? Stack.LastOrDefault() : null;
+            if (deliver) activity.PerformDeliverResult();
+            if (below != null) { below.PerformRestart(); below.PerformStart(); below.PerformResume(); }
+            activity.PerformStop();
+            foreach (Dialog d in Dialogs.Where(d => d.Context == activity).ToList()) Dialogs.Remove(d);
+            activity.PerformDestroy();
+        }
+
+        // ---- services ----
+
+        static readonly Dictionary<Type, Service> services = new Dictionary<Type, Service>();
+        static readonly List<(IServiceConnection conn, Intent intent, Type type)> bindings = new List<(IServiceConnection, Intent, Type)>();
+        static int startId;
+
+        internal static ComponentName StartService(Intent intent)
+        {
+            Type type = intent.ComponentType ?? throw new ArgumentException("no service is named in " + intent);
+            intent = new Intent(intent);
+            Post(() =>
+            {
+                Service s = RunService(type);
+                s.Started = true;
+                s.OnStartCommand(intent, 0, ++startId);
+                foreach (var b in bindings.Where(b => b.type == type).ToList()) Connect(s, b.conn, b.intent);
+            });
+            return new ComponentName(PackageManagerName, type.FullName);
+        }
+
+        static string PackageManagerName { get { return Android.Content.PM.PackageManager.Manifest.Package; } }
+
+        static Service RunService(Type type)
+        {
+            Service s;
+            if (services.TryGetValue(type, out s)) return s;
+            services[type] = s = (Service)Activator.CreateInstance(type);
+            s.OnCreate();
+            return s;
+        }
+
+        internal static bool BindService(Intent intent, IServiceConnection conn)
+        {
+            Type type = intent.ComponentType ?? throw new ArgumentException("no service is named in " + intent);
+            intent = new Intent(intent);
+            Post(() =>
+            {
+                bindings.Add((conn, intent, type));
+                Service s;
+                if (services.TryGetValue(type, out s)) Connect(s, conn, intent);
+            });
+            return true;
+        }
+
+        static void Connect(Service s, IServiceConnection conn, Intent intent)
+        {
+            if (s.Binder == null) s.Binder = s.OnBind(intent);
+            conn.OnServiceConnected(new ComponentName(PackageManagerName, s.GetType().FullName), s.Binder);
+        }
+
+        internal static void UnbindService(IServiceConnection conn)
+        {
+            Post(() =>
+            {
+                var b = bindings.FirstOrDefault(x => x.conn == conn);
+                if (b.conn == null) throw new ArgumentException("Service not registered: " + conn);
+                bindings.Remove(b);
+                Service s;
+                if (services.TryGetValue(b.type, out s) && !s.Started && !bindings.Any(x => x.type == b.type)) StopService(s);
+            });
+        }
+
+        internal static void StopSelf(Service s)
+        {
+            Post(() =>
+            {
+                s.Started = false;
+                if (!bindings.Any(x => x.type == s.GetType())) StopService(s);
+            });
+        }
+
+        static void StopService(Service s)
+        {
+            if (!services.Remove(s.GetType())) return;
+            s.OnDestroy();
+        }
+
+        // ---- system services ----
+
+        // Each system service is one object for the device, made on first request from the stand-in class that serves it.
+        internal static Java.Lang.Object SystemService(string name)
+        {
+            lock (systemServices)
+            {
+                Java.Lang.Object service;
+                if (systemServices.TryGetValue(name, out service)) return service;
+                string typeName;
+                switch (name)
+                {
+                    case Context.ActivityService: typeName = "Android.App.ActivityManager"; break;
+                    case Context.ConnectivityService: typeName = "Android.Net.ConnectivityManager"; break;
+                    case Context.HardwarePropertiesService: typeName = "Android.OS.HardwarePropertiesManager"; break;
+                    case Context.InputMethodService: typeName = "Android.Views.InputMethods.InputMethodManager"; break;
+                    case Context.LocationService: typeName = "Android.Locations.LocationManager"; break;
+                    case Context.NotificationService: typeName = "Android.App.NotificationManager"; break;
+                    case Context.PowerService: typeName = "Android.OS.PowerManager"; break;
+                    case Context.TelephonyService: typeName = "Android.Telephony.TelephonyManager"; break;
+                    default: return null;
+                }
+                Type type = typeof(Device).Assembly.GetType(typeName);
+                if (type == null) return null;
+                service = (Java.Lang.Object)Activator.CreateInstance(type, true);
+                systemServices[name] = service;
+                return service;
+            }
+        }
+    }
+}

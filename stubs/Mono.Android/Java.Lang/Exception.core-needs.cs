@@ -1,0 +1,14 @@
+// Placeholder (ma-core needs it to compile; owner ma-interop): stands in for Java's java.lang exceptions, ICharSequence and Class (no Java VM here).
+namespace Java.Lang
+{
+    public class Throwable : System.Exception { public Throwable(string message) : base(message) { } }
+    public class Exception : Throwable { public Exception(string message) : base(message) { } }
+    public class RuntimeException : Exception { public RuntimeException(string message) : base(message) { } }
+    public class IllegalArgumentException : RuntimeException { public IllegalArgumentException(string message) : base(message) { } }
+    public interface ICharSequence : Android.Runtime.IJavaObject { }
+    public sealed class Class : Object
+    {
+        public static Class FromType(System.Type type) { return new Class { Name = type.FullName }; }
+        public string Name { get; private set; }
+    }
+}
