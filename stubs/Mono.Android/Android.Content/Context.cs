@@ -35,7 +35,9 @@ namespace Android.Content
         public Android.Graphics.Drawables.Drawable GetDrawable(int id) { return Resources.GetDrawable(id); }
         public virtual void SetTheme(int resid) { }
         public TypedArray ObtainStyledAttributes(Android.Util.IAttributeSet set, int[] attrs) { return new TypedArray(); }
+        // Every permission the app asks for is granted on this device.
         public virtual Permission CheckSelfPermission(string permission) { return Permission.Granted; }
+        public virtual Permission CheckPermission(string permission, int pid, int uid) { return Permission.Granted; }
 
         public virtual Java.Lang.Object GetSystemService(string name) { return Device.SystemService(name); }
 

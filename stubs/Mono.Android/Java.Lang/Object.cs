@@ -1,6 +1,4 @@
-// Stand-in for Xamarin.Android's Java.Lang.Object (no Java VM here): see stubs/Mono.Android.
-// Every peer gets a handle of its own; the JNI side (Object.Jni.cs, Java.Interop) maps handles
-// back to their objects.
+// Stands in for Xamarin.Android's Java.Lang.Object (no Java VM here): the base of every Java peer; the JNI side (Object.Jni.cs, Java.Interop) maps handles back to their objects.
 using System;
 using Android.Runtime;
 
@@ -15,8 +13,14 @@ namespace Java.Lang
             SetHandle(handle, transfer);
         }
 
+        public Class Class { get { return Class.FromType(GetType()); } }
+
         public virtual void Dispose() { Dispose(true); }
 
         protected virtual void Dispose(bool disposing) { }
+
+        public static implicit operator Object(string value) { return value == null ? null : new String(value); }
+        public static implicit operator Object(int value) { return new Integer(value); }
+        public static implicit operator Object(long value) { return new Long(value); }
     }
 }

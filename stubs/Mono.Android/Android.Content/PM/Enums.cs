@@ -34,7 +34,7 @@ namespace Android.Content.PM
         FullInstall = 1,
     }
 
-    public enum PackageInstallerStatus
+    public enum PackageInstallStatus
     {
         PendingUserAction = -1,
         Success = 0,

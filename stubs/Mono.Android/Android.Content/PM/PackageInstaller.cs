@@ -40,7 +40,7 @@ namespace Android.Content.PM
         static void Report(IntentSender receiver, string message)
         {
             var fill = new Intent();
-            fill.PutExtra(ExtraStatus, (int)PackageInstallerStatus.Success);
+            fill.PutExtra(ExtraStatus, (int)PackageInstallStatus.Success);
             fill.PutExtra(ExtraStatusMessage, message);
             receiver.Pending.Send(fill);
         }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Xml.Linq;
 using Android.Host;
 using Android.OS;
@@ -40,6 +41,17 @@ namespace Android.Content.PM
             return intent.SetFlags(ActivityFlags.NewTask);
         }
 
+        // The app's own activities that take the intent's action, and the device's own app for it (camera, browser, mail).
+        public IList<ResolveInfo> QueryIntentActivities(Intent intent, PackageInfoFlags flags)
+        {
+            var found = Device.App.GetTypes().Where(t => t.GetCustomAttributes<Android.App.IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action)))
+                .Select(t => new ResolveInfo()).ToList();
+            if (DeviceActions.Contains(intent.Action)) found.Add(new ResolveInfo());
+            return found;
+        }
+
+        static readonly string[] DeviceActions = { Android.Provider.MediaStore.ActionImageCapture, Intent.ActionView, Intent.ActionSend };
+
         // Only the app itself is installed on this device.
         static void Own(string packageName)
         {
@@ -73,6 +85,8 @@ namespace Android.Content.PM
             }
         }
     }
+
+    public class ResolveInfo : Java.Lang.Object { }
 
     public class PackageItemInfo : Java.Lang.Object
     {

@@ -1,4 +1,4 @@
-// Placeholder (ma-core needs it to compile; owner ma-interop): stands in for Java's java.lang exceptions, ICharSequence and Class (no Java VM here).
+// Placeholder (ma-core needs it to compile; owner ma-interop): stands in for Java's java.lang exceptions, ICharSequence, Class, String, Integer and Long (no Java VM here).
 namespace Java.Lang
 {
     public class Throwable : System.Exception { public Throwable(string message) : base(message) { } }
@@ -11,4 +11,7 @@ namespace Java.Lang
         public static Class FromType(System.Type type) { return new Class { Name = type.FullName }; }
         public string Name { get; private set; }
     }
+    public sealed class String : Object, ICharSequence { readonly string s; public String(string s) { this.s = s; } public override string ToString() { return s; } }
+    public sealed class Integer : Object { readonly int v; public Integer(int v) { this.v = v; } public override string ToString() { return v.ToString(); } }
+    public sealed class Long : Object { readonly long v; public Long(long v) { this.v = v; } public override string ToString() { return v.ToString(); } }
 }
