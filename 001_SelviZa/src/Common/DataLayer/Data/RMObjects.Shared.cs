@@ -1,6 +1,3 @@
-using SelviZa.Data.Utility.Base;
-using SelviZa.Data.Utility;
-using SelviZa.Data.Objects;
 
 namespace SelviZa.Common.DataLayer.Data
 {
@@ -10,6 +7,7 @@ namespace SelviZa.Common.DataLayer.Data
         Prompt = 1,
         DoorScan = 2,
         OpenStop = 3,
+        Off = None,
     }
 
     public enum EquipmentOrderType
@@ -35,5 +33,6 @@ namespace SelviZa.Common.DataLayer.Data
         Transfer = 2,
         ReRoute = 3,
         ReRouteTransfer = 4,
+        Delivery = Standard,
     }
 }

@@ -5,7 +5,6 @@ using System.Linq;
 using SelviZa.BusinessLayer.Interface;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Utilities;
-using SelviZa.Common.BusinessLayer.Utilities;
 using SelviZa.Data.Enum;
 using SelviZa.Common.BusinessLayer.Interface;
 
@@ -381,7 +380,7 @@ namespace SelviZa.Common.DataLayer.Data
                     }
                     else
                     {
-                        result = DataAccess.Database.Find<ScheduledStop>(row => row.TransactionInvoiceHeaderID == null && row.CalendarType != SelviZa.Data.Enum.CalendarType.Skip &&
+                        result = DataAccess.Database.Find<ScheduledStop>(row => row.TransactionInvoiceHeaderID == null && row.CalendarType != CalendarType.Skip &&
                                                       row.Deleted == false) == null;
 
                     }
