@@ -33,7 +33,7 @@ namespace Android.App
         public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }
         public FragmentManager FragmentManager { get { return fragments ?? (fragments = new FragmentManager(this)); } }
         public ActionBar ActionBar { get { return actionBar ?? (actionBar = new ActionBar(this)); } }
-        public View CurrentFocus { get { return null; } }
+        public View CurrentFocus { get { return content?.FindFocus(); } }
         // The content view set by SetContentView, for the host's screen.
         internal View Content { get { return content; } }
 
@@ -52,8 +52,8 @@ namespace Android.App
 
         public virtual void SetContentView(int layoutResID) { content = LayoutInflater.Inflate(layoutResID, null); }
         public virtual void SetContentView(View view) { content = view; }
-        public T FindViewById<T>(int id) where T : View { return content == null ? null : content.FindViewById<T>(id); }
-        public View FindViewById(int id) { return content == null ? null : content.FindViewById(id); }
+        public T FindViewById<T>(int id) where T : View { return content?.FindViewById<T>(id); }
+        public View FindViewById(int id) { return content?.FindViewById(id); }
 
         public void RunOnUiThread(Action action)
         {
@@ -61,7 +61,6 @@ namespace Android.App
         }
 
         public virtual void StartActivityForResult(Intent intent, int requestCode) { Device.StartActivity(intent, this, requestCode); }
-        public void StartActivityForResult(Type activityType, int requestCode) { StartActivityForResult(new Intent(this, activityType), requestCode); }
 
         public void SetResult(Result resultCode) { SetResult(resultCode, null); }
         public void SetResult(Result resultCode, Intent data) { this.resultCode = resultCode; resultData = data; }

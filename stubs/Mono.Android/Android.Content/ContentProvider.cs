@@ -32,7 +32,7 @@ namespace Android.Content
         {
             if (uri.Scheme == "file") return File.OpenRead(uri.Path);
             if (uri.Scheme == "content" && uri.Path.StartsWith(Android.Support.V4.Content.FileProvider.Root)) return File.OpenRead(uri.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1));
-            throw new Java.IO.FileNotFoundException("No content provider: " + uri);
+            throw new FileNotFoundException("No content provider: " + uri);
         }
 
         // How another app (the mapping add-on) reads the app's exported provider.

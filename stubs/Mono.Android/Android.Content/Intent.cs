@@ -29,7 +29,7 @@ namespace Android.Content
         public Intent(string action) { Action = action; }
         public Intent(string action, Android.Net.Uri uri) { Action = action; Data = uri; }
         public Intent(Context packageContext, Type type) { ComponentType = type; }
-        public Intent(Context packageContext, Java.Lang.Class cls) { ComponentType = Android.Host.Device.ActivityType(cls.Name); }
+        public Intent(Context packageContext, Java.Lang.Class cls) { ComponentType = cls.Type; }
         public Intent(Intent o)
         {
             Action = o.Action; Data = o.Data; Type = o.Type; Flags = o.Flags; Component = o.Component; ComponentType = o.ComponentType;

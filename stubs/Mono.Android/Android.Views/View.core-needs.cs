@@ -5,6 +5,7 @@ namespace Android.Views
     {
         public T FindViewById<T>(int id) where T : View { throw new System.NotImplementedException(); }
         public View FindViewById(int id) { throw new System.NotImplementedException(); }
+        public View FindFocus() { return null; }
     }
     public class ViewGroup : View
     {

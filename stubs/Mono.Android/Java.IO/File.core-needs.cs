@@ -1,4 +1,4 @@
-// Placeholder (ma-core needs it to compile; owner ma-interop): stands in for Java's java.io File, ISerializable and FileNotFoundException (no Java VM here).
+// Placeholder (ma-core needs it to compile; owner ma-interop): stands in for Java's java.io File and ISerializable (no Java VM here).
 namespace Java.IO
 {
     public class File : Java.Lang.Object
@@ -8,5 +8,4 @@ namespace Java.IO
         public override string ToString() { return AbsolutePath; }
     }
     public interface ISerializable : Android.Runtime.IJavaObject { }
-    public class FileNotFoundException : Java.Lang.Exception { public FileNotFoundException(string message) : base(message) { } }
 }

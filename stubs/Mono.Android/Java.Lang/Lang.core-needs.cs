@@ -8,8 +8,13 @@ namespace Java.Lang
     public interface ICharSequence : Android.Runtime.IJavaObject { }
     public sealed class Class : Object
     {
-        public static Class FromType(System.Type type) { return new Class { Name = type.FullName }; }
-        public string Name { get; private set; }
+        internal System.Type Type { get; private set; }
+        public static Class FromType(System.Type type) { return new Class { Type = type }; }
+    }
+    public partial class Object
+    {
+        public Class Class { get { return Class.FromType(GetType()); } }
+        public static implicit operator Object(string value) { return value == null ? null : new String(value); }
     }
     public sealed class String : Object, ICharSequence { readonly string s; public String(string s) { this.s = s; } public override string ToString() { return s; } }
     public sealed class Integer : Object { readonly int v; public Integer(int v) { this.v = v; } public override string ToString() { return v.ToString(); } }

@@ -13,13 +13,10 @@ namespace Java.Lang
             SetHandle(handle, transfer);
         }
 
-        public Class Class { get { return Class.FromType(GetType()); } }
-
         public virtual void Dispose() { Dispose(true); }
 
         protected virtual void Dispose(bool disposing) { }
 
-        public static implicit operator Object(string value) { return value == null ? null : new String(value); }
         public static implicit operator Object(int value) { return new Integer(value); }
         public static implicit operator Object(long value) { return new Long(value); }
     }
