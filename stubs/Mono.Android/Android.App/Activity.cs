@@ -48,6 +48,7 @@ namespace Android.App
             }
             set { title = value; }
         }
+        public Java.Lang.ICharSequence TitleFormatted { set { title = value?.ToString(); } }
         public void SetTitle(int titleId) { Title = GetString(titleId); }
 
         public virtual void SetContentView(int layoutResID) { content = LayoutInflater.Inflate(layoutResID, null); }

@@ -12,6 +12,7 @@ namespace Android.App
         internal View Content;
 
         public string GetString(int resId) { return Activity.GetString(resId); }
+        public string GetString(int resId, params Java.Lang.Object[] formatArgs) { return Activity.GetString(resId, formatArgs); }
         public void StartActivity(Intent intent) { Activity.StartActivity(intent); }
         public void StartActivityForResult(Intent intent, int requestCode) { Android.Host.Device.StartActivity(intent, this, requestCode); }
 

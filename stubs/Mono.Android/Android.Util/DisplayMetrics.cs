@@ -4,6 +4,7 @@ namespace Android.Util
     public class DisplayMetrics : Java.Lang.Object
     {
         public float Density = 2f;
+        public int DensityDpi = 320;
         public int WidthPixels = 720;
         public int HeightPixels = 1280;
     }

@@ -17,6 +17,6 @@ namespace Java.Lang
         public static implicit operator Object(string value) { return value == null ? null : new String(value); }
     }
     public sealed class String : Object, ICharSequence { readonly string s; public String(string s) { this.s = s; } public override string ToString() { return s; } }
-    public sealed class Integer : Object { readonly int v; public Integer(int v) { this.v = v; } public override string ToString() { return v.ToString(); } }
+    public sealed class Integer : Object { readonly int v; public Integer(int v) { this.v = v; } public int IntValue() { return v; } public override string ToString() { return v.ToString(); } }
     public sealed class Long : Object { readonly long v; public Long(long v) { this.v = v; } public override string ToString() { return v.ToString(); } }
 }
