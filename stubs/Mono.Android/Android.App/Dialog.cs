@@ -27,7 +27,7 @@ namespace Android.App
         public void Dismiss() { Hide(); }
         public void Cancel() { Dismiss(); }
 
-        internal virtual bool Answer(string buttonOrRow) { return false; }
+        internal virtual bool Answer(string button) { return false; }
         internal virtual string Describe() { return "dialog: " + TitleText; }
     }
 
@@ -44,10 +44,10 @@ namespace Android.App
         internal void SetButton(DialogButtonType which, string text, Action<int> click) { buttons[-1 - (int)which] = (text, click); }
 
         // A button answers by its kind or its text; like Android, the dialog closes after the button's handler.
-        internal override bool Answer(string buttonOrRow)
+        internal override bool Answer(string button)
         {
             for (int i = 0; i < 3; i++)
-                if (buttons[i].text != null && (kinds[i] == buttonOrRow.ToLowerInvariant() || buttons[i].text == buttonOrRow))
+                if (buttons[i].text != null && (kinds[i] == button.ToLowerInvariant() || buttons[i].text == button))
                 {
                     buttons[i].click?.Invoke(-1 - i);
                     Dismiss();

@@ -131,12 +131,18 @@ namespace Android.Host
             return true;
         }
 
+        // The dialogs over the current activity (its own, and those not shown by an activity), the top one last.
+        public static List<Dialog> OpenDialogs
+        {
+            get { lock (Dialogs) return Dialogs.Where(d => d.Context == CurrentActivity || !(d.Context is Activity)).ToList(); }
+        }
+
         // The back key: it cancels a cancelable dialog on top, or goes to the current activity.
         public static void Back()
         {
             RunOnUi(() =>
             {
-                Dialog top = Dialogs.LastOrDefault();
+                Dialog top = OpenDialogs.LastOrDefault();
                 if (top != null) { if (top.Cancelable) top.Cancel(); return; }
                 CurrentActivity?.OnBackPressed();
             });
@@ -147,11 +153,11 @@ namespace Android.Host
             throw new InvalidOperationException("the app has no options menu (menu " + idName + ")");
         }
 
-        // The user's answer to the dialog on top: a button by its text or positive/negative/neutral, or a list row by number.
-        public static void Answer(string buttonOrRow)
+        // The user's answer to the dialog on top (call on the UI thread): a button by its text or positive/negative/neutral; false when there is no such button.
+        public static bool Answer(string button)
         {
-            Dialog top = Dialogs.LastOrDefault() ?? throw new InvalidOperationException("no dialog is open");
-            if (!top.Answer(buttonOrRow)) throw new ArgumentException("the dialog has no button or row " + buttonOrRow);
+            Dialog top = OpenDialogs.LastOrDefault();
+            return top != null && top.Answer(button);
         }
 
         public static string Describe(Dialog dialog) { return dialog.Describe(); }

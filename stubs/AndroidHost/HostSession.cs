@@ -1,0 +1,123 @@
+// Stands in for the device's user and display (no Android here): runs the typed commands on the app and tells what the screen shows after each.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Text;
+using Android.App;
+using Android.Host;
+using Android.Views;
+
+namespace AndroidHost
+{
+    public class HostSession
+    {
+        readonly HashSet<Notification> seenNotifications = new HashSet<Notification>();
+        int seenToasts, seenOutside, seenInstalls, seenCrashes;
+
+        public HostSession(string dataFolder) { Device.DataFolder = dataFolder; }
+
+        public bool Quit { get; private set; }
+
+        // Starts the activity whose [Activity] says MainLauncher = true and tells the first screen.
+        public string Start()
+        {
+            Type launcher = Device.FindLauncher(Assembly.Load("SelviZa")) ?? throw new InvalidOperationException("the app has no main launcher activity");
+            Device.Start(launcher);
+            return Settle();
+        }
+
+        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit.
+        public string Run(string command)
+        {
+            string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
+            string verb = words.Length > 0 ? words[0] : "";
+            string id = words.Length > 1 ? words[1] : null;
+            try
+            {
+                switch (verb)
+                {
+                    case "screen": return Screenful();
+                    case "wait": return Settle();
+                    case "quit": Quit = true; return "";
+                    case "back": Device.Post(Device.Back); return Settle();
+                    case "menu": Device.Menu(id); return Settle();
+                    case "dialog":
+                        if (id == null) return "error: dialog needs a button\n";
+                        return Act(() => Device.Answer(command.Trim().Substring("dialog".Length).Trim()), "the open dialog has no button " + id);
+                    case "tap": return OnView(id, Screen.Tap, "tap");
+                    case "longtap": return OnView(id, Screen.LongTap, "longtap");
+                    case "check": return OnView(id, Screen.Check, "check");
+                    case "type":
+                        string text = words.Length > 2 ? words[2] : "";
+                        return OnView(id, v => Screen.Type(v, text), "type into");
+                    case "pick":
+                        int row;
+                        if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";
+                        return OnView(id, v => Screen.Pick(v, row), "pick row " + row + " of");
+                    default: return "error: unknown command " + command + "\n";
+                }
+            }
+            catch (Exception e) { return "error: " + e.Message + "\n"; }
+        }
+
+        string OnView(string id, Func<View, bool> act, string what)
+        {
+            if (id == null) return "error: " + what + " needs an id\n";
+            View view = null;
+            bool dialog = false;
+            Device.RunOnUi(() =>
+            {
+                dialog = Device.OpenDialogs.Count > 0;
+                if (Device.CurrentActivity != null) view = Screen.Find(Device.CurrentActivity, id);
+            });
+            if (dialog) return "error: a dialog is open over the screen; answer it first\n";
+            if (view == null) return "error: no view " + id + " on the screen\n";
+            return Act(() => act(view), "cannot " + what + " " + id);
+        }
+
+        // The user's act runs on the UI thread like a touch: what it throws goes to the app's crash handlers.
+        string Act(Func<bool> act, string refused)
+        {
+            bool done = false;
+            int crashes = Device.Crashes.Count;
+            Device.Post(() => done = act());
+            string screen = Settle();
+            return (done || Device.Crashes.Count > crashes ? "" : "error: " + refused + "\n") + screen;
+        }
+
+        string Settle()
+        {
+            bool idle = Device.WaitIdle();
+            return (idle ? "" : "(still busy)\n") + Screenful();
+        }
+
+        // The screen and what is new since it was last told: toasts, notifications, intents for other apps, installs, crashes.
+        string Screenful()
+        {
+            var sb = new StringBuilder();
+            Device.RunOnUi(() =>
+            {
+                Activity a = Device.CurrentActivity;
+                if (a == null) sb.AppendLine("no activity: the app has closed");
+                else
+                {
+                    sb.AppendLine("activity " + a.GetType().Name + ": " + a.Title);
+                    sb.Append(Screen.Describe(a));
+                }
+                foreach (Dialog d in Device.OpenDialogs) sb.AppendLine(Device.Describe(d));
+                foreach (string t in Device.Toasts.Skip(seenToasts)) sb.AppendLine("toast: " + t);
+                seenToasts = Device.Toasts.Count;
+                lock (Device.Notifications)
+                    foreach (Notification n in Device.Notifications.Where(seenNotifications.Add)) sb.AppendLine(Device.Describe(n));
+                foreach (var i in Device.OutsideIntents.Skip(seenOutside)) sb.AppendLine("to another app: " + i);
+                seenOutside = Device.OutsideIntents.Count;
+                foreach (string i in Device.Installs.Skip(seenInstalls)) sb.AppendLine(i);
+                seenInstalls = Device.Installs.Count;
+                foreach (Exception e in Device.Crashes.Skip(seenCrashes)) sb.AppendLine("crash: " + e.GetType().Name + ": " + e.Message);
+                seenCrashes = Device.Crashes.Count;
+            });
+            return sb.ToString();
+        }
+    }
+}
