@@ -29,15 +29,15 @@ namespace Android.Host
         public static readonly List<string> Installs = new List<string>();
         public static readonly List<Exception> Crashes = new List<Exception>();
 
-        // The one folder holding everything the device keeps; HOME points at it, so System.Environment's Personal folder is inside.
+        // The one folder holding everything the device keeps; HOME points at it, so System.Environment's Personal folder ($HOME/Documents here) is inside.
         public static string DataFolder
         {
             get { if (dataFolder == null) DataFolder = "host-data"; return dataFolder; }
             set
             {
                 dataFolder = Path.GetFullPath(value);
-                Directory.CreateDirectory(dataFolder);
                 System.Environment.SetEnvironmentVariable("HOME", dataFolder);
+                Directory.CreateDirectory(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.DoNotVerify));
             }
         }
 
