@@ -13,6 +13,5 @@ namespace Android.App
         protected Application(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public static Context Context { get { return instance ?? (instance = new Application()); } }
-        public override Context ApplicationContext { get { return Context; } }
     }
 }

@@ -19,7 +19,6 @@ namespace Android.App
         internal bool Cancelable;
 
         public void SetTitle(int titleId) { TitleText = Context.GetString(titleId); }
-        public void SetTitle(string title) { TitleText = title; }
         public void SetCancelable(bool flag) { Cancelable = flag; }
 
         public void Show() { lock (Device.Dialogs) if (!Device.Dialogs.Contains(this)) Device.Dialogs.Add(this); }
@@ -72,7 +71,7 @@ namespace Android.App
             public Builder(Context context) { this.context = context; dialog = new AlertDialog(context); }
 
             public Builder SetTitle(int titleId) { dialog.SetTitle(titleId); return this; }
-            public Builder SetTitle(string title) { dialog.SetTitle(title); return this; }
+            public Builder SetTitle(string title) { dialog.TitleText = title; return this; }
             public Builder SetMessage(int messageId) { dialog.Message = context.GetString(messageId); return this; }
             public Builder SetMessage(string message) { dialog.Message = message; return this; }
             public Builder SetIcon(int iconId) { return this; }
@@ -99,7 +98,6 @@ namespace Android.App
             public Builder SetNeutralButton(string text, EventHandler<DialogClickEventArgs> handler) { return Button(DialogButtonType.Neutral, text, handler); }
 
             public AlertDialog Create() { return dialog; }
-            public AlertDialog Show() { dialog.Show(); return dialog; }
         }
     }
 

@@ -70,7 +70,7 @@ namespace Android.Host
 
         public static Activity CurrentActivity { get { lock (sync) return Stack.LastOrDefault(); } }
 
-        // Starts the UI thread (once) and the launcher activity on a fresh back stack.
+        // Starts the UI thread (once) and the launcher activity on a fresh device: no activities, services or records of a run before.
         public static void Start(Type launcher)
         {
             App = launcher.Assembly;
@@ -93,7 +93,9 @@ namespace Android.Host
             RunOnUi(() =>
             {
                 foreach (Activity a in Stack.ToList()) Destroy(a, false);
-                Dialogs.Clear();
+                foreach (Service s in services.Values.ToList()) StopService(s);
+                bindings.Clear();
+                Dialogs.Clear(); Toasts.Clear(); Notifications.Clear(); OutsideIntents.Clear(); Installs.Clear(); Crashes.Clear();
                 var intent = new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
                 StartActivity(intent, null, -1);
             });

@@ -7,12 +7,8 @@ namespace Android.OS
     {
         readonly Looper looper;
 
-        public Handler() : this(Looper.MyLooper() ?? Looper.MainLooper) { }
         public Handler(Looper looper) { this.looper = looper; }
 
-        public Looper Looper { get { return looper; } }
         public bool Post(Action action) { looper.Post(action, 0); return true; }
-        public bool PostDelayed(Action action, long delayMillis) { looper.Post(action, delayMillis); return true; }
-        public void RemoveCallbacks(Action action) { looper.Remove(action); }
     }
 }

@@ -11,16 +11,12 @@ namespace Android.OS
         static Looper main;
         readonly List<(long due, long seq, Action act)> queue = new List<(long, long, Action)>();
         long seq;
-        bool quit;
         internal bool Busy;
         internal Thread Thread { get; private set; }
 
         public static Looper MainLooper { get { return main; } }
-        public static Looper MyLooper() { return mine; }
-        public static void Prepare() { mine = new Looper { Thread = Thread.CurrentThread }; }
-        internal static void PrepareMain() { Prepare(); main = mine; }
-        public static void Loop() { mine.Run(); }
-        public void Quit() { lock (queue) { quit = true; Monitor.PulseAll(queue); } }
+        internal static void PrepareMain() { main = mine = new Looper { Thread = Thread.CurrentThread }; }
+        internal static void Loop() { mine.Run(); }
         internal bool IsCurrent { get { return Thread == Thread.CurrentThread; } }
 
         internal void Post(Action act, long delayMillis)
@@ -33,11 +29,6 @@ namespace Android.OS
                 queue.Insert(i, (due, seq++, act));
                 Monitor.PulseAll(queue);
             }
-        }
-
-        internal void Remove(Action act)
-        {
-            lock (queue) queue.RemoveAll(m => m.act == act);
         }
 
         // True when nothing is running and no message is due now.
@@ -53,9 +44,8 @@ namespace Android.OS
                 Action act;
                 lock (queue)
                 {
-                    while (!quit && (queue.Count == 0 || queue[0].due > System.Environment.TickCount64))
+                    while ((queue.Count == 0 || queue[0].due > System.Environment.TickCount64))
                         Monitor.Wait(queue, queue.Count == 0 ? 1000 : (int)Math.Max(1, queue[0].due - System.Environment.TickCount64));
-                    if (quit) return;
                     act = queue[0].act;
                     queue.RemoveAt(0);
                     Busy = true;

@@ -23,7 +23,7 @@ namespace Android.Content.PM
         public PackageInfo GetPackageInfo(string packageName, PackageInfoFlags flags)
         {
             Own(packageName);
-            return new PackageInfo { PackageName = Manifest.Package, VersionName = Manifest.VersionName, VersionCode = Manifest.VersionCode, RequestedPermissions = Manifest.Permissions.ToList() };
+            return new PackageInfo { VersionName = Manifest.VersionName };
         }
 
         public ApplicationInfo GetApplicationInfo(string packageName, PackageInfoFlags flags)
@@ -31,7 +31,7 @@ namespace Android.Content.PM
             Own(packageName);
             var meta = new Bundle();
             foreach (var kv in Manifest.MetaData) meta.Values[kv.Key] = kv.Value;
-            return new ApplicationInfo { PackageName = Manifest.Package, MetaData = (flags & PackageInfoFlags.MetaData) != 0 ? meta : null };
+            return new ApplicationInfo { MetaData = (flags & PackageInfoFlags.MetaData) != 0 ? meta : null };
         }
 
         public Intent GetLaunchIntentForPackage(string packageName)
@@ -67,8 +67,6 @@ namespace Android.Content.PM
         {
             static readonly XNamespace A = "http://schemas.android.com/apk/res/android";
             public readonly string Package, VersionName, Label;
-            public readonly int VersionCode;
-            public readonly string[] Permissions;
             public readonly Dictionary<string, string> MetaData;
 
             public ManifestInfo(string file)
@@ -77,9 +75,7 @@ namespace Android.Content.PM
                 XElement application = root.Element("application");
                 Package = (string)root.Attribute("package");
                 VersionName = (string)root.Attribute(A + "versionName");
-                VersionCode = (int?)root.Attribute(A + "versionCode") ?? 0;
                 Label = (string)application?.Attribute(A + "label");
-                Permissions = root.Elements("uses-permission").Select(e => (string)e.Attribute(A + "name")).ToArray();
                 MetaData = (application?.Elements("meta-data") ?? Enumerable.Empty<XElement>())
                     .ToDictionary(e => (string)e.Attribute(A + "name"), e => (string)e.Attribute(A + "value"));
             }
@@ -90,7 +86,6 @@ namespace Android.Content.PM
 
     public class PackageItemInfo : Java.Lang.Object
     {
-        public string PackageName { get; set; }
         public Bundle MetaData { get; set; }
     }
 
@@ -98,9 +93,6 @@ namespace Android.Content.PM
 
     public class PackageInfo : Java.Lang.Object
     {
-        public string PackageName { get; set; }
         public string VersionName { get; set; }
-        public int VersionCode { get; set; }
-        public IList<string> RequestedPermissions { get; set; }
     }
 }
