@@ -1,4 +1,4 @@
-// Stands in for Android's Android.App.Fragment, FragmentManager and FragmentTransaction (no Android here): a part of a screen whose view goes into a container of its activity.
+// Stands in for Android's Android.App.Fragment, DialogFragment, FragmentManager and FragmentTransaction (no Android here): a part of a screen whose view goes into a container of its activity.
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
@@ -21,11 +21,24 @@ namespace Android.App
         public virtual void OnActivityResult(int requestCode, [GeneratedEnum] Result resultCode, Intent data) { }
     }
 
+    // A fragment that shows a dialog over its activity.
+    public class DialogFragment : Fragment
+    {
+        public virtual Dialog OnCreateDialog(Bundle savedInstanceState) { return null; }
+        public bool ShowsDialog { get; set; } = true;
+
+        public void Show(FragmentManager manager, string tag)
+        {
+            Activity = manager.Activity;
+            if (ShowsDialog) Android.Host.Device.Post(() => OnCreateDialog(null)?.Show());
+        }
+    }
+
     public class FragmentManager : Java.Lang.Object
     {
-        readonly Activity activity;
-        internal FragmentManager(Activity activity) { this.activity = activity; }
-        public FragmentTransaction BeginTransaction() { return new FragmentTransaction(activity); }
+        internal readonly Activity Activity;
+        internal FragmentManager(Activity activity) { Activity = activity; }
+        public FragmentTransaction BeginTransaction() { return new FragmentTransaction(Activity); }
     }
 
     public class FragmentTransaction : Java.Lang.Object

@@ -8,6 +8,7 @@ namespace Android.OS
         readonly Looper looper;
 
         public Handler(Looper looper) { this.looper = looper; }
+        protected Handler(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { looper = Looper.MainLooper; }
 
         public bool Post(Action action) { looper.Post(action, 0); return true; }
     }
