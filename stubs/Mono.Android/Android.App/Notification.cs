@@ -1,5 +1,4 @@
 // Stands in for Android's Android.App.Notification, its Builder and NotificationManager (no Android here): notifications are kept on the device for the host to show.
-using System.Linq;
 using Android.Content;
 using Android.Host;
 

@@ -104,7 +104,6 @@ namespace Android.Host
         static Looper Main { get { return Looper.MainLooper ?? throw new InvalidOperationException("the device has not been started"); } }
 
         public static void Post(Action action) { Main.Post(action, 0); }
-        internal static void Post(Action action, long delayMillis) { Main.Post(action, delayMillis); }
 
         // Runs the action on the UI thread and waits for it; its exception is thrown here.
         public static void RunOnUi(Action action)
