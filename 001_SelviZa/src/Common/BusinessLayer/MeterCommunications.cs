@@ -1,5 +1,6 @@
 using SelviZa.Common.DataLayer.Data;
-using SelviZa.Common.DataLayer.Utility.DataAccess;
+using SelviZa.Common.DataLayer.Utility;
+using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Common.Utilities;
 using System;
 using System.ComponentModel;
