@@ -62,6 +62,7 @@ namespace Android.App
         }
 
         public virtual void StartActivityForResult(Intent intent, int requestCode) { Device.StartActivity(intent, this, requestCode); }
+        public void StartActivityForResult(Type activityType, int requestCode) { StartActivityForResult(new Intent(this, activityType), requestCode); }
 
         public void SetResult(Result resultCode) { SetResult(resultCode, null); }
         public void SetResult(Result resultCode, Intent data) { this.resultCode = resultCode; resultData = data; }
