@@ -27,7 +27,7 @@ namespace Android.App
         protected Activity(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public Intent Intent { get; set; }
-        public bool IsFinishing { get; private set; }
+        public bool IsFinishing { get; internal set; }
         public Application Application { get { return (Application)Android.App.Application.Context; } }
         public Window Window { get { return window ?? (window = new Window(this)); } }
         public LayoutInflater LayoutInflater { get { return LayoutInflater.From(this); } }

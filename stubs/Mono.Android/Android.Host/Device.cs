@@ -183,6 +183,7 @@ namespace Android.Host
         }
 
         // ---- activities ----
+        // Finish delivers the result and brings back the activity below; an activity cleared from the stack (cleared, recreated, a new start) goes quietly.
 
         // The app's activity named by a class name: its [Activity(Name)], or its .NET full name.
         internal static Type ActivityType(string className)
@@ -222,6 +223,8 @@ namespace Android.Host
             {
                 top.PerformPause();
                 top.PerformNewIntent(intent);
+                top.PerformRestart();
+                top.PerformStart();
                 top.PerformResume();
                 return;
             }
@@ -252,8 +255,9 @@ namespace Android.Host
             if (at < 0) return;
             bool wasTop = at == Stack.Count - 1;
             lock (sync) Stack.RemoveAt(at);
+            activity.IsFinishing = true;
             activity.PerformPause();
-            Activity below = wasTop ? Stack.LastOrDefault() : null;
+            Activity below = wasTop && deliver ? Stack.LastOrDefault() : null;
             if (deliver) activity.PerformDeliverResult();
             if (below != null) { below.PerformRestart(); below.PerformStart(); below.PerformResume(); }
             activity.PerformStop();
