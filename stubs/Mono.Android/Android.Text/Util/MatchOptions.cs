@@ -1,0 +1,8 @@
+// Stand-in for Android.Text.Util.MatchOptions (no Android here), with Android's values.
+using System;
+
+namespace Android.Text.Util
+{
+    [Flags]
+    public enum MatchOptions { WebUrls = 1, EmailAddresses = 2, PhoneNumbers = 4, MapAddresses = 8, All = 15 }
+}

@@ -1,0 +1,45 @@
+// Stand-in for Android.Views.Window (no Android here): holds an activity's content view and the window settings the app makes.
+using System;
+using Android.Content;
+using Android.Widget;
+
+namespace Android.Views
+{
+    public partial class Window : Java.Lang.Object
+    {
+        View content;
+
+        public Window(Context context)
+        {
+            Context = context;
+            DecorView = new FrameLayout(context);
+        }
+
+        public Context Context { get; private set; }
+        public View DecorView { get; private set; }
+        public string Title { get; private set; }
+        public View CurrentFocus => DecorView.focused;
+        public WindowManagerFlags Flags { get; private set; }
+        public SoftInput SoftInputMode { get; private set; }
+        public float DimAmount { get; private set; }
+
+        public void SetContentView(int layoutResID) => SetContentView(LayoutInflater.From(Context).Inflate(layoutResID, null));
+
+        public void SetContentView(View view)
+        {
+            var decor = (ViewGroup)DecorView;
+            decor.RemoveAllViews();
+            decor.AddView(view);
+            content = view;
+        }
+
+        public T FindViewById<T>(int id) where T : View => (content ?? DecorView).FindViewById<T>(id);
+        public View FindViewById(int id) => (content ?? DecorView).FindViewById(id);
+
+        public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
+        public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
+        public void SetDimAmount(float amount) { DimAmount = amount; }
+        public void SetSoftInputMode(SoftInput mode) { SoftInputMode = mode; }
+        public void SetTitle(string title) { Title = title; }
+    }
+}

@@ -1,0 +1,56 @@
+// Stand-in for Android.Widget's layouts (no Android here): containers; they lay nothing out.
+using System;
+using Android.Content;
+using Android.Runtime;
+using Android.Util;
+using Android.Views;
+
+namespace Android.Widget
+{
+    public enum Orientation { Horizontal = 0, Vertical = 1 }
+
+    public partial class LinearLayout : ViewGroup
+    {
+        public LinearLayout(Context context) : base(context) { }
+        public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected LinearLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public Orientation Orientation { get; set; }
+        public virtual void SetGravity(GravityFlags gravity) { }
+
+        public new partial class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
+            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
+
+            public float Weight { get; set; }
+            public GravityFlags Gravity { get; set; }
+        }
+    }
+
+    public partial class FrameLayout : ViewGroup
+    {
+        public FrameLayout(Context context) : base(context) { }
+        public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected FrameLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public new partial class LayoutParams : MarginLayoutParams
+        {
+            public LayoutParams(int width, int height) : base(width, height) { }
+            public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height) { Gravity = gravity; }
+
+            public GravityFlags Gravity { get; set; }
+        }
+    }
+
+    public partial class ScrollView : FrameLayout
+    {
+        public ScrollView(Context context) : base(context) { }
+        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public bool FullScroll(FocusSearchDirection direction) => true;
+        public void SmoothScrollTo(int x, int y) { }
+        public void RequestDisallowInterceptTouchEvent(bool disallowIntercept) { }
+    }
+}

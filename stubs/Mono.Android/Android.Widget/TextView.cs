@@ -1,0 +1,165 @@
+// Stand-in for Android.Widget.TextView and EditText (no Android here): keeps the text, runs it through the input filters
+// and raises the text and editor events, as Android does when text is set or typed.
+using System;
+using Android.Content;
+using Android.Graphics;
+using Android.Runtime;
+using Android.Text;
+using Android.Util;
+using Android.Views;
+using Android.Views.InputMethods;
+using Java.Lang;
+
+namespace Android.Widget
+{
+    public partial class TextView : View
+    {
+        string text = "";
+        IInputFilter[] filters = new IInputFilter[0];
+        int selectionStart, selectionEnd;
+
+        public TextView(Context context) : base(context) { }
+        public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+        protected TextView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
+
+        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
+        public event EventHandler<TextChangedEventArgs> TextChanged;
+        public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
+        public event EventHandler<EditorActionEventArgs> EditorAction;
+
+        public string Text
+        {
+            get => text;
+            set => SetText(value, BufferType.Normal);
+        }
+
+        public ICharSequence TextFormatted
+        {
+            get => new SpannableString(text);
+            set => SetText(value, BufferType.Normal);
+        }
+
+        public void SetText(string value) => SetText(value, BufferType.Normal);
+        public void SetText(int resid) => SetText(Context.GetString(resid), BufferType.Normal);
+        public void SetText(ICharSequence value, BufferType type) => SetText(value?.ToString(), type);
+
+        // Android runs set text through the filters as if typed into an empty field, then puts the cursor at its start.
+        public void SetText(string value, BufferType type)
+        {
+            Replace(0, text.Length, Filter(value ?? "", new SpannableString(""), 0, 0));
+            selectionStart = selectionEnd = 0;
+        }
+
+        public void Append(string value) => Replace(text.Length, text.Length, Filter(value ?? "", new SpannableString(text), text.Length, text.Length));
+
+        string Filter(string source, ISpanned dest, int dstart, int dend)
+        {
+            foreach (var f in filters)
+            {
+                var r = f.FilterFormatted(new SpannableString(source), 0, source.Length, dest, dstart, dend);
+                if (r != null) source = r.ToString();
+            }
+            return source;
+        }
+
+        void Replace(int start, int end, string source)
+        {
+            var before = new SpannableString(text);
+            BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(before, start, end - start, source.Length));
+            text = text.Substring(0, start) + source + text.Substring(end);
+            selectionStart = selectionEnd = start + source.Length;
+            TextChanged?.Invoke(this, new TextChangedEventArgs(new SpannableString(text), start, end - start, source.Length));
+            AfterTextChanged?.Invoke(this, new AfterTextChangedEventArgs(new Editable(text)));
+        }
+
+        // The host types: the text goes in at the cursor, a character at a time, through the filters.
+        internal void Type(string typed)
+        {
+            Replace(0, text.Length, Filter("", new SpannableString(text), 0, text.Length));
+            foreach (var c in typed)
+            {
+                int at = System.Math.Min(selectionStart, text.Length), to = System.Math.Max(at, System.Math.Min(selectionEnd, text.Length));
+                Replace(at, to, Filter(c.ToString(), new SpannableString(text), at, to));
+            }
+        }
+
+        internal bool HasEditorActionHandlers => EditorAction != null;
+
+        public void OnEditorAction(ImeAction actionCode)
+        {
+            EditorAction?.Invoke(this, new EditorActionEventArgs(actionCode == ImeAction.Done, actionCode, null));
+        }
+
+        public void SetFilters(IInputFilter[] value) { filters = value ?? new IInputFilter[0]; }
+        public IInputFilter[] GetFilters() => filters;
+
+        public int SelectionStart => selectionStart;
+        public int SelectionEnd => selectionEnd;
+
+        public virtual InputTypes InputType { get; set; } = InputTypes.ClassText;
+        public void SetRawInputType(InputTypes type) { InputType = type; }
+        public virtual GravityFlags Gravity { get; set; }
+        public ImeAction ImeOptions { get; set; }
+        public string ImeActionLabel { get; private set; }
+        public void SetImeActionLabel(string label, ImeAction actionId) { ImeActionLabel = label; ImeOptions = actionId; }
+        public void SetSingleLine(bool singleLine) { }
+        public void SetSelectAllOnFocus(bool selectAllOnFocus) { }
+
+        public int CurrentTextColor { get; private set; } = Color.Black.ToArgb();
+        public void SetTextColor(Color color) { CurrentTextColor = color.ToArgb(); }
+        public void SetTextAppearance(Context context, int resId) { }
+        public void SetTextAppearance(int resId) { }
+
+        public partial class EditorActionEventArgs : EventArgs
+        {
+            public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
+            public bool Handled { get; set; }
+            public ImeAction ActionId { get; private set; }
+            public KeyEvent Event { get; private set; }
+        }
+
+        internal void SetSelection(int start, int end)
+        {
+            if (start < 0 || end > text.Length || start > end) throw new IndexOutOfRangeException("setSelection " + start + ", " + end + " out of range");
+            selectionStart = start; selectionEnd = end;
+        }
+
+        class Editable : SpannableString, IEditable
+        {
+            public Editable(string text) : base(text) { }
+        }
+    }
+
+    public partial class EditText : TextView
+    {
+        public EditText(Context context) : base(context) { Focusable = FocusableInTouchMode = true; }
+        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = FocusableInTouchMode = true; }
+        protected EditText(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
+
+        public void SetSelection(int index) => SetSelection(index, index);
+        public new void SetSelection(int start, int stop) => base.SetSelection(start, stop);
+        public void SelectAll() => SetSelection(0, Text.Length);
+    }
+
+    public partial class AutoCompleteTextView : EditText
+    {
+        public AutoCompleteTextView(Context context) : base(context) { }
+        public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
+
+        public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
+
+        public IListAdapter Adapter { get; set; }
+        public int Threshold { get; set; } = 2;
+        public void ShowDropDown() { }
+
+        // The host picks a suggestion: its text replaces the typed text and ItemClick is raised.
+        internal void PickSuggestion(int position)
+        {
+            var item = Adapter.GetItem(position);
+            Text = item?.ToString();
+            ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, position, Adapter.GetItemId(position)));
+        }
+    }
+}
