@@ -33,6 +33,22 @@ namespace Android.Graphics
         public static Bitmap CreateBitmap(int width, int height, Config config) => new Bitmap(width, height, null, null);
         public static Bitmap CreateBitmap(Bitmap src) => src.Copy(Config.Argb8888, false);
 
+        // The part of the source, turned by the matrix's rotation (a multiple of 90 degrees).
+        public static Bitmap CreateBitmap(Bitmap source, int x, int y, int width, int height, Matrix m, bool filter)
+        {
+            int turns = ((int)Math.Round((m?.Rotation ?? 0) / 90) % 4 + 4) % 4;
+            int w = turns % 2 == 0 ? width : height, h = turns % 2 == 0 ? height : width;
+            if (source.encoded != null) return new Bitmap(w, h, null, source.encoded);
+            var p = new int[w * h];
+            for (int j = 0; j < height; j++)
+                for (int i = 0; i < width; i++)
+                {
+                    var (tx, ty) = turns switch { 1 => (height - 1 - j, i), 2 => (width - 1 - i, height - 1 - j), 3 => (j, width - 1 - i), _ => (i, j) };
+                    p[ty * w + tx] = source.GetPixel(x + i, y + j);
+                }
+            return new Bitmap(w, h, p, null);
+        }
+
         public static Bitmap CreateScaledBitmap(Bitmap src, int dstWidth, int dstHeight, bool filter)
         {
             if (src.encoded != null) return new Bitmap(dstWidth, dstHeight, null, src.encoded);

@@ -40,8 +40,13 @@ namespace Android.Views
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
         public int PaddingBottom { get; private set; }
+        // Nothing is laid out: every view has no size and sits at 0,0.
         public int Width => 0;
         public int Height => 0;
+        public int Left => 0;
+        public int Top => 0;
+        public int Right => 0;
+        public int Bottom => 0;
         public Android.OS.IBinder WindowToken => null;
 
         // When the host first looked this view up (0: never); Screen lists views in this order.
@@ -81,6 +86,7 @@ namespace Android.Views
         public void SetMinimumWidth(int minWidth) { }
         public void SetMinimumHeight(int minHeight) { }
         public void Invalidate() { }
+        public void RefreshDrawableState() { }
         public virtual void RequestLayout() { }
 
         public bool Post(Action action) { Android.Host.Device.Post(action); return true; }

@@ -48,13 +48,13 @@ namespace Android.Widget
         // Android runs set text through the filters as if typed into an empty field, then puts the cursor at its start.
         public void SetText(string value, BufferType type)
         {
-            Replace(0, text.Length, Filter(value ?? "", new SpannableString(""), 0, 0));
+            Replace(0, text.Length, RunFilters(value ?? "", new SpannableString(""), 0, 0));
             selectionStart = selectionEnd = 0;
         }
 
-        public void Append(string value) => Replace(text.Length, text.Length, Filter(value ?? "", new SpannableString(text), text.Length, text.Length));
+        public void Append(string value) => Replace(text.Length, text.Length, RunFilters(value ?? "", new SpannableString(text), text.Length, text.Length));
 
-        string Filter(string source, ISpanned dest, int dstart, int dend)
+        string RunFilters(string source, ISpanned dest, int dstart, int dend)
         {
             foreach (var f in filters)
             {
@@ -77,11 +77,11 @@ namespace Android.Widget
         // The host types: the text goes in at the cursor, a character at a time, through the filters.
         internal void Type(string typed)
         {
-            Replace(0, text.Length, Filter("", new SpannableString(text), 0, text.Length));
+            Replace(0, text.Length, RunFilters("", new SpannableString(text), 0, text.Length));
             foreach (var c in typed)
             {
                 int at = System.Math.Min(selectionStart, text.Length), to = System.Math.Max(at, System.Math.Min(selectionEnd, text.Length));
-                Replace(at, to, Filter(c.ToString(), new SpannableString(text), at, to));
+                Replace(at, to, RunFilters(c.ToString(), new SpannableString(text), at, to));
             }
         }
 
@@ -104,6 +104,7 @@ namespace Android.Widget
         public ImeAction ImeOptions { get; set; }
         public string ImeActionLabel { get; private set; }
         public void SetImeActionLabel(string label, ImeAction actionId) { ImeActionLabel = label; ImeOptions = actionId; }
+        public void SetSingleLine() { }
         public void SetSingleLine(bool singleLine) { }
         public void SetSelectAllOnFocus(bool selectAllOnFocus) { }
 
