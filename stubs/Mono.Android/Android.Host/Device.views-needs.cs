@@ -7,6 +7,8 @@ namespace Android.Host
     public static partial class Device
     {
         public static readonly List<string> Toasts = new List<string>();
-        public static void Post(Action action) => throw new NotImplementedException();
+        // The real Device runs these on the UI thread's looper.
+        public static readonly Queue<Action> Posted = new Queue<Action>();
+        public static void Post(Action action) { lock (Posted) Posted.Enqueue(action); }
     }
 }

@@ -30,7 +30,7 @@ namespace Android.Host
                 if (v is AbsSpinner s && s.SelectedItemPosition >= 0) sb.Append(" selected=").Append(s.SelectedItemPosition);
                 if (v is AbsListView l && l.CheckedItemPosition >= 0) sb.Append(" selected=").Append(l.CheckedItemPosition);
                 sb.AppendLine();
-                var rows = v is AdapterView a ? a.Rows() : v is AutoCompleteTextView ac && ac.Adapter != null && ac.Text.Length >= ac.Threshold ? Suggestions(ac) : null;
+                var rows = v is AdapterView a ? a.Rows() : v is AutoCompleteTextView ac && ac.Adapter != null && ac.DropDownShown ? Suggestions(ac) : null;
                 for (int i = 0; rows != null && i < rows.Count; i++)
                 {
                     sb.Append("  [").Append(i).Append("] ").Append(string.Join(" | ", Views(rows[i], true).OfType<TextView>().Where(x => x.IsShown).Select(x => Quote(x.Text) + (x is CompoundButton b && b.Checked ? " checked" : ""))));
@@ -77,7 +77,11 @@ namespace Android.Host
             if (!Usable(view) || !(view is EditText field)) return false;
             field.RequestFocus();
             field.Type(text);
-            if (field is AutoCompleteTextView ac && ac.Adapter is IFilterable f && text.Length >= ac.Threshold) f.Filter.InvokeFilter(text);
+            if (field is AutoCompleteTextView ac && ac.Adapter is IFilterable f && text.Length >= ac.Threshold)
+            {
+                f.Filter.InvokeFilter(text);
+                ac.ShowDropDown();
+            }
             if (field.HasEditorActionHandlers) field.OnEditorAction(ImeAction.Done);
             return true;
         }

@@ -30,9 +30,11 @@ namespace Android.Views
                 view = new TextView(Context) { Id = Android.Resource.Id.Text1 };
             else
             {
-                var type = Layout(resource)?.Root;
+                var file = Layout(resource);
+                var type = file?.Root;
                 var group = (ViewGroup)Create(Context, type != null && typeof(ViewGroup).IsAssignableFrom(type) ? type : typeof(LinearLayout));
                 group.LayoutId = resource;
+                if (file?.RootId != null) group.Id = Android.Host.Ids.IdOf("id", file.RootId);
                 view = group;
             }
             if (root != null && attachToRoot)
@@ -51,20 +53,22 @@ namespace Android.Views
             return (View)Activator.CreateInstance(type);
         }
 
-        // The widget type that the layout file of this container (or of the nearest inflated one above it) gives the id, if any.
-        internal static Type XmlType(View container, int id)
+        // The widget type that the layout file of this container (or of the nearest inflated one above it) gives the id,
+        // and the id name of the element the file puts it in, if any.
+        internal static (Type, string) FromXml(View container, int id)
         {
             var name = Android.Host.Ids.NameOf(id);
             for (var v = container; v != null && name != null; v = v.Parent as View)
-                if (v is ViewGroup g && g.LayoutId != 0 && Layout(g.LayoutId) is LayoutFile f && f.Types.TryGetValue(name, out var t))
+                if (v is ViewGroup g && g.LayoutId != 0 && Layout(g.LayoutId) is LayoutFile f && f.Views.TryGetValue(name, out var t))
                     return t;
-            return null;
+            return (null, null);
         }
 
         class LayoutFile
         {
             public Type Root;
-            public readonly Dictionary<string, Type> Types = new Dictionary<string, Type>();
+            public string RootId;
+            public readonly Dictionary<string, (Type, string)> Views = new Dictionary<string, (Type, string)>();
         }
 
         static readonly Dictionary<int, LayoutFile> layouts = new Dictionary<int, LayoutFile>();
@@ -80,13 +84,10 @@ namespace Android.Views
                 {
                     XNamespace android = "http://schemas.android.com/apk/res/android";
                     var doc = XDocument.Load(path);
-                    f = new LayoutFile { Root = WidgetType(doc.Root.Name.LocalName) };
-                    foreach (var e in doc.Descendants())
-                    {
-                        var id = (string)e.Attribute(android + "id");
-                        var t = WidgetType(e.Name.LocalName);
-                        if (id != null && t != null) f.Types[id.Substring(id.IndexOf('/') + 1)] = t;
-                    }
+                    string IdName(XElement e) => ((string)e.Attribute(android + "id"))?.Split('/').Last();
+                    f = new LayoutFile { Root = WidgetType(doc.Root.Name.LocalName), RootId = IdName(doc.Root) };
+                    foreach (var e in doc.Root.Descendants().Where(e => IdName(e) != null))
+                        f.Views[IdName(e)] = (WidgetType(e.Name.LocalName), e.Ancestors().Select(IdName).FirstOrDefault(n => n != null));
                 }
                 return layouts[resource] = f;
             }

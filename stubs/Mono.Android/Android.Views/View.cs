@@ -63,17 +63,16 @@ namespace Android.Views
             }
         }
 
-        public T FindViewById<T>(int id) where T : View => (T)Find(id, typeof(T));
-        public View FindViewById(int id) => Find(id, null);
+        public T FindViewById<T>(int id) where T : View => (T)LookedUp(Locate(id, typeof(T)));
+        public View FindViewById(int id) => LookedUp(Locate(id, null));
 
-        // The view with that id in this view (null here; containers look among their children and create it).
-        internal virtual View Find(int id, Type type) => id == Id && id != 0 ? Upgrade(this, type) : null;
+        static View LookedUp(View v) { v?.MarkLookedUp(); return v; }
 
-        internal static View Upgrade(View view, Type type)
-        {
-            if (type == null || type.IsInstanceOfType(view)) { view.MarkLookedUp(); return view; }
-            throw new InvalidCastException($"view {view.Id} is a {view.GetType().Name}, not a {type.Name}");
-        }
+        // The view with that id in this view (this one or none; containers look among their children and make it).
+        internal virtual View Locate(int id, Type type) => id == Id && id != 0 ? Checked(this, type) : null;
+
+        internal static View Checked(View view, Type type) =>
+            type == null || type.IsInstanceOfType(view) ? view : throw new InvalidCastException($"view {view.Id} is a {view.GetType().Name}, not a {type.Name}");
 
         public void SetPadding(int left, int top, int right, int bottom)
         {

@@ -48,24 +48,29 @@ namespace Android.Views
             children.Clear();
         }
 
-        internal override View Find(int id, Type type)
+        // A view this container lacks is made in it, or in the container the layout file puts it in, of the type asked
+        // (or the layout file's type when that is more specific, or the layout file's type for an untyped lookup).
+        internal override View Locate(int id, Type type)
         {
             var found = Search(id, type);
             if (found != null || id == 0) return found;
-            var view = LayoutInflater.Create(Context, type ?? LayoutInflater.XmlType(this, id) ?? typeof(View));
+            var (xmlType, parentName) = LayoutInflater.FromXml(this, id);
+            var where = this;
+            int parentId = parentName == null ? 0 : Android.Host.Ids.IdOf("id", parentName);
+            if (parentId != 0 && parentId != id && Locate(parentId, null) is ViewGroup g) where = g;
+            var view = LayoutInflater.Create(Context, type != null && (xmlType == null || !type.IsAssignableFrom(xmlType)) ? type : xmlType ?? typeof(View));
             view.Id = id;
-            AddView(view);
-            view.MarkLookedUp();
+            where.AddView(view);
             return view;
         }
 
-        // The view with that id in this tree, without creating one.
+        // The view with that id in this tree, without making one.
         internal View Search(int id, Type type)
         {
-            if (id == Id && id != 0) return Upgrade(this, type);
+            if (id == Id && id != 0) return Checked(this, type);
             foreach (var c in Children())
             {
-                var found = c is ViewGroup g ? g.Search(id, type) : (c.Id == id ? Upgrade(c, type) : null);
+                var found = c is ViewGroup g ? g.Search(id, type) : (c.Id == id ? Checked(c, type) : null);
                 if (found != null) return found;
             }
             return null;

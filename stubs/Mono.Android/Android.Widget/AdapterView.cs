@@ -27,8 +27,8 @@ namespace Android.Widget
 
         internal abstract IAdapter RawAdapter { get; }
 
-        int selected = InvalidPosition;
-        public virtual int SelectedItemPosition => selected;
+        internal int selected = InvalidPosition;
+        public int SelectedItemPosition => selected;
         public Java.Lang.Object SelectedItem => selected >= 0 && selected < Count ? RawAdapter.GetItem(selected) : null;
         public long SelectedItemId => selected >= 0 && selected < Count ? RawAdapter.GetItemId(selected) : long.MinValue;
         public int Count => RawAdapter?.Count ?? 0;
@@ -193,13 +193,11 @@ namespace Android.Widget
 
     public abstract partial class AbsSpinner : AdapterView<ISpinnerAdapter>
     {
-        int selected = InvalidPosition, notified = InvalidPosition;
+        int notified = InvalidPosition;
         bool notifyPosted;
 
         protected AbsSpinner(Context context) : base(context) { }
         protected AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
-
-        public override int SelectedItemPosition => selected;
 
         // Android selects the first row of a new adapter and tells of it on the next layout pass.
         internal override void AdapterSet()
@@ -220,7 +218,6 @@ namespace Android.Widget
         void Select(int position)
         {
             selected = position;
-            base.SetSelection(position);
             if (notifyPosted) return;
             notifyPosted = true;
             Android.Host.Device.Post(() => { notifyPosted = false; NotifySelection(); });

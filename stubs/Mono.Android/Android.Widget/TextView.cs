@@ -48,7 +48,7 @@ namespace Android.Widget
         // Android runs set text through the filters as if typed into an empty field, then puts the cursor at its start.
         public void SetText(string value, BufferType type)
         {
-            Replace(0, text.Length, RunFilters(value ?? "", new SpannableString(""), 0, 0));
+            Replace(0, text.Length, RunFilters(value ?? "", new SpannableString(""), 0, 0), true);
             selectionStart = selectionEnd = 0;
         }
 
@@ -64,8 +64,10 @@ namespace Android.Widget
             return source;
         }
 
-        void Replace(int start, int end, string source)
+        // Android's editable text skips an edit that changes nothing; setting the text always tells.
+        void Replace(int start, int end, string source, bool always = false)
         {
+            if (start == end && source.Length == 0 && !always) return;
             var before = new SpannableString(text);
             BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(before, start, end - start, source.Length));
             text = text.Substring(0, start) + source + text.Substring(end);
@@ -153,11 +155,13 @@ namespace Android.Widget
 
         public IListAdapter Adapter { get; set; }
         public int Threshold { get; set; } = 2;
-        public void ShowDropDown() { }
+        internal bool DropDownShown;
+        public void ShowDropDown() { DropDownShown = true; }
 
         // The host picks a suggestion: its text replaces the typed text and ItemClick is raised.
         internal void PickSuggestion(int position)
         {
+            DropDownShown = false;
             var item = Adapter.GetItem(position);
             Text = item?.ToString();
             ItemClick?.Invoke(this, new AdapterView.ItemClickEventArgs(null, null, position, Adapter.GetItemId(position)));
