@@ -64,13 +64,15 @@ namespace Android.Views
             return view;
         }
 
-        // The view with that id in this tree, without making one.
-        internal View Search(int id, Type type)
+        // The view with that id in this tree, without making one; rows of lists are searched last.
+        internal View Search(int id, Type type) => Search(id, type, false) ?? Search(id, type, true);
+
+        View Search(int id, Type type, bool rows)
         {
             if (id == Id && id != 0) return Checked(this, type);
-            foreach (var c in Children())
+            foreach (var c in rows ? Children() : children.ToArray())
             {
-                var found = c is ViewGroup g ? g.Search(id, type) : (c.Id == id ? Checked(c, type) : null);
+                var found = c is ViewGroup g ? g.Search(id, type, rows) : (c.Id == id ? Checked(c, type) : null);
                 if (found != null) return found;
             }
             return null;

@@ -179,6 +179,9 @@ namespace Android.Widget
             return true;
         }
 
+        // In touch mode a list only scrolls to the row; nothing is selected.
+        public override void SetSelection(int position) { }
+
         public void SetSelector(int resID) { }
         public void InvalidateViews() => DataChanged();
     }

@@ -1,6 +1,7 @@
 // Stand-in for Android.Widget.TextView and EditText (no Android here): keeps the text, runs it through the input filters
 // and raises the text and editor events, as Android does when text is set or typed.
 using System;
+using System.Linq;
 using Android.Content;
 using Android.Graphics;
 using Android.Runtime;
@@ -80,11 +81,27 @@ namespace Android.Widget
         internal void Type(string typed)
         {
             Replace(0, text.Length, RunFilters("", new SpannableString(text), 0, text.Length));
-            foreach (var c in typed)
+            foreach (var c in typed.Where(Typeable))
             {
                 int at = System.Math.Min(selectionStart, text.Length), to = System.Math.Max(at, System.Math.Min(selectionEnd, text.Length));
                 Replace(at, to, RunFilters(c.ToString(), new SpannableString(text), at, to));
             }
+        }
+
+        // The keys the keyboard for the field's input type has (a number pad has no letters).
+        bool Typeable(char c)
+        {
+            var t = InputType;
+            switch ((int)t & 15)
+            {
+                case (int)InputTypes.ClassNumber:
+                    return char.IsDigit(c) || (c == '-' && t.HasFlag(InputTypes.NumberFlagSigned)) || (c == '.' && t.HasFlag(InputTypes.NumberFlagDecimal));
+                case (int)InputTypes.ClassPhone:
+                    return char.IsDigit(c) || "+-*#(),./N; ".Contains(c);
+                case (int)InputTypes.ClassDatetime:
+                    return char.IsDigit(c) || "/:-. ".Contains(c);
+            }
+            return true;
         }
 
         internal bool HasEditorActionHandlers => EditorAction != null;
