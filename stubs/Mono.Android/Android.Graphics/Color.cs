@@ -9,7 +9,6 @@ namespace Android.Graphics
         readonly int argb;
 
         public Color(int argb) { this.argb = argb; }
-        public Color(byte r, byte g, byte b) : this(r, g, b, 255) { }
         public Color(int r, int g, int b) : this((byte)r, (byte)g, (byte)b, 255) { }
         public Color(byte r, byte g, byte b, byte a) { argb = a << 24 | r << 16 | g << 8 | b; }
 

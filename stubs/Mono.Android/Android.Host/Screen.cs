@@ -79,7 +79,7 @@ namespace Android.Host
             field.Type(text);
             if (field is AutoCompleteTextView ac && ac.Adapter is IFilterable f && text.Length >= ac.Threshold)
             {
-                f.Filter.InvokeFilter(text);
+                f.Filter.InvokeFilter(new Android.Text.SpannableString(text));
                 ac.ShowDropDown();
             }
             if (field.HasEditorActionHandlers) field.OnEditorAction(ImeAction.Done);

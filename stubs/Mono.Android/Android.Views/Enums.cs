@@ -19,13 +19,11 @@ namespace Android.Views
     }
 
     [Flags]
-    public enum WindowManagerFlags { KeepScreenOn = 128, Fullscreen = 1024 }
+    public enum WindowManagerFlags { Fullscreen = 1024 }
 
-    public enum FocusSearchDirection { Backward = 1, Forward = 2, Left = 17, Up = 33, Right = 66, Down = 130 }
+    public enum FocusSearchDirection { Up = 33, Down = 130 }
 
-    public enum Keycode { Back = 4, Del = 67, Enter = 66 }
-
-    public enum KeyEventActions { Down = 0, Up = 1 }
+    public enum Keycode { Enter = 66 }
 
     public enum MotionEventActions { Down = 0, Up = 1, Move = 2, Cancel = 3 }
 }

@@ -34,18 +34,13 @@ namespace Android.Views
         public virtual float Rotation { get; set; }
         public virtual float ScaleX { get; set; } = 1;
         public virtual float ScaleY { get; set; } = 1;
-        public virtual float Alpha { get; set; } = 1;
         public virtual Drawable Background { get; set; }
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
-        public int PaddingBottom { get; private set; }
         // Nothing is laid out: every view has no size and sits at 0,0.
         public int Width => 0;
         public int Height => 0;
-        public int Left => 0;
-        public int Top => 0;
-        public int Right => 0;
         public int Bottom => 0;
         public Android.OS.IBinder WindowToken => null;
 
@@ -76,14 +71,13 @@ namespace Android.Views
 
         public void SetPadding(int left, int top, int right, int bottom)
         {
-            PaddingLeft = left; PaddingTop = top; PaddingRight = right; PaddingBottom = bottom;
+            PaddingLeft = left; PaddingTop = top; PaddingRight = right;
         }
 
         public virtual void SetBackgroundColor(Color color) { Background = new ColorDrawable(color); }
         public virtual void SetBackgroundResource(int resid) { Background = null; }
         public void SetBackgroundDrawable(Drawable d) { Background = d; }
         public void SetMinimumWidth(int minWidth) { }
-        public void SetMinimumHeight(int minHeight) { }
         public void Invalidate() { }
         public void RefreshDrawableState() { }
         public virtual void RequestLayout() { }
@@ -143,16 +137,6 @@ namespace Android.Views
             return true;
         }
 
-        public event EventHandler<KeyEventArgs> KeyPress;
-
-        public virtual bool DispatchKeyEvent(KeyEvent e)
-        {
-            if (KeyPress == null) return false;
-            var args = new KeyEventArgs(true, e.KeyCode, e);
-            KeyPress(this, args);
-            return args.Handled;
-        }
-
         // --- focus ---
         public event EventHandler<FocusChangeEventArgs> FocusChange;
         internal View focused;   // on the root view: the view that has the focus in its tree
@@ -160,16 +144,6 @@ namespace Android.Views
         View Root
         {
             get { View v = this; while (v.Parent is View p) v = p; return v; }
-        }
-
-        public bool IsFocused => Root.focused == this;
-        public virtual bool HasFocus => Root.focused is View f && (f == this || IsAncestorOf(f));
-
-        bool IsAncestorOf(View v)
-        {
-            for (var p = v.Parent as View; p != null; p = p.Parent as View)
-                if (p == this) return true;
-            return false;
         }
 
         public bool RequestFocus()
@@ -182,16 +156,6 @@ namespace Android.Views
             old?.FocusChange?.Invoke(old, new FocusChangeEventArgs(false));
             FocusChange?.Invoke(this, new FocusChangeEventArgs(true));
             return true;
-        }
-
-        public bool RequestFocus(FocusSearchDirection direction) => RequestFocus();
-
-        public void ClearFocus()
-        {
-            var root = Root;
-            if (root.focused != this) return;
-            root.focused = null;
-            FocusChange?.Invoke(this, new FocusChangeEventArgs(false));
         }
 
         public interface IOnClickListener : IJavaObject
@@ -220,10 +184,9 @@ namespace Android.Views
 
         public class KeyEventArgs : EventArgs
         {
-            public KeyEventArgs(bool handled, Keycode keyCode, KeyEvent e) { Handled = handled; KeyCode = keyCode; Event = e; }
+            public KeyEventArgs(bool handled, Keycode keyCode) { Handled = handled; KeyCode = keyCode; }
             public bool Handled { get; set; }
             public Keycode KeyCode { get; private set; }
-            public KeyEvent Event { get; private set; }
         }
     }
 

@@ -13,14 +13,12 @@ namespace Android.Views
 
         protected ViewGroup(Context context) : base(context) { }
         protected ViewGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected ViewGroup(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         // The layout this container was inflated from (0 when made in code).
         internal int LayoutId;
 
         public int ChildCount => children.Count;
         public View GetChildAt(int index) => index >= 0 && index < children.Count ? children[index] : null;
-        public int IndexOfChild(View child) => children.IndexOf(child);
 
         public virtual void AddView(View child) => AddView(child, -1);
         public virtual void AddView(View child, ViewGroup.LayoutParams lp) { child.LayoutParameters = lp; AddView(child, -1); }
@@ -34,13 +32,6 @@ namespace Android.Views
             // A widget made in code and added is shown like one looked up; bare layouts are not.
             if (!(child is ViewGroup) || child is Android.Widget.AdapterView) child.MarkLookedUp();
         }
-
-        public virtual void RemoveView(View child)
-        {
-            if (children.Remove(child)) child.Parent = null;
-        }
-
-        public virtual void RemoveViewAt(int index) => RemoveView(children[index]);
 
         public virtual void RemoveAllViews()
         {
@@ -84,7 +75,6 @@ namespace Android.Views
         public partial class LayoutParams : Java.Lang.Object
         {
             public const int MatchParent = -1;
-            public const int FillParent = -1;
             public const int WrapContent = -2;
 
             public LayoutParams(int width, int height) { Width = width; Height = height; }
@@ -99,15 +89,7 @@ namespace Android.Views
             public MarginLayoutParams(int width, int height) : base(width, height) { }
             public MarginLayoutParams(LayoutParams source) : base(source) { }
 
-            public int LeftMargin { get; set; }
-            public int TopMargin { get; set; }
-            public int RightMargin { get; set; }
-            public int BottomMargin { get; set; }
-
-            public void SetMargins(int left, int top, int right, int bottom)
-            {
-                LeftMargin = left; TopMargin = top; RightMargin = right; BottomMargin = bottom;
-            }
+            public void SetMargins(int left, int top, int right, int bottom) { }
         }
     }
 }

@@ -19,9 +19,6 @@ namespace Android.Views
         public View DecorView { get; private set; }
         public string Title { get; private set; }
         public View CurrentFocus => DecorView.focused;
-        public WindowManagerFlags Flags { get; private set; }
-        public SoftInput SoftInputMode { get; private set; }
-        public float DimAmount { get; private set; }
 
         public void SetContentView(int layoutResID) => SetContentView(LayoutInflater.From(Context).Inflate(layoutResID, null));
 
@@ -36,10 +33,10 @@ namespace Android.Views
         public T FindViewById<T>(int id) where T : View => (content ?? DecorView).FindViewById<T>(id);
         public View FindViewById(int id) => (content ?? DecorView).FindViewById(id);
 
-        public void AddFlags(WindowManagerFlags flags) { Flags |= flags; }
-        public void ClearFlags(WindowManagerFlags flags) { Flags &= ~flags; }
-        public void SetDimAmount(float amount) { DimAmount = amount; }
-        public void SetSoftInputMode(SoftInput mode) { SoftInputMode = mode; }
+        // Full screen, dimming and the soft keyboard mean nothing without a screen.
+        public void AddFlags(WindowManagerFlags flags) { }
+        public void SetDimAmount(float amount) { }
+        public void SetSoftInputMode(SoftInput mode) { }
         public void SetTitle(string title) { Title = title; }
     }
 }

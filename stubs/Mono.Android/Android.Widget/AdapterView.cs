@@ -17,8 +17,6 @@ namespace Android.Widget
         public const int InvalidPosition = -1;
 
         protected AdapterView(Context context) : base(context) { }
-        protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected AdapterView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public event EventHandler<ItemClickEventArgs> ItemClick;
         public event EventHandler<ItemLongClickEventArgs> ItemLongClick;
@@ -133,7 +131,6 @@ namespace Android.Widget
         T adapter;
 
         protected AdapterView(Context context) : base(context) { }
-        protected AdapterView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         internal override IAdapter RawAdapter => adapter;
 
@@ -151,7 +148,6 @@ namespace Android.Widget
         readonly SortedSet<int> checkedItems = new SortedSet<int>();
 
         protected AbsListView(Context context) : base(context) { }
-        protected AbsListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public virtual ChoiceMode ChoiceMode { get; set; }
         public bool FastScrollEnabled { get; set; }
@@ -189,7 +185,6 @@ namespace Android.Widget
     public partial class ListView : AbsListView
     {
         public ListView(Context context) : base(context) { }
-        public ListView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public void SetSelectionFromTop(int position, int y) => SetSelection(position);
     }
@@ -200,7 +195,6 @@ namespace Android.Widget
         bool notifyPosted;
 
         protected AbsSpinner(Context context) : base(context) { }
-        protected AbsSpinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         // Android selects the first row of a new adapter and tells of it on the next layout pass.
         internal override void AdapterSet()
@@ -248,6 +242,5 @@ namespace Android.Widget
     public partial class Spinner : AbsSpinner
     {
         public Spinner(Context context) : base(context) { }
-        public Spinner(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 }

@@ -35,9 +35,6 @@ namespace Android.Widget
 
     public abstract partial class BaseAdapter : Java.Lang.Object, IListAdapter, ISpinnerAdapter
     {
-        protected BaseAdapter() { }
-        protected BaseAdapter(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
-
         // The views showing this adapter hear of its changes here.
         internal event Action Changed;
 
@@ -46,10 +43,8 @@ namespace Android.Widget
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
         public virtual View GetDropDownView(int position, View convertView, ViewGroup parent) => GetView(position, convertView, parent);
-        public virtual bool HasStableIds => false;
         public virtual bool IsEnabled(int position) => true;
         public virtual void NotifyDataSetChanged() => Changed?.Invoke();
-        public virtual void NotifyDataSetInvalidated() => Changed?.Invoke();
     }
 
     public abstract partial class BaseAdapter<T> : BaseAdapter
@@ -70,44 +65,27 @@ namespace Android.Widget
     public partial class ArrayAdapter<T> : BaseAdapter<T>, IFilterable
     {
         readonly Context context;
-        readonly int resource, textViewResourceId;
-        int dropDownResource;
+        readonly int resource;
         readonly List<T> items;
 
-        public ArrayAdapter(Context context, int resource) : this(context, resource, 0, new List<T>()) { }
-        public ArrayAdapter(Context context, int resource, IList<T> objects) : this(context, resource, 0, objects) { }
-        public ArrayAdapter(Context context, int resource, T[] objects) : this(context, resource, 0, objects) { }
-        public ArrayAdapter(Context context, int resource, int textViewResourceId, IList<T> objects)
+        public ArrayAdapter(Context context, int resource, IList<T> objects)
         {
             this.context = context;
-            this.resource = dropDownResource = resource;
-            this.textViewResourceId = textViewResourceId;
+            this.resource = resource;
             items = objects.ToList();
         }
 
-        public Context Context => context;
+        public ArrayAdapter(Context context, int resource, T[] objects) : this(context, resource, (IList<T>)objects) { }
+
         public override int Count => items.Count;
         public override T this[int position] => items[position];
         public new T GetItem(int position) => items[position];
         public override long GetItemId(int position) => position;
-        public int GetPosition(T item) => items.IndexOf(item);
-
-        public void Add(T item) { items.Add(item); NotifyDataSetChanged(); }
-        public void AddAll(ICollection<T> collection) { items.AddRange(collection); NotifyDataSetChanged(); }
-        public void Insert(T item, int index) { items.Insert(index, item); NotifyDataSetChanged(); }
-        public void Remove(T item) { items.Remove(item); NotifyDataSetChanged(); }
-        public void Clear() { items.Clear(); NotifyDataSetChanged(); }
-
-        public void SetDropDownViewResource(int resource) { dropDownResource = resource; }
-
-        public override View GetView(int position, View convertView, ViewGroup parent) => Row(resource, position, convertView, parent);
-        public override View GetDropDownView(int position, View convertView, ViewGroup parent) => Row(dropDownResource, position, convertView, parent);
-
         // A row shows ToString() of its item in the row's text view.
-        View Row(int layout, int position, View convertView, ViewGroup parent)
+        public override View GetView(int position, View convertView, ViewGroup parent)
         {
-            var view = convertView ?? LayoutInflater.From(context).Inflate(layout, parent, false);
-            var text = textViewResourceId == 0 ? view as TextView ?? view.FindViewById<TextView>(Android.Resource.Id.Text1) : view.FindViewById<TextView>(textViewResourceId);
+            var view = convertView ?? LayoutInflater.From(context).Inflate(resource, parent, false);
+            var text = view as TextView ?? view.FindViewById<TextView>(Android.Resource.Id.Text1);
             text.Text = items[position]?.ToString() ?? "";
             return view;
         }
@@ -174,7 +152,6 @@ namespace Android.Widget
 
         // Android filters on a worker thread and publishes on the UI thread; here both run at once, on the caller's thread.
         public void InvokeFilter(ICharSequence constraint) => PublishResults(constraint, PerformFiltering(constraint));
-        public void InvokeFilter(string constraint) => InvokeFilter(new Android.Text.SpannableString(constraint));
 
         public partial class FilterResults : Java.Lang.Object
         {

@@ -11,8 +11,6 @@ namespace Android.Widget
     public partial class Button : TextView
     {
         public Button(Context context) : base(context) { Clickable = true; }
-        public Button(Context context, IAttributeSet attrs) : base(context, attrs) { Clickable = true; }
-        protected Button(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
     }
 
     public abstract partial class CompoundButton : Button
@@ -20,7 +18,6 @@ namespace Android.Widget
         bool isChecked;
 
         protected CompoundButton(Context context) : base(context) { }
-        protected CompoundButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler<CheckedChangeEventArgs> CheckedChange;
         internal event Action<CompoundButton> GroupCheckedChange;
@@ -56,13 +53,11 @@ namespace Android.Widget
     public partial class CheckBox : CompoundButton
     {
         public CheckBox(Context context) : base(context) { }
-        public CheckBox(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public partial class RadioButton : CompoundButton
     {
         public RadioButton(Context context) : base(context) { }
-        public RadioButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         // A click checks a radio button; it does not uncheck it.
         public override void Toggle() { if (!Checked) Checked = true; }
@@ -71,7 +66,6 @@ namespace Android.Widget
     public partial class ToggleButton : CompoundButton
     {
         public ToggleButton(Context context) : base(context) { }
-        public ToggleButton(Context context, IAttributeSet attrs) : base(context, attrs) { }
     }
 
     public partial class RadioGroup : LinearLayout
@@ -80,7 +74,6 @@ namespace Android.Widget
         bool protect;
 
         public RadioGroup(Context context) : base(context) { }
-        public RadioGroup(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public new event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
@@ -94,12 +87,6 @@ namespace Android.Widget
                 r.GroupCheckedChange += ButtonChanged;
                 if (r.Checked) ButtonChanged(r);
             }
-        }
-
-        public override void RemoveView(View child)
-        {
-            if (child is RadioButton r) r.GroupCheckedChange -= ButtonChanged;
-            base.RemoveView(child);
         }
 
         void ButtonChanged(CompoundButton b)

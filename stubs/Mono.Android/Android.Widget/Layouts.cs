@@ -13,7 +13,6 @@ namespace Android.Widget
     {
         public LinearLayout(Context context) : base(context) { }
         public LinearLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected LinearLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public Orientation Orientation { get; set; }
         public virtual void SetGravity(GravityFlags gravity) { }
@@ -22,7 +21,6 @@ namespace Android.Widget
         {
             public LayoutParams(int width, int height) : base(width, height) { }
             public LayoutParams(int width, int height, float weight) : base(width, height) { Weight = weight; }
-            public LayoutParams(ViewGroup.LayoutParams source) : base(source) { }
 
             public float Weight { get; set; }
             public GravityFlags Gravity { get; set; }
@@ -32,13 +30,10 @@ namespace Android.Widget
     public partial class FrameLayout : ViewGroup
     {
         public FrameLayout(Context context) : base(context) { }
-        public FrameLayout(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected FrameLayout(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public new partial class LayoutParams : MarginLayoutParams
         {
             public LayoutParams(int width, int height) : base(width, height) { }
-            public LayoutParams(int width, int height, GravityFlags gravity) : base(width, height) { Gravity = gravity; }
 
             public GravityFlags Gravity { get; set; }
         }
@@ -47,7 +42,6 @@ namespace Android.Widget
     public partial class ScrollView : FrameLayout
     {
         public ScrollView(Context context) : base(context) { }
-        public ScrollView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public bool FullScroll(FocusSearchDirection direction) => true;
         public void SmoothScrollTo(int x, int y) { }

@@ -13,13 +13,10 @@ namespace Android.Widget
         int progress, max = 100;
 
         public ProgressBar(Context context) : base(context) { }
-        public ProgressBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public ProgressBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
-        protected ProgressBar(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public virtual int Max { get => max; set { max = Math.Max(0, value); progress = Math.Min(progress, max); } }
         public virtual int Progress { get => progress; set => progress = Math.Max(0, Math.Min(value, max)); }
-        public bool Indeterminate { get; set; }
         public Drawable ProgressDrawable { get; set; }
     }
 
@@ -28,7 +25,6 @@ namespace Android.Widget
         float rating;
 
         public RatingBar(Context context) : base(context) { }
-        public RatingBar(Context context, IAttributeSet attrs) : base(context, attrs) { }
         public RatingBar(Context context, IAttributeSet attrs, int defStyleAttr) : base(context, attrs, defStyleAttr) { }
 
         public event EventHandler<RatingBarChangeEventArgs> RatingBarChange;

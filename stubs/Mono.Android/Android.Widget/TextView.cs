@@ -20,8 +20,6 @@ namespace Android.Widget
         int selectionStart, selectionEnd;
 
         public TextView(Context context) : base(context) { }
-        public TextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
-        protected TextView(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 
@@ -108,21 +106,17 @@ namespace Android.Widget
 
         public void OnEditorAction(ImeAction actionCode)
         {
-            EditorAction?.Invoke(this, new EditorActionEventArgs(actionCode == ImeAction.Done, actionCode, null));
+            EditorAction?.Invoke(this, new EditorActionEventArgs(true, actionCode));
         }
 
         public void SetFilters(IInputFilter[] value) { filters = value ?? new IInputFilter[0]; }
-        public IInputFilter[] GetFilters() => filters;
 
         public int SelectionStart => selectionStart;
-        public int SelectionEnd => selectionEnd;
 
         public virtual InputTypes InputType { get; set; } = InputTypes.ClassText;
         public void SetRawInputType(InputTypes type) { InputType = type; }
         public virtual GravityFlags Gravity { get; set; }
-        public ImeAction ImeOptions { get; set; }
-        public string ImeActionLabel { get; private set; }
-        public void SetImeActionLabel(string label, ImeAction actionId) { ImeActionLabel = label; ImeOptions = actionId; }
+        public void SetImeActionLabel(string label, ImeAction actionId) { }
         public void SetSingleLine() { }
         public void SetSingleLine(bool singleLine) { }
         public void SetSelectAllOnFocus(bool selectAllOnFocus) { }
@@ -134,10 +128,9 @@ namespace Android.Widget
 
         public partial class EditorActionEventArgs : EventArgs
         {
-            public EditorActionEventArgs(bool handled, ImeAction actionId, KeyEvent e) { Handled = handled; ActionId = actionId; Event = e; }
+            public EditorActionEventArgs(bool handled, ImeAction actionId) { Handled = handled; ActionId = actionId; }
             public bool Handled { get; set; }
             public ImeAction ActionId { get; private set; }
-            public KeyEvent Event { get; private set; }
         }
 
         internal void SetSelection(int start, int end)
@@ -155,8 +148,6 @@ namespace Android.Widget
     public partial class EditText : TextView
     {
         public EditText(Context context) : base(context) { Focusable = FocusableInTouchMode = true; }
-        public EditText(Context context, IAttributeSet attrs) : base(context, attrs) { Focusable = FocusableInTouchMode = true; }
-        protected EditText(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }
 
         public void SetSelection(int index) => SetSelection(index, index);
         public new void SetSelection(int start, int stop) => base.SetSelection(start, stop);
@@ -166,7 +157,6 @@ namespace Android.Widget
     public partial class AutoCompleteTextView : EditText
     {
         public AutoCompleteTextView(Context context) : base(context) { }
-        public AutoCompleteTextView(Context context, IAttributeSet attrs) : base(context, attrs) { }
 
         public event EventHandler<AdapterView.ItemClickEventArgs> ItemClick;
 
