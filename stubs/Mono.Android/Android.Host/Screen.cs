@@ -17,7 +17,7 @@ namespace Android.Host
         public static string Describe(Activity activity)
         {
             var sb = new StringBuilder();
-            foreach (var v in Views(activity.Window.DecorView, false).Where(v => v.LookupOrder != 0).OrderBy(v => v.LookupOrder))
+            foreach (var v in Views(activity.Content, false).Where(v => v.LookupOrder != 0).OrderBy(v => v.LookupOrder))
             {
                 sb.Append(Name(v)).Append(' ').Append(v.GetType().Name);
                 if (v is TextView t) sb.Append(' ').Append(Quote(t.Text));
@@ -45,7 +45,7 @@ namespace Android.Host
         public static View Find(Activity activity, string idName)
         {
             int id = idName.StartsWith("#") ? int.Parse(idName.Substring(1)) : Ids.IdOf("id", idName);
-            var root = activity.Window.DecorView;
+            var root = activity.Content;
             var all = Views(root, false).Where(v => v.LookupOrder != 0).OrderBy(v => v.LookupOrder).Concat(Views(root, true));
             var found = all.Where(v => v.Id == id && id != 0).ToList();
             return found.FirstOrDefault(v => v.IsShown) ?? found.FirstOrDefault();
@@ -114,6 +114,7 @@ namespace Android.Host
         // The view and those inside it, in child order; rows of lists only when asked.
         static IEnumerable<View> Views(View view, bool rows)
         {
+            if (view == null) yield break;
             yield return view;
             if (view is ViewGroup g)
                 foreach (var c in g.children.ToArray().Concat(rows && g is AdapterView a ? a.Rows() : Enumerable.Empty<View>()))

@@ -11,16 +11,6 @@ namespace Android.Views
         NoGravity = 0, CenterHorizontal = 1, Left = 3, Right = 5, CenterVertical = 16, Top = 48, Bottom = 80, Center = 17,
     }
 
-    [Flags]
-    public enum SoftInput
-    {
-        StateUnspecified = 0, StateUnchanged = 1, StateHidden = 2, StateAlwaysHidden = 3, StateVisible = 4, StateAlwaysVisible = 5,
-        AdjustResize = 16, AdjustPan = 32,
-    }
-
-    [Flags]
-    public enum WindowManagerFlags { Fullscreen = 1024 }
-
     public enum FocusSearchDirection { Up = 33, Down = 130 }
 
     public enum Keycode { Enter = 66 }

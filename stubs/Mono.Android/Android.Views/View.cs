@@ -146,6 +146,15 @@ namespace Android.Views
             get { View v = this; while (v.Parent is View p) v = p; return v; }
         }
 
+        // The view of this tree that has the focus, if any.
+        public View FindFocus()
+        {
+            var f = Root.focused;
+            for (var v = f; v != null; v = v.Parent as View)
+                if (v == this) return f;
+            return null;
+        }
+
         public bool RequestFocus()
         {
             if (!IsShown || !Enabled) return false;

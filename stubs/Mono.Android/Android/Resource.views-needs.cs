@@ -1,4 +1,4 @@
-// Stand-in for Android's own resource ids (Android.Resource, no Android here): the framework layouts and ids the app names.
+// Placeholder (ma-views) for Android's own resource ids (Android.Resource): the framework layouts and ids the app names; the owner's version replaces it.
 namespace Android
 {
     public partial class Resource
