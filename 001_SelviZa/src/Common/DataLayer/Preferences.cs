@@ -6,7 +6,6 @@ namespace SelviZa.Common.DataLayer
     using System.Threading;
     using System.Xml;
     using System.Xml.Serialization;
-    using SelviZa.Common.UIComponents;
 
     /// <summary>
     /// Settings are kept as XML in the app's personal folder.
@@ -59,7 +58,7 @@ namespace SelviZa.Common.DataLayer
         /// Returns false when the file is missing or cannot be read; Current then keeps its earlier
         /// value.
         /// </summary>
-        public static bool Load(bool set)
+        public static bool Load(bool set = true)
         {
             bool restored = false;
             string fileName = Path.Combine(ConfigurationPath, FileName);
