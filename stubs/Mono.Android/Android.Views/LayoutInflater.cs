@@ -39,6 +39,8 @@ namespace Android.Views
             }
             if (root != null && attachToRoot)
             {
+                // A view that inflates its layout into itself looks its views up in that layout's file.
+                if (root.LayoutId == 0) root.LayoutId = resource;
                 root.AddView(view);
                 return root;
             }

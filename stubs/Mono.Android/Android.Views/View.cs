@@ -83,6 +83,7 @@ namespace Android.Views
         public virtual void RequestLayout() { }
 
         public bool Post(Action action) { Android.Host.Device.Post(action); return true; }
+        public bool Post(Java.Lang.IRunnable action) => Post(action.Run);
 
         protected virtual void OnDraw(Canvas canvas) { }
         protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
