@@ -1,8 +1,6 @@
 using SelviZa.Common.DataLayer.Utility;
-using SelviZa.Common.Utility;
 using SelviZa.Data;
 using SelviZa.Data.Interface;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {
@@ -24,6 +22,8 @@ namespace SelviZa.Common.DataLayer.Data
         Discover = 0x8,
 
         [CreditCardType("Diner's Club/Carte Blanche", 16, 3, "38")]
-        DinersClub = 0x10
+        DinersClub = 0x10,
+
+        Invalid = None
     }
 }

@@ -1,7 +1,4 @@
 using Android.Database;
-using SelviZa.Data.Objects;
-using SelviZa.Data.Objects.Collection;
-using SelviZa.Data.Utility.Base;
 
 namespace SelviZa.Common.DataLayer.Data
 {
@@ -16,6 +13,9 @@ namespace SelviZa.Common.DataLayer.Data
         No = 0,
         Full = 1,
         Partial = 2,
+        NothingReceived = No,
+        AllReceived = Full,
+        PartiallyReceived = Partial,
     }
 
     public enum OrderInvoiceStatus
