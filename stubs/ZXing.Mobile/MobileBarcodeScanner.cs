@@ -3,7 +3,6 @@
 // with ZXing.Net. No image, or none with a barcode in it, is a scan the user cancelled (null).
 using System.Threading.Tasks;
 using Android.App;
-using Android.Content;
 using Android.Graphics;
 using Android.Views;
 using ZXing.Common;
@@ -18,10 +17,10 @@ namespace ZXing.Mobile
 
     public class MobileBarcodeScanner
     {
-        static Context context;
         volatile bool cancelled;
 
-        public static void Initialize(Application application) { context = application; }
+        /// <summary>The host's camera needs no set-up.</summary>
+        public static void Initialize(Application application) { }
 
         public bool UseCustomOverlay { get; set; }
         public View CustomOverlay { get; set; }
