@@ -37,7 +37,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         // The client is created before the lock is taken, so a concurrent caller can overwrite
         // staticClient while waiting.
-        staticClient = new TcpClient(Socket.OSSupportsIPv6 ? AddressFamily.InterNetworkV6 : AddressFamily.InterNetwork);
+        staticClient = new TcpClient(remoteEndPoint.AddressFamily);
         int timeout = 0;
         Logger.Debug(LoggingType.Communication, "In Connect(), attempting to lock");
         // Waits up to about 60 seconds in 100 ms steps for the lock; if it is never acquired the
