@@ -29,18 +29,6 @@ namespace SelviZa.Presentation
 namespace SelviZa.Common.BusinessLayer
 {
     /// <summary>
-    /// A stop's place in the route, as the office and the handheld exchange it.
-    /// </summary>
-    public class RouteSequence
-    {
-        public string CalendarId { get; set; }
-        public int CalendarType { get; set; }
-        public string RouteId { get; set; }
-        public string SequenceNumber { get; set; }
-        public string TicketNumber { get; set; }
-    }
-
-    /// <summary>
     /// Every transfer with the office, over SocketCommunications. Each call opens its own connection.
     /// The command words are written down once, at the top of stubs/OfficeServer/OfficeServer.cs:
     /// GET|what|args -> SIZE|bytes, then STRTTX (SENDNOW for RMLive) -> the raw bytes;
