@@ -1,7 +1,7 @@
 // Stand-in for the office server: the back-office system the handheld transfers with
 // (SocketCommunications, driven by MobileAdvancedCommunications). Started as
 //   dotnet run --project stubs/OfficeServer -- --port N --data DIR
-// it listens on 127.0.0.1:N. Route data is built from the seed tables (DIR/seed/*.json if there,
+// it listens on 127.0.0.1:N (DIR defaults to office-data in the temp folder). Route data is built from the seed tables (DIR/seed/*.json if there,
 // else the seed shipped beside it: one JSON array per data class, named after the class, each row
 // with its ID); everything else lives under DIR.
 //
@@ -71,7 +71,7 @@ namespace OfficeServer
         public static void Main(string[] args)
         {
             int port = int.Parse(Argument(args, "--port", "40001"));
-            data = Path.GetFullPath(Argument(args, "--data", "office-data"));
+            data = Path.GetFullPath(Argument(args, "--data", Path.Combine(Path.GetTempPath(), "office-data")));
             seed = Directory.Exists(Path.Combine(data, "seed")) ? Path.Combine(data, "seed") : Path.Combine(AppContext.BaseDirectory, "seed");
             TcpListener listener = new TcpListener(IPAddress.Loopback, port);
             listener.Start();

@@ -57,6 +57,7 @@ namespace SelviZa.Common.BusinessLayer
 
         private const string ZipPassword = "ZIP_PASSWORD_PLACEHOLDER";
         private static readonly ILogging Log = Logging.SetupLogging();
+        private static readonly object officeLock = new object();
         private readonly BackgroundWorker worker;
         private readonly SelviZaActivity activity;
 
@@ -346,23 +347,27 @@ namespace SelviZa.Common.BusinessLayer
         }
 
         /// <summary>
-        /// Runs work on a new connection to the office, which is closed (QUITTX) afterwards.
+        /// Runs work on a new connection to the office, which is closed (QUITTX) afterwards. One
+        /// conversation at a time: ARC74 keeps its cipher state in statics.
         /// </summary>
         private T WithOffice<T>(Func<SocketCommunications, T> work, T failed)
         {
-            SocketCommunications comms = new SocketCommunications(activity, worker);
-            try
+            lock (officeLock)
             {
-                return comms.Connect() ? work(comms) : failed;
-            }
-            catch (Exception ex)
-            {
-                Log.Error(LoggingType.Communications, "Transfer with the office failed", ex);
-                return failed;
-            }
-            finally
-            {
-                comms.Dispose();
+                SocketCommunications comms = new SocketCommunications(activity, worker);
+                try
+                {
+                    return comms.Connect() ? work(comms) : failed;
+                }
+                catch (Exception ex)
+                {
+                    Log.Error(LoggingType.Communications, "Transfer with the office failed", ex);
+                    return failed;
+                }
+                finally
+                {
+                    comms.Dispose();
+                }
             }
         }
 
