@@ -1,9 +1,9 @@
 // Stand-in for the office server: the back-office system the handheld transfers with
 // (SocketCommunications, driven by MobileAdvancedCommunications). Started as
 //   dotnet run --project stubs/OfficeServer -- --port N --data DIR
-// it listens on 127.0.0.1:N (DIR defaults to office-data in the temp folder). Route data is built from the seed tables (DIR/seed/*.json if there,
-// else the seed shipped beside it: one JSON array per data class, named after the class, each row
-// with its ID); everything else lives under DIR.
+// it listens on 127.0.0.1:N (DIR defaults to office-data in the temp folder). Route data is built
+// from the seed tables (DIR/seed/*.json if there, else the seed shipped beside it: one JSON array per
+// data class, named after the class, each row with its ID); everything else lives under DIR.
 //
 // The protocol. Each text message is ARC74-encrypted upper-case hex in one TCP write; every request
 // gets one reply; file bodies travel raw.
@@ -13,7 +13,8 @@
 //   STRTTX, or SENDNOW from RMLive          the bytes
 //   PUT|what|bytes|route|args               READY
 //   the bytes                               ACK|answer
-//   VERB|route|args                         ACK|records so far, written to DIR/routes/<route>/received.txt
+//   VERB|route|args                         ACK|records so far in DIR/routes/<route>/received.txt (NAK|why
+//                                           for a request it does not know)
 //   QUITTX                                  (the office hangs up)
 // GET  ROUTE|route|yyyyMMdd      the route's data database (MangoMobile.db) for that date
 //      COMPANY|user|yyyyMMdd     the same for the route named by the user (else the seed's first route)
@@ -30,11 +31,12 @@
 //                                TransactionUpload.zip, kept as DIR/uploads/<route>/<yyyyMMdd>/
 //                                TransactionUpload.zip (archive 0, today) or TransactionUpload.Arch<n>.zip;
 //                                answer: that path
-//      RMLIVE|bytes|route        a zip of *_RMLive.db files, kept in DIR/routes/<route>/rmlive/
-//      SEQUENCE|bytes|route      becomes DIR/routes/<route>/sequence.json
+//      RMLIVE|bytes|route        a zip of *_RMLive.db files, kept in DIR/routes/<route>/rmlive/; answer: its size
+//      SEQUENCE|bytes|route      becomes DIR/routes/<route>/sequence.json; answer: the number of stops
 //      OFFROUTE|bytes|route      off-route stops (JSON), kept in DIR/routes/<route>/offroute/; answer:
 //                                their CalendarIds
-//      OPTIMIZE|bytes|route      OptimizeRemainingStops; the stops are put in nearest-first order
+//      OPTIMIZE|bytes|route      OptimizeRemainingStops; the stops are put in nearest-first order from
+//                                the truck (kept for OPTIMIZED); answer: the status
 // VERB LOGIN|route|initials|deviceId|deviceType|api|firstLogin   CMC|route|template
 //      ACCEPT|route|stem|order   ETA|route|stem|eta   REJECT|route|stem|reason
 //      REPLY|route|stem|initials|headerKey|readTime|text   OPTSTATUS|route|initials|stem|status
