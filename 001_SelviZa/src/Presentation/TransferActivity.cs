@@ -40,7 +40,7 @@ namespace SelviZa.Presentation
             btnTransferAction.Text = GetString(Resource.String.Cancel);
             btnTransferAction.Click += btnTransferAction_Click;
 
-            transferType = (TransferType)Intent.GetIntExtra("TransferType", (int)TransferType.Normal);
+            transferType = (TransferType)Intent.GetIntExtra("TransferType", -1);
             archiveTag = Intent.GetSerializableExtra("ArchiveTag") as UploadArchiveTag;
 
             worker = new BackgroundWorker { WorkerReportsProgress = true, WorkerSupportsCancellation = true };
