@@ -15,7 +15,7 @@ namespace SelviZa.Adapter
     /// </summary>
     public class DayEndPaymentsAdapter : BaseAdapter<DayEndPaymentReport.Data>
     {
-        private List<Data> dataList;
+        private List<DayEndPaymentReport.Data> dataList;
         Activity activity;
 
         public DayEndPaymentsAdapter(Activity activity)
@@ -36,7 +36,7 @@ namespace SelviZa.Adapter
             return null;
         }
 
-        public override Data this[int position] => dataList[position];
+        public override DayEndPaymentReport.Data this[int position] => dataList[position];
 
         /// <summary>
         /// The id is the position, so ids are not stable if the list changes.

@@ -6,7 +6,6 @@ using Android.Graphics;
 using Android.Provider;
 using Android.Support.V4.Content;
 using Android.Text;
-using Android.Text.Format;
 using Android.Util;
 using Android.Views;
 using Android.Widget;

@@ -4,7 +4,6 @@ using System.Linq;
 using Android.App;
 using Android.Graphics;
 using Android.OS;
-using Android.Support.V4.App;
 using Android.Util;
 using Android.Views;
 using Android.Widget;

@@ -3,18 +3,15 @@ using System.IO;
 using System.Linq;
 
 using Android.App;
-using Android.App.Job;
 using Android.Content;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
 using Android.Widget;
 using Android.Text;
-using Android.Webkit;
 using Android.Graphics;
 using Android.Content.Res;
 using Android.Graphics.Drawables;
-using Android.Graphics.Pdf;
 
 using System.Dynamic;
 using System.Security.Cryptography;

@@ -5,7 +5,6 @@ using Android.Views;
 using Android.Widget;
 using System.Collections.Generic;
 using SelviZa.Common.DataLayer.Data;
-using Android.Support.V4.View;
 using Java.Lang;
 using SelviZa.Common.DataLayer.Utility;
 using Java.Util;

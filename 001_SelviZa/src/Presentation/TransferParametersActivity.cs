@@ -13,7 +13,6 @@ using SelviZa.Common.BusinessLayer;
 using static SelviZa.Common.DataLayer.Utility.DataAccess;
 using SelviZa.Utilities;
 using SelviZa.Common.DataLayer.Utility;
-using Android.Icu.Text;
 using SelviZa.Adapter;
 using AdvComms;
 using PackageInstallerStatus = Android.Content.PM.PackageInstallStatus;

@@ -39,6 +39,11 @@ namespace Android.Widget
         }
     }
 
+    public partial class DatePicker : FrameLayout
+    {
+        public DatePicker(Context context) : base(context) { }
+    }
+
     public partial class ScrollView : FrameLayout
     {
         public ScrollView(Context context) : base(context) { }

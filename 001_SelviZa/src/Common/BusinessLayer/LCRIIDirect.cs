@@ -1,6 +1,5 @@
 using Android.Content;
 using Android.Graphics;
-using Android.Support.V4.App;
 using Android.Widget;
 using SelviZa.BusinessLayer;
 using SelviZa.Common.BusinessLayer.Interface;

@@ -14,7 +14,6 @@ namespace SelviZa.Common.BusinessLayer
     using Android.Runtime;
     using Android.Views;
     using Android.Widget;
-    using Android.Support.V4.App;
 
     /// <summary>
     /// Applies prepaid package plans to the current stop of the quick-entry invoice.

@@ -5,7 +5,6 @@ using System.Text.RegularExpressions;
 using Newtonsoft.Json;
 using System.Collections.Generic;
 using Android.Content;
-using Android.Webkit;
 using Android.Support.V4.Content;
 using Android.OS;
 using Environment = System.Environment;
@@ -14,7 +13,6 @@ using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using System.Linq;
 using static Android.Support.V4.Graphics.Drawable.DrawableCompat;
-using Android.Support.Design.Widget;
 using Android.Content.Res;
 using Android.Locations;
 
