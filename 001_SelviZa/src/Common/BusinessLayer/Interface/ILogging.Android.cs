@@ -10,11 +10,11 @@ namespace SelviZa.Common.BusinessLayer.Interface
     public interface ILogging
     {
         string GetTypeString(LoggingType type);
-        // RMLive logs with the message alone; its type is then RMLive.
+        // RMLive logs with the message alone (and the exception, for errors); its type is then RMLive.
         void Debug(LoggingType type = LoggingType.RMLive, string message = "", bool sendToXamarinInsights = true);
         void Debug(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
-        void Error(LoggingType type, string message, bool sendToXamarinInsights = true);
-        void Error(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
+        void Error(LoggingType type, string message, bool sendToXamarinInsights);
+        void Error(LoggingType type = LoggingType.RMLive, string message = "", Exception ex = null, bool sendToXamarinInsights = true);
         void Info(LoggingType type = LoggingType.RMLive, string message = "", bool sendToXamarinInsights = true);
         void Info(LoggingType type, string message, Exception ex, bool sendToXamarinInsights = true);
         void SystemState();
