@@ -75,6 +75,7 @@ namespace Android.App
             public Builder SetMessage(int messageId) { dialog.Message = context.GetString(messageId); return this; }
             public Builder SetMessage(string message) { dialog.Message = message; return this; }
             public Builder SetIcon(int iconId) { return this; }
+            public Builder SetIcon(Android.Graphics.Drawables.Drawable icon) { return this; }
             public Builder SetCancelable(bool cancelable) { dialog.Cancelable = cancelable; return this; }
 
             Builder Button(DialogButtonType which, string text, EventHandler<DialogClickEventArgs> handler)

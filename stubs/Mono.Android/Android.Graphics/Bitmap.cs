@@ -27,6 +27,7 @@ namespace Android.Graphics
         public int GetPixel(int x, int y) => Pixels[y * Width + x];
         internal void SetPixel(int x, int y, int color) { Pixels[y * Width + x] = color; encoded = null; }
         public void Recycle() { IsRecycled = true; }
+        public void EraseColor(int color) { System.Array.Fill(Pixels, color); encoded = null; }
 
         public Bitmap Copy(Config config, bool isMutable) => new Bitmap(Width, Height, (int[])pixels?.Clone(), encoded);
 

@@ -41,6 +41,7 @@ namespace Android.Graphics
         public static Color DarkGray => new Color(unchecked((int)0xFFA9A9A9));
         public static Color DarkGreen => new Color(unchecked((int)0xFF006400));
         public static Color DarkOrange => new Color(unchecked((int)0xFFFF8C00));
+        public static Color Gray => new Color(unchecked((int)0xFF808080));
         public static Color Green => new Color(unchecked((int)0xFF008000));
         public static Color ForestGreen => new Color(unchecked((int)0xFF228B22));
         public static Color LightBlue => new Color(unchecked((int)0xFFADD8E6));

@@ -35,6 +35,8 @@ namespace Android
         {
             public const string AccessCoarseLocation = "android.permission.ACCESS_COARSE_LOCATION";
             public const string AccessFineLocation = "android.permission.ACCESS_FINE_LOCATION";
+            public const string BluetoothConnect = "android.permission.BLUETOOTH_CONNECT";
+            public const string BluetoothScan = "android.permission.BLUETOOTH_SCAN";
             public const string Camera = "android.permission.CAMERA";
             public const string ReadExternalStorage = "android.permission.READ_EXTERNAL_STORAGE";
             public const string ReadPhoneState = "android.permission.READ_PHONE_STATE";

@@ -33,6 +33,12 @@ namespace Android.Net
 
         public static Uri Parse(string uriString) { return new Uri(uriString); }
 
+        // Percent-encodes UTF-8 text, leaving letters, digits and _-!.~'()* as they are.
+        public static string Encode(string s)
+        {
+            return s == null ? null : System.Uri.EscapeDataString(s).Replace("%21", "!").Replace("%27", "'").Replace("%28", "(").Replace("%29", ")").Replace("%2A", "*");
+        }
+
         public static Uri FromFile(Java.IO.File file)
         {
             return new Uri("file://" + string.Join("/", Array.ConvertAll(file.AbsolutePath.Split('/'), System.Uri.EscapeDataString)));

@@ -11,6 +11,7 @@ namespace Android.Widget
     public partial class Button : TextView
     {
         public Button(Context context) : base(context) { Clickable = true; }
+        public Button(Context context, IAttributeSet attrs) : this(context) { }
     }
 
     public abstract partial class CompoundButton : Button

@@ -116,6 +116,7 @@ namespace Android.Widget
         public virtual InputTypes InputType { get; set; } = InputTypes.ClassText;
         public void SetRawInputType(InputTypes type) { InputType = type; }
         public virtual GravityFlags Gravity { get; set; }
+        public virtual Android.Text.Util.MatchOptions AutoLinkMask { get; set; }
         public void SetImeActionLabel(string label, ImeAction actionId) { }
         public void SetSingleLine() { }
         public void SetSingleLine(bool singleLine) { }

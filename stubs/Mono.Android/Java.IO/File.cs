@@ -16,6 +16,7 @@ namespace Java.IO
         public bool IsDirectory => Directory.Exists(Path);
         public bool Exists() => System.IO.File.Exists(Path) || Directory.Exists(Path);
         public bool Mkdirs() => !Exists() && Directory.CreateDirectory(Path).Exists;
+        public bool CanWrite() => Exists() && (System.IO.File.GetUnixFileMode(Path) & UnixFileMode.UserWrite) != 0;
 
         /// <summary>Read permission for everyone (ownerOnly false) or the owner, as chmod does.</summary>
         public bool SetReadable(bool readable, bool ownerOnly)
