@@ -187,7 +187,7 @@ namespace SelviZa.BusinessLayer
                             if ((newChar.Length > 0 && !char.IsDigit(newChar, 0)))
                             {
                                 oldVal = "";
-                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, new[] { Resource.String.AnyCharacter }), ToastLength.Short).Show();
+                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, activity.GetString(Resource.String.AnyCharacter)), ToastLength.Short).Show();
                             }
                             break;
 
@@ -200,7 +200,7 @@ namespace SelviZa.BusinessLayer
                             if (!char.IsLetter(newChar[0]))
                             {
                                 oldVal = "";
-                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, new[] { Resource.String.AlphaCharacter }), ToastLength.Short).Show();
+                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, activity.GetString(Resource.String.AlphaCharacter)), ToastLength.Short).Show();
                             }
                             break;
 
@@ -215,13 +215,13 @@ namespace SelviZa.BusinessLayer
                                 if ((previousMask1Char == "1" && newChar[0] > '2'))
                                 {
                                     oldVal = "";
-                                    Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, new[] { Resource.String.Range0_1 }), ToastLength.Short).Show();
+                                    Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, activity.GetString(Resource.String.Range0_1)), ToastLength.Short).Show();
                                 }
                             }
                             else if (!(newChar == "0" || newChar == "1"))
                             {
                                 oldVal = "";
-                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, new[] { Resource.String.Range0_1 }), ToastLength.Short).Show();
+                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, activity.GetString(Resource.String.Range0_1)), ToastLength.Short).Show();
                             }
 
                             break;
@@ -236,13 +236,13 @@ namespace SelviZa.BusinessLayer
                                 if ((previousMask1Char == "3" && newChar[0] > '1'))
                                 {
                                     oldVal = "";
-                                    Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, new[] { Resource.String.Range0_3 }), ToastLength.Short).Show();
+                                    Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, activity.GetString(Resource.String.Range0_3)), ToastLength.Short).Show();
                                 }
                             }
                             else if (!(newChar[0] >= '0' && newChar[0] <= '3'))
                             {
                                 oldVal = "";
-                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, new[] { Resource.String.Range0_3 }), ToastLength.Short).Show();
+                                Android.Widget.Toast.MakeText(activity, activity.GetString(Resource.String.MustEqualNumericCharacter, activity.GetString(Resource.String.Range0_3)), ToastLength.Short).Show();
                             }
                             break;
 

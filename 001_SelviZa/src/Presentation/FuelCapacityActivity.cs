@@ -164,7 +164,7 @@ namespace SelviZa.Presentation
                 lblPresets.Text = String.Format(GetString(Resource.String.FuelCapacityPresetQuantityRequestLabel), presetQuantity.ToString("N1"));
 
                 // If Black Box, or Direct and using CL2 then add the long click to clear the buffer
-                if (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIBlackbox || (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIDirect && DataAccess.HandheldClassSettings.UseLCRIIDirectPrinter && Bluetooth.Load(Bluetooth.DeviceType.MeterPrinter, out bluetoothSettings)))
+                if (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIBlackbox || (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIDirect && DataAccess.HandheldClassSettings.UseLCRIIDirectPrinter && Bluetooth.Load(Bluetooth.DeviceType.MeterPrinter, ref bluetoothSettings)))
                 {
                   this.btnReadMeter.LongClick += btnReadMeter_LongClick;
                 }
@@ -206,7 +206,7 @@ namespace SelviZa.Presentation
               }
 
               // If Black Box, or Direct and using CL2 then add the long click to clear the buffer
-              if (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIBlackbox || (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIDirect && DataAccess.HandheldClassSettings.UseLCRIIDirectPrinter && Bluetooth.Load(Bluetooth.DeviceType.MeterPrinter, out bluetoothSettings)))
+              if (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIBlackbox || (DataAccess.HandheldClassSettings.MeterTransfer == MeterTransferType.LCRIIDirect && DataAccess.HandheldClassSettings.UseLCRIIDirectPrinter && Bluetooth.Load(Bluetooth.DeviceType.MeterPrinter, ref bluetoothSettings)))
               {
                 this.btnReadMeter.LongClick += btnReadMeter_LongClick;
               }

@@ -122,7 +122,7 @@ namespace SelviZa.Presentation
 			}
 			else
 			{
-                string message = GetString(Resource.String.ReconciliationPrintPrompt, new int[] { reconciliationType == ReconciliationType.FutureOrders ? Resource.String.PrintFormatFutureOrder : Resource.String.PrintFormatInvoice });
+                string message = GetString(Resource.String.ReconciliationPrintPrompt, GetString(reconciliationType == ReconciliationType.FutureOrders ? Resource.String.PrintFormatFutureOrder : Resource.String.PrintFormatInvoice));
                 // When a route ID was passed, including a blank one, the route prompt replaces the
                 // general prompt.
                 if (routeId != null)

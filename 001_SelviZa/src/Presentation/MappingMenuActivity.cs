@@ -48,9 +48,9 @@ namespace SelviZa.Presentation
             ShowButtons();
 
             // Runs after ShowButtons, so the map buttons are already hidden when this prompt
-            // appears; the flags stop the validator from showing its own dialogs, leaving this one
-            // as the only prompt.
-            if (!MappingInstall.ValidateMappingVersion(showCorruptedAssemblyDialog: false, showUpdateMappingLibrary: false))
+            // appears; the validator shows no dialogs of its own, leaving this one as the only
+            // prompt.
+            if (!MappingInstall.ValidateMappingVersion(false, false))
             {
                 new AlertDialog.Builder(this)
                     .SetTitle(Resource.String.BadInstall)
@@ -121,7 +121,7 @@ namespace SelviZa.Presentation
 
             // Optimization needs the MangoCore mapping level or higher and must not be blocked for
             // this handheld class.
-            if (HandheldClassSettings.MangoMappingLevel >= MangoMappingLevel.MangoCore && !HandheldClassSettings.BlockRouteOptimization)
+            if (HandheldClassSettings.MangoMappingLevel >= (int)MangoMappingLevel.MangoCore && !HandheldClassSettings.BlockRouteOptimization)
             {
                 Button btnOptimizeRemainingStops =
                         FindViewById<Button>(Resource.Id.MappingMenuActivity_btnOptimizeRemainingStops);

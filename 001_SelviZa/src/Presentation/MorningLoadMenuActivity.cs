@@ -656,8 +656,8 @@ namespace SelviZa.Presentation
 
                                     errorIntent.PutExtra("ProductID", row.ProductID);
                                     errorIntent.PutExtra("Quantity", Convert.ToDouble(row.QuantityChecker));
-                                    errorIntent.PutExtra(nameof(BalanceInventory.TruckLoadType), (int) TruckLoadType.Morning);
-                                    errorIntent.PutExtra(nameof(ProductionBatch.BayNumber), row.Bay);
+                                    errorIntent.PutExtra(nameof(TruckLoadType), (int) TruckLoadType.Morning);
+                                    errorIntent.PutExtra(nameof(LoadOrderDetail.BayNumber), row.Bay);
                                     errorIntent.PutExtra(nameof(Equipment.StartingQuantity), (double) row.QuantityStarting);
 
                                     StartActivityForResult(errorIntent, Resource.Id.imageButtonVerifyLoad);
@@ -849,7 +849,7 @@ namespace SelviZa.Presentation
             }
             catch (Exception ex)
             {
-                logging.Error(LoggingType.Transaction, "MorningLoadMenuActivity - ***VERIFY ISSUE***", ex, writeToDb: true);
+                logging.Error(LoggingType.Transaction, "MorningLoadMenuActivity - ***VERIFY ISSUE***", ex, true);
             }
             finally
             {

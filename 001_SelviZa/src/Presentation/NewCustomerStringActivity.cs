@@ -297,7 +297,7 @@ namespace SelviZa.Presentation
             // OnActivityResult and uses to finish too, closing the whole chain.
             new Android.App.AlertDialog.Builder((Context)this).SetMessage(Resource.String.CancelNewCustomerAddition).SetPositiveButton(Resource.String.CustAcctYesQ, (System.EventHandler<DialogClickEventArgs>)((alertDialogSender, alertDialogEventArgs) =>
             {
-                this.SetResult(Result.OK);
+                this.SetResult(Result.Ok);
                 this.Finish();
             })).SetCancelable(false).SetNegativeButton(Resource.String.CustAcctNoQ, (System.EventHandler<DialogClickEventArgs>)((alertDialogSender, alertDialogEventArgs) => {}))
               .Create()

@@ -130,7 +130,7 @@ namespace SelviZa.Presentation
                             printer.Print(Printer.Font.P, Printer.Justification.Center, activity.GetString(Resource.String.CreepTest));
                             printer.NewLine();
                             printer.Print(Printer.Font.A, Printer.Justification.Left, string.Format(activity.GetString(Resource.String.ReceiptCreepGallons), creepTest.Gallons));
-                            printer.Print(Printer.Font.A, Printer.Justification.Left, activity.GetString(Resource.String.ReceiptCreepStatus, new int[] { creepTest.Passed ? Resource.String.Passed : Resource.String.Failed }));
+                            printer.Print(Printer.Font.A, Printer.Justification.Left, activity.GetString(Resource.String.ReceiptCreepStatus, activity.GetString(creepTest.Passed ? Resource.String.Passed : Resource.String.Failed)));
                             printer.Print(Printer.Font.A, Printer.Justification.Left, string.Format(activity.GetString(Resource.String.ReceiptCreepTime), creepTest.TestTime));
                             printer.Print(Printer.Font.A, Printer.Justification.Left, string.Format(activity.GetString(Resource.String.ReceiptCreepDriver), employeeName));
                             printer.Print(Printer.Font.A, Printer.Justification.Left, string.Format(activity.GetString(Resource.String.Truck_Number), creepTest.TruckNumber));

@@ -98,7 +98,7 @@ namespace SelviZa.Presentation
                 // opens. The item is removed by reference, so if equal items exist, List.Remove
                 // drops the first match.
                 var builder = new AlertDialog.Builder(view.Context)
-                                             .SetMessage(GetString(Resource.String.str_deleteitem, new Java.Lang.Object[] { Resource.String.str_extraparts }))
+                                             .SetMessage(GetString(Resource.String.str_deleteitem, new Java.Lang.Object[] { GetString(Resource.String.str_extraparts) }))
                                              .SetPositiveButton(Resource.String.str_yes, (alertDialogSender, alertDialogEventArgs) =>
                 {
                     ((PropaneInspectionActivity)Activity).PropaneExtraParts.Remove(((PropaneInspectionActivity)Activity).PropaneExtraParts[lstExtraParts.CheckedItemPosition]);

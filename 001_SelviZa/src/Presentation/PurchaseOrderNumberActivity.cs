@@ -46,7 +46,7 @@ namespace SelviZa.Presentation
             if (string.IsNullOrWhiteSpace(QuickEntryInvoice.Instance.CustomerInvoice.Header.PurchaseOrderNumber))
             {
                 // attempt to use an existing purchase order number on first invoice, or this initialized purchase order number.
-                this.txtPurchaseOrderNumber.Text = QuickEntryInvoice.Instance.CustomerInvoice.GetPurchaseOrderNumber();
+                this.txtPurchaseOrderNumber.Text = QuickEntryInvoice.Instance.CustomerInvoice.GetPurchaseOrderNumber(null);
             }
             else
             {

@@ -42,7 +42,7 @@ namespace SelviZa.Presentation
                 if (truckInventoryReload != null)
                 {
                     // Check to see if the user wants to exit without completing the verification
-                    new AlertDialog.Builder(this).SetMessage(GetString(Resource.String.VerificationNotComplete, new object[] { HandheldClassSettings.LoadVerificationRequired && !HandheldClassSettings.MorningLoadVerificationNotRequired ? Resource.String.InToTruckVerification : Resource.String.OutOfTruckVerification })).SetPositiveButton(Resource.String.Exit, (alertDialogSender, alertDialogEventArgs) =>
+                    new AlertDialog.Builder(this).SetMessage(GetString(Resource.String.VerificationNotComplete, GetString(HandheldClassSettings.LoadVerificationRequired && !HandheldClassSettings.MorningLoadVerificationNotRequired ? Resource.String.InToTruckVerification : Resource.String.OutOfTruckVerification))).SetPositiveButton(Resource.String.Exit, (alertDialogSender, alertDialogEventArgs) =>
                     {
                         // Leaving with verification incomplete reports Canceled to the caller.
                         SetResult(Result.Canceled);

@@ -73,15 +73,15 @@ namespace SelviZa.Presentation
                 {
                     AlertDialog.Builder builder = new AlertDialog.Builder(this);
                     builder.SetMessage(GetString(Resource.String.LoadVerification_Message,
-                                                 new[] {
-                                                           DataAccess.HandheldClassSettings.LoadVerificationRequired
+                                                 new Java.Lang.Object[] {
+                                                           GetString(DataAccess.HandheldClassSettings.LoadVerificationRequired
                                                            && !DataAccess.HandheldClassSettings.MorningLoadVerificationNotRequired
                                                            ? Resource.String.LoadVerification_MorningCheckIn
-                                                           : Resource.String.LoadVerification_CheckIn,
-                                                           DataAccess.HandheldClassSettings.LoadVerificationRequired
+                                                           : Resource.String.LoadVerification_CheckIn),
+                                                           GetString(DataAccess.HandheldClassSettings.LoadVerificationRequired
                                                            && !DataAccess.HandheldClassSettings.MorningLoadVerificationNotRequired
                                                            ? Resource.String.LoadVerification_Morning
-                                                           : Resource.String.LoadVerification_CheckIn_Message
+                                                           : Resource.String.LoadVerification_CheckIn_Message)
                                                        }))
 				           .SetPositiveButton(Resource.String.Button_Continue, delegate { });
                     Dialog dialog = builder.Create();

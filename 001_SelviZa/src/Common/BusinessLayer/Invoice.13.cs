@@ -133,7 +133,7 @@ namespace SelviZa.Common.BusinessLayer
                 // The gratis reason of the first contract line carries over to the overage line,
                 // so a free contract sale stays free past the contract limit. Future orders go
                 // through forward sales instead of a normal line.
-                QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.ForwardSalesAdd(contractProduct.ID, overageQuantity, customerPrice, contractDetails[0].GratisReasonID > 0 ? contractDetails[0].GratisReasonID : null, LineItemType.ForwardSales, refreshInvoiceDetails: true);
+                QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.ForwardSalesAdd(contractProduct.ID, overageQuantity, customerPrice, contractDetails[0].GratisReasonID > 0 ? contractDetails[0].GratisReasonID : null, LineItemType.ForwardSales);
             }
             else
             {

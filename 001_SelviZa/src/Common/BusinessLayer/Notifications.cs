@@ -28,7 +28,7 @@ namespace SelviZa.Common.BusinessLayer
       // running.
       if (DataAccess.HandheldClassSettings.ShowRMLiveNotifications == true && MangoServices.Current.RMLiveService != null)
       {
-        MangoServices.Current.RMLiveService.Notification(message, length);
+        MangoServices.Current.RMLiveService.Notification(message, (Android.Widget.ToastLength)length);
       }
     }
   }

@@ -221,7 +221,7 @@ namespace SelviZa.Common.Utilities
             return bmpGrayscale;
         }
 
-        public static void MMSetTextAppearance(this Android.Widget.TextView view, Android.Content.Context context, int resId)
+        public static void MMSetTextAppearance(this Android.Widget.TextView view, Android.Content.Context context, int resId = Resource.Style.TextViewStyle)
         {
             // The single-argument overload exists only from API 23. Older devices need the context
             // overload.
