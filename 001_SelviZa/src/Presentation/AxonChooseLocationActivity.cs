@@ -5,13 +5,13 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using static SelviZa.Common.BusinessLayer.Axon;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Utilities;
 
 namespace SelviZa.Presentation
 {
+	using static SelviZa.Common.BusinessLayer.Axon;
 	/// <summary>
 	/// Picks the loading location for the current stop, or the transfer location when started with
 	/// Transfer set, and returns Ok after storing its id.

@@ -5,12 +5,12 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using static SelviZa.Common.BusinessLayer.Axon;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 
 namespace SelviZa.Presentation
 {
+	using static SelviZa.Common.BusinessLayer.Axon;
 	/// <summary>
 	/// Lists one company's unload locations and stores the chosen id as the unload or, in reroute
 	/// mode, the reroute location.

@@ -5,12 +5,12 @@ using Android.Content;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
-using static SelviZa.Common.BusinessLayer.Axon;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 
 namespace SelviZa.Presentation
 {
+	using static SelviZa.Common.BusinessLayer.Axon;
 	/// <summary>
 	/// Lists distinct unloading companies; Continue drills into that company's locations, and
 	/// Transfer picks a transfer location instead of an unload.

@@ -186,7 +186,7 @@ namespace SelviZa.Presentation
             // Type and CustomerStopID tell the approval screen which entitlement to check and for
             // which stop.
             authorizationReleaseCode.PutExtra("Title", "Price Override");
-            authorizationReleaseCode.PutExtra("Type", (Int32)EntitlementType.OverrideInvoice);
+            authorizationReleaseCode.PutExtra("Type", (Int32)AuthorizationReleaseCodeType.PriceOverride);
             authorizationReleaseCode.PutExtra("CustomerStopID", QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop.ID);
                     
             // The button id doubles as the request code, and OnActivityResult switches on it.

@@ -115,7 +115,7 @@ namespace SelviZa.Presentation
                 equipmentInformation.Add(new string[] { GetString(Resource.String.SoldPriceLabel), equipment.SoldPrice.ToString("N" + DataAccess.BranchSettings.PriceDecimals) });
                 equipmentInformation.Add(new string[] { GetString(Resource.String.SoldDateLabel), (equipment.SoldDate == null ? "" : equipment.SoldDate.Value.Date.ToShortDateString()) });
                 // Only Rental1 and Sale have a label. Any other SoldAs value shows blank.
-                equipmentInformation.Add(new string[] { GetString(Resource.String.SoldAsLabel), equipment.SoldAs == (int)AppData.EquipmentMovementInvoiceType.Rental1 ? GetString(Resource.String.SoldAsRentLabel) : equipment.SoldAs == (int)AppData.EquipmentMovementInvoiceType.Sale ? GetString(Resource.String.SoldAsSoldLabel) : "" });
+                equipmentInformation.Add(new string[] { GetString(Resource.String.SoldAsLabel), equipment.SoldAs == (int)EquipmentMovementInvoiceType.Rental1 ? GetString(Resource.String.SoldAsRentLabel) : equipment.SoldAs == (int)EquipmentMovementInvoiceType.Sale ? GetString(Resource.String.SoldAsSoldLabel) : "" });
                 equipmentInformation.Add(new string[] { GetString(Resource.String.DepositPaidLabel), equipment.DepositAmount.ToString("N" + DataAccess.BranchSettings.PriceDecimals) });
                 equipmentInformation.Add(new string[] { GetString(Resource.String.FinanceLabel), (equipment.Finance ? GetString(Resource.String.IsYesLabel) : GetString(Resource.String.IsNoLabel)) });
                 equipmentInformation.Add(new string[] { GetString(Resource.String.OwnedLabel), (equipment.Owned ? GetString(Resource.String.IsYesLabel) : GetString(Resource.String.IsNoLabel)) });

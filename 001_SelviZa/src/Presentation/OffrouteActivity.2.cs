@@ -82,7 +82,7 @@ namespace SelviZa.Presentation
         private void btnNearMe_Click(object sender, EventArgs e)
         {
             Intent intent = new Intent(this, typeof(OffRouteBuildRouteActivity));
-            intent.PutExtra("SearchType", (int) OffRouteSearchType.NearMe);
+            intent.PutExtra("SearchType", (int) OffRouteSearchType.Distance);
             StartActivityForResult(intent, Resource.Id.btnNearMe);
         }
 

@@ -217,7 +217,7 @@ namespace SelviZa.Presentation
                             // Print the Cash Payment Section
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(0, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.Cash && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.Cash && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 // An empty section still prints its heading and a zero total
                                 // unless HideEmptySectionsOnDayEnd is set. The same rule applies
                                 // to every payment-type section below.
@@ -249,7 +249,7 @@ namespace SelviZa.Presentation
 
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(1, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.Check && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.Check && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 if (paymentList.Count > 0 || !DataAccess.HandheldClassSettings.HideEmptySectionsOnDayEnd)
                                 {
                                     this.printer.Print(Font.N, Justification.Center, DataAccess.BranchSettings.PaymentLabel(SelviZa.Common.DataLayer.Data.PaymentType.Check));
@@ -283,7 +283,7 @@ namespace SelviZa.Presentation
                             // received, COD and ROA total.
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(2, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.CreditCard && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.CreditCard && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 paymentTypeExists = false;
                                 // The section is shown only if at least one payment is approved,
                                 // because the list itself may hold only pending ones.
@@ -327,7 +327,7 @@ namespace SelviZa.Presentation
 
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(5, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.DebitCard && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.DebitCard && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 if (paymentList.Count > 0 || !DataAccess.HandheldClassSettings.HideEmptySectionsOnDayEnd)
                                 {
                                     this.printer.Print(Font.N, Justification.Center, DataAccess.BranchSettings.PaymentLabel(SelviZa.Common.DataLayer.Data.PaymentType.DebitCard));
@@ -357,7 +357,7 @@ namespace SelviZa.Presentation
 
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(6, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.BankTransfer && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.BankTransfer && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 if (paymentList.Count > 0 || !DataAccess.HandheldClassSettings.HideEmptySectionsOnDayEnd)
                                 {
                                     this.printer.Print(Font.N, Justification.Center, DataAccess.BranchSettings.PaymentLabel(SelviZa.Common.DataLayer.Data.PaymentType.BankTransfer));
@@ -387,7 +387,7 @@ namespace SelviZa.Presentation
 
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(7, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.Barter && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.Barter && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 if (paymentList.Count > 0 || !DataAccess.HandheldClassSettings.HideEmptySectionsOnDayEnd)
                                 {
                                     this.printer.Print(Font.N, Justification.Center, DataAccess.BranchSettings.PaymentLabel(SelviZa.Common.DataLayer.Data.PaymentType.Barter));
@@ -417,7 +417,7 @@ namespace SelviZa.Presentation
 
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(8, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.DirectDeposit && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.DirectDeposit && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 if (paymentList.Count > 0 || !DataAccess.HandheldClassSettings.HideEmptySectionsOnDayEnd)
                                 {
                                     this.printer.Print(Font.N, Justification.Center, DataAccess.BranchSettings.PaymentLabel(SelviZa.Common.DataLayer.Data.PaymentType.DirectDeposit));
@@ -449,7 +449,7 @@ namespace SelviZa.Presentation
                             // so changing the section order will not shift the flag positions.
                             if (DataAccess.HandheldClassSettings.PaymentTypeFlags.Substring(4, 1).Equals("1"))
                             {
-                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.MoneyOrder && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                                List<TransactionPayment> paymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.MoneyOrder && data.Amount > 0).OrderBy(d => d.ID).ToList();
                                 if (paymentList.Count > 0 || !DataAccess.HandheldClassSettings.HideEmptySectionsOnDayEnd)
                                 {
                                     this.printer.Print(Font.N, Justification.Center, DataAccess.BranchSettings.PaymentLabel(SelviZa.Common.DataLayer.Data.PaymentType.MoneyOrder));
@@ -610,7 +610,7 @@ namespace SelviZa.Presentation
                             // appears only when such payments exist, whatever
                             // HideEmptySectionsOnDayEnd says. Its total is kept apart from every
                             // other figure.
-                            List<TransactionPayment> pendingPaymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == (int)PaymentType.CreditCard && data.Amount > 0).OrderBy(d => d.ID).ToList();
+                            List<TransactionPayment> pendingPaymentList = DataAccess.TransactionDatabase.Table<TransactionPayment>().Where(data => data.Type == PaymentType.CreditCard && data.Amount > 0).OrderBy(d => d.ID).ToList();
                             paymentTypeExists = false;
                             foreach (TransactionPayment payment in pendingPaymentList)
                             {

@@ -163,7 +163,7 @@ namespace SelviZa.Presentation
                         // Sorting by description is required: grouping only compares each row with
                         // the one before, so unsorted rows would split a type into several groups
                         // with separate counts.
-                        List<EquipmentLoad> items = DataAccess.Database.Table<EquipmentLoad>().Where(row => row.Status == EquipmentStatus.InTruck).OrderBy(row => row.EquipmentTypeDescription).ToList();
+                        List<EquipmentLoad> items = DataAccess.Database.Table<EquipmentLoad>().Where(row => row.Status == Data.Enum.EquipmentLoadStatus.OnTruck).OrderBy(row => row.EquipmentTypeDescription).ToList();
                         string lastEquipmentDescription = FAKE_TYPE_TO_INITIALIZE;
                         int countForThisType = 0;
 
@@ -222,7 +222,7 @@ namespace SelviZa.Presentation
                         // when there are no such rows.
                         if (ReportingType == ReportType.Afternoon || ReportingType == ReportType.StatusReport)
                         {
-                            items = DataAccess.Database.Table<EquipmentLoad>().Where(row => row.Status == EquipmentStatus.Unloading).OrderBy(row => row.EquipmentTypeDescription).ToList();
+                            items = DataAccess.Database.Table<EquipmentLoad>().Where(row => row.Status == Data.Enum.EquipmentLoadStatus.Unload).OrderBy(row => row.EquipmentTypeDescription).ToList();
                             if (items.Count > 0 && PrintDirtyEquipment(printingFormAsActivity))
                             {
                                 printer.NewLine();

@@ -214,10 +214,10 @@ namespace SelviZa.Presentation
                             var loadOrders = "Load Order: ";
                             // Only load orders with a LoadReceived value of 1 or 2 count as
                             // scanned. The "Load Order: " label is printed even when none match.
-                            if (SelviZa.Common.DataLayer.Utility.DataAccess.Database.Table<LoadOrder>().Any(d => d.LoadReceived == 1 || d.LoadReceived == 2))
+                            if (SelviZa.Common.DataLayer.Utility.DataAccess.Database.Table<LoadOrder>().Any(d => d.LoadReceived == LoadReceivedType.Full || d.LoadReceived == LoadReceivedType.Partial))
                             {
                                 //If someone scanned a load order, adds the scanned order numbers to the line.
-                                var orders = DataAccess.Database.Table<LoadOrder>().Where(item => item.LoadReceived == 1 || item.LoadReceived == 2).ToArray();
+                                var orders = DataAccess.Database.Table<LoadOrder>().Where(item => item.LoadReceived == LoadReceivedType.Full || item.LoadReceived == LoadReceivedType.Partial).ToArray();
 
                                 // Aggregate throws on an empty sequence, which is why the length
                                 // check comes first. Example: orders 101 and 205 give "Load Order:
@@ -230,7 +230,7 @@ namespace SelviZa.Presentation
                             // buffered lines, first the customer line and then the invoice line.
                             // Buffering is needed because the column headings print after all sums
                             // are known.
-                            foreach (var header in SelviZa.Common.DataLayer.Utility.DataAccess.TransactionDatabase.Table<TransactionInvoiceHeader>().Where(find => find.SaleType == InvoiceSaleType.DeliveryOrder).ToList())
+                            foreach (var header in SelviZa.Common.DataLayer.Utility.DataAccess.TransactionDatabase.Table<TransactionInvoiceHeader>().Where(find => find.SaleType == TransactionType.Delivery).ToList())
                             {
                                 var stop = SelviZa.Common.DataLayer.Utility.DataAccess.Database.Find<CustomerStop>(header.CustomerStopID);
                                 var thisCustomer = SelviZa.Common.DataLayer.Utility.DataAccess.Database.Find<Customer>(header.CustomerID);

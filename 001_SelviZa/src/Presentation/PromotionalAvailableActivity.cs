@@ -288,7 +288,7 @@ namespace SelviZa.Presentation
 
                         // Get the forward sales stuff take care of, so we can distinguish
                         // between old and new invocies.
-                        if (QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == SalesType.ForwardSale)
+                        if (QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.FutureOrder)
                         {
                             // Forward sales take totals, so both quantity and price are multiplied
                             // by takenQuantity here. The other path takes the unit price and the

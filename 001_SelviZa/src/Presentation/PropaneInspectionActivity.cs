@@ -1199,7 +1199,7 @@ namespace SelviZa.Presentation
                 showCommentList = true;
 
                 var intent = new Intent(this, typeof(ReportPreviewActivity));
-                intent.PutExtra("PreviewReport", (int)PreviewType.PropaneInfo);
+                intent.PutExtra("PreviewReport", (int)PreviewReport.PropaneInspectionComments);
                 // The result comes back to OnActivityResult under this same layout id.
                 StartActivityForResult(intent, resource);
             }

@@ -53,7 +53,7 @@ namespace SelviZa.Presentation
                 if(QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard == true)
                     routeId = QuickEntryNewCustomer.NewCustomer.AccountNumber;
 
-                List<TransactionNote> photos = DataAccess.TransactionDatabase.Table<TransactionNote>().Where(data => data.Type == Data.Enum.MangoMobileNoteType.Photo && data.RouteId == routeId && data.Tank == this.tank).ToList();
+                List<TransactionNote> photos = DataAccess.TransactionDatabase.Table<TransactionNote>().Where(data => data.Type == Data.Enum.NoteType.Photo && data.RouteId == routeId && data.Tank == this.tank).ToList();
                 foreach (var photo in photos)
                     DataAccess.TransactionDatabase.Delete(photo);
             }

@@ -55,7 +55,7 @@ namespace SelviZa.Presentation
                 truckInventoryReloadID = id;
             }
 
-            SetContentView(SelviZa.Presentation.Resource.Layout.TruckLoadVerificationError);
+            SetContentView(SelviZa.Resource.Layout.TruckLoadVerificationError);
 
             product = DataAccess.Database.Find<Product>(productID);
 

@@ -42,7 +42,7 @@ namespace SelviZa.Presentation
         {
             // re-use an existing view, if one is available
             // otherwise create a new one
-            View view = convertView ?? activity.LayoutInflater.Inflate(SelviZa.Presentation.Resource.Layout.TruckReloadItem, null);
+            View view = convertView ?? activity.LayoutInflater.Inflate(SelviZa.Resource.Layout.TruckReloadItem, null);
             // A null truck number marks a warehouse reload, labelled with the warehouse string and
             // an empty code.
             view.FindViewById<TextView>(Resource.Id.txtTruck).Text = view.Context.GetString(reloadList[position].TruckNumber != null ? Resource.String.TruckNumber : Resource.String.WarehouseNumber);

@@ -605,7 +605,7 @@ namespace SelviZa.Utilities
 
                         transactionDatabase.Insert(response);
                     }
-                    else if (DataAccess.HandheldClassSettings.ETAInput != ETAInput.None)
+                    else if (DataAccess.HandheldClassSettings.ETAInput != ETAInputType.None)
                     {
                         waitToContinue = true;
                         MangoServices.Current.RMLiveService.InputETA();
@@ -3079,7 +3079,7 @@ namespace SelviZa.Utilities
 
                     // Unread office-sent MDM details are shown one by one after the files, with
                     // the same wait and read handling.
-                    var messageDetailsToProcess = DataAccess.Database.Table<MDMMessagingDetail>().Where(d => d.ReadTime == null && d.SentBy == MDMMessagingSentType.OfficeUser).ToList();
+                    var messageDetailsToProcess = DataAccess.Database.Table<MDMMessagingDetail>().Where(d => d.ReadTime == null && d.SentBy == MessageSentBy.Employee).ToList();
 
                     foreach (var messageDetail in messageDetailsToProcess)
                     {

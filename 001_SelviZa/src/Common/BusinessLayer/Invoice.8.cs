@@ -399,7 +399,7 @@ namespace SelviZa.Common.BusinessLayer
                     if ((!this.isShoppingCart && ((detail.PARModified && DataAccess.HandheldClassSettings.PrintPAROnInvoice) || detail.Quantity != 0 || detail.EquipmentCyclesToday > 0)) ||
                         (this.isShoppingCart && detail.Quantity != 0))
                     {
-                        if ((detail.Product.PrintProductLocation == DataLayer.View.ProductLocation.Production) == false && (detail.Product.ShowAsExtraCharge == false))
+                        if ((detail.Product.PrintProductLocation == DataLayer.Data.ShowProductLocation.Production) == false && (detail.Product.ShowAsExtraCharge == false))
                         {
                             // Shipments are lines with no return code and a positive quantity. Any
                             // line with a return code or a negative quantity is left for the
@@ -507,7 +507,7 @@ namespace SelviZa.Common.BusinessLayer
                         if ((!this.isShoppingCart && ((detail.PARModified && DataAccess.HandheldClassSettings.PrintPAROnInvoice) || detail.Quantity != 0)) ||
                             (this.isShoppingCart && detail.Quantity != 0))
                         {
-                            if ((detail.Product.PrintProductLocation == DataLayer.View.ProductLocation.Production) == false && (detail.Product.ShowAsExtraCharge == false))
+                            if ((detail.Product.PrintProductLocation == DataLayer.Data.ShowProductLocation.Production) == false && (detail.Product.ShowAsExtraCharge == false))
                             {
                                 if (detail.ReturnCode != null || detail.Quantity < 0)
                                 {

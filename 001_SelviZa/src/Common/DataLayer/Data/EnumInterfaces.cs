@@ -34,6 +34,8 @@ namespace SelviZa.Common.DataLayer.Data
         Standard = 0,
         AboveSalesTax = 1,
         BelowSalesTax = 2,
+        // Left out of the shipment lines of the invoice.
+        Production = 3,
     }
 
     public enum SkipPhotoType
