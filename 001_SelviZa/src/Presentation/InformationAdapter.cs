@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using Android.Graphics;
+using Android.Text.Util;
 using Android.Views;
 using Android.Widget;
 
@@ -15,11 +16,17 @@ namespace SelviZa.Presentation
         public string Column2 { get; set; } = "";
         public GravityFlags Gravity { get; set; } = GravityFlags.Left;
         public Color Color { get; set; } = Color.Black;
+        public MatchOptions LinkMask { get; set; }
 
         public CreditButtonInformation(string column1, string column2 = "")
         {
             Column1 = column1 ?? "";
             Column2 = column2 ?? "";
+        }
+
+        public CreditButtonInformation(string column1, string column2, MatchOptions linkMask) : this(column1, column2)
+        {
+            LinkMask = linkMask;
         }
 
         public CreditButtonInformation(string column1, GravityFlags gravity, Color color) : this(column1)
@@ -56,6 +63,7 @@ namespace SelviZa.Presentation
             column1.Text = information[position].Column1;
             column1.Gravity = information[position].Gravity;
             column1.SetTextColor(information[position].Color);
+            view.FindViewById<TextView>(Resource.Id.lblColumn2).AutoLinkMask = information[position].LinkMask;
             view.FindViewById<TextView>(Resource.Id.lblColumn2).Text = information[position].Column2;
             return view;
         }

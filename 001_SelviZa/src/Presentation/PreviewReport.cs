@@ -10,5 +10,7 @@ namespace SelviZa.Presentation
         [System.ComponentModel.Description("Stock Summary")] StockSummary = 2,
         [System.ComponentModel.Description("Variance Report")] Variance = 3,
         [System.ComponentModel.Description("Propane Inspection Comments")] PropaneInspectionComments = 4,
+        // With the perpetual inventory module the stock summary is previewed under this name.
+        [System.ComponentModel.Description("Stock Summary")] PerpetualInventory = StockSummary,
     }
 }

@@ -35,7 +35,13 @@ namespace SelviZa.Presentation
             AfternoonVerify = 5,
             TakeInventory = 6,
             LoadRequest = 7,
-            LoadOrder = 8
+            LoadOrder = 8,
+            // Reloads print the driver and checker reports, headed by their load type; load
+            // verification prints the check-in and check-out statements.
+            ReloadDriver = MorningDriver,
+            ReloadChecker = MorningChecker,
+            LoadVerificationCheckIn = AfternoonVerify,
+            LoadVerificationCheckOut = MorningVerify,
         }
 
         public class PerpetualInventoryData

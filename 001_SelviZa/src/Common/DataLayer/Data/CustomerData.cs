@@ -252,6 +252,14 @@ namespace SelviZa.Common.DataLayer.Data
         public decimal QuantityNew { get; set; }
         public bool Modified { get; set; }
 
+        public PAR() { }
+
+        public PAR(decimal quantityOriginal, decimal quantityReported, decimal quantityNew, bool modified, long customerStopID, long? productID, string productCode)
+        {
+            QuantityOriginal = quantityOriginal; QuantityReported = quantityReported; QuantityNew = quantityNew;
+            Modified = modified; CustomerStopID = customerStopID; ProductID = productID; ProductCode = productCode;
+        }
+
         /// <summary>
         /// The PAR line printed under an invoice line; narrow paper drops the labels' long form.
         /// </summary>

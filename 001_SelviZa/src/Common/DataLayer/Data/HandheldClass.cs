@@ -636,6 +636,7 @@ namespace SelviZa.Common.DataLayer.Data
         public StopFlagImages StopFlag4_Image { get; set; }
         public ScannerType ScannerType { get; set; }
         public bool ShowRMLiveNotifications { get; set; }
+        public bool QuoteInRMLiveService { get; set; }
         public bool SearchOnMiscellaneousItemsAdd { get; set; }
         public bool UseXamarinInsights { get; set; }
         public bool PrintAccountBalanceWithSmallFont { get; set; }

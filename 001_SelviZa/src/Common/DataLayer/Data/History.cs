@@ -15,6 +15,7 @@ namespace SelviZa.Common.DataLayer.Data
         public long ID { get; set; }
         [Indexed]
         public long CustomerStopID { get; set; }
+        public long CustomerID { get; set; }
         public string Key { get; set; } = "";
         public string Number { get; set; } = "";
         public DateTime Date { get; set; }

@@ -27,4 +27,15 @@ namespace SelviZa.Common.DataLayer.Data
             return 3958.8 * 2 * Math.Asin(Math.Sqrt(a));
         }
     }
+
+    /// <summary>
+    /// Distances in meters, as the GPS distance warning shows them.
+    /// </summary>
+    public static class Calculation
+    {
+        public static double Distance(double latitude1, double longitude1, double latitude2, double longitude2)
+        {
+            return Mapping.CalculateDistance(latitude1, longitude1, latitude2, longitude2) * 1609.344;
+        }
+    }
 }
