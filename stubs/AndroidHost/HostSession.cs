@@ -15,7 +15,12 @@ namespace AndroidHost
         readonly HashSet<Notification> seenNotifications = new HashSet<Notification>();
         int seenToasts, seenOutside, seenInstalls, seenCrashes;
 
-        public HostSession(string dataFolder) { Device.DataFolder = dataFolder; }
+        // Android's runtime carries the legacy code pages (the printers get code page 437 text); .NET needs them registered.
+        public HostSession(string dataFolder)
+        {
+            Device.DataFolder = dataFolder;
+            Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+        }
 
         public bool Quit { get; private set; }
 
