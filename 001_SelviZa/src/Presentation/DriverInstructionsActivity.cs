@@ -345,16 +345,16 @@ namespace SelviZa.Presentation
 
 					// A flag shows only if it is set on the stop and its configured image is zero
 					// or higher. A negative image setting hides that flag even when it is set.
-					if (DataAccess.HandheldClassSettings.StopFlag1_Image > -1 && flags.HasFlag(StopFlags.Flag1))
+					if ((int)DataAccess.HandheldClassSettings.StopFlag1_Image > -1 && flags.HasFlag(StopFlags.Flag1))
 						AlertMessageActivity.AddFlagImage(layout, DataAccess.HandheldClassSettings.StopFlag1_Image, DataAccess.HandheldClassSettings.StopFlag1_Color, DataAccess.HandheldClassSettings.StopFlag1_Label);
 
-					if (DataAccess.HandheldClassSettings.StopFlag2_Image > -1 && flags.HasFlag(StopFlags.Flag2))
+					if ((int)DataAccess.HandheldClassSettings.StopFlag2_Image > -1 && flags.HasFlag(StopFlags.Flag2))
 						AlertMessageActivity.AddFlagImage(layout, DataAccess.HandheldClassSettings.StopFlag2_Image, DataAccess.HandheldClassSettings.StopFlag2_Color, DataAccess.HandheldClassSettings.StopFlag2_Label);
 
-					if (DataAccess.HandheldClassSettings.StopFlag3_Image > -1 && flags.HasFlag(StopFlags.Flag3))
+					if ((int)DataAccess.HandheldClassSettings.StopFlag3_Image > -1 && flags.HasFlag(StopFlags.Flag3))
 						AlertMessageActivity.AddFlagImage(layout, DataAccess.HandheldClassSettings.StopFlag3_Image, DataAccess.HandheldClassSettings.StopFlag3_Color, DataAccess.HandheldClassSettings.StopFlag3_Label);
 
-					if (DataAccess.HandheldClassSettings.StopFlag4_Image > -1 && flags.HasFlag(StopFlags.Flag4))
+					if ((int)DataAccess.HandheldClassSettings.StopFlag4_Image > -1 && flags.HasFlag(StopFlags.Flag4))
 						AlertMessageActivity.AddFlagImage(layout, DataAccess.HandheldClassSettings.StopFlag4_Image, DataAccess.HandheldClassSettings.StopFlag4_Color, DataAccess.HandheldClassSettings.StopFlag4_Label);
 				}
 			}
