@@ -1,0 +1,375 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using SelviZa.Common.BusinessLayer;
+using SelviZa.Common.DataLayer.Data;
+using SelviZa.Common.Utilities;
+using SelviZa.Data.Enum;
+
+namespace SelviZa.Presentation
+{
+    /// <summary>
+    /// Product entry at a stop: starts the stop's invoice, lists its default products and lines,
+    /// takes products by code with a quantity, and runs the sale to its end: out of stock,
+    /// promotions, payment, confirm sale, save and print. Started with ScheduledStopID (on route)
+    /// or CustomerStopID (off route, cash or new customer, with SalesTaxCodeID for the latter).
+    /// </summary>
+    [Activity(Label = "@string/QuickEntryActivity", ScreenOrientation = ScreenOrientation.Portrait)]
+    [SelviZaActivity(TitleResourceId = Resource.String.QuickEntryActivity)]
+    public class QuickEntryActivity : SelviZaActivity
+    {
+        // The steps run when the sale is finished, in this order; each screen's Ok result moves on.
+        enum Step { OutOfStock, ShoppingCart, Promotions, Contract, Payment, ConfirmSale, Save }
+
+        Invoice invoice;
+        ListView lstDefaultProduct;
+        EditText txtProductCode;
+        List<object> rows = new List<object>();
+        object editing;
+        long pendingProductID;
+        bool forcingPayment;
+        bool saved;
+
+        /// <summary>
+        /// Opens quick entry for a stop: Sale, OffRoute and OnRoute take a customer stop (OnRoute a
+        /// scheduled stop), Edit a serviced scheduled stop, whose saved invoice is reprinted.
+        /// </summary>
+        public static void ServiceCustomer(Activity activity, ServiceType type, long id, TransactionType salesType)
+        {
+            if (type == ServiceType.Edit)
+            {
+                var scheduledStop = Database.Find<ScheduledStop>(id);
+                if (scheduledStop != null && scheduledStop.TransactionInvoiceHeaderID.HasValue)
+                    Invoice.Reprint(activity, scheduledStop.TransactionInvoiceHeaderID.Value);
+                return;
+            }
+            Intent intent = new Intent(activity, typeof(QuickEntryActivity));
+            intent.PutExtra(type == ServiceType.OnRoute ? "ScheduledStopID" : "CustomerStopID", id);
+            intent.PutExtra("SalesType", (int)salesType);
+            activity.StartActivityForResult(intent, Resource.Id.btnRouteInput);
+        }
+
+        protected override void OnCreate(Bundle bundle)
+        {
+            base.OnCreate(bundle);
+            SetContentView(Resource.Layout.QuickEntry);
+
+            ScheduledStop scheduledStop = Database.Find<ScheduledStop>(Intent.GetLongExtra("ScheduledStopID", 0));
+            CustomerStop customerStop = CustomerStop.Get(scheduledStop != null ? scheduledStop.CustomerStopID : Intent.GetLongExtra("CustomerStopID", 0));
+            Customer customer = customerStop == null ? null : Customer.Get(customerStop.CustomerID);
+            if (customer == null)
+            {
+                Toast.MakeText(this, Resource.String.CustomerNotFound, ToastLength.Long).Show();
+                Finish();
+                return;
+            }
+            // A new customer's sales tax code, chosen in the wizard, replaces the placeholder stop's.
+            long salesTaxCodeID = Intent.GetLongExtra("SalesTaxCodeID", -1L);
+            if (salesTaxCodeID > 0)
+                customerStop.SalesTaxId = salesTaxCodeID;
+
+            QuickEntryInvoice.Instance.Create(this, scheduledStop, customer, customerStop, (TransactionType)Intent.GetIntExtra("SalesType", (int)HandheldClassSettings.SalesType));
+            invoice = QuickEntryInvoice.Instance.CustomerInvoice;
+            forcingPayment = Intent.GetBooleanExtra("CashCustomer", false) || (customer.COD && HandheldClassSettings.PopUpPaymentForCODCustomers);
+
+            FindViewById<TextView>(Resource.Id.txtCustomer).Text = customerStop.Name;
+            FindViewById<TextView>(Resource.Id.txtCustomerAddress).Text = customerStop.Address1;
+            FindViewById<TextView>(Resource.Id.txtCustomerCityStateZIP).Text = customerStop.City + ", " + customerStop.State + " " + customerStop.ZIP;
+            TextView lblCreditButton = FindViewById<TextView>(Resource.Id.lblCreditButton);
+            lblCreditButton.Text = customer.Status();
+            lblCreditButton.Visibility = lblCreditButton.Text.Length > 0 ? ViewStates.Visible : ViewStates.Gone;
+
+            lstDefaultProduct = FindViewById<ListView>(Resource.Id.lstDefaultProduct);
+            lstDefaultProduct.ItemClick += lstDefaultProduct_ItemClick;
+            lstDefaultProduct.ItemLongClick += lstDefaultProduct_ItemLongClick;
+
+            txtProductCode = FindViewById<EditText>(Resource.Id.txtProductCode);
+            txtProductCode.SetImeActionLabel(GetString(Resource.String.ok), Android.Views.InputMethods.ImeAction.Done);
+            txtProductCode.EditorAction += txtProductCode_EditorAction;
+
+            FindViewById<ImageButton>(Resource.Id.btnShoppingCart).Click += (s, e) => StartActivityForResult(typeof(ShoppingCartActivity), Resource.Layout.ShoppingCart);
+            FindViewById<ImageButton>(Resource.Id.btnHistory).Click += btnHistory_Click;
+            FindViewById<ImageButton>(Resource.Id.btnPromo).Click += (s, e) => StartActivityForResult(typeof(PromotionalAvailableActivity), Resource.Id.btnPromo);
+            FindViewById<ImageButton>(Resource.Id.btnSkip).Click += (s, e) => StartActivityForResult(typeof(ChooseSkipReasonActivity), Resource.Id.btnSkip);
+            FindViewById<ImageButton>(Resource.Id.btnSave).Click += (s, e) => Next(Step.OutOfStock);
+
+            UpdateTotals();
+
+            if (!HandheldClassSettings.HideAlertMessage && !string.IsNullOrWhiteSpace(customerStop.AlertMessage))
+                StartActivity(typeof(AlertMessageActivity));
+        }
+
+        protected override void OnResume()
+        {
+            base.OnResume();
+            // Back from printing the saved invoice: the stop is done.
+            if (saved)
+            {
+                SetResult(Result.Ok);
+                Finish();
+            }
+            else if (invoice != null)
+                UpdateTotals();
+        }
+
+        /// <summary>
+        /// Refills the line list and the totals from the invoice.
+        /// </summary>
+        public void UpdateTotals()
+        {
+            rows = invoice.CurrentStop.DefaultProducts.Cast<object>()
+                .Concat(invoice.CurrentStop.Details.Concat(invoice.CurrentStop.ForwardSaleDetails).Where(d => !invoice.CurrentStop.DefaultProducts.Any(p => p.InvoiceDetail == d)))
+                .ToList();
+            lstDefaultProduct.Adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, rows.Select(RowText).ToList());
+            FindViewById<LinearLayout>(Resource.Id.llNoProducsMessage).Visibility = rows.Count == 0 ? ViewStates.Visible : ViewStates.Gone;
+            FindViewById<TextView>(Resource.Id.txtInvoiceTotal).Text = BranchSettings.HidePriceInformationOnQuickEntry ? "" : GetString(Resource.String.InvoiceTotalLabel) + " " + invoice.InvoiceTotal.ToTotalString(true);
+            TextView lblAccountBalance = FindViewById<TextView>(Resource.Id.lblAccountBalance);
+            lblAccountBalance.Visibility = HandheldClassSettings.HideAccountBalanceFromQuickEntry ? ViewStates.Gone : ViewStates.Visible;
+            lblAccountBalance.Text = GetString(Resource.String.lblBalancePlusInvoice) + " " + invoice.NewAccountBalance.ToTotalString(true);
+        }
+
+        string RowText(object row)
+        {
+            var item = row as DefaultProductListItem;
+            var detail = row as TransactionInvoiceDetail;
+            string price = BranchSettings.HidePriceInformationOnQuickEntry ? "" : " @ " + (item != null ? item.Price : detail.Price).ToPriceString(true);
+            return item != null
+                ? "[" + item.Code + "] " + item.Description + "  " + item.Quantity.ToQuantityString(item.Product) + price
+                : "[" + detail.Product.DisplayCode + "] " + detail.Product.Description + "  " + detail.Quantity.ToQuantityString(detail.Product) + price;
+        }
+
+        void txtProductCode_EditorAction(object sender, TextView.EditorActionEventArgs e)
+        {
+            e.Handled = true;
+            string code = txtProductCode.Text.Trim();
+            Product product = Database.Table<Product>().Where(d => d.Code == code || d.DisplayCode == code).FirstOrDefault();
+            if (product == null)
+            {
+                new AlertDialog.Builder(this).SetMessage(Resource.String.PleaseEnterAValidProductCode).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
+                return;
+            }
+            pendingProductID = product.ID;
+            Intent intent = new Intent(this, typeof(ShoppingCartEnterQuantityActivity));
+            intent.PutExtra("ProductID", product.ID);
+            intent.PutExtra("CurrentQty", (double)invoice.CurrentStop.Details.Where(d => d.ProductID == product.ID).Sum(d => d.Quantity));
+            StartActivityForResult(intent, Resource.Id.txtProductCode);
+        }
+
+        /// <summary>
+        /// A default product's quantity goes through its pop-up; any other line's through the
+        /// quantity entry.
+        /// </summary>
+        void lstDefaultProduct_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
+        {
+            editing = rows[e.Position];
+            var item = editing as DefaultProductListItem;
+            Intent intent;
+            if (item != null)
+            {
+                intent = new Intent(this, typeof(DefaultProductQuantityPopupActivity));
+                intent.PutExtra("ProductID", item.ProductID);
+                intent.PutExtra("CurrentQuantity", (double)item.Quantity);
+            }
+            else
+            {
+                var detail = (TransactionInvoiceDetail)editing;
+                intent = new Intent(this, typeof(ShoppingCartEnterQuantityActivity));
+                intent.PutExtra("ProductID", detail.ProductID);
+                intent.PutExtra("CurrentQty", (double)detail.Quantity);
+            }
+            StartActivityForResult(intent, Resource.Id.lstDefaultProduct);
+        }
+
+        void lstDefaultProduct_ItemLongClick(object sender, AdapterView.ItemLongClickEventArgs e)
+        {
+            editing = rows[e.Position];
+            var item = editing as DefaultProductListItem;
+            var detail = editing as TransactionInvoiceDetail;
+            Intent intent = new Intent(this, typeof(DefaultProductPricePopupActivity));
+            intent.PutExtra("ProductID", item != null ? item.ProductID : detail.ProductID);
+            intent.PutExtra("CurrentPrice", (double)(item != null ? item.Price : detail.Price));
+            intent.PutExtra("GratisReasonID", (item != null ? item.GratisReasonID : detail.GratisReasonID) ?? 0);
+            intent.PutExtra("AllowPermanentPriceChange", item != null);
+            StartActivityForResult(intent, Resource.Id.txtDefaultProductPrice);
+        }
+
+        void btnHistory_Click(object sender, EventArgs e)
+        {
+            Intent intent = new Intent(this, typeof(ViewHistoryActivity));
+            intent.PutExtra("CustomerStopID", invoice.CurrentStop.CustomerStop.ID);
+            StartActivity(intent);
+        }
+
+        void SetQuantity(object row, decimal quantity)
+        {
+            var item = row as DefaultProductListItem;
+            if (item != null)
+            {
+                if (item.InvoiceDetail == null)
+                    invoice.CurrentStop.Add(item);
+                item.Quantity = quantity;
+            }
+            else
+                ((TransactionInvoiceDetail)row).Quantity = quantity;
+        }
+
+        /// <summary>
+        /// Finishing the sale: each step either opens its screen (whose Ok result comes back to run
+        /// the next step) or passes straight on.
+        /// </summary>
+        void Next(Step step)
+        {
+            switch (step)
+            {
+                case Step.OutOfStock:
+                    if (HandheldClassSettings.OutOfStockAction != OutOfStockValue.None && new OutOfStockHelper().GetOutOfStockList().Any())
+                    {
+                        StartActivityForResult(typeof(OutOfStockActivity), Resource.Layout.OutOfStock);
+                        return;
+                    }
+                    goto case Step.ShoppingCart;
+                case Step.ShoppingCart:
+                    if (HandheldClassSettings.ForcePreviewOfShoppingCart && !QuickEntryInvoice.Instance.HasSeenShoppingCart)
+                    {
+                        StartActivityForResult(typeof(ShoppingCartActivity), Resource.Layout.ShoppingCart);
+                        return;
+                    }
+                    goto case Step.Promotions;
+                case Step.Promotions:
+                    if (BuyGets.GetAvailiblePromotions(invoice.Customer, invoice.GetDetailsForPromotions(), invoice.PromotionalDealsTaken).Any())
+                    {
+                        StartActivityForResult(typeof(PromotionalAvailableActivity), Resource.Layout.PromotionalAvailable);
+                        return;
+                    }
+                    goto case Step.Contract;
+                case Step.Contract:
+                    // On a restricted contract the driver is asked, and the sale waits for the next tap.
+                    if (!invoice.ValidateContractPricing(this))
+                        return;
+                    goto case Step.Payment;
+                case Step.Payment:
+                    if (!HandheldClassSettings.DisablePaymentEntry && invoice.Header.SkipReasonProductID == null && invoice.Header.SaleType != TransactionType.FutureOrder)
+                    {
+                        Intent intent = new Intent(this, typeof(PaymentActivity));
+                        intent.PutExtra("CustomerStopID", invoice.CurrentStop.CustomerStop.ID);
+                        intent.PutExtra("ForcingPayment", forcingPayment);
+                        StartActivityForResult(intent, Resource.Layout.Payment);
+                        return;
+                    }
+                    goto case Step.ConfirmSale;
+                case Step.ConfirmSale:
+                    StartActivityForResult(typeof(ConfirmSaleActivity), Resource.Layout.ConfirmSale);
+                    return;
+            }
+        }
+
+        void Save(int printCopies)
+        {
+            if (!invoice.Save())
+            {
+                new AlertDialog.Builder(this).SetMessage(Resource.String.ErrorInQuickEntry).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
+                return;
+            }
+            invoice.CloseInvoice(true);
+            saved = true;
+            if (printCopies > 0)
+                invoice.InitializePrint(printCopies, false, this);
+            else
+                OnResume();
+        }
+
+        public override void OnBackPressed()
+        {
+            if (QuickEntryInvoice.Instance.BlockQuickEntryExit)
+                return;
+            invoice.CloseInvoice(false);
+            base.OnBackPressed();
+        }
+
+        protected override void OnActivityResult(int requestCode, Result resultCode, Intent data)
+        {
+            base.OnActivityResult(requestCode, resultCode, data);
+            bool ok = resultCode == Result.Ok;
+            switch (requestCode)
+            {
+                case Resource.Id.txtProductCode:
+                    if (ok)
+                    {
+                        Product product = Product.Get(pendingProductID);
+                        decimal quantity = (decimal)data.GetDoubleExtra("Quantity", 0);
+                        invoice.CurrentStop.Add(product.ID, quantity, Pricing.Price(invoice.Customer, invoice.CurrentStop.CustomerStop, product, null, quantity), null, LineItemType.Miscellaneous);
+                        txtProductCode.Text = "";
+                        if (data.GetBooleanExtra("SaveMore", false))
+                            txtProductCode.RequestFocus();
+                    }
+                    break;
+                case Resource.Id.lstDefaultProduct:
+                    if (ok)
+                        SetQuantity(editing, (decimal)(data.HasExtra("NewQuantity") ? data.GetDoubleExtra("NewQuantity", 0) : data.GetDoubleExtra("Quantity", 0)));
+                    break;
+                case Resource.Id.txtDefaultProductPrice:
+                    if (ok)
+                    {
+                        decimal price = data.GetStringExtra("NewPrice").ToDecimal();
+                        long gratisReasonID = data.GetLongExtra("GratisReasonID", 0);
+                        var item = editing as DefaultProductListItem;
+                        if (item != null)
+                        {
+                            if (item.InvoiceDetail == null)
+                                invoice.CurrentStop.Add(item);
+                            item.Price = price;
+                            item.GratisReasonID = gratisReasonID > 0 ? gratisReasonID : (long?)null;
+                            item.PermanentPriceChange = data.GetBooleanExtra("PermDefPrice", false);
+                            item.InvoiceDetail.PriceOverride = true;
+                        }
+                        else
+                        {
+                            var detail = (TransactionInvoiceDetail)editing;
+                            detail.Price = price;
+                            detail.GratisReasonID = gratisReasonID > 0 ? gratisReasonID : (long?)null;
+                            detail.PriceOverride = true;
+                        }
+                    }
+                    break;
+                case Resource.Id.btnSkip:
+                    if (ok && data != null && data.GetLongExtra("ProductID", 0) > 0)
+                    {
+                        long skipReasonProductID = data.GetLongExtra("ProductID", 0);
+                        invoice.Header.SkipReasonProductID = skipReasonProductID;
+                        invoice.Header.SkipReasonID = Product.Get(skipReasonProductID)?.SkipReasonId;
+                        invoice.CurrentStop.Details.RemoveAll(d => d.Type == LineItemType.SkipReason);
+                        invoice.CurrentStop.Add(skipReasonProductID, 1M, 0M, null, LineItemType.SkipReason);
+                        Next(Step.ConfirmSale);
+                    }
+                    break;
+                case Resource.Layout.OutOfStock:
+                    if (ok) Next(Step.ShoppingCart);
+                    break;
+                case Resource.Layout.ShoppingCart:
+                    if (ok) Next(Step.Promotions);
+                    break;
+                case Resource.Layout.PromotionalAvailable:
+                    Next(Step.Contract);
+                    break;
+                case Resource.Layout.Payment:
+                    if (ok || !forcingPayment)
+                        Next(Step.ConfirmSale);
+                    break;
+                case Resource.Layout.ConfirmSale:
+                    if (ok)
+                        Save(data.GetIntExtra("PrintCopies", 0));
+                    else
+                        invoice.CurrentStop.Details.RemoveAll(d => d.Type == LineItemType.SkipReason);
+                    break;
+            }
+            if (!saved)
+                UpdateTotals();
+        }
+    }
+}
