@@ -98,9 +98,25 @@ namespace SelviZa.Presentation
             FindViewById<ImageButton>(Resource.Id.btnPromo).Click += (s, e) => StartActivityForResult(typeof(PromotionalAvailableActivity), Resource.Id.btnPromo);
             FindViewById<ImageButton>(Resource.Id.btnSkip).Click += (s, e) => StartActivityForResult(typeof(ChooseSkipReasonActivity), Resource.Id.btnSkip);
             FindViewById<ImageButton>(Resource.Id.btnSave).Click += (s, e) => Next(Step.OutOfStock);
+            FindViewById<ImageButton>(Resource.Id.btnReturns).Click += (s, e) => StartActivityForResult(typeof(DepositTypeDisplayActivity), Resource.Id.btnReturns);
+            FindViewById<ImageButton>(Resource.Id.btnWorkTime).Click += (s, e) => StartActivity(typeof(ViewWorkTimeActivity));
+            FindViewById<ImageButton>(Resource.Id.btnPhotos).Click += (s, e) => StartActivity(typeof(CustomerPhotosActivity));
+            ImageButton btnRMLive = FindViewById<ImageButton>(Resource.Id.btnRMLive);
+            btnRMLive.Visibility = HandheldClassSettings.RMLiveModule ? ViewStates.Visible : ViewStates.Gone;
+            btnRMLive.Click += (s, e) => StartActivity(new Intent(this, typeof(CustomerNotificationActivity)).PutExtra("CustomerStopId", customerStop.ID));
+            TextView txtRents = FindViewById<TextView>(Resource.Id.txtRents);
+            txtRents.Visibility = invoice.CurrentStop.RentEquipment.Any() && !HandheldClassSettings.HideRentsFromQuickEntry ? ViewStates.Visible : ViewStates.Gone;
+            txtRents.Click += (s, e) => StartActivity(typeof(RentActivity));
+            FindViewById<TextView>(Resource.Id.txtPAR).Click += txtPAR_Click;
+            ListView lstCustomerEquipment = FindViewById<ListView>(Resource.Id.lstCustomerEquipment);
+            lstCustomerEquipment.Adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, invoice.CurrentStop.CustomerEquipment.Select(d => Database.Find<Equipment>(d.EquipmentID)?.SerialNumber ?? "").ToList());
+            lstCustomerEquipment.ItemClick += (s, e) => StartActivity(new Intent(this, typeof(EquipmentInformationActivity)).PutExtra("EquipmentID", invoice.CurrentStop.CustomerEquipment[e.Position].EquipmentID));
 
             UpdateTotals();
 
+            // On arrival: the distance from the truck to the stop, then the stop's alert on top.
+            if (HandheldClassSettings.AutoGPSWarning > 0 && !string.IsNullOrWhiteSpace(customerStop.Latitude))
+                StartActivity(typeof(GPSDistanceWarningActivity));
             if (!HandheldClassSettings.HideAlertMessage && !string.IsNullOrWhiteSpace(customerStop.AlertMessage))
                 StartActivity(typeof(AlertMessageActivity));
         }
@@ -191,12 +207,22 @@ namespace SelviZa.Presentation
             editing = rows[e.Position];
             var item = editing as DefaultProductListItem;
             var detail = editing as TransactionInvoiceDetail;
-            Intent intent = new Intent(this, typeof(DefaultProductPricePopupActivity));
+            // A default product's price has its pop-up; another line picks one of its price levels.
+            Intent intent = new Intent(this, item != null ? typeof(DefaultProductPricePopupActivity) : typeof(ChoosePriceLevelActivity));
             intent.PutExtra("ProductID", item != null ? item.ProductID : detail.ProductID);
             intent.PutExtra("CurrentPrice", (double)(item != null ? item.Price : detail.Price));
             intent.PutExtra("GratisReasonID", (item != null ? item.GratisReasonID : detail.GratisReasonID) ?? 0);
             intent.PutExtra("AllowPermanentPriceChange", item != null);
             StartActivityForResult(intent, Resource.Id.txtDefaultProductPrice);
+        }
+
+        void txtPAR_Click(object sender, EventArgs e)
+        {
+            var item = editing as DefaultProductListItem;
+            if (item == null)
+                Toast.MakeText(this, Resource.String.PleaseChooseAValidDefaultProductBeforeAttemptingToInputPARValues, ToastLength.Long).Show();
+            else
+                StartActivity(new Intent(this, typeof(PARInputActivity)).PutExtra("ProductID", item.ProductID));
         }
 
         void btnHistory_Click(object sender, EventArgs e)
@@ -214,9 +240,31 @@ namespace SelviZa.Presentation
                 if (item.InvoiceDetail == null)
                     invoice.CurrentStop.Add(item);
                 item.Quantity = quantity;
+                // An order line cut below what was ordered needs its reduction reason.
+                if (item.DeliveryOrderProduct && HandheldClassSettings.RequireOrderReductionReason && quantity < item.OriginalOrderQuantity
+                    && (quantity == 0 || !HandheldClassSettings.OnlyRequireOrderReducitonReasonForQtyZero))
+                {
+                    StartActivityForResult(typeof(ChooseOrderReductionCodeActivity), Resource.Id.lstOrderReductionCodes);
+                    return;
+                }
             }
             else
                 ((TransactionInvoiceDetail)row).Quantity = quantity;
+            ReturnCode(row as TransactionInvoiceDetail ?? item.InvoiceDetail, false);
+        }
+
+        /// <summary>
+        /// A returned (negative) quantity needs its return code when the handheld asks for one.
+        /// </summary>
+        void ReturnCode(TransactionInvoiceDetail detail, bool saveMore)
+        {
+            if (detail.Quantity < 0 && HandheldClassSettings.RequireReturnCodes)
+            {
+                editing = detail;
+                StartActivityForResult(new Intent(this, typeof(ChooseInventoryCodeActivity)).PutExtra("SaveMore", saveMore), Resource.Id.lstReturns);
+            }
+            else if (saveMore)
+                txtProductCode.RequestFocus();
         }
 
         /// <summary>
@@ -303,20 +351,48 @@ namespace SelviZa.Presentation
                     {
                         Product product = Product.Get(pendingProductID);
                         decimal quantity = (decimal)data.GetDoubleExtra("Quantity", 0);
-                        invoice.CurrentStop.Add(product.ID, quantity, Pricing.Price(invoice.Customer, invoice.CurrentStop.CustomerStop, product, null, quantity), null, LineItemType.Miscellaneous);
+                        var detail = invoice.CurrentStop.Add(product.ID, quantity, Pricing.Price(invoice.Customer, invoice.CurrentStop.CustomerStop, product, null, quantity), null, LineItemType.Miscellaneous);
                         txtProductCode.Text = "";
-                        if (data.GetBooleanExtra("SaveMore", false))
-                            txtProductCode.RequestFocus();
+                        ReturnCode(detail, data.GetBooleanExtra("SaveMore", false));
                     }
                     break;
                 case Resource.Id.lstDefaultProduct:
                     if (ok)
                         SetQuantity(editing, (decimal)(data.HasExtra("NewQuantity") ? data.GetDoubleExtra("NewQuantity", 0) : data.GetDoubleExtra("Quantity", 0)));
                     break;
+                case Resource.Id.lstReturns:
+                    if (ok)
+                    {
+                        ((TransactionInvoiceDetail)editing).ReturnCode = data.GetStringExtra("ReturnCode");
+                        if (data.GetBooleanExtra("SaveMore", false))
+                            txtProductCode.RequestFocus();
+                    }
+                    break;
+                case Resource.Id.lstOrderReductionCodes:
+                    if (ok)
+                        ((DefaultProductListItem)editing).InvoiceDetail.OrderReductionCode = data.GetStringExtra("ReturnCode");
+                    break;
+                case Resource.Id.btnReturns:
+                    if (ok)
+                    {
+                        editing = invoice.CurrentStop.DepositListItems[data.GetIntExtra("DepositIndex", 0)];
+                        var deposit = (CustomerDepositListItem)editing;
+                        StartActivityForResult(new Intent(this, typeof(DepositReturnQuantityPopupActivity)).PutExtra("ProductID", deposit.ProductID).PutExtra("CurrentQuantity", (double)deposit.ReturnedQuantity), Resource.Id.nudEmptyReturnQuantity);
+                    }
+                    break;
+                case Resource.Id.nudEmptyReturnQuantity:
+                    if (ok)
+                    {
+                        // Returned empties credit the deposit: the deposit line goes negative.
+                        var deposit = (CustomerDepositListItem)editing;
+                        deposit.ReturnedQuantity = (long)data.GetDoubleExtra("NewQuantity", 0);
+                        (deposit.InvoiceDetail ?? invoice.CurrentStop.Add(deposit)).Quantity = -deposit.ReturnedQuantity;
+                    }
+                    break;
                 case Resource.Id.txtDefaultProductPrice:
                     if (ok)
                     {
-                        decimal price = data.GetStringExtra("NewPrice").ToDecimal();
+                        decimal price = (data.GetStringExtra("NewPrice") ?? data.GetStringExtra("Input")).ToDecimal();
                         long gratisReasonID = data.GetLongExtra("GratisReasonID", 0);
                         var item = editing as DefaultProductListItem;
                         if (item != null)
