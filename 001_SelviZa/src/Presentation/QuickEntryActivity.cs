@@ -50,6 +50,13 @@ namespace SelviZa.Presentation
                 return;
             }
             Intent intent = new Intent(activity, typeof(QuickEntryActivity));
+            // A sale to a customer with an open stop on today's route services that stop.
+            var openStop = type == ServiceType.Sale ? Database.Table<ScheduledStop>().Where(d => d.CustomerStopID == id && !d.Deleted && d.TransactionInvoiceHeaderID == null).FirstOrDefault() : null;
+            if (openStop != null)
+            {
+                type = ServiceType.OnRoute;
+                id = openStop.ID;
+            }
             intent.PutExtra(type == ServiceType.OnRoute ? "ScheduledStopID" : "CustomerStopID", id);
             intent.PutExtra("SalesType", (int)salesType);
             activity.StartActivityForResult(intent, Resource.Id.btnRouteInput);
