@@ -177,7 +177,7 @@ namespace SelviZa.Presentation
             string batchNumber = this.Intent.GetStringExtra("BatchNumber");
             decimal quantity = Convert.ToDecimal(this.Intent.GetDoubleExtra("Quantity", 0));
             string productDescription = Product.Get(productID)?.Description ?? "<Invalid Product>";
-            loadType = (TruckLoadType)this.Intent.GetIntExtra("LoadTYpe", 0);
+            loadType = (TruckLoadType)this.Intent.GetIntExtra("LoadType", 0);
 
             // The query is materialised before sorting because the ordering uses a custom
             // comparer, which puts batches without an expiry date after all dated ones.
