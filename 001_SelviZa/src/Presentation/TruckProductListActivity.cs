@@ -110,7 +110,7 @@ namespace SelviZa.Presentation
         public TruckInventory Find(long productID)
         {
             return DataAccess.Database.Table<TruckInventory>().Where(d => d.ProductID == productID && d.Bay == BayNumber && d.LoadType == truckLoadType
-                && d.TruckInventoryReloadID == reloadID && (loadRoute == null || (d.LoadRouteCode == loadRoute && d.LoadDate == loadDate))).FirstOrDefault();
+                && d.TruckInventoryReloadID == reloadID).ToList().FirstOrDefault(d => loadRoute == null || (d.LoadRouteCode == loadRoute && d.LoadDate == loadDate));
         }
 
         public decimal Quantity(long productID)
