@@ -177,10 +177,7 @@ namespace SelviZa.Common.BusinessLayer
                 GetFile(comms, company ? Join("COMPANY", DataAccess.HandheldClassSettings.SocketUser, date) : Join("ROUTE", Route, date), newDatabase)
                 && (GetFile(comms, "PROGRAM", ProgramUpdateFilename) || true), false);
             if (!received || !DataAccess.LoadNewDatabase(newDatabase))
-            {
-                Status(Resource.String.TransferFailed);
                 return false;
-            }
             DownloadComplete = true;
             Status(Resource.String.DownloadComplete);
             return true;

@@ -58,7 +58,7 @@ namespace SelviZa.Common.DataLayer.Data
 			get
 			{
 				Type callingClass = new StackTrace().GetFrame(1).GetMethod().DeclaringType;
-				if (callingClass != null && callingClass.Name != nameof(Product) && callingClass.Name != nameof(ExtensionMethods) && callingClass.Name != "RuntimeMethodHandle" && callingClass.Name != "RuntimePropertyInfo")
+				if (callingClass != null && callingClass.Name != nameof(Product) && callingClass.Name != nameof(ExtensionMethods) && callingClass.Name != "RuntimeMethodHandle" && callingClass.Name != "RuntimePropertyInfo" && callingClass.Name != "MethodBaseInvoker")
 				{
 					throw new Exception("Branch's QuantityDecimals getter shouldn't be called directly. Please use the Product's QuantityDecimals method as it will return the proper value.");
 				}
