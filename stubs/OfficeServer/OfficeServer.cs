@@ -141,7 +141,7 @@ namespace OfficeServer
                 }
                 catch (Exception ex)
                 {
-                    Console.WriteLine("! " + ex.Message);
+                    Console.WriteLine("! " + ex.GetBaseException().Message);
                 }
             }
         }
