@@ -32,7 +32,7 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit.
+        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, sign ID, dialog BUTTON, menu ID, back, wait, quit.
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -53,6 +53,7 @@ namespace AndroidHost
                     case "tap": return OnView(id, Screen.Tap, "tap");
                     case "longtap": return OnView(id, Screen.LongTap, "longtap");
                     case "check": return OnView(id, Screen.Check, "check");
+                    case "sign": return OnView(id, Screen.Sign, "sign");
                     case "type":
                         string text = words.Length > 2 ? words[2] : "";
                         return OnView(id, v => Screen.Type(v, text), "type into");

@@ -423,32 +423,32 @@ namespace SelviZa.Presentation
                     // Step 1 shows the detail fragment, from which the tank and regulator lists
                     // are opened as child screens.
                     case 1:
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneDetail);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneDetail));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionDetailFragment);
                         break;
                     // Steps 2 and 3 are never reached by Continue, which jumps from 1 to 4, or by
                     // Back, which returns from 2 or 3 to 1.
                     case 2:
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneRegulators);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneRegulators));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionRegulatorListFragment);
                         break;
                     case 3:
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneAppliances);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneAppliances));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionApplianceListFragment);
                         break;
                     case 4:
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneExtraParts);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneExtraParts));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionExtraPartListFragment);
                         break;
                     case 5:
                         // Leaving the leak and pressure step backwards pauses its timers, so they
                         // do not keep running while another screen is showing.
                         propaneInspectionLeakPressureCheckFragment.PauseTimers();
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneCappedOpenings);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneCappedOpenings));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionCappedOpeningsFragment);
                         break;
                     case 6:
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneLeakPressureCheck);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneLeakPressureCheck));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionLeakPressureCheckFragment);
                         break;
                     case 7:
@@ -456,14 +456,14 @@ namespace SelviZa.Presentation
                         // is shown from OnActivityResult once the driver confirms.
                         if (showMessage == false || ShowCommentList(Resource.Layout.ConfirmInspectorCommentsDetailActivity) == false)
                         {
-                            Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneCustomerChecks);
+                            Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneCustomerChecks));
                             ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionCustomerChecksFragment);
                         }
                         break;
                     case 8:
                         if (showMessage == false || ShowCommentList(Resource.Layout.ConfirmCustomerCommentsDetailActivity) == false)
                         {
-                            Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneDriverSignature);
+                            Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneDriverSignature));
                             ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionDriverSignatureFragment);
                         }
                         break;
@@ -513,7 +513,7 @@ namespace SelviZa.Presentation
 
             var ft = FragmentManager.BeginTransaction();
 
-            Title = GetString(Resource.String.MasterDetailTitleStep, title);
+            Title = GetString(Resource.String.MasterDetailTitleStep, GetString(title));
             ft.Replace(Resource.Id.MasterDetailContentLayout, fragment);
 
             ft.Commit();
@@ -1050,7 +1050,7 @@ namespace SelviZa.Presentation
 
             switch (requestCode)
             {
-                case Resource.Id.AddPropaneQuickEntryRegulatorPressureCheckFragmentTitle:
+                case Resource.Id.PropaneInspectionLeakPressureCheck_spnFlowPassed:
                     if (resultCode == Result.Ok)
                     {
                         // Each reason is stored on the leak and pressure fragment, which saves it
@@ -1058,7 +1058,7 @@ namespace SelviZa.Presentation
                         propaneInspectionLeakPressureCheckFragment.FlowFailedReason = data.GetStringExtra("Input");
                     }
                     break;
-                case Resource.Id.AddPropaneQuickEntryRegulatorLockCheckFragmentTitle:
+                case Resource.Id.PropaneInspectionLeakPressureCheck_spnLockPassed:
                     if (resultCode == Result.Ok)
                     {
                         propaneInspectionLeakPressureCheckFragment.LockFailedReason = data.GetStringExtra("Input");
@@ -1069,7 +1069,7 @@ namespace SelviZa.Presentation
                     if (resultCode == Result.Ok)
                     {
                         var ft = FragmentManager.BeginTransaction();
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneCustomerChecks);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneCustomerChecks));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionCustomerChecksFragment);
                         ft.Commit();
                     }
@@ -1082,7 +1082,7 @@ namespace SelviZa.Presentation
                     if (resultCode == Result.Ok)
                     {
                         var ft = FragmentManager.BeginTransaction();
-                        Title = GetString(Resource.String.MasterDetailTitleStep, Resource.String.PropaneDriverSignature);
+                        Title = GetString(Resource.String.MasterDetailTitleStep, GetString(Resource.String.PropaneDriverSignature));
                         ft.Replace(Resource.Id.MasterDetailContentLayout, propaneInspectionDriverSignatureFragment);
                         ft.Commit();
                     }

@@ -128,9 +128,13 @@ namespace Android.App
 
         internal void PerformDeliverResult()
         {
-            if (requestCode < 0) return;
-            if (requester is Activity a && Device.Stack.Contains(a)) a.OnActivityResult(requestCode, resultCode, resultData);
-            else if (requester is Fragment f) f.OnActivityResult(requestCode, resultCode, resultData);
+            if (requestCode >= 0) DeliverResult(requester, requestCode, resultCode, resultData);
+        }
+
+        internal static void DeliverResult(object requester, int requestCode, Result resultCode, Intent data)
+        {
+            if (requester is Activity a && Device.Stack.Contains(a)) a.OnActivityResult(requestCode, resultCode, data);
+            else if (requester is Fragment f) f.OnActivityResult(requestCode, resultCode, data);
         }
     }
 

@@ -57,14 +57,15 @@ namespace Android.App
             return 0;
         }
 
-        // Like Android: the container's old fragment loses its view, the new one makes its view into the container.
+        // Like Android: the container's old fragment loses its view, the new one makes its view into the container; a fragment already there stays as it is.
         internal void Run()
         {
             foreach (var (id, fragment) in replaces)
             {
                 var container = activity.FindViewById<ViewGroup>(id);
                 Fragment old;
-                if (shown.TryGetValue(container, out old) && old != fragment) old.OnDestroyView();
+                if (shown.TryGetValue(container, out old) && old == fragment) continue;
+                old?.OnDestroyView();
                 container.RemoveAllViews();
                 fragment.Activity = activity;
                 fragment.Content = fragment.OnCreateView(activity.LayoutInflater, container, null);

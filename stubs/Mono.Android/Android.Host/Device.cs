@@ -199,10 +199,20 @@ namespace Android.Host
             if (type == null)
             {
                 lock (sync) OutsideIntents.Add(intent);
+                if (intent.Action == Android.Provider.MediaStore.ActionImageCapture && requester != null) TakePicture(intent, requester, requestCode);
                 return;
             }
             intent = new Intent(intent);
             Post(() => Launch(type, intent, requester, requestCode));
+        }
+
+        // The device's camera app: it takes the picture it sees into the intent's output file (a file or FileProvider URI) and answers the requester.
+        static void TakePicture(Intent intent, object requester, int requestCode)
+        {
+            var output = intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
+            string path = output?.Scheme == "content" ? output.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1) : output?.Path;
+            bool taken = path != null && Hardware.TakePicture(path);
+            Post(() => Activity.DeliverResult(requester, requestCode, taken ? Result.Ok : Result.Canceled, null));
         }
 
         static void Launch(Type type, Intent intent, object requester, int requestCode)

@@ -105,6 +105,17 @@ namespace Android.Host
             return b.PerformClick();
         }
 
+        // The user signs across the view with a finger: down, a zigzag of moves over its width, up.
+        public static bool Sign(View view)
+        {
+            if (!Usable(view)) return false;
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, view.Width * 0.1f, view.Height * 0.5f));
+            for (int i = 1; i <= 12; i++)
+                view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Move, view.Width * (0.1f + 0.8f * i / 12), view.Height * (i % 2 == 0 ? 0.2f : 0.8f)));
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, view.Width * 0.9f, view.Height * 0.2f));
+            return true;
+        }
+
         static bool Usable(View view) => view != null && view.Enabled && view.IsShown;
 
         static string Name(View v) => Ids.NameOf(v.Id) ?? (v.Id != 0 ? "#" + v.Id : "-");

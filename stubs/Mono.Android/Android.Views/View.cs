@@ -38,9 +38,9 @@ namespace Android.Views
         public int PaddingLeft { get; private set; }
         public int PaddingTop { get; private set; }
         public int PaddingRight { get; private set; }
-        // Nothing is laid out: every view has no size and sits at 0,0.
-        public int Width => 0;
-        public int Height => 0;
+        // Nothing is laid out: every view sits at 0,0, as wide as the 720x1280 screen and a fifth of its height.
+        public int Width => 720;
+        public int Height => 256;
         public int Bottom => 0;
         public Android.OS.IBinder WindowToken => null;
 
