@@ -567,6 +567,9 @@ namespace SelviZa.Presentation
 
             try
             {
+                // The step on screen is saved before its checks, which may step-- when they fail.
+                SaveCurrentStep();
+
                 switch (step)
                 {
                     // Warns about tanks closer to the structure than the required distance. This
@@ -803,10 +806,6 @@ namespace SelviZa.Presentation
                         }
 
                 }
-
-                // SaveCurrentStep runs after step-- when a check failed, so it still saves the
-                // step on screen.
-                SaveCurrentStep();
 
                 // After the driver signature step passes, everything is saved and the driver is
                 // asked about a printed copy. Both answers finish the activity with Ok.
