@@ -32,7 +32,7 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, sign ID, dialog BUTTON, menu ID, back, wait, quit.
+        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, sign ID, tab N, dialog BUTTON, menu ID, back, wait, quit.
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -54,6 +54,7 @@ namespace AndroidHost
                     case "longtap": return OnView(id, Screen.LongTap, "longtap");
                     case "check": return OnView(id, Screen.Check, "check");
                     case "sign": return OnView(id, Screen.Sign, "sign");
+                    case "tab": return Act(() => int.TryParse(id, out int tab) && Screen.Tab(Device.CurrentActivity, tab), "pick tab " + id);
                     case "type":
                         string text = words.Length > 2 ? words[2] : "";
                         return OnView(id, v => Screen.Type(v, text), "type into");

@@ -179,6 +179,13 @@ namespace SelviZa.Presentation
                 }
             }
         }
+
+        // As with the sketch, the checked reasons are kept when another tab replaces this view.
+        public override void OnDestroyView()
+        {
+            base.OnDestroyView();
+            SaveItems();
+        }
     }
 
     public class SiteInspectionReasonsAdapter : BaseAdapter<SiteInspection>

@@ -9,6 +9,7 @@ namespace Android.App
     {
         readonly Activity activity;
         internal readonly List<Tab> Tabs = new List<Tab>();
+        internal Tab Selected;
         internal ActionBar(Activity activity) { this.activity = activity; }
 
         public string Title { get { return activity.Title; } set { activity.Title = value; } }
@@ -33,6 +34,7 @@ namespace Android.App
 
             internal void Select()
             {
+                activity.ActionBar.Selected = this;
                 var ft = activity.FragmentManager.BeginTransaction();
                 TabSelected?.Invoke(this, new TabEventArgs(ft));
                 ft.Run();

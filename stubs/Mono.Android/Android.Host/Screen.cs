@@ -38,7 +38,17 @@ namespace Android.Host
                     sb.AppendLine();
                 }
             }
+            var bar = activity.ActionBar;
+            if (bar.Tabs.Count > 0) sb.AppendLine("tabs: " + string.Join(" | ", bar.Tabs.Select((t, i) => "[" + i + "] " + Quote(t.Text) + (t == bar.Selected ? " selected" : ""))));
             return sb.ToString();
+        }
+
+        // The user picks a tab of the activity's action bar.
+        public static bool Tab(Activity activity, int index)
+        {
+            if (index < 0 || index >= activity.ActionBar.Tabs.Count) return false;
+            activity.ActionBar.Tabs[index].Select();
+            return true;
         }
 
         // The view of the activity with that id name (or "#number" for an id made in code); views it looked up come first.
