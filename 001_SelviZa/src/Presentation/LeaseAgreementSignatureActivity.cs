@@ -52,7 +52,7 @@ namespace SelviZa.Presentation
                     Agreement = agreement,
                     ManualLease = equipmentId == 0,
                     PrintName = txtEnterSigneeName.Text.Trim(),
-                    Signature = stream.ToArray(),
+                    Signature = stream.Length > 0 ? stream.ToArray() : null,
                 });
                 SetResult(Result.Ok);
                 Finish();

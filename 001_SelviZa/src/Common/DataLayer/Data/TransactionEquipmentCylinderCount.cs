@@ -4,7 +4,7 @@ using SQLite;
 
 namespace SelviZa.Common.DataLayer.Data
 {
-    public class TransactionEquipmentCylinderCount : Transaction
+    public class TransactionEquipmentCylinderCount : Transaction, IData
     {
         [PrimaryKey, AutoIncrement]
         public long ID { get; set; }
