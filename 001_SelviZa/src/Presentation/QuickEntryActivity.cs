@@ -171,7 +171,7 @@ namespace SelviZa.Presentation
         {
             e.Handled = true;
             string code = txtProductCode.Text.Trim();
-            Product product = Database.Table<Product>().Where(d => d.Code == code || d.DisplayCode == code).FirstOrDefault();
+            Product product = Product.Get(code);
             if (product == null)
             {
                 new AlertDialog.Builder(this).SetMessage(Resource.String.PleaseEnterAValidProductCode).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
