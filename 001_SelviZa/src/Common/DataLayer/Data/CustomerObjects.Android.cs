@@ -44,7 +44,7 @@ namespace SelviZa.Common.DataLayer.Data
         Block = 2,
     }
 
-    public interface ITransactionMultiStop
+    public interface ITransactionMultiStop : SelviZa.BusinessLayer.Interface.IData
     {
         string RouteId { get; set; }
         long ScheduledStopID { get; set; }
