@@ -441,7 +441,8 @@ namespace SelviZa.Presentation
                     Next(Step.Contract);
                     break;
                 case Resource.Layout.Payment:
-                    if (ok || !forcingPayment)
+                    // Back from the payment returns to the entry; no payment is an amount of 0.
+                    if (ok)
                         Next(Step.ConfirmSale);
                     break;
                 case Resource.Layout.ConfirmSale:
