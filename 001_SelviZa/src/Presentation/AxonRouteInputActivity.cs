@@ -23,7 +23,6 @@ namespace SelviZa.Presentation
     {
         ListView lstStops;
         List<RouteInputData> stops;
-        bool saved;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -38,12 +37,6 @@ namespace SelviZa.Presentation
         protected override void OnResume()
         {
             base.OnResume();
-            // Back from printing the saved ticket.
-            if (saved)
-            {
-                saved = false;
-                QuickEntryInvoice.Instance.CustomerInvoice = null;
-            }
             stops = Database.Table<ScheduledStop>().Where(d => !d.Deleted).ToList().OrderBy(d => d.SequenceNumber)
                 .Select(RouteInputActivity.RouteStop).Where(d => d != null).ToList();
             lstStops.Adapter = new AxonRouteInputAdapter(this, stops);
@@ -105,7 +98,6 @@ namespace SelviZa.Presentation
                         return;
                     }
                     invoice.CloseInvoice(true);
-                    saved = true;
                     if (data.GetIntExtra("PrintCopies", 0) > 0)
                         invoice.InitializePrint(data.GetIntExtra("PrintCopies", 0), false, this);
                     break;

@@ -34,7 +34,7 @@ namespace SelviZa.Presentation
         object editing;
         long pendingProductID;
         bool forcingPayment;
-        bool saved;
+        bool saved, printing;
 
         /// <summary>
         /// Opens quick entry for a stop: Sale, OffRoute and OnRoute take a customer stop (OnRoute a
@@ -139,6 +139,16 @@ namespace SelviZa.Presentation
             }
             else if (invoice != null)
                 UpdateTotals();
+        }
+
+        protected override void OnPause()
+        {
+            base.OnPause();
+            if (printing)
+            {
+                printing = false;
+                saved = true;
+            }
         }
 
         /// <summary>
@@ -332,11 +342,17 @@ namespace SelviZa.Presentation
                 return;
             }
             invoice.CloseInvoice(true);
-            saved = true;
             if (printCopies > 0)
+            {
+                printing = true;
                 invoice.InitializePrint(printCopies, false, this);
+            }
             else
-                OnResume();
+            {
+                saved = true;
+                SetResult(Result.Ok);
+                Finish();
+            }
         }
 
         public override void OnBackPressed()
@@ -452,7 +468,7 @@ namespace SelviZa.Presentation
                         invoice.CurrentStop.Details.RemoveAll(d => d.Type == LineItemType.SkipReason);
                     break;
             }
-            if (!saved)
+            if (!saved && !printing)
                 UpdateTotals();
         }
     }
