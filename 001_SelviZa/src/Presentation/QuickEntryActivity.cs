@@ -171,7 +171,7 @@ namespace SelviZa.Presentation
         {
             e.Handled = true;
             string code = txtProductCode.Text.Trim();
-            Product product = Database.Table<Product>().Where(d => d.Code == code || d.DisplayCode == code).FirstOrDefault();
+            Product product = Product.Get(code);
             if (product == null)
             {
                 new AlertDialog.Builder(this).SetMessage(Resource.String.PleaseEnterAValidProductCode).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
@@ -441,7 +441,8 @@ namespace SelviZa.Presentation
                     Next(Step.Contract);
                     break;
                 case Resource.Layout.Payment:
-                    if (ok || !forcingPayment)
+                    // Back from the payment returns to the entry; no payment is an amount of 0.
+                    if (ok)
                         Next(Step.ConfirmSale);
                     break;
                 case Resource.Layout.ConfirmSale:
