@@ -10,6 +10,7 @@ using SelviZa.BusinessLayer;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
 using SelviZa.Common.Utilities;
+using SelviZa.Data.Enum;
 
 namespace SelviZa.Presentation
 {
@@ -24,6 +25,7 @@ namespace SelviZa.Presentation
         private long productID;
         private EditText txtQuantity;
         private EditText txtDamagedQty;
+        private bool broken;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -48,7 +50,10 @@ namespace SelviZa.Presentation
             txtDamagedQty = FindViewById<EditText>(Resource.Id.txtDamagedQty);
             txtDamagedQty.Text = ((decimal)Intent.GetDoubleExtra("CurrentDamagedQty", 0)).ToString("0.##");
             new SetInputFilter().Numeric(txtDamagedQty, 5 + product.QuantityDecimals, product.QuantityDecimals);
-            FindViewById<LinearLayout>(Resource.Id.llBrokenQuantity).Visibility = DataAccess.HandheldClassSettings.AllowEntryOfBrokenBottles ? ViewStates.Visible : ViewStates.Gone;
+            // Broken counts are entered for the load types the verification screen shows them for.
+            var truckLoadType = (TruckLoadType)Intent.GetIntExtra("TruckLoadType", 0);
+            broken = DataAccess.HandheldClassSettings.AllowEntryOfBrokenBottles && (truckLoadType == TruckLoadType.Bay || truckLoadType == TruckLoadType.ProductLoad);
+            FindViewById<LinearLayout>(Resource.Id.llBrokenQuantity).Visibility = broken ? ViewStates.Visible : ViewStates.Gone;
 
             FindViewById<ImageButton>(Resource.Id.btnSave).Click += btnSave_Click;
             Window.SetSoftInputMode(SoftInput.StateAlwaysVisible);
@@ -65,13 +70,14 @@ namespace SelviZa.Presentation
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            decimal quantity, damaged;
+            decimal quantity, damaged = 0;
             if (!decimal.TryParse(txtQuantity.Text, out quantity))
             {
                 Toast.MakeText(this, Resource.String.PleaseEnterAQuantity, ToastLength.Short).Show();
                 return;
             }
-            decimal.TryParse(txtDamagedQty.Text, out damaged);
+            if (broken)
+                decimal.TryParse(txtDamagedQty.Text, out damaged);
             var data = new Intent();
             data.PutExtra("ProductID", productID);
             data.PutExtra("Quantity", (double)quantity);
