@@ -172,7 +172,7 @@ namespace SelviZa.Presentation
 					{
 						Intent intent = new Intent(this, typeof(TruckBaysActivity));
 						intent.PutExtra("EmployeeType", Convert.ToInt32(SelviZa.Common.DataLayer.Data.EmployeeType.Driver));
-						intent.PutExtra("TruckLoadType", Convert.ToInt32(TruckLoadType.Receipt));
+						intent.PutExtra("TruckLoadType", Convert.ToInt32(TruckLoadType.TakeInventory));
 						StartActivity(intent);
 					}
 					break;
@@ -181,7 +181,7 @@ namespace SelviZa.Presentation
 					{
 						Intent intent = new Intent(this, typeof(TruckBaysActivity));
 						intent.PutExtra("EmployeeType", Convert.ToInt32(SelviZa.Common.DataLayer.Data.EmployeeType.Driver));
-						intent.PutExtra("TruckLoadType", Convert.ToInt32(TruckLoadType.LoadRequest));
+						intent.PutExtra("TruckLoadType", Convert.ToInt32(TruckLoadType.AdHoc));
 						StartActivity(intent);
 					}
 					break;
