@@ -1,0 +1,73 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using Xunit;
+
+namespace SelviZa.Tests
+{
+    /// <summary>
+    /// The office server stand-in (stubs/OfficeServer, its shipped seed) on a free loopback port, with a
+    /// folder of its own, once per test collection; and a device with the route on it, set up once.
+    /// </summary>
+    public sealed class Office : IDisposable
+    {
+        public readonly string Folder = Directory.CreateTempSubdirectory("selviza-office-").FullName;
+        public readonly int Port;
+        readonly Process server;
+        readonly StringBuilder log = new StringBuilder();
+        readonly Lazy<Handheld> route;
+
+        public Office()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            Port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            server = Handheld.Start("OfficeServer", "--port", Port.ToString(), "--data", Folder);
+            server.OutputDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
+            server.ErrorDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
+            server.BeginOutputReadLine();
+            server.BeginErrorReadLine();
+            if (!SpinWait.SpinUntil(() => server.HasExited || Log.Contains("Office server on"), 60000) || server.HasExited)
+                throw new Exception("the office server did not start:\n" + Log);
+            route = new Lazy<Handheld>(() =>
+            {
+                var template = new Handheld();
+                string login = FirstRun(template)[^1];
+                if (!login.StartsWith("activity LoginActivity") || !login.Contains("  [0] "))
+                    throw new Exception("the first-run setup gave no route:\n" + login + Log);
+                return template;
+            });
+        }
+
+        /// <summary>What the office server has printed: each request it got, and its errors.</summary>
+        public string Log { get { lock (log) return log.ToString(); } }
+
+        /// <summary>
+        /// A first start: the login screen's no-data dialog, Download, the transfer settings pointed at
+        /// this office (the seed's handheld class user and password), save, and the company download.
+        /// </summary>
+        public string[] FirstRun(Handheld handheld) => handheld.Run("dialog Download", "type txtServerAddress 127.0.0.1",
+            "type txtPortNumber " + Port, "type txtUser 101", "type txtPassword route101", "tap btnSave", "wait");
+
+        /// <summary>A device with the seed's route on it: a copy of the one set up once through FirstRun.</summary>
+        public Handheld WithRoute() => new Handheld(route.Value.Folder);
+
+        public void Dispose()
+        {
+            server.Kill(true);
+            server.WaitForExit();
+            Directory.Delete(Folder, true);
+            if (route.IsValueCreated)
+                route.Value.Dispose();
+        }
+    }
+
+    /// <summary>Tests that talk to the office: one office for them all, one test at a time.</summary>
+    [CollectionDefinition("office")]
+    public class OfficeCollection : ICollectionFixture<Office> { }
+}
