@@ -40,13 +40,13 @@ namespace SelviZa.Tests
             if (!ended)
                 host.Kill(true);
             string transcript = output.Result;
+            if (!ended || host.ExitCode != 0)
+                throw new Exception((ended ? "the host exited with " + host.ExitCode : "the host hung") + ":\n" + transcript + errors.Result);
             var answers = new List<string>();
             int from = 0;
             foreach (string command in commands)
             {
-                int to = ended && host.ExitCode == 0 ? transcript.IndexOf("> " + command + "\n", from, StringComparison.Ordinal) : -1;
-                if (to < 0)
-                    throw new Exception("the host " + (ended ? "stopped" : "hung") + " before answering '" + command + "':\n" + transcript + errors.Result);
+                int to = transcript.IndexOf("> " + command + "\n", from, StringComparison.Ordinal);
                 answers.Add(transcript.Substring(from, to - from));
                 from = to + command.Length + 3;
             }

@@ -49,10 +49,11 @@ namespace SelviZa.Tests
 
         /// <summary>
         /// A first start: the login screen's no-data dialog, Download, the transfer settings pointed at
-        /// this office (the seed's handheld class user and password), save, and the company download.
+        /// this office (the seed's handheld class user and password; Done on the password saves them), and
+        /// the company download.
         /// </summary>
         public string[] FirstRun(Handheld handheld) => handheld.Run("dialog Download", "type txtServerAddress 127.0.0.1",
-            "type txtPortNumber " + Port, "type txtUser 101", "type txtPassword route101", "tap btnSave", "wait");
+            "type txtPortNumber " + Port, "type txtUser 101", "type txtPassword route101");
 
         /// <summary>A device with the seed's route on it: a copy of the one set up once through FirstRun.</summary>
         public Handheld WithRoute() => new Handheld(route.Value.Folder);
