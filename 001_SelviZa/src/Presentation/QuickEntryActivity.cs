@@ -34,7 +34,7 @@ namespace SelviZa.Presentation
         object editing;
         long pendingProductID;
         bool forcingPayment;
-        bool saved;
+        bool saved, printing;
 
         /// <summary>
         /// Opens quick entry for a stop: Sale, OffRoute and OnRoute take a customer stop (OnRoute a
@@ -108,6 +108,7 @@ namespace SelviZa.Presentation
             FindViewById<ImageButton>(Resource.Id.btnReturns).Click += (s, e) => StartActivityForResult(typeof(DepositTypeDisplayActivity), Resource.Id.btnReturns);
             FindViewById<ImageButton>(Resource.Id.btnWorkTime).Click += (s, e) => StartActivity(typeof(ViewWorkTimeActivity));
             FindViewById<ImageButton>(Resource.Id.btnPhotos).Click += (s, e) => StartActivity(typeof(CustomerPhotosActivity));
+            FindViewById<ImageButton>(Resource.Id.btnInstructions).Click += (s, e) => StartActivity(new Intent(this, typeof(DriverInstructionsActivity)).PutExtra("CustomerStopID", customerStop.ID));
             ImageButton btnRMLive = FindViewById<ImageButton>(Resource.Id.btnRMLive);
             btnRMLive.Visibility = HandheldClassSettings.RMLiveModule ? ViewStates.Visible : ViewStates.Gone;
             btnRMLive.Click += (s, e) => StartActivity(new Intent(this, typeof(CustomerNotificationActivity)).PutExtra("CustomerStopId", customerStop.ID));
@@ -141,6 +142,16 @@ namespace SelviZa.Presentation
                 UpdateTotals();
         }
 
+        protected override void OnPause()
+        {
+            base.OnPause();
+            if (printing)
+            {
+                printing = false;
+                saved = true;
+            }
+        }
+
         /// <summary>
         /// Refills the line list and the totals from the invoice.
         /// </summary>
@@ -171,7 +182,7 @@ namespace SelviZa.Presentation
         {
             e.Handled = true;
             string code = txtProductCode.Text.Trim();
-            Product product = Database.Table<Product>().Where(d => d.Code == code || d.DisplayCode == code).FirstOrDefault();
+            Product product = Product.Get(code);
             if (product == null)
             {
                 new AlertDialog.Builder(this).SetMessage(Resource.String.PleaseEnterAValidProductCode).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
@@ -332,11 +343,17 @@ namespace SelviZa.Presentation
                 return;
             }
             invoice.CloseInvoice(true);
-            saved = true;
             if (printCopies > 0)
+            {
+                printing = true;
                 invoice.InitializePrint(printCopies, false, this);
+            }
             else
-                OnResume();
+            {
+                saved = true;
+                SetResult(Result.Ok);
+                Finish();
+            }
         }
 
         public override void OnBackPressed()
@@ -441,7 +458,8 @@ namespace SelviZa.Presentation
                     Next(Step.Contract);
                     break;
                 case Resource.Layout.Payment:
-                    if (ok || !forcingPayment)
+                    // Back from the payment returns to the entry; no payment is an amount of 0.
+                    if (ok)
                         Next(Step.ConfirmSale);
                     break;
                 case Resource.Layout.ConfirmSale:
@@ -451,7 +469,7 @@ namespace SelviZa.Presentation
                         invoice.CurrentStop.Details.RemoveAll(d => d.Type == LineItemType.SkipReason);
                     break;
             }
-            if (!saved)
+            if (!saved && !printing)
                 UpdateTotals();
         }
     }

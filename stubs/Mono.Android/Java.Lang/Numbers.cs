@@ -1,9 +1,10 @@
 // Stand-in for java.lang's boxed numbers (no Java VM here): a managed value in a peer.
+using System;
 using System.Globalization;
 
 namespace Java.Lang
 {
-    public sealed class Integer : Object, System.IConvertible
+    public sealed class Integer : Object, IConvertible
     {
         readonly int value;
         public Integer(int value) { this.value = value; }
@@ -11,26 +12,15 @@ namespace Java.Lang
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Integer i && i.value == value;
         public override int GetHashCode() => value;
-
-        // As in Xamarin.Android, it converts as the int it holds (Convert.ToInt32(view.Tag)).
-        System.IConvertible V => value;
-        public System.TypeCode GetTypeCode() => System.TypeCode.Int32;
-        bool System.IConvertible.ToBoolean(System.IFormatProvider p) => V.ToBoolean(p);
-        byte System.IConvertible.ToByte(System.IFormatProvider p) => V.ToByte(p);
-        char System.IConvertible.ToChar(System.IFormatProvider p) => V.ToChar(p);
-        System.DateTime System.IConvertible.ToDateTime(System.IFormatProvider p) => V.ToDateTime(p);
-        decimal System.IConvertible.ToDecimal(System.IFormatProvider p) => V.ToDecimal(p);
-        double System.IConvertible.ToDouble(System.IFormatProvider p) => V.ToDouble(p);
-        short System.IConvertible.ToInt16(System.IFormatProvider p) => V.ToInt16(p);
-        int System.IConvertible.ToInt32(System.IFormatProvider p) => value;
-        long System.IConvertible.ToInt64(System.IFormatProvider p) => value;
-        sbyte System.IConvertible.ToSByte(System.IFormatProvider p) => V.ToSByte(p);
-        float System.IConvertible.ToSingle(System.IFormatProvider p) => value;
-        string System.IConvertible.ToString(System.IFormatProvider p) => V.ToString(p);
-        object System.IConvertible.ToType(System.Type t, System.IFormatProvider p) => V.ToType(t, p);
-        ushort System.IConvertible.ToUInt16(System.IFormatProvider p) => V.ToUInt16(p);
-        uint System.IConvertible.ToUInt32(System.IFormatProvider p) => V.ToUInt32(p);
-        ulong System.IConvertible.ToUInt64(System.IFormatProvider p) => V.ToUInt64(p);
+        // As Xamarin's Integer, it converts (Convert.ToInt32 of a view's Tag).
+        IConvertible Value => value;
+        public TypeCode GetTypeCode() => TypeCode.Int32;
+        public bool ToBoolean(IFormatProvider p) => Value.ToBoolean(p); public byte ToByte(IFormatProvider p) => Value.ToByte(p); public char ToChar(IFormatProvider p) => Value.ToChar(p);
+        public DateTime ToDateTime(IFormatProvider p) => Value.ToDateTime(p); public decimal ToDecimal(IFormatProvider p) => Value.ToDecimal(p); public double ToDouble(IFormatProvider p) => Value.ToDouble(p);
+        public short ToInt16(IFormatProvider p) => Value.ToInt16(p); public int ToInt32(IFormatProvider p) => value; public long ToInt64(IFormatProvider p) => value;
+        public sbyte ToSByte(IFormatProvider p) => Value.ToSByte(p); public float ToSingle(IFormatProvider p) => value; public string ToString(IFormatProvider p) => Value.ToString(p);
+        public object ToType(Type t, IFormatProvider p) => Value.ToType(t, p); public ushort ToUInt16(IFormatProvider p) => Value.ToUInt16(p);
+        public uint ToUInt32(IFormatProvider p) => Value.ToUInt32(p); public ulong ToUInt64(IFormatProvider p) => Value.ToUInt64(p);
     }
 
     public sealed class Long : Object
