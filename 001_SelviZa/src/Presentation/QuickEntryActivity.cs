@@ -109,6 +109,7 @@ namespace SelviZa.Presentation
             FindViewById<ImageButton>(Resource.Id.btnWorkTime).Click += (s, e) => StartActivity(typeof(ViewWorkTimeActivity));
             FindViewById<ImageButton>(Resource.Id.btnPhotos).Click += (s, e) => StartActivity(typeof(CustomerPhotosActivity));
             FindViewById<ImageButton>(Resource.Id.btnInstructions).Click += (s, e) => StartActivity(new Intent(this, typeof(DriverInstructionsActivity)).PutExtra("CustomerStopID", customerStop.ID));
+            FindViewById<ImageButton>(Resource.Id.btnSalesNotes).Click += (s, e) => StartActivity(new Intent(this, typeof(NotesActivity)).PutExtra("CustomerStopID", customerStop.ID));
             ImageButton btnRMLive = FindViewById<ImageButton>(Resource.Id.btnRMLive);
             btnRMLive.Visibility = HandheldClassSettings.RMLiveModule ? ViewStates.Visible : ViewStates.Gone;
             btnRMLive.Click += (s, e) => StartActivity(new Intent(this, typeof(CustomerNotificationActivity)).PutExtra("CustomerStopId", customerStop.ID));
