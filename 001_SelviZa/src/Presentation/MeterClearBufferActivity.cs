@@ -19,6 +19,7 @@ namespace SelviZa.Presentation
     public class MeterClearBufferActivity : SelviZaActivity
     {
         private BackgroundWorker worker;
+        private MeterCommunications communications;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -40,7 +41,7 @@ namespace SelviZa.Presentation
             worker.ProgressChanged += (sender, e) => { if (e.UserState is string text) lblMeterTransfer.Text += text + System.Environment.NewLine; };
             worker.DoWork += (sender, e) =>
             {
-                MeterCommunications communications = new MeterCommunications(this, new BluetoothSerialDevice(this, meter.MACAddress), worker);
+                communications = new MeterCommunications(this, new BluetoothSerialDevice(this, meter.MACAddress), worker);
                 if (communications.Open())
                 {
                     communications.ClearMeter();
@@ -52,8 +53,12 @@ namespace SelviZa.Presentation
 
         public override void OnBackPressed()
         {
+            // Closing the port ends a read that waits on the meter.
             if (worker != null && worker.IsBusy)
+            {
                 worker.CancelAsync();
+                communications?.Close();
+            }
 
             base.OnBackPressed();
         }

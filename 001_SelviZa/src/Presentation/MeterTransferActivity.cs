@@ -22,6 +22,7 @@ namespace SelviZa.Presentation
     public class MeterTransferActivity : SelviZaActivity
     {
         private BackgroundWorker worker;
+        private MeterCommunications communications;
         private TextView lblMeterTransfer;
 
         protected override void OnCreate(Bundle savedInstanceState)
@@ -44,7 +45,7 @@ namespace SelviZa.Presentation
             worker.ProgressChanged += (sender, e) => { if (e.UserState is string text) lblMeterTransfer.Text += text + System.Environment.NewLine; };
             worker.DoWork += (sender, e) =>
             {
-                MeterCommunications communications = new MeterCommunications(this, new BluetoothSerialDevice(this, meter.MACAddress), worker);
+                communications = new MeterCommunications(this, new BluetoothSerialDevice(this, meter.MACAddress), worker);
                 if (communications.Open())
                 {
                     e.Result = communications.ReadMeter(0);
@@ -78,8 +79,12 @@ namespace SelviZa.Presentation
 
         public override void OnBackPressed()
         {
+            // Closing the port ends a read that waits on the meter.
             if (worker != null && worker.IsBusy)
+            {
                 worker.CancelAsync();
+                communications?.Close();
+            }
 
             base.OnBackPressed();
         }
