@@ -1,10 +1,13 @@
 // Stands in for the device's user and display (no Android here): runs the typed commands on the app and tells what the screen shows after each.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using Android.App;
+using Android.Database;
 using Android.Host;
 using Android.Views;
 
@@ -32,7 +35,8 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit.
+        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit;
+        // notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -46,6 +50,12 @@ namespace AndroidHost
                     case "wait": return Settle();
                     case "quit": Quit = true; return "";
                     case "back": Device.Post(Device.Back); return Settle();
+                    case "notification": return Act(() => Device.OpenNotification(int.Parse(id)), "there is no notification " + id);
+                    case "gps":
+                        Hardware.SetPosition(double.Parse(id, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
+                        return Settle();
+                    case "sleep": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(id, CultureInfo.InvariantCulture))); return Settle();
+                    case "query": return Query(command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToArray()) + Settle();
                     case "menu": Device.Menu(id); return Settle();
                     case "dialog":
                         if (id == null) return "error: dialog needs a button\n";
@@ -64,6 +74,17 @@ namespace AndroidHost
                 }
             }
             catch (Exception e) { return "error: " + e.Message + "\n"; }
+        }
+
+        // Another app (the mapping add-on) reading the app's content provider through the device's content resolver: the cursor's columns and rows.
+        static string Query(string[] words)
+        {
+            ICursor cursor = Application.Context.ContentResolver.Query(Android.Net.Uri.Parse(words[0]), null, null, words.Skip(1).ToArray(), null);
+            string[] columns = cursor.GetColumnNames();
+            var sb = new StringBuilder("cursor " + cursor.Count + " rows: " + string.Join(" | ", columns) + "\n");
+            for (int row = 0; cursor.MoveToNext(); row++)
+                sb.AppendLine("  [" + row + "] " + string.Join(" | ", Enumerable.Range(0, columns.Length).Select(cursor.GetString)));
+            return sb.ToString();
         }
 
         string OnView(string id, Func<View, bool> act, string what)

@@ -62,8 +62,8 @@ namespace SelviZa.Presentation
                         // The extra is read by TransferActivity as an int, so the enum is cast
                         // before it is stored.
                         transferIntent.PutExtra("TransferType", (int)TransferType.DownloadMap);
-                        // No case in OnActivityResult handles this request code, so the screen
-                        // only reacts to the download through OnNewIntent install results.
+                        // The downloaded add-on is installed in OnActivityResult; the installer's
+                        // result comes back through OnNewIntent.
                         StartActivityForResult(transferIntent, Resource.Id.RESULT_DOWNLOAD_MAP);
                     }).SetNegativeButton(Resource.String.Cancel, (sender, e) =>
                     {
@@ -151,6 +151,11 @@ namespace SelviZa.Presentation
 
             switch (requestCode)
             {
+                case Resource.Id.RESULT_DOWNLOAD_MAP:
+                    if (resultCode == Result.Ok)
+                        MappingInstall.InstallMapping(this);
+                    break;
+                case Resource.Integer.stops_activity:
                 case Resource.Id.REQUEST_OPTIMIZATION_FAILED:
                     if (((int)resultCode == (int)Result.Ok) && data != null)
                     {

@@ -67,7 +67,7 @@ namespace SelviZa.Presentation
         {
             base.OnActivityResult(requestCode, resultCode, data);
             // Result of asking the driver for a start location after optimization needed one.
-            if (requestCode == Resource.Id.requestLatLon)
+            if (requestCode == Resource.Id.requestLatLon || requestCode == Resource.Integer.stops_activity)
             {
                 if (resultCode == Result.Ok && data != null)
                 {

@@ -270,6 +270,7 @@ namespace SelviZa.Provider
             var commandText =
                 "SELECT s.ID, s.CustomerID, s.Address1, s.Name, s.LowLevel, s.CurrentLevel, s.WillCall, s.Latitude, s.Longitude, IFNULL(e.alarmlow, 0) AS alarmlow, IFNULL(e.alarmcritical, 0) AS alarmcritical, IFNULL(e.capacity, 0) AS capacity, s.City, s.State, s.ZIP, percentfullrecorddate IS NOT NULL AS Monitored " +
                 " FROM customerstop s " +
+                " LEFT JOIN stoptype t ON t.id = s.stoptypeid " +
                 " LEFT JOIN (SELECT customerstopid, SUM(capacity) AS capacity, MIN(alarmlow) AS alarmlow, MIN(alarmcritical) AS alarmcritical, MAX(percentfullrecorddate) AS percentfullrecorddate FROM equipment WHERE capacity > 0 GROUP BY customerstopid) e ON e.customerstopid = s.id " +
                 " WHERE s.latitude <> '' AND s.longitude <> '' AND e.customerstopid IS NOT NULL " +
                 (keepFullOnly ? " AND t.keepfull " : "") +

@@ -161,6 +161,36 @@ namespace Android.Host
             return top != null && top.Answer(button);
         }
 
+        // The user taps the notification: its content intent starts (call on the UI thread); false when there is no such notification.
+        public static bool OpenNotification(int id)
+        {
+            Notification n;
+            lock (Notifications) n = Notifications.FirstOrDefault(x => x.Id == id);
+            if (n == null) return false;
+            if (n.AutoCancel) lock (Notifications) Notifications.Remove(n);
+            n.ContentIntent?.Send(null);
+            return true;
+        }
+
+        // A broadcast to the app's receivers whose intent filter takes its action, each on the UI thread.
+        internal static void Broadcast(Intent intent)
+        {
+            foreach (Type t in App.GetTypes().Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action))))
+                Post(() => ((BroadcastReceiver)Activator.CreateInstance(t)).OnReceive(Application.Context, intent));
+        }
+
+        // The app's process ends (Java's System.exit): its activities and services go; the device keeps its files, notifications and the starts
+        // already asked for, which Android runs in a new process.
+        internal static void Exit()
+        {
+            RunOnUi(() =>
+            {
+                foreach (Activity a in Stack.ToList()) Destroy(a, false);
+                foreach (Service s in services.Values.ToList()) StopService(s);
+                bindings.Clear();
+            });
+        }
+
         public static string Describe(Dialog dialog) { return dialog.Describe(); }
         public static string Describe(Notification n) { return n.Describe(); }
 
@@ -347,6 +377,7 @@ namespace Android.Host
         // Each system service is one object for the device, made on first request from the stand-in class that serves it.
         internal static Java.Lang.Object SystemService(string name)
         {
+            if (Hardware.SystemService(name) != null) return Hardware.SystemService(name);    // the radios' managers, which the host sets
             lock (systemServices)
             {
                 Java.Lang.Object service;

@@ -1,5 +1,5 @@
 // Stand-in for java.lang.System, Runtime and Process (no Java VM here): the host's own clock,
-// line separator and processes (run without a shell, as Java's exec does).
+// line separator and processes (run without a shell, as Java's exec does); exit ends the app's process on the device.
 using System;
 using System.Diagnostics;
 
@@ -9,7 +9,7 @@ namespace Java.Lang
     {
         public static long CurrentTimeMillis() => DateTimeOffset.UtcNow.ToUnixTimeMilliseconds();
         public static string LineSeparator() => "\n";
-        public static void Exit(int status) => System.Environment.Exit(status);
+        public static void Exit(int status) => Android.Host.Device.Exit();
     }
 
     public sealed class Runtime : Object

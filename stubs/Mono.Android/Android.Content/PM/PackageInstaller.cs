@@ -1,4 +1,5 @@
-// Stands in for Android's Android.Content.PM.PackageInstaller (no Android here): sessions write the package to the data folder; a commit records the install for the host and reports success to the app.
+// Stands in for Android's Android.Content.PM.PackageInstaller (no Android here): sessions write the package to the data folder; a commit installs it
+// (PackageManager), records the install for the host and reports the outcome to the app.
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -34,13 +35,14 @@ namespace Android.Content.PM
         public void Uninstall(string packageName, IntentSender statusReceiver)
         {
             Device.Installs.Add("uninstall " + packageName);
-            Report(statusReceiver, "uninstalled " + packageName);
+            bool done = PackageManager.Uninstall(packageName);
+            Report(statusReceiver, done ? "uninstalled " + packageName : packageName + " is not installed", done ? PackageInstallStatus.Success : PackageInstallStatus.Failure);
         }
 
-        static void Report(IntentSender receiver, string message)
+        static void Report(IntentSender receiver, string message, PackageInstallStatus status = PackageInstallStatus.Success)
         {
             var fill = new Intent();
-            fill.PutExtra(ExtraStatus, (int)PackageInstallStatus.Success);
+            fill.PutExtra(ExtraStatus, (int)status);
             fill.PutExtra(ExtraStatusMessage, message);
             receiver.Pending.Send(fill);
         }
@@ -75,8 +77,19 @@ namespace Android.Content.PM
             public void Commit(IntentSender statusReceiver)
             {
                 owner.sessions.Remove(owner.sessions.First(kv => kv.Value == this).Key);
-                foreach (string file in Directory.GetFiles(folder))
-                    Device.Installs.Add("install " + file + " (" + new FileInfo(file).Length + " bytes)");
+                try
+                {
+                    foreach (string file in Directory.GetFiles(folder))
+                    {
+                        Device.Installs.Add("install " + file + " (" + new FileInfo(file).Length + " bytes)");
+                        PackageManager.Install(file);
+                    }
+                }
+                catch (System.Exception e)
+                {
+                    Report(statusReceiver, e.Message, PackageInstallStatus.FailureInvalid);
+                    return;
+                }
                 Report(statusReceiver, "installed");
             }
         }
