@@ -199,6 +199,7 @@ namespace Android.Host
         {
             Crashes.Add(e);
             Console.Error.WriteLine("crash: " + e);
+            Android.Util.Log.Error("AndroidRuntime", "FATAL EXCEPTION: main\n" + e);
             var handlers = (UnhandledExceptionEventHandler)typeof(AppContext).GetField("UnhandledException", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
             handlers?.Invoke(AppDomain.CurrentDomain, new UnhandledExceptionEventArgs(e, false));
         }

@@ -1,4 +1,4 @@
-// Stands in for Android's Android.Util.Log (no Android here): log lines go to logcat.txt in the device's data folder.
+// Stands in for Android's Android.Util.Log (no Android here): log lines go to logcat.txt in the device's data folder, each line of a message with its own head, as logcat shows them.
 using System;
 using System.IO;
 
@@ -10,7 +10,7 @@ namespace Android.Util
 
         static int Write(char priority, string tag, string msg)
         {
-            string line = DateTime.Now.ToString("MM-dd HH:mm:ss.fff") + " " + priority + "/" + tag + ": " + msg + System.Environment.NewLine;
+            string head = DateTime.Now.ToString("MM-dd HH:mm:ss.fff") + " " + priority + "/" + tag + ": ", line = head + msg.Replace("\n", System.Environment.NewLine + head) + System.Environment.NewLine;
             lock (sync) File.AppendAllText(Path.Combine(Android.Host.Device.DataFolder, "logcat.txt"), line);
             return line.Length;
         }
