@@ -10,7 +10,7 @@ using Android.Views;
 
 namespace AndroidHost
 {
-    public class HostSession
+    public partial class HostSession
     {
         readonly HashSet<Notification> seenNotifications = new HashSet<Notification>();
         int seenToasts, seenOutside, seenInstalls, seenCrashes;
@@ -20,6 +20,7 @@ namespace AndroidHost
         {
             Device.DataFolder = dataFolder;
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            PairDevices(dataFolder);
         }
 
         public bool Quit { get; private set; }
@@ -60,7 +61,7 @@ namespace AndroidHost
                         int row;
                         if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";
                         return OnView(id, v => Screen.Pick(v, row), "pick row " + row + " of");
-                    default: return "error: unknown command " + command + "\n";
+                    default: return DeviceCommand(words) ?? "error: unknown command " + command + "\n";
                 }
             }
             catch (Exception e) { return "error: " + e.Message + "\n"; }
