@@ -1,5 +1,6 @@
 // Stands in for the devices around the phone and the user's hands on them (no Android here): pairs the
 // printer, meter and card reader stand-ins at the start and runs the commands that act on a device.
+using System.Diagnostics;
 using System.Globalization;
 using System.IO;
 using Android.Host;
@@ -15,8 +16,26 @@ namespace AndroidHost
         void PairDevices(string dataFolder)
         {
             Devices.PairAll(Path.Combine(dataFolder, "printed"));
+            Devices.Lcr.FlowRate = Devices.Tcs.FlowRate = 0;  // product moves when the user pumps it (meter pump)
             CardReader.Install();
             cardReader = CardReader.Pair("SZZCS MPR-100", "02:00:00:00:00:09");
+        }
+
+        // Waits until the app is idle (at most a minute); a session that polls a device keeps background
+        // work going until it ends, so a screen that has stood still for 10 seconds counts as settled too.
+        bool WaitIdleOrStill()
+        {
+            string last = null;
+            var still = Stopwatch.StartNew();
+            for (int waited = 0; waited < 60000; waited += 500)
+            {
+                if (Device.WaitIdle(500)) return true;
+                string now = null;
+                Device.RunOnUi(() => now = Device.CurrentActivity == null ? "" : Screen.Describe(Device.CurrentActivity) + Device.OpenDialogs.Count);
+                if (now != last) { last = now; still.Restart(); }
+                else if (still.ElapsedMilliseconds >= 10000) return false;
+            }
+            return false;
         }
 
         // card insert|swipe|tap PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.
@@ -44,7 +63,8 @@ namespace AndroidHost
                     return Settle();
                 case "meter":
                     if (what != "pump" || args.Length < 1) return "error: meter pump GALLONS\n";
-                    return (Devices.Lcr.Pump(decimal.Parse(args[0], CultureInfo.InvariantCulture)) ? "" : "error: no delivery is flowing\n") + Settle();
+                    decimal gallons = decimal.Parse(args[0], CultureInfo.InvariantCulture);
+                    return (Devices.Lcr.Pump(gallons) | Devices.Tcs.Pump(gallons) ? "" : "error: no delivery is flowing\n") + Settle();
                 default: return null;
             }
         }

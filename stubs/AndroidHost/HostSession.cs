@@ -94,7 +94,7 @@ namespace AndroidHost
 
         string Settle()
         {
-            bool idle = Device.WaitIdle();
+            bool idle = WaitIdleOrStill();
             return (idle ? "" : "(still busy)\n") + Screenful();
         }
 

@@ -58,8 +58,8 @@ namespace SelviZa.Presentation
             base.OnCreate(savedInstanceState);
 
             SetContentView(Resource.Layout.activity_lcrii_meter);
-            // These layouts are hidden, so the pump buttons inside them are not used on this
-            // screen even though they are wired up below.
+            // These layouts are hidden; the pump buttons wired up below are the session buttons
+            // that LCRIIDirect enables as the delivery goes.
             var shiftButtonLayout = FindViewById<LinearLayout>(Resource.Id.shiftButtonLayout);
             shiftButtonLayout.Visibility = ViewStates.Gone;
             var printerStatusLayout = FindViewById<LinearLayout>(Resource.Id.printerStatusLayout);
@@ -71,19 +71,19 @@ namespace SelviZa.Presentation
                 FindViewById<LinearLayout>(Resource.Id.pumpControlButtonsLayout);
             pumpControlLayout.Visibility = ViewStates.Gone;
 
-            btnStartPump = FindViewById<Button>(Resource.Id.btnStartPump);
+            btnStartPump = FindViewById<Button>(Resource.Id.button_start_session);
             btnStartPump.Enabled = false;
             btnStartPump.Click += btnStartPump_Click;
 
-            btnStopPump = FindViewById<Button>(Resource.Id.btnStopPump);
+            btnStopPump = FindViewById<Button>(Resource.Id.button_stop_session);
             btnStopPump.Enabled = false;
             btnStopPump.Click += btnStopPump_Click;
 
-            btnEndAndPrint = FindViewById<Button>(Resource.Id.btnEndAndPrint);
+            btnEndAndPrint = FindViewById<Button>(Resource.Id.button_cancel_and_restore);
             btnEndAndPrint.Enabled = false;
             btnEndAndPrint.Click += btnEndAndPrint_Click;
 
-            btnPromptToCaptureReading = FindViewById<Button>(Resource.Id.btnPromptToCaptureReading);
+            btnPromptToCaptureReading = FindViewById<Button>(Resource.Id.button_current_reading_prompt);
             btnPromptToCaptureReading.Click += BtnPromptToCaptureReading_Click;
 
             lblLog = FindViewById<TextView>(Resource.Id.lblLog);
