@@ -3,6 +3,8 @@
 using System.Diagnostics;
 using System.Globalization;
 using System.IO;
+using System.Linq;
+using System.Threading;
 using Android.Host;
 using CardReaderSdk;
 
@@ -30,12 +32,32 @@ namespace AndroidHost
             for (int waited = 0; waited < 60000; waited += 500)
             {
                 if (Device.WaitIdle(500)) return true;
-                string now = null;
-                Device.RunOnUi(() => now = Device.CurrentActivity == null ? "" : Screen.Describe(Device.CurrentActivity) + Device.OpenDialogs.Count);
+                string now = Shown();
                 if (now != last) { last = now; still.Restart(); }
                 else if (still.ElapsedMilliseconds >= 10000) return false;
             }
             return false;
+        }
+
+        // wait TEXT: work the app does on threads of its own (an upload, a device's answer) ends when the
+        // screen shows it; waits (at most a minute) until the screen or its dialog shows TEXT.
+        string WaitFor(string text)
+        {
+            var clock = Stopwatch.StartNew();
+            while (!Shown().Contains(text))
+            {
+                if (clock.ElapsedMilliseconds > 60000) return "error: the screen did not show " + text + " within a minute\n" + Settle();
+                Thread.Sleep(100);
+            }
+            return Settle();
+        }
+
+        string Shown()
+        {
+            string shown = null;
+            Device.RunOnUi(() => shown = (Device.CurrentActivity == null ? "" : Device.CurrentActivity.GetType().Name + "\n" + Screen.Describe(Device.CurrentActivity))
+                + string.Concat(Device.OpenDialogs.Select(d => Device.Describe(d) + "\n")));
+            return shown;
         }
 
         // card insert|swipe|tap PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.

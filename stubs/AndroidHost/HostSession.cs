@@ -44,7 +44,7 @@ namespace AndroidHost
                 switch (verb)
                 {
                     case "screen": return Screenful();
-                    case "wait": return Settle();
+                    case "wait": return words.Length > 1 ? WaitFor(command.Trim().Substring(5)) : Settle();
                     case "quit": Quit = true; return "";
                     case "back": Device.Post(Device.Back); return Settle();
                     case "menu": Device.Menu(id); return Settle();

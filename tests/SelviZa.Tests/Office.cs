@@ -13,7 +13,7 @@ namespace SelviZa.Tests
     /// The office server stand-in (stubs/OfficeServer, its shipped seed) on a free loopback port, with a
     /// folder of its own, once per test collection; and a device with the route on it, set up once.
     /// </summary>
-    public sealed class Office : IDisposable
+    public class Office : IDisposable
     {
         public readonly string Folder = Directory.CreateTempSubdirectory("selviza-office-").FullName;
         public readonly int Port;
@@ -21,8 +21,12 @@ namespace SelviZa.Tests
         readonly StringBuilder log = new StringBuilder();
         readonly Lazy<Handheld> route;
 
-        public Office()
+        public Office() : this(null) { }
+
+        /// <summary>An office with a seed of its own: seed fills the seed folder (Folder/seed) before the office starts.</summary>
+        protected Office(Action<string> seed)
         {
+            seed?.Invoke(Directory.CreateDirectory(Path.Combine(Folder, "seed")).FullName);
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             Port = ((IPEndPoint)free.LocalEndpoint).Port;
