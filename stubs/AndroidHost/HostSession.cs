@@ -13,7 +13,7 @@ using Android.Views;
 
 namespace AndroidHost
 {
-    public class HostSession
+    public partial class HostSession
     {
         readonly HashSet<Notification> seenNotifications = new HashSet<Notification>();
         int seenToasts, seenOutside, seenInstalls, seenCrashes;
@@ -23,6 +23,7 @@ namespace AndroidHost
         {
             Device.DataFolder = dataFolder;
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            PairDevices(dataFolder);
         }
 
         public bool Quit { get; private set; }
@@ -47,7 +48,7 @@ namespace AndroidHost
                 switch (verb)
                 {
                     case "screen": return Screenful();
-                    case "wait": return Settle();
+                    case "wait": return words.Length > 1 ? WaitFor(command.Trim().Substring(5)) : Settle();
                     case "quit": Quit = true; return "";
                     case "back": Device.Post(Device.Back); return Settle();
                     case "notification": return Act(() => Device.OpenNotification(int.Parse(id)), "there is no notification " + id);
@@ -72,7 +73,7 @@ namespace AndroidHost
                         int row;
                         if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";
                         return OnView(id, v => Screen.Pick(v, row), "pick row " + row + " of");
-                    default: return "error: unknown command " + command + "\n";
+                    default: return DeviceCommand(words) ?? "error: unknown command " + command + "\n";
                 }
             }
             catch (Exception e) { return "error: " + e.Message + "\n"; }
@@ -116,7 +117,7 @@ namespace AndroidHost
 
         string Settle()
         {
-            bool idle = Device.WaitIdle();
+            bool idle = WaitIdleOrStill();
             return (idle ? "" : "(still busy)\n") + Screenful();
         }
 
