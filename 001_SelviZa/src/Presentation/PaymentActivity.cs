@@ -614,7 +614,7 @@ namespace SelviZa.Presentation
             if (this.forcingPayment && HandheldClassSettings.ForceInvoiceAmountAsPaymentAmount)
             {
 
-                if ((this.invoiceTotal - QuickEntryInvoice.Instance.CustomerInvoice.Payments.Sum(row => row.Amount)) > 0)
+                if ((QuickEntryInvoice.Instance.CustomerInvoice.InvoiceTotal - QuickEntryInvoice.Instance.CustomerInvoice.Payments.Sum(row => row.Amount)) > 0)
                 {
                     new AlertDialog.Builder(this)
                         .SetMessage(Resource.String.lblCannotCreateMorePayment)
