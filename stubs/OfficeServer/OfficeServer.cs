@@ -230,8 +230,8 @@ namespace OfficeServer
 
         /// <summary>
         /// The route's data database: a table for every data class of the app, filled with the seed's
-        /// rows, except other routes' rows (RouteCode or RouteId), dated for the delivery date and
-        /// with the handheld class pointing at this server.
+        /// rows, except other routes' rows (RouteCode or RouteId), dated for the delivery date, text
+        /// columns the seed leaves unset blank, and with the handheld class pointing at this server.
         /// </summary>
         private static byte[] RouteDatabase(string route, DateTime date, IPEndPoint local)
         {
@@ -253,12 +253,15 @@ namespace OfficeServer
                     Type type = dataClasses.Where(d => d.Name == Path.GetFileNameWithoutExtension(json)).OrderBy(d => d.Namespace != typeof(HandheldClass).Namespace).First();
                     foreach (object row in (IEnumerable)JsonConvert.DeserializeObject(File.ReadAllText(json), typeof(List<>).MakeGenericType(type)))
                     {
-                        if (new[] { "RouteCode", "RouteId" }.Select(d => Get(row, d) as string).Any(d => !string.IsNullOrEmpty(d) && d != route))
+                        // (a customer stop's RouteId is its account and stop number, not a route)
+                        if (new[] { "RouteCode", type == typeof(CustomerStop) ? "" : "RouteId" }.Select(d => Get(row, d) as string).Any(d => !string.IsNullOrEmpty(d) && d != route))
                             continue;
                         Set(row, "DeliveryDate", date);
                         Set(row, "SocketServer", local.Address.ToString());
                         Set(row, "ActiveSocketServer", local.Address.ToString());
                         Set(row, "SocketPort", local.Port);
+                        foreach (TableMapping.Column column in database.GetMapping(type).Columns.Where(d => d.ColumnType == typeof(string) && d.GetValue(row) == null))
+                            column.SetValue(row, "");       // an office database's text columns are blank, not null
                         database.InsertOrReplace(row);
                     }
                 }
