@@ -212,9 +212,10 @@ namespace Android.Widget
         public override void SetSelection(int position) => Select(position);
         public void SetSelection(int position, bool animate) => Select(position);
 
+        // As Android's layout pass does, a spinner with rows ignores a negative selection and keeps the one it has.
         void Select(int position)
         {
-            selected = position;
+            selected = position < 0 && Count > 0 ? selected : position;
             if (notifyPosted) return;
             notifyPosted = true;
             Android.Host.Device.Post(() => { notifyPosted = false; NotifySelection(); });
