@@ -32,7 +32,7 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit.
+        // One command: screen, tap ID, longtap ID, type ID TEXT, keys ID TEXT (typed, no Done), pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit.
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -54,8 +54,9 @@ namespace AndroidHost
                     case "longtap": return OnView(id, Screen.LongTap, "longtap");
                     case "check": return OnView(id, Screen.Check, "check");
                     case "type":
+                    case "keys":
                         string text = words.Length > 2 ? words[2] : "";
-                        return OnView(id, v => Screen.Type(v, text), "type into");
+                        return OnView(id, v => Screen.Type(v, text, verb == "type"), "type into");
                     case "pick":
                         int row;
                         if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";

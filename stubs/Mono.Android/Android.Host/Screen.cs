@@ -58,6 +58,7 @@ namespace Android.Host
             if (!view.HasClickHandlers && !view.HasTouchHandlers && !(view is CompoundButton) && RowOf(view, out var list, out int position))
                 return list is AbsListView l ? l.TapRow(position) : ((AbsSpinner)list).PickRow(position);
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, 0, 0));
+            if (view.HasTouchHandlers) System.Threading.Thread.Sleep(100);    // a finger's tap lasts a moment (press-and-hold counters start on Down)
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, 0, 0));
             return true;
         }
@@ -71,8 +72,8 @@ namespace Android.Host
             return true;
         }
 
-        // Types into a text field as the user would (through its filters and text events), then presses Done if the field answers it.
-        public static bool Type(View view, string text)
+        // Types into a text field as the user would (through its filters and text events), then presses Done if asked and the field answers it.
+        public static bool Type(View view, string text, bool done = true)
         {
             if (!Usable(view) || !(view is EditText field)) return false;
             field.RequestFocus();
@@ -82,7 +83,7 @@ namespace Android.Host
                 f.Filter.InvokeFilter(new Android.Text.SpannableString(text));
                 ac.ShowDropDown();
             }
-            if (field.HasEditorActionHandlers) field.OnEditorAction(ImeAction.Done);
+            if (done && field.HasEditorActionHandlers) field.OnEditorAction(ImeAction.Done);
             return true;
         }
 
