@@ -42,6 +42,9 @@ namespace Android.App
 
         internal void SetButton(DialogButtonType which, string text, Action<int> click) { buttons[-1 - (int)which] = (text, click); }
 
+        // A question for the user (buttons, and no progress going on behind it).
+        internal bool AwaitsAnswer => !(this is ProgressDialog) && buttons.Any(b => b.text != null);
+
         // A button answers by its kind or its text; like Android, the dialog closes after the button's handler.
         internal override bool Answer(string button)
         {

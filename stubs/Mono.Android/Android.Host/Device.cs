@@ -118,7 +118,8 @@ namespace Android.Host
             error?.Throw();
         }
 
-        // Waits until the UI thread has nothing due and no background operation is outstanding; false if that did not happen in time.
+        // Waits until the UI thread has nothing due and no background operation is outstanding (or one waits for the user's answer to
+        // an open question); false if that did not happen in time.
         public static bool WaitIdle(int timeoutMillis = 60000)
         {
             long end = System.Environment.TickCount64 + timeoutMillis;
@@ -127,7 +128,7 @@ namespace Android.Host
             {
                 if (System.Environment.TickCount64 > end) return false;
                 Thread.Sleep(10);
-                quiet = Main.Idle && Volatile.Read(ref outstanding) == 0 ? quiet + 1 : 0;
+                quiet = Main.Idle && (Volatile.Read(ref outstanding) == 0 || OpenDialogs.Any(d => d is AlertDialog a && a.AwaitsAnswer)) ? quiet + 1 : 0;
             }
             return true;
         }
