@@ -36,8 +36,8 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, sign ID, tab N, dialog BUTTON, menu ID, back, wait, quit;
-        // notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
+        // One command: screen, tap ID, longtap ID, type ID TEXT, keys ID TEXT (typed, no Done), pick ID ROW, check ID, sign ID, tab N, dialog BUTTON,
+        // menu ID, back, wait, quit; notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -67,8 +67,9 @@ namespace AndroidHost
                     case "sign": return OnView(id, Screen.Sign, "sign");
                     case "tab": return Act(() => int.TryParse(id, out int tab) && Screen.Tab(Device.CurrentActivity, tab), "pick tab " + id);
                     case "type":
+                    case "keys":
                         string text = words.Length > 2 ? words[2] : "";
-                        return OnView(id, v => Screen.Type(v, text), "type into");
+                        return OnView(id, v => Screen.Type(v, text, verb == "type"), "type into");
                     case "pick":
                         int row;
                         if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";
