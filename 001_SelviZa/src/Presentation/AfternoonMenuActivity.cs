@@ -656,7 +656,7 @@ namespace SelviZa.Presentation
                     if (IsOkayToUnload())
                     {
                         AlertDialog.Builder alert = new AlertDialog.Builder(this)
-                            .SetMessage(GetString(Resource.String.VerificationButtonClickedConfirmation, (verifyUnload ? Resource.String.LoadVerificationSettings : Resource.String.Complete), Resource.String.AfternoonLoadSettings))
+                            .SetMessage(GetString(Resource.String.VerificationButtonClickedConfirmation, GetString(verifyUnload ? Resource.String.LoadVerificationSettings : Resource.String.Complete), GetString(Resource.String.AfternoonLoadSettings)))
                             .SetPositiveButton(Resource.String.Yes, btnVerifyUnload_Confirm_Click)
                             .SetNegativeButton(Resource.String.No, btnVerifyUnload_Confirm_Click);
 

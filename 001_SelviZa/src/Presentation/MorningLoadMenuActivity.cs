@@ -499,10 +499,10 @@ namespace SelviZa.Presentation
                         .SetMessage(
                             GetString(
                                 Resource.String.VerifyTruckLoad,
-                                verifyLoad == VerificationType.None
+                                GetString(verifyLoad == VerificationType.None
                                     ? Resource.String.Product
-                                    : Resource.String.Equipment,
-                                Resource.String.Load))
+                                    : Resource.String.Equipment),
+                                GetString(Resource.String.Load)))
                         .SetPositiveButton(Resource.String.Yes, btnVerifyLoad_Confirm_Click)
                         .SetNegativeButton(Resource.String.No, btnVerifyLoad_Confirm_Click)
                         .Create()
