@@ -11,8 +11,11 @@ namespace SelviZa.Data.Enum
         UsbLink = 6,
         BlueToothWifi = 7,
         USB = 8,
-        Any = 9,
-        Undefined = 10,
+        /// <summary>
+        /// Any and Undefined ask for no link of their own: the handheld class's link is used, as for None.
+        /// </summary>
+        Any = None,
+        Undefined = None,
         /// <summary>
         /// Console is set to 999 so it stays apart from the link types before it.
         /// </summary>
