@@ -175,7 +175,7 @@ namespace SelviZa.Presentation
 
 					MangoDatabase rmLiveDatabase = null;
 
-					if (!string.IsNullOrWhiteSpace(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName) && File.Exists(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName))
+					if (!string.IsNullOrWhiteSpace(QuickEntryInvoice.Instance.CustomerInvoice?.RMLiveDatabaseName) && File.Exists(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName))
 					{
 						rmLiveDatabase = new MangoDatabase(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName, MangoDatabase.DatabaseType.RMLive, false);
 						// The table is created in the second database before the insert, which
@@ -370,7 +370,7 @@ namespace SelviZa.Presentation
 
 				MangoDatabase rmLiveDatabase = null;
 
-				if (!string.IsNullOrWhiteSpace(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName) && File.Exists(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName))
+				if (!string.IsNullOrWhiteSpace(QuickEntryInvoice.Instance.CustomerInvoice?.RMLiveDatabaseName) && File.Exists(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName))
 				{
 					rmLiveDatabase = new MangoDatabase(QuickEntryInvoice.Instance.CustomerInvoice.RMLiveDatabaseName, MangoDatabase.DatabaseType.RMLive, false);
 				}
