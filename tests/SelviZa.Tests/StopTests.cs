@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using SQLite;
+using Xunit;
+
+namespace SelviZa.Tests
+{
+    // Issue 9: stops serviced from the route input on the seed's route, as the driver does it; what each job
+    // writes is read back from the device's databases.
+    [Collection("office")]
+    public class StopTests
+    {
+        readonly Office office;
+
+        public StopTests(Office office) { this.office = office; }
+
+        static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
+
+        [Fact]
+        public void ASaleIsPricedPaidByCheckAndCashWithChangeConfirmedAndPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string[] commands = ToRoute.Concat(new[] {
+                "pick lstStops 0", "type txtProductCode W5G", "tap btnSave",                  // no quantity yet: Save is refused
+                "type txtAmount 2", "type txtProductCode CUP", "type txtAmount 3", "tap btnSave",
+                "pick spnPaymentType 1", "type txtCheckNumber 4711", "keys txtAmount 10",    // payment 1: a check
+                "pick spnPaymentNumber 1", "pick spnPaymentType 0", "keys txtAmount 40", "tap btnChange", "tap btnContinue",
+                "type txtAmount 11.00",                                                       // Done: on to the confirmation
+                "tap btnUp", "tap btnNext", "dialog No" }).ToArray();
+            string[] screens = handheld.Run(commands);
+            Func<string, string> after = command => screens[Array.IndexOf(commands, command) + 1];
+
+            Assert.Contains("txtCustomer TextView \"Corner Cafe\"", after("pick lstStops 0"));
+            Assert.Contains("activity ShoppingCartEnterQuantityActivity", screens[Array.IndexOf(commands, "tap btnSave") + 1]);
+            Assert.Matches("\\[0\\] \"\\[W5G\\] Spring water 5 gal  2 @ 7.50\"\n  \\[1\\] \"\\[CUP\\] Paper cups \\(sleeve\\)  3 @ 2.00\"", after("type txtAmount 3"));
+            Assert.Contains("Invoice Total: 21.00", after("type txtAmount 3"));
+            Assert.Contains("lblChange TextView \"Change: 29.00\"", after("tap btnChange"));
+            Assert.Contains("activity ConfirmSaleActivity", after("type txtAmount 11.00"));
+            Assert.Contains("dialog: Reprint invoice?", after("tap btnNext"));
+            Assert.Contains("activity RouteInputActivity", after("dialog No"));
+
+            Assert.Equal(new[] { "001000|1|21.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT InvoiceNumber, ScheduledStopID, Amount FROM TransactionInvoiceHeader"));
+            Assert.Equal(new[] { "W5G|2.0|7.5", "CUP|3.0|2.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT ProductCode, Quantity, Price FROM TransactionInvoiceDetail ORDER BY ID"));
+            Assert.Equal(new[] { "2|10.0|4711|0.0", "1|11.0||40.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT Type, Amount, CheckNumber, AmountTendered FROM TransactionPayment ORDER BY ID"));
+            Assert.Equal(new[] { "1" }, Rows(handheld, "MangoMobile.db", "SELECT TransactionInvoiceHeaderID FROM ScheduledStop WHERE ID = 1"));
+            // The console printer's output is logged.
+            string printed = string.Join("\n", Rows(handheld, "MangoMobileLoggingApp.db", "SELECT Message FROM LogData WHERE Type = 29"));
+            foreach (string line in new[] { "Invoice # 001000", "Account # 001001", "Corner Cafe", "INVOICE TOTAL ( 21.00)", "(Check:4711)", "(Cash)" })
+                Assert.Contains(line, printed);
+        }
+
+        [Fact]
+        public void TheHistoryIsViewedAndTheStopSkippedWithAReason()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(ToRoute.Concat(new[] { "pick lstStops 2", "tap btnHistory", "back", "tap btnSkip", "pick lstSkipReasons 0", "tap btnNext" }).ToArray());
+
+            Assert.Matches("lblHeaderName TextView \"Hill School\"\n.*\"History for account 001003\"\n(.*\n)*  \\[0\\] \"Date: 11/29/2026\" \\| \"Invoice: 000990\"\n  \\[1\\] \"Spring water 5 gal\" \\| \"2\" \\| \"7.50\"", screens[5]);
+            Assert.Contains("[0] \"Customer closed\"", screens[7]);
+            Assert.Contains("activity ConfirmSaleActivity", screens[8]);
+            Assert.Contains("activity RouteInputActivity", screens[9]);
+
+            Assert.Equal(new[] { "3|4|0.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT ScheduledStopID, SkipReasonProductID, Amount FROM TransactionInvoiceHeader"));
+            Assert.Equal(new[] { "SKC|1.0|0.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT ProductCode, Quantity, Price FROM TransactionInvoiceDetail"));
+            Assert.Empty(Rows(handheld, "MangoMobileTransaction.db", "SELECT ID FROM TransactionPayment"));
+            Assert.Equal(new[] { "1|4" }, Rows(handheld, "MangoMobile.db", "SELECT TransactionInvoiceHeaderID, SkipReasonProductID FROM ScheduledStop WHERE ID = 3"));
+        }
+
+        [Fact]
+        public void AnOffRouteCustomerFoundByNameIsSoldToAndItsShortPaymentRefused()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(ToRoute.Concat(new[] {
+                "tap btnOffRoute", "tap btnName", "type txtOSASearchText bay", "pick lstStops 0",
+                "type txtProductCode W3G", "type txtAmount 2", "tap btnSave",
+                "type txtAmount 5", "dialog OK", "type txtAmount 10.50", "tap btnNext" }).ToArray());
+
+            Assert.Matches("activity RouteInputActivity: Off Route Search\nlstStops ListView\n  \\[0\\] .*\"Bay Bakery\"", screens[6]);
+            Assert.Contains("txtCustomer TextView \"Bay Bakery\"", screens[7]);
+            // A COD customer's payment comes up with the invoice total, which it must cover.
+            Assert.Contains("txtAmount EditText \"10.50\"", screens[10]);
+            Assert.Contains("dialog: No more payments can be created.", screens[11]);
+            Assert.Contains("activity ConfirmSaleActivity", screens[13]);
+            Assert.Contains("activity RouteInputActivity: Route Input", screens[14]);
+
+            Assert.Equal(new[] { "4||10.5" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT CustomerStopID, ScheduledStopID, Amount FROM TransactionInvoiceHeader"));
+            Assert.Equal(new[] { "W3G|2.0|5.25" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT ProductCode, Quantity, Price FROM TransactionInvoiceDetail"));
+            Assert.Equal(new[] { "1|10.5" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT Type, Amount FROM TransactionPayment"));
+        }
+
+        // The rows of a query on one of the device's databases, each row's columns joined by '|'.
+        static List<string> Rows(Handheld handheld, string database, string sql)
+        {
+            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database), SQLiteOpenFlags.ReadOnly);
+            var statement = SQLite3.Prepare2(db.Handle, sql);
+            var rows = new List<string>();
+            while (SQLite3.Step(statement) == SQLite3.Result.Row)
+                rows.Add(string.Join("|", Enumerable.Range(0, SQLite3.ColumnCount(statement)).Select(i => SQLite3.ColumnString(statement, i))));
+            SQLite3.Finalize(statement);
+            return rows;
+        }
+    }
+}
