@@ -38,7 +38,17 @@ namespace Android.Host
                     sb.AppendLine();
                 }
             }
+            var bar = activity.ActionBar;
+            if (bar.Tabs.Count > 0) sb.AppendLine("tabs: " + string.Join(" | ", bar.Tabs.Select((t, i) => "[" + i + "] " + Quote(t.Text) + (t == bar.Selected ? " selected" : ""))));
             return sb.ToString();
+        }
+
+        // The user picks a tab of the activity's action bar.
+        public static bool Tab(Activity activity, int index)
+        {
+            if (index < 0 || index >= activity.ActionBar.Tabs.Count) return false;
+            activity.ActionBar.Tabs[index].Select();
+            return true;
         }
 
         // The view of the activity with that id name (or "#number" for an id made in code); views it looked up come first.
@@ -104,6 +114,17 @@ namespace Android.Host
         {
             if (!Usable(view) || !(view is CompoundButton b)) return false;
             return b.PerformClick();
+        }
+
+        // The user signs across the view with a finger: down, a zigzag of moves over its width, up.
+        public static bool Sign(View view)
+        {
+            if (!Usable(view)) return false;
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, view.Width * 0.1f, view.Height * 0.5f));
+            for (int i = 1; i <= 12; i++)
+                view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Move, view.Width * (0.1f + 0.8f * i / 12), view.Height * (i % 2 == 0 ? 0.2f : 0.8f)));
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, view.Width * 0.9f, view.Height * 0.2f));
+            return true;
         }
 
         static bool Usable(View view) => view != null && view.Enabled && view.IsShown;
