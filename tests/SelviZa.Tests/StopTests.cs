@@ -28,7 +28,7 @@ namespace SelviZa.Tests
                 "pick spnPaymentType 1", "type txtCheckNumber 4711", "keys txtAmount 10",    // payment 1: a check
                 "pick spnPaymentNumber 1", "pick spnPaymentType 0", "keys txtAmount 40", "tap btnChange", "tap btnContinue",
                 "type txtAmount 11.00",                                                       // Done: on to the confirmation
-                "tap btnUp", "tap btnNext", "dialog No" }).ToArray();
+                "tap btnUp", "tap btnNext", "pick lstPairedDevices 0", "dialog No" }).ToArray();       // one copy, on the ESC/POS printer
             string[] screens = handheld.Run(commands);
             Func<string, string> after = command => screens[Array.IndexOf(commands, command) + 1];
 
@@ -38,15 +38,15 @@ namespace SelviZa.Tests
             Assert.Contains("Invoice Total: 21.00", after("type txtAmount 3"));
             Assert.Contains("lblChange TextView \"Change: 29.00\"", after("tap btnChange"));
             Assert.Contains("activity ConfirmSaleActivity", after("type txtAmount 11.00"));
-            Assert.Contains("dialog: Reprint invoice?", after("tap btnNext"));
+            Assert.Contains("activity BluetoothDevicesActivity", after("tap btnNext"));
+            Assert.Contains("dialog: Reprint invoice?", after("pick lstPairedDevices 0"));
             Assert.Contains("activity RouteInputActivity", after("dialog No"));
 
             Assert.Equal(new[] { "001000|1|21.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT InvoiceNumber, ScheduledStopID, Amount FROM TransactionInvoiceHeader"));
             Assert.Equal(new[] { "W5G|2.0|7.5", "CUP|3.0|2.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT ProductCode, Quantity, Price FROM TransactionInvoiceDetail ORDER BY ID"));
             Assert.Equal(new[] { "2|10.0|4711|0.0", "1|11.0||40.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT Type, Amount, CheckNumber, AmountTendered FROM TransactionPayment ORDER BY ID"));
             Assert.Equal(new[] { "1" }, Rows(handheld, "MangoMobile.db", "SELECT TransactionInvoiceHeaderID FROM ScheduledStop WHERE ID = 1"));
-            // The console printer's output is logged.
-            string printed = string.Join("\n", Rows(handheld, "MangoMobileLoggingApp.db", "SELECT Message FROM LogData WHERE Type = 29"));
+            string printed = File.ReadAllText(Directory.GetFiles(Path.Combine(handheld.Folder, "printed"), "*.txt").Single());
             foreach (string line in new[] { "Invoice # 001000", "Account # 001001", "Corner Cafe", "INVOICE TOTAL ( 21.00)", "(Check:4711)", "(Cash)" })
                 Assert.Contains(line, printed);
         }

@@ -125,9 +125,9 @@ namespace SelviZa.Presentation
             
             switch (requestCode)
             {
-                // A result under btnExit's ID means a printer choice. On success the printer is
-                // loaded and the label is set again, which starts printing. Any failure cancels.
-                case Resource.Id.btnExit:
+                // A result under btnCancelPrinting's ID (Printer's picker request) means a printer choice. On success the
+                // printer is loaded and the label is set again, which starts printing. Any failure cancels.
+                case Resource.Id.btnCancelPrinting:
                     if (resultCode == Result.Ok)
                     {
                         if (QuickEntryInvoice.Instance.CustomerInvoice.LoadPrinter(this))
