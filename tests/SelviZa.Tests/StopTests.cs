@@ -19,35 +19,37 @@ namespace SelviZa.Tests
         static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
 
         [Fact]
-        public void ASaleIsPricedPaidByCheckAndCashWithChangeConfirmedAndPrinted()
+        public void ASaleIsPricedPaidByCheckAndCashWithChangeSignedAndPrinted()
         {
             using var handheld = office.WithRoute();
             string[] commands = ToRoute.Concat(new[] {
-                "pick lstStops 0", "type txtProductCode W5G", "tap btnSave",                  // no quantity yet: Save is refused
+                "pick lstStops 1", "type txtProductCode W5G", "tap btnSave",                  // no quantity yet: Save is refused
                 "type txtAmount 2", "type txtProductCode CUP", "type txtAmount 3", "tap btnSave",
                 "pick spnPaymentType 1", "type txtCheckNumber 4711", "keys txtAmount 10",    // payment 1: a check
                 "pick spnPaymentNumber 1", "pick spnPaymentType 0", "keys txtAmount 40", "tap btnChange", "tap btnContinue",
                 "type txtAmount 11.00",                                                       // Done: on to the confirmation
-                "tap btnUp", "tap btnNext", "pick lstPairedDevices 0", "dialog No" }).ToArray();       // one copy, on the ESC/POS printer
+                "tap btnUp", "tap btnNext", "sign scvSignature", "tap btnSave",                     // one copy; the stop wants a signature
+                "pick lstPairedDevices 0", "dialog No" }).ToArray();                                  // the ESC/POS printer
             string[] screens = handheld.Run(commands);
             Func<string, string> after = command => screens[Array.IndexOf(commands, command) + 1];
 
-            Assert.Contains("txtCustomer TextView \"Corner Cafe\"", after("pick lstStops 0"));
+            Assert.Contains("txtCustomer TextView \"Oak Dental\"", after("pick lstStops 1"));
             Assert.Contains("activity ShoppingCartEnterQuantityActivity", screens[Array.IndexOf(commands, "tap btnSave") + 1]);
             Assert.Matches("\\[0\\] \"\\[W5G\\] Spring water 5 gal  2 @ 7.50\"\n  \\[1\\] \"\\[CUP\\] Paper cups \\(sleeve\\)  3 @ 2.00\"", after("type txtAmount 3"));
             Assert.Contains("Invoice Total: 21.00", after("type txtAmount 3"));
             Assert.Contains("lblChange TextView \"Change: 29.00\"", after("tap btnChange"));
             Assert.Contains("activity ConfirmSaleActivity", after("type txtAmount 11.00"));
-            Assert.Contains("activity BluetoothDevicesActivity", after("tap btnNext"));
+            Assert.Contains("activity SignatureCaptureActivity", after("tap btnNext"));
+            Assert.Contains("activity BluetoothDevicesActivity", screens[Array.LastIndexOf(commands, "tap btnSave") + 1]);
             Assert.Contains("dialog: Reprint invoice?", after("pick lstPairedDevices 0"));
             Assert.Contains("activity RouteInputActivity", after("dialog No"));
 
-            Assert.Equal(new[] { "001000|1|21.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT InvoiceNumber, ScheduledStopID, Amount FROM TransactionInvoiceHeader"));
+            Assert.Equal(new[] { "001000|2|21.0|1" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT InvoiceNumber, ScheduledStopID, Amount, length(Signature) > 0 FROM TransactionInvoiceHeader"));
             Assert.Equal(new[] { "W5G|2.0|7.5", "CUP|3.0|2.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT ProductCode, Quantity, Price FROM TransactionInvoiceDetail ORDER BY ID"));
             Assert.Equal(new[] { "2|10.0|4711|0.0", "1|11.0||40.0" }, Rows(handheld, "MangoMobileTransaction.db", "SELECT Type, Amount, CheckNumber, AmountTendered FROM TransactionPayment ORDER BY ID"));
-            Assert.Equal(new[] { "1" }, Rows(handheld, "MangoMobile.db", "SELECT TransactionInvoiceHeaderID FROM ScheduledStop WHERE ID = 1"));
+            Assert.Equal(new[] { "1" }, Rows(handheld, "MangoMobile.db", "SELECT TransactionInvoiceHeaderID FROM ScheduledStop WHERE ID = 2"));
             string printed = File.ReadAllText(Directory.GetFiles(Path.Combine(handheld.Folder, "printed"), "*.txt").Single());
-            foreach (string line in new[] { "Invoice # 001000", "Account # 001001", "Corner Cafe", "INVOICE TOTAL ( 21.00)", "(Check:4711)", "(Cash)" })
+            foreach (string line in new[] { "Invoice # 001000", "Account # 001002", "Oak Dental", "INVOICE TOTAL ( 21.00)", "(Check:4711)", "(Cash)" })
                 Assert.Contains(line, printed);
         }
 
