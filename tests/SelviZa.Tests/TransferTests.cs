@@ -1,3 +1,8 @@
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -6,6 +11,10 @@ namespace SelviZa.Tests
     [Collection("office")]
     public class TransferTests
     {
+        // The driver logs in, sells two 5 gal at the first stop, pays nothing and is back at the main menu.
+        static readonly string[] LoginAndSell = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput", "pick lstStops 0",
+            "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "type txtAmount 0", "tap btnNext", "back" };
+
         readonly Office office;
 
         public TransferTests(Office office) { this.office = office; }
@@ -19,6 +28,72 @@ namespace SelviZa.Tests
             foreach (string screen in new[] { login, restart })
                 Assert.Matches(@"^activity LoginActivity.*\n(.*\n)*spnEmployees Spinner.*\n  \[0\] .*Dana Driver.*\n  \[1\] .*Chris Checker", screen);
             Assert.DoesNotContain("dialog:", restart);
+        }
+
+        [Fact]
+        public void AnUnreachableOfficeAndAWrongPasswordFailTheFirstDownload()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int closed = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            using var handheld = new Handheld();
+            int mark = office.Log.Length;
+            string[] screens = handheld.Run("dialog Download", "type txtServerAddress 127.0.0.1", "type txtPortNumber " + closed, "type txtUser 101",
+                "type txtPassword route101", "tap btnTransferAction", "type txtPortNumber " + office.Port, "type txtPassword wrong", "tap btnTransferAction");
+            Assert.Matches(@"lblStatus .*Error connecting to the handheld server: Connection refused\\nTransfer failed""\n(.*\n)*btnTransferAction Button ""Close""", screens[5]);
+            Assert.StartsWith("activity TransferParametersActivity", screens[6]);
+            Assert.Matches(@"lblStatus .*Check the transfer settings\.\\nTransfer failed""", screens[8]);
+            Assert.StartsWith("activity TransferParametersActivity", screens[9]);
+            Assert.Contains("< TESTCONN", office.Log.Substring(mark));
+            Assert.DoesNotContain("GET|", office.Log.Substring(mark));
+        }
+
+        [Fact]
+        public void TheDownloadWaitsForTheUploadAndAnArchivedDayCanBeResent()
+        {
+            using var handheld = office.WithRoute();
+            int mark = office.Log.Length;
+            string[] screens = handheld.Run(LoginAndSell.Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnDownload", "dialog Continue",
+                "tap btnUpload", "tap UploadButton1", "dialog Continue", "tap UploadButton2", "pick spnEmployees 0", "type txtPassword 11", "tap UploadButton1" }).ToArray());
+            int at = LoginAndSell.Length;
+            Assert.Contains("dialog: Upload the invoices before downloading.", screens[at + 3]);
+            Assert.Contains("UploadButton1 Button \"Transactions for Today\\n1 invoices", screens[at + 5]);
+            Assert.Contains("UploadButton1 Button \"Transactions for Today\\nNo Data\" disabled\nUploadButton2 Button \"Upload Archive\\n1 file\"", screens[at + 6]);
+            Assert.Contains("dialog: Upload complete.", screens[at + 6]);
+            Assert.Matches("UploadButton1 Button \"Route 101, .*\\\\n1 invoices", screens[at + 10]);
+            Assert.Contains("dialog: Upload Complete!", screens[at + 11]);
+            // Today's package, then the archived day's, each as sent.
+            MatchCollection puts = Regex.Matches(office.Log.Substring(mark), @"PUT\|TRANSACTIONS\|(\d+)\|101\|(\d{8})\|([01])");
+            Assert.Equal(new[] { "0", "1" }, puts.Select(d => d.Groups[3].Value));
+            foreach (Match put in puts)
+                Assert.Equal(long.Parse(put.Groups[1].Value), new FileInfo(Path.Combine(office.Folder, "uploads", "101", put.Groups[2].Value,
+                    put.Groups[3].Value == "0" ? "TransactionUpload.zip" : "TransactionUpload.Arch1.zip")).Length);
+
+            // With the invoices uploaded, the download goes through and the app closes to reload.
+            screens = handheld.Run("pick spnEmployees 0", "type txtPassword 11", "tap btnLoadInOut", "tap btnTransferOptions", "tap btnDownload", "dialog Continue");
+            Assert.Matches(@"dialog: Download successful\.\n\nRoute: 101 Date: ", screens[5]);
+            Assert.StartsWith("no activity: the app has closed", screens[6]);
+            Assert.Contains("GET|ROUTE|101|", office.Log.Substring(mark));
+        }
+
+        [Fact]
+        public void TheDayEndTransfersUploadAndDownload()
+        {
+            using var handheld = office.WithRoute();
+            int mark = office.Log.Length;
+            string[] screens = handheld.Run(LoginAndSell.Append("tap btnLoadInOut").Append("tap btnTransfer").ToArray());
+            Assert.StartsWith("no activity: the app has closed", screens[^1]);
+            Assert.Matches(@"PUT\|TRANSACTIONS\|\d+\|101\|\d{8}\|0\n(.*\n)*< GET\|ROUTE\|101\|", office.Log.Substring(mark).Replace("\r", ""));
+
+            mark = office.Log.Length;
+            screens = handheld.Run(LoginAndSell.Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUploadAndDownload", "dialog Continue" }).ToArray());
+            Assert.Matches(@"dialog: Upload and download successful\.\n\nRoute: 101 Date: ", screens[^2]);
+            Assert.StartsWith("no activity: the app has closed", screens[^1]);
+            Assert.Matches(@"PUT\|TRANSACTIONS\|\d+\|101\|\d{8}\|0\n(.*\n)*< GET\|ROUTE\|101\|", office.Log.Substring(mark).Replace("\r", ""));
+            // Both days are archived, and today starts empty.
+            screens = handheld.Run("pick spnEmployees 0", "type txtPassword 11", "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUpload");
+            Assert.Contains("UploadButton1 Button \"Transactions for Today\\nNo Data\" disabled\nUploadButton2 Button \"Upload Archive\\n2 files\"", screens[^1]);
         }
     }
 }
