@@ -243,6 +243,7 @@ namespace OfficeServer
                 .Where(d => d.IsClass && !d.IsAbstract && !d.IsGenericType && typeof(IData).IsAssignableFrom(d) && d.GetConstructor(Type.EmptyTypes) != null).ToArray();
             using (SQLiteConnection database = new SQLiteConnection(file, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false))
             {
+                database.BeginTransaction();     // one write to disk, not one per table and row
                 foreach (Type type in dataClasses)
                 {
                     try { database.CreateTable(type); }
@@ -262,6 +263,7 @@ namespace OfficeServer
                         database.InsertOrReplace(row);
                     }
                 }
+                database.Commit();
             }
             return File.ReadAllBytes(file);
         }

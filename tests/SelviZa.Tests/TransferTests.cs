@@ -86,14 +86,14 @@ namespace SelviZa.Tests
             Assert.StartsWith("no activity: the app has closed", screens[^1]);
             Assert.Matches(@"PUT\|TRANSACTIONS\|\d+\|101\|\d{8}\|0\n(.*\n)*< GET\|ROUTE\|101\|", office.Log.Substring(mark).Replace("\r", ""));
 
+            // The day is archived and today starts empty; the next day ends from the transfer menu.
             mark = office.Log.Length;
-            screens = handheld.Run(LoginAndSell.Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUploadAndDownload", "dialog Continue" }).ToArray());
+            screens = handheld.Run(LoginAndSell.Take(2).Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUpload", "back", "back", "back" })
+                .Concat(LoginAndSell.Skip(2)).Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUploadAndDownload", "dialog Continue" }).ToArray());
+            Assert.Contains("UploadButton1 Button \"Transactions for Today\\nNo Data\" disabled\nUploadButton2 Button \"Upload Archive\\n1 file\"", screens[5]);
             Assert.Matches(@"dialog: Upload and download successful\.\n\nRoute: 101 Date: ", screens[^2]);
             Assert.StartsWith("no activity: the app has closed", screens[^1]);
             Assert.Matches(@"PUT\|TRANSACTIONS\|\d+\|101\|\d{8}\|0\n(.*\n)*< GET\|ROUTE\|101\|", office.Log.Substring(mark).Replace("\r", ""));
-            // Both days are archived, and today starts empty.
-            screens = handheld.Run("pick spnEmployees 0", "type txtPassword 11", "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUpload");
-            Assert.Contains("UploadButton1 Button \"Transactions for Today\\nNo Data\" disabled\nUploadButton2 Button \"Upload Archive\\n2 files\"", screens[^1]);
         }
     }
 }
