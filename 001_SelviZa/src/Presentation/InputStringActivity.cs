@@ -127,7 +127,7 @@ namespace SelviZa.Presentation
             // A number must parse, since the callers parse what comes back.
             if (type == InputType.Number && !decimal.TryParse(txtInput.Text, out decimal number))
             {
-                Toast.MakeText(this, Resource.String.MangoSurveyInvalidNumericMessage, ToastLength.Short).Show();
+                Toast.MakeText(this, string.Format(GetString(Resource.String.MangoSurveyInvalidNumericMessage), Intent.GetStringExtra("Description")), ToastLength.Short).Show();
                 return;
             }
 
