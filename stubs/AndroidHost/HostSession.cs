@@ -1,16 +1,19 @@
 // Stands in for the device's user and display (no Android here): runs the typed commands on the app and tells what the screen shows after each.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using Android.App;
+using Android.Database;
 using Android.Host;
 using Android.Views;
 
 namespace AndroidHost
 {
-    public class HostSession
+    public partial class HostSession
     {
         readonly HashSet<Notification> seenNotifications = new HashSet<Notification>();
         int seenToasts, seenOutside, seenInstalls, seenCrashes;
@@ -20,6 +23,7 @@ namespace AndroidHost
         {
             Device.DataFolder = dataFolder;
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            PairDevices(dataFolder);
         }
 
         public bool Quit { get; private set; }
@@ -32,7 +36,8 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit.
+        // One command: screen, tap ID, longtap ID, type ID TEXT, keys ID TEXT (typed, no Done), pick ID ROW, check ID, sign ID, tab N, dialog BUTTON,
+        // menu ID, back, wait, quit; notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -43,9 +48,15 @@ namespace AndroidHost
                 switch (verb)
                 {
                     case "screen": return Screenful();
-                    case "wait": return Settle();
+                    case "wait": return words.Length > 1 ? WaitFor(command.Trim().Substring(5)) : Settle();
                     case "quit": Quit = true; return "";
                     case "back": Device.Post(Device.Back); return Settle();
+                    case "notification": return Act(() => Device.OpenNotification(int.Parse(id)), "there is no notification " + id);
+                    case "gps":
+                        Hardware.SetPosition(double.Parse(id, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
+                        return Settle();
+                    case "sleep": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(id, CultureInfo.InvariantCulture))); return Settle();
+                    case "query": return Query(command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToArray()) + Settle();
                     case "menu": Device.Menu(id); return Settle();
                     case "dialog":
                         if (id == null) return "error: dialog needs a button\n";
@@ -53,17 +64,31 @@ namespace AndroidHost
                     case "tap": return OnView(id, Screen.Tap, "tap");
                     case "longtap": return OnView(id, Screen.LongTap, "longtap");
                     case "check": return OnView(id, Screen.Check, "check");
+                    case "sign": return OnView(id, Screen.Sign, "sign");
+                    case "tab": return Act(() => int.TryParse(id, out int tab) && Screen.Tab(Device.CurrentActivity, tab), "pick tab " + id);
                     case "type":
+                    case "keys":
                         string text = words.Length > 2 ? words[2] : "";
-                        return OnView(id, v => Screen.Type(v, text), "type into");
+                        return OnView(id, v => Screen.Type(v, text, verb == "type"), "type into");
                     case "pick":
                         int row;
                         if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";
                         return OnView(id, v => Screen.Pick(v, row), "pick row " + row + " of");
-                    default: return "error: unknown command " + command + "\n";
+                    default: return DeviceCommand(words) ?? "error: unknown command " + command + "\n";
                 }
             }
             catch (Exception e) { return "error: " + e.Message + "\n"; }
+        }
+
+        // Another app (the mapping add-on) reading the app's content provider through the device's content resolver: the cursor's columns and rows.
+        static string Query(string[] words)
+        {
+            ICursor cursor = Application.Context.ContentResolver.Query(Android.Net.Uri.Parse(words[0]), null, null, words.Skip(1).ToArray(), null);
+            string[] columns = cursor.GetColumnNames();
+            var sb = new StringBuilder("cursor " + cursor.Count + " rows: " + string.Join(" | ", columns) + "\n");
+            for (int row = 0; cursor.MoveToNext(); row++)
+                sb.AppendLine("  [" + row + "] " + string.Join(" | ", Enumerable.Range(0, columns.Length).Select(cursor.GetString)));
+            return sb.ToString();
         }
 
         string OnView(string id, Func<View, bool> act, string what)
@@ -93,7 +118,7 @@ namespace AndroidHost
 
         string Settle()
         {
-            bool idle = Device.WaitIdle();
+            bool idle = WaitIdleOrStill();
             return (idle ? "" : "(still busy)\n") + Screenful();
         }
 

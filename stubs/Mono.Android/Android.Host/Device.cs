@@ -118,7 +118,8 @@ namespace Android.Host
             error?.Throw();
         }
 
-        // Waits until the UI thread has nothing due and no background operation is outstanding; false if that did not happen in time.
+        // Waits until the UI thread has nothing due and no background operation is outstanding (or one waits for the user's answer to
+        // an open question); false if that did not happen in time.
         public static bool WaitIdle(int timeoutMillis = 60000)
         {
             long end = System.Environment.TickCount64 + timeoutMillis;
@@ -127,7 +128,7 @@ namespace Android.Host
             {
                 if (System.Environment.TickCount64 > end) return false;
                 Thread.Sleep(10);
-                quiet = Main.Idle && Volatile.Read(ref outstanding) == 0 ? quiet + 1 : 0;
+                quiet = Main.Idle && (Volatile.Read(ref outstanding) == 0 || OpenDialogs.Any(d => d is AlertDialog a && a.AwaitsAnswer)) ? quiet + 1 : 0;
             }
             return true;
         }
@@ -161,6 +162,36 @@ namespace Android.Host
             return top != null && top.Answer(button);
         }
 
+        // The user taps the notification: its content intent starts (call on the UI thread); false when there is no such notification.
+        public static bool OpenNotification(int id)
+        {
+            Notification n;
+            lock (Notifications) n = Notifications.FirstOrDefault(x => x.Id == id);
+            if (n == null) return false;
+            if (n.AutoCancel) lock (Notifications) Notifications.Remove(n);
+            n.ContentIntent?.Send(null);
+            return true;
+        }
+
+        // A broadcast to the app's receivers whose intent filter takes its action, each on the UI thread.
+        internal static void Broadcast(Intent intent)
+        {
+            foreach (Type t in App.GetTypes().Where(t => typeof(BroadcastReceiver).IsAssignableFrom(t) && t.GetCustomAttributes<IntentFilterAttribute>().Any(f => f.Actions.Contains(intent.Action))))
+                Post(() => ((BroadcastReceiver)Activator.CreateInstance(t)).OnReceive(Application.Context, intent));
+        }
+
+        // The app's process ends (Java's System.exit): its activities and services go; the device keeps its files, notifications and the starts
+        // already asked for, which Android runs in a new process.
+        internal static void Exit()
+        {
+            RunOnUi(() =>
+            {
+                foreach (Activity a in Stack.ToList()) Destroy(a, false);
+                foreach (Service s in services.Values.ToList()) StopService(s);
+                bindings.Clear();
+            });
+        }
+
         public static string Describe(Dialog dialog) { return dialog.Describe(); }
         public static string Describe(Notification n) { return n.Describe(); }
 
@@ -169,6 +200,7 @@ namespace Android.Host
         {
             Crashes.Add(e);
             Console.Error.WriteLine("crash: " + e);
+            Android.Util.Log.Error("AndroidRuntime", "FATAL EXCEPTION: main\n" + e);
             var handlers = (UnhandledExceptionEventHandler)typeof(AppContext).GetField("UnhandledException", BindingFlags.NonPublic | BindingFlags.Static)?.GetValue(null);
             handlers?.Invoke(AppDomain.CurrentDomain, new UnhandledExceptionEventArgs(e, false));
         }
@@ -199,10 +231,20 @@ namespace Android.Host
             if (type == null)
             {
                 lock (sync) OutsideIntents.Add(intent);
+                if (intent.Action == Android.Provider.MediaStore.ActionImageCapture && requester != null) TakePicture(intent, requester, requestCode);
                 return;
             }
             intent = new Intent(intent);
             Post(() => Launch(type, intent, requester, requestCode));
+        }
+
+        // The device's camera app: it takes the picture it sees into the intent's output file (a file or FileProvider URI) and answers the requester.
+        static void TakePicture(Intent intent, object requester, int requestCode)
+        {
+            var output = intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
+            string path = output?.Scheme == "content" ? output.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1) : output?.Path;
+            bool taken = path != null && Hardware.TakePicture(path);
+            Post(() => Activity.DeliverResult(requester, requestCode, taken ? Result.Ok : Result.Canceled, null));
         }
 
         static void Launch(Type type, Intent intent, object requester, int requestCode)
@@ -347,6 +389,7 @@ namespace Android.Host
         // Each system service is one object for the device, made on first request from the stand-in class that serves it.
         internal static Java.Lang.Object SystemService(string name)
         {
+            if (Hardware.SystemService(name) != null) return Hardware.SystemService(name);    // the radios' managers, which the host sets
             lock (systemServices)
             {
                 Java.Lang.Object service;
