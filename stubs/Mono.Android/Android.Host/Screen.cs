@@ -38,7 +38,17 @@ namespace Android.Host
                     sb.AppendLine();
                 }
             }
+            var bar = activity.ActionBar;
+            if (bar.Tabs.Count > 0) sb.AppendLine("tabs: " + string.Join(" | ", bar.Tabs.Select((t, i) => "[" + i + "] " + Quote(t.Text) + (t == bar.Selected ? " selected" : ""))));
             return sb.ToString();
+        }
+
+        // The user picks a tab of the activity's action bar.
+        public static bool Tab(Activity activity, int index)
+        {
+            if (index < 0 || index >= activity.ActionBar.Tabs.Count) return false;
+            activity.ActionBar.Tabs[index].Select();
+            return true;
         }
 
         // The view of the activity with that id name (or "#number" for an id made in code); views it looked up come first.
@@ -58,6 +68,7 @@ namespace Android.Host
             if (!view.HasClickHandlers && !view.HasTouchHandlers && !(view is CompoundButton) && RowOf(view, out var list, out int position))
                 return list is AbsListView l ? l.TapRow(position) : ((AbsSpinner)list).PickRow(position);
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, 0, 0));
+            if (view.HasTouchHandlers) System.Threading.Thread.Sleep(100);    // a finger's tap lasts a moment (press-and-hold counters start on Down)
             view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, 0, 0));
             return true;
         }
@@ -71,8 +82,8 @@ namespace Android.Host
             return true;
         }
 
-        // Types into a text field as the user would (through its filters and text events), then presses Done if the field answers it.
-        public static bool Type(View view, string text)
+        // Types into a text field as the user would (through its filters and text events), then presses Done if asked and the field answers it.
+        public static bool Type(View view, string text, bool done = true)
         {
             if (!Usable(view) || !(view is EditText field)) return false;
             field.RequestFocus();
@@ -82,7 +93,7 @@ namespace Android.Host
                 f.Filter.InvokeFilter(new Android.Text.SpannableString(text));
                 ac.ShowDropDown();
             }
-            if (field.HasEditorActionHandlers) field.OnEditorAction(ImeAction.Done);
+            if (done && field.HasEditorActionHandlers) field.OnEditorAction(ImeAction.Done);
             return true;
         }
 
@@ -103,6 +114,17 @@ namespace Android.Host
         {
             if (!Usable(view) || !(view is CompoundButton b)) return false;
             return b.PerformClick();
+        }
+
+        // The user signs across the view with a finger: down, a zigzag of moves over its width, up.
+        public static bool Sign(View view)
+        {
+            if (!Usable(view)) return false;
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Down, view.Width * 0.1f, view.Height * 0.5f));
+            for (int i = 1; i <= 12; i++)
+                view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Move, view.Width * (0.1f + 0.8f * i / 12), view.Height * (i % 2 == 0 ? 0.2f : 0.8f)));
+            view.DispatchTouchEvent(new MotionEvent(MotionEventActions.Up, view.Width * 0.9f, view.Height * 0.2f));
+            return true;
         }
 
         static bool Usable(View view) => view != null && view.Enabled && view.IsShown;
