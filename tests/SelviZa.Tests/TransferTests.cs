@@ -11,9 +11,9 @@ namespace SelviZa.Tests
     [Collection("office")]
     public class TransferTests
     {
-        // The driver logs in, sells two 5 gal at the first stop, pays nothing and is back at the main menu.
+        // The driver logs in, sells two 5 gal at the first stop, pays the 15.00 in cash and is back at the main menu.
         static readonly string[] LoginAndSell = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput", "pick lstStops 0",
-            "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "type txtAmount 0", "tap btnNext", "back" };
+            "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "type txtAmount 15", "tap btnNext", "back" };
 
         readonly Office office;
 
@@ -54,27 +54,30 @@ namespace SelviZa.Tests
         {
             using var handheld = office.WithRoute();
             int mark = office.Log.Length;
-            string[] screens = handheld.Run(LoginAndSell.Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnDownload", "dialog Continue",
-                "tap btnUpload", "tap UploadButton1", "dialog Continue", "tap UploadButton2", "pick spnEmployees 0", "type txtPassword 11", "tap UploadButton1" }).ToArray());
+            // After the sale the afternoon check-in is verified (the seed's class wants it before an upload), signed by
+            // driver and checker, with no load report.
+            string[] screens = handheld.Run(LoginAndSell.Concat(new[] { "tap btnLoadInOut", "tap btnAfternoon", "tap afternoonVerifyLoadBtn", "dialog Yes",
+                "tap ibSave", "tap ibSave", "dialog No", "back", "tap btnTransferOptions", "tap btnDownload", "dialog Continue", "tap btnUpload",
+                "tap UploadButton1", "dialog Continue", "tap UploadButton2", "pick spnEmployees 0", "type txtPassword 11", "tap UploadButton1", "dialog Yes",
+                "dialog Continue", "back", "back", "tap btnDownload", "dialog Continue" }).ToArray());
             int at = LoginAndSell.Length;
-            Assert.Contains("dialog: Upload the invoices before downloading.", screens[at + 3]);
-            Assert.Contains("UploadButton1 Button \"Transactions for Today\\n1 invoices", screens[at + 5]);
-            Assert.Contains("UploadButton1 Button \"Transactions for Today\\nNo Data\" disabled\nUploadButton2 Button \"Upload Archive\\n1 file\"", screens[at + 6]);
-            Assert.Contains("dialog: Upload complete.", screens[at + 6]);
-            Assert.Matches("UploadButton1 Button \"Route 101, .*\\\\n1 invoices", screens[at + 10]);
-            Assert.Contains("dialog: Upload Complete!", screens[at + 11]);
-            // Today's package, then the archived day's, each as sent.
-            MatchCollection puts = Regex.Matches(office.Log.Substring(mark), @"PUT\|TRANSACTIONS\|(\d+)\|101\|(\d{8})\|([01])");
+            Assert.Contains("dialog: Upload the invoices before downloading.", screens[at + 10]);
+            Assert.Contains("UploadButton1 Button \"Transactions for Today\\n1 invoices, total 15.00, 1 payments, total 15.00\"", screens[at + 12]);
+            Assert.Contains("UploadButton1 Button \"Transactions for Today\\nNo Data\" disabled\nUploadButton2 Button \"Upload Archive\\n1 file\"", screens[at + 13]);
+            Assert.Contains("dialog: Upload complete.", screens[at + 13]);
+            Assert.Matches("UploadButton1 Button \"Route 101, .*\\\\n1 invoices, total 15.00", screens[at + 17]);
+            Assert.Contains("dialog: Upload Complete!", screens[at + 19]);
+            // With the invoices uploaded, the download goes through and the app closes to reload.
+            Assert.Matches(@"dialog: Download successful\.\n\nRoute: 101 Date: ", screens[at + 23]);
+            Assert.StartsWith("no activity: the app has closed", screens[at + 24]);
+            // Today's package, then the archived day's, each kept as sent; then the route's data.
+            string log = office.Log.Substring(mark);
+            MatchCollection puts = Regex.Matches(log, @"PUT\|TRANSACTIONS\|(\d+)\|101\|(\d{8})\|([01])");
             Assert.Equal(new[] { "0", "1" }, puts.Select(d => d.Groups[3].Value));
             foreach (Match put in puts)
                 Assert.Equal(long.Parse(put.Groups[1].Value), new FileInfo(Path.Combine(office.Folder, "uploads", "101", put.Groups[2].Value,
                     put.Groups[3].Value == "0" ? "TransactionUpload.zip" : "TransactionUpload.Arch1.zip")).Length);
-
-            // With the invoices uploaded, the download goes through and the app closes to reload.
-            screens = handheld.Run("pick spnEmployees 0", "type txtPassword 11", "tap btnLoadInOut", "tap btnTransferOptions", "tap btnDownload", "dialog Continue");
-            Assert.Matches(@"dialog: Download successful\.\n\nRoute: 101 Date: ", screens[5]);
-            Assert.StartsWith("no activity: the app has closed", screens[6]);
-            Assert.Contains("GET|ROUTE|101|", office.Log.Substring(mark));
+            Assert.Contains("GET|ROUTE|101|", log.Substring(puts[1].Index));
         }
 
         [Fact]
