@@ -89,7 +89,7 @@ namespace SelviZa.Tests
             Assert.StartsWith("no activity: the app has closed", screens[^1]);
             Assert.Matches(@"PUT\|TRANSACTIONS\|\d+\|101\|\d{8}\|0\n(.*\n)*< GET\|ROUTE\|101\|", office.Log.Substring(mark).Replace("\r", ""));
 
-            // The day is archived and today starts empty; the next day ends from the transfer menu.
+            // The day is archived and today starts empty; a new sale then goes up, with the download, from the transfer menu.
             mark = office.Log.Length;
             screens = handheld.Run(LoginAndSell.Take(2).Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUpload", "back", "back", "back" })
                 .Concat(LoginAndSell.Skip(2)).Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUploadAndDownload", "dialog Continue" }).ToArray());
