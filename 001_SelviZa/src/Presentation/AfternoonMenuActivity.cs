@@ -61,8 +61,8 @@ namespace SelviZa.Presentation
             {
                 AlertDialog.Builder alert = new AlertDialog.Builder(this)
                 .SetMessage(GetString(Resource.String.ErrorOnlyPartiallyLoaded,
-                    Resource.String.AfternoonLoadSettings,
-                    HandheldClassSettings.LoadVerificationRequired && !HandheldClassSettings.MorningLoadVerificationNotRequired ? Resource.String.MorningSettings : Resource.String.VerificationSettings))
+                    GetString(Resource.String.AfternoonLoadSettings),
+                    GetString(HandheldClassSettings.LoadVerificationRequired && !HandheldClassSettings.MorningLoadVerificationNotRequired ? Resource.String.MorningSettings : Resource.String.VerificationSettings)))
                 .SetCancelable(true)
                 .SetPositiveButton(Resource.String.Yes, delegate (object alertDialogSender, DialogClickEventArgs alertDialogEventArgs)
                 {

@@ -181,8 +181,8 @@ namespace SelviZa.Presentation
                     .SetMessage(
                         GetString(
                             Resource.String.IfTheTruckLoadIsNotVerified,
-                            Resource.String.Load,
-                            HandheldClassSettings.LoadVerificationRequired == true && HandheldClassSettings.MorningLoadVerificationNotRequired == false ? Resource.String.Verify : Resource.String.Close))
+                            GetString(Resource.String.Load),
+                            GetString(HandheldClassSettings.LoadVerificationRequired == true && HandheldClassSettings.MorningLoadVerificationNotRequired == false ? Resource.String.Verify : Resource.String.Close)))
                     .SetCancelable(true)
                     .SetPositiveButton(
                         Resource.String.Yes,

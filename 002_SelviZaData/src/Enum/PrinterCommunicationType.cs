@@ -9,7 +9,10 @@ namespace SelviZa.Data.Enum
         Wifi,
         BuiltIn = 5,
         UsbLink = 6,
-        BlueToothWifi = 7,
+        /// <summary>
+        /// BlueToothWifi is the Bluetooth link (the Bluetooth devices menu reads the saved printer's name through it).
+        /// </summary>
+        BlueToothWifi = Bluetooth,
         USB = 8,
         /// <summary>
         /// Any and Undefined ask for no link of their own: the handheld class's link is used, as for None.
