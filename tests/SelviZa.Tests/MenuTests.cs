@@ -48,11 +48,15 @@ namespace SelviZa.Tests
             string[] screens = handheld.Run("type txtPassword 99", "pick spnEmployees 1", "type txtPassword 22", "tap btnUtilities", "back", "tap btnLogout");
             Assert.StartsWith("activity LoginActivity", screens[1]);
             Assert.Contains("toast: The password is incorrect.", screens[1]);
+            Assert.Contains("txtPassword EditText \"\"", screens[1]);
             Assert.StartsWith("activity MainMenuActivity", screens[3]);
             Assert.Contains("tvDriver TextView \"Chris Checker\"", screens[3]);
             Assert.Equal("2", File.ReadAllText(Path.Combine(handheld.Folder, "Documents", "LoginId.txt")));
             Assert.Contains(Row("DriverEmployeeInitials", "CC"), screens[4]);
             Assert.Contains(Row("DeviceType", "Generic Handheld"), screens[4]);
+            Assert.Contains(Row("DeviceAndroidAPI", "33"), screens[4]);
+            Assert.Contains(Row("Pemission_Camera", "True"), screens[4]);
+            Assert.Contains(Row("Version", "1.0.0.0"), screens[4]);
             Assert.Matches("\"FirstLogin\" \\| \"[0-9]", screens[4]);
             Assert.Contains(Row("LastLogOut", ""), screens[4]);
             Assert.StartsWith("activity LoginActivity", screens[6]);
