@@ -432,10 +432,11 @@ namespace SelviZa.Common.BusinessLayer
         }
 
         /// <summary>
-        /// The office's files (a zip) unpacked into folder; false when it had none.
+        /// The office's files (a zip) unpacked into folder, which is made first; false when it had none.
         /// </summary>
         private bool DownloadFiles(string what, string folder)
         {
+            Directory.CreateDirectory(folder);
             string zip = Path.Combine(Personal, what + ".zip");
             try
             {
