@@ -13,7 +13,7 @@ using Android.Views;
 
 namespace AndroidHost
 {
-    public class HostSession
+    public partial class HostSession
     {
         readonly HashSet<Notification> seenNotifications = new HashSet<Notification>();
         int seenToasts, seenOutside, seenInstalls, seenCrashes;
@@ -23,6 +23,7 @@ namespace AndroidHost
         {
             Device.DataFolder = dataFolder;
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
+            PairDevices(dataFolder);
         }
 
         public bool Quit { get; private set; }
@@ -35,8 +36,8 @@ namespace AndroidHost
             return Settle();
         }
 
-        // One command: screen, tap ID, longtap ID, type ID TEXT, pick ID ROW, check ID, dialog BUTTON, menu ID, back, wait, quit;
-        // notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
+        // One command: screen, tap ID, longtap ID, type ID TEXT, keys ID TEXT (typed, no Done), pick ID ROW, check ID, sign ID, tab N, dialog BUTTON,
+        // menu ID, back, wait, quit; notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -47,7 +48,7 @@ namespace AndroidHost
                 switch (verb)
                 {
                     case "screen": return Screenful();
-                    case "wait": return Settle();
+                    case "wait": return words.Length > 1 ? WaitFor(command.Trim().Substring(5)) : Settle();
                     case "quit": Quit = true; return "";
                     case "back": Device.Post(Device.Back); return Settle();
                     case "notification": return Act(() => Device.OpenNotification(int.Parse(id)), "there is no notification " + id);
@@ -63,14 +64,17 @@ namespace AndroidHost
                     case "tap": return OnView(id, Screen.Tap, "tap");
                     case "longtap": return OnView(id, Screen.LongTap, "longtap");
                     case "check": return OnView(id, Screen.Check, "check");
+                    case "sign": return OnView(id, Screen.Sign, "sign");
+                    case "tab": return Act(() => int.TryParse(id, out int tab) && Screen.Tab(Device.CurrentActivity, tab), "pick tab " + id);
                     case "type":
+                    case "keys":
                         string text = words.Length > 2 ? words[2] : "";
-                        return OnView(id, v => Screen.Type(v, text), "type into");
+                        return OnView(id, v => Screen.Type(v, text, verb == "type"), "type into");
                     case "pick":
                         int row;
                         if (words.Length < 3 || !int.TryParse(words[2], out row)) return "error: pick needs an id and a row number\n";
                         return OnView(id, v => Screen.Pick(v, row), "pick row " + row + " of");
-                    default: return "error: unknown command " + command + "\n";
+                    default: return DeviceCommand(words) ?? "error: unknown command " + command + "\n";
                 }
             }
             catch (Exception e) { return "error: " + e.Message + "\n"; }
@@ -114,7 +118,7 @@ namespace AndroidHost
 
         string Settle()
         {
-            bool idle = Device.WaitIdle();
+            bool idle = WaitIdleOrStill();
             return (idle ? "" : "(still busy)\n") + Screenful();
         }
 

@@ -118,7 +118,8 @@ namespace Android.Host
             error?.Throw();
         }
 
-        // Waits until the UI thread has nothing due and no background operation is outstanding; false if that did not happen in time.
+        // Waits until the UI thread has nothing due and no background operation is outstanding (or one waits for the user's answer to
+        // an open question); false if that did not happen in time.
         public static bool WaitIdle(int timeoutMillis = 60000)
         {
             long end = System.Environment.TickCount64 + timeoutMillis;
@@ -127,7 +128,7 @@ namespace Android.Host
             {
                 if (System.Environment.TickCount64 > end) return false;
                 Thread.Sleep(10);
-                quiet = Main.Idle && Volatile.Read(ref outstanding) == 0 ? quiet + 1 : 0;
+                quiet = Main.Idle && (Volatile.Read(ref outstanding) == 0 || OpenDialogs.Any(d => d is AlertDialog a && a.AwaitsAnswer)) ? quiet + 1 : 0;
             }
             return true;
         }
@@ -230,10 +231,20 @@ namespace Android.Host
             if (type == null)
             {
                 lock (sync) OutsideIntents.Add(intent);
+                if (intent.Action == Android.Provider.MediaStore.ActionImageCapture && requester != null) TakePicture(intent, requester, requestCode);
                 return;
             }
             intent = new Intent(intent);
             Post(() => Launch(type, intent, requester, requestCode));
+        }
+
+        // The device's camera app: it takes the picture it sees into the intent's output file (a file or FileProvider URI) and answers the requester.
+        static void TakePicture(Intent intent, object requester, int requestCode)
+        {
+            var output = intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
+            string path = output?.Scheme == "content" ? output.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1) : output?.Path;
+            bool taken = path != null && Hardware.TakePicture(path);
+            Post(() => Activity.DeliverResult(requester, requestCode, taken ? Result.Ok : Result.Canceled, null));
         }
 
         static void Launch(Type type, Intent intent, object requester, int requestCode)
