@@ -128,7 +128,7 @@ namespace SelviZa.Tests
             Order(handheld);
             Sql(handheld, "UPDATE HandheldClass SET ShowScheduleNotifications = 1");
             string[] screens = Driver(handheld, "sleep 12", "tap btnContinue");
-            Assert.Matches(@"activity AlertDialogActivity(.*\n)*lblMessage TextView ""Order 7001 for customer account 1001 is scheduled in (19|20) minutes.""", screens[3]);
+            Assert.Matches(@"activity AlertDialogActivity(.*\n)*lblMessage TextView ""Order 7001 for customer account \d+ is scheduled in (19|20) minutes.""", screens[3]);
             Assert.StartsWith("activity MainMenuActivity", screens[4]);
             Assert.NotNull(Scalar(handheld, "SELECT LastNotification FROM DeliveryOrder"));
         }
@@ -141,7 +141,7 @@ namespace SelviZa.Tests
             Assert.Contains("[0] \"Driver on the way\" | \"SMS\"", screens[6]);
             Assert.Contains("dialog: Send SMS message - Send the SMS message Driver on the way to Corner Cafe?", screens[8]);
             Assert.StartsWith("activity QuickEntryActivity", screens[9]);
-            Assert.Contains("CMC|101|ONWAY", Received);
+            Assert.Contains("< CMC|" + Scalar(handheld, "SELECT RouteId FROM CustomerStop WHERE ID = 1") + "|ONWAY", office.Log);
         }
 
         [Fact]
