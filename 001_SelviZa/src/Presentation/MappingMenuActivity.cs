@@ -91,6 +91,7 @@ namespace SelviZa.Presentation
                     FindViewById<Button>(Resource.Id.MappingMenuActivity_btnViewAllStopsOnMap);
 
                 viewAllStopsOnMapButton.Click += btnViewAllStopsOnMap_Click;
+                viewAllStopsOnMapButton.Visibility = ViewStates.Visible;
 
                 if (!HandheldClassSettings.BlockViewAllTrucks)
                 {
@@ -98,6 +99,7 @@ namespace SelviZa.Presentation
                         FindViewById<Button>(Resource.Id.MappingMenuActivity_btnViewAllTrucksOnMap);
 
                     viewAllTrucksOnMap.Click += btnViewAllTrucksOnMap_Click;
+                    viewAllTrucksOnMap.Visibility = ViewStates.Visible;
                 }
                 else
                 {
