@@ -37,7 +37,7 @@ namespace AndroidHost
         }
 
         // One command: screen, tap ID, longtap ID, type ID TEXT, keys ID TEXT (typed, no Done), pick ID ROW, check ID, sign ID, tab N, dialog BUTTON,
-        // menu ID, back, wait, quit; notification ID, gps LATITUDE LONGITUDE, sleep SECONDS, query URI [SELECTION-ARG...].
+        // menu ID, back, wait, quit; notification ID, sleep SECONDS, query URI [SELECTION-ARG...]; the device commands (HostSession.Devices).
         public string Run(string command)
         {
             string[] words = command.Trim().Split(' ', 3, StringSplitOptions.RemoveEmptyEntries);
@@ -52,9 +52,6 @@ namespace AndroidHost
                     case "quit": Quit = true; return "";
                     case "back": Device.Post(Device.Back); return Settle();
                     case "notification": return Act(() => Device.OpenNotification(int.Parse(id)), "there is no notification " + id);
-                    case "gps":
-                        Hardware.SetPosition(double.Parse(id, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
-                        return Settle();
                     case "sleep": Thread.Sleep(TimeSpan.FromSeconds(double.Parse(id, CultureInfo.InvariantCulture))); return Settle();
                     case "query": return Query(command.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries).Skip(1).ToArray()) + Settle();
                     case "menu": Device.Menu(id); return Settle();
