@@ -23,6 +23,7 @@ namespace SelviZa.Tests
             json[0]["AllowDriverNotes"] = true;
             json[0]["MangoMappingLevel"] = 1;
             json[0]["AllowCreateLoadOrdersForAllRotues"] = true;
+            json[0]["InventoryModule"] = false;
             File.WriteAllText(classes, json.ToJsonString());
         }) { }
     }
