@@ -1,0 +1,199 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text;
+using System.Text.Json.Nodes;
+using System.Threading;
+using Xunit;
+using ZXing;
+using ZXing.Common;
+
+namespace SelviZa.Tests
+{
+    /// <summary>
+    /// The office for the device jobs: the shipped seed, with a handheld class that prints to a Bluetooth
+    /// printer and reads an LCR-II meter, and the truck and inspection form the creep test starts from.
+    /// </summary>
+    public sealed class DeviceOffice : Office
+    {
+        public DeviceOffice() : base(seed =>
+        {
+            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
+                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
+            Upsert(seed, "HandheldClass", @"[{ ""ID"": 1, ""PrinterDetection"": 1, ""PrinterCommunication"": 3, ""MeterTransfer"": 6 }]");
+            Upsert(seed, "Truck", @"[{ ""ID"": 1, ""Code"": ""T1"", ""Description"": ""Truck 1"", ""TruckClassID"": 1 }]");
+            Upsert(seed, "TruckClass", @"[{ ""ID"": 1, ""Code"": ""FT"", ""Description"": ""Fuel trucks"", ""MorningVehicleInspectionList"": ""PRE"", ""AfternoonVehicleInspectionList"": ""PRE"" }]");
+            Upsert(seed, "VehicleInspectionHeader", @"[{ ""ID"": 1, ""FormId"": ""PRE"", ""Description"": ""Pre-trip"" }]");
+            Upsert(seed, "VehicleInspectionDetail", @"[{ ""ID"": 1, ""VehicleInspectionHeaderId"": 1, ""InspectionId"": ""BRK"", ""Description"": ""Brakes"", ""List"": """" }]");
+        }) { }
+
+        /// <summary>Sets the rows' values in the seed table (a row is matched by its ID, else added).</summary>
+        static void Upsert(string seed, string table, string rows)
+        {
+            string file = Path.Combine(seed, table + ".json");
+            JsonArray all = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
+            foreach (JsonObject row in JsonNode.Parse(rows).AsArray().Select(r => r.AsObject()))
+            {
+                JsonObject into = all.Select(r => r.AsObject()).FirstOrDefault(r => (long)r["ID"] == (long)row["ID"]);
+                if (into == null) all.Add(into = new JsonObject());
+                foreach (var value in row) into[value.Key] = value.Value?.DeepClone();
+            }
+            File.WriteAllText(file, all.ToJsonString());
+        }
+    }
+
+    [CollectionDefinition("device office")]
+    public class DeviceOfficeCollection : ICollectionFixture<DeviceOffice> { }
+
+    // Issue 11: the device jobs, from the launcher through the host and its device stand-ins.
+    [Collection("device office")]
+    public class DeviceTests
+    {
+        static readonly string[] Login = { "pick spnEmployees 0", "type txtPassword 11" };
+        static readonly string[] PairPrinter = { "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 0", "back", "back" };
+        readonly DeviceOffice office;
+
+        public DeviceTests(DeviceOffice office) { this.office = office; }
+
+        static string[] Commands(params string[][] parts) => parts.SelectMany(p => p).ToArray();
+
+        [Fact]
+        public void APrinterPairedInUtilitiesPrintsTheTruckStatusReport()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, PairPrinter, new[] { "tap btnTruckStatus", "tap btnPrintReport", "dialog Print" }));
+            Assert.Contains("[0] \"EPSON TM-T20II\" | \"02:00:00:00:00:01\"", screens[5]);
+            string job = Directory.GetFiles(Path.Combine(handheld.Folder, "printed"), "*.txt").Single();
+            Assert.Contains("Truck Status Report", File.ReadAllText(job));
+        }
+
+        [Fact]
+        public void TheServerSettingsComeFromAQRCodeAndDownloadTheRoute()
+        {
+            using var handheld = new Handheld();
+            string password = AdvComms.SymetricEncryption.Encrypt("route101", "PASSPHRASE_PLACEHOLDER", "SALT_PLACEHOLDER", "SHA1", 2, "PLACEHOLDER_IV16", 256);
+            string qr = Path.Combine(handheld.Folder, "settings.png");
+            WriteQRCode(qr, "https://qr-links.example/rma-mango-mobile-qr-code.php?primary-address=127.0.0.1&secondary-address=&port=" + office.Port
+                + "&user=101&password=" + Uri.EscapeDataString(password) + "&use-ssl=0");
+            string[] screens = handheld.Run("dialog Download", "camera " + qr, "tap btnScan", "tap btnSave");
+            Assert.Matches("txtServerAddress EditText \"127.0.0.1\"\n(.*\n)*txtPortNumber EditText \"" + office.Port + "\"\n(.*\n)*txtUser EditText \"101\"\ntxtPassword EditText \"route101\"", screens[3]);
+            Assert.Matches("^activity LoginActivity(.*\n)*  \\[0\\] \"DD - Dana Driver\"", screens[4]);
+        }
+
+        [Fact]
+        public void TheSupportFilesGoOverSftpByEmailAndAsACopy()
+        {
+            using var handheld = office.WithRoute();
+            using var sftp = new SftpServer();
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnHelp", "tap btnCopyDatabase", "dialog OK",
+                "tap btnEmailDatabase", "dialog Send", "tap btnTransferDatabase", "dialog Send", "type txtUser " + SftpServer.User,
+                "type txtPassword " + sftp.Password, "wait dialog:" }));
+            string zip = Path.Combine(handheld.Folder, "sdcard", "databases.zip");
+            Assert.Contains("dialog: Copy the file to " + zip + "?", screens[5]);
+            using (ZipArchive copy = ZipFile.OpenRead(zip))
+                Assert.Contains(copy.Entries, e => e.FullName.EndsWith("MangoMobile.db"));
+            Assert.Matches("to another app: .*act=android.intent.action.SEND .*EMAIL=\\[support@vendor.example\\] .*STREAM=file://" + zip, screens[8]);
+            Assert.Contains("dialog: Transfer successful.", screens[13]);
+            string sent = Directory.GetFiles(sftp.Folder).Single();
+            Assert.Matches("SZ01_101_\\d{8}_\\d{14}\\.zip$", sent);
+            using (ZipArchive upload = ZipFile.OpenRead(sent))
+                Assert.Contains(upload.Entries, e => e.FullName.EndsWith("MangoMobileTransaction.db"));
+        }
+
+        /// <summary>A QR code of the text, made with ZXing.Net, as an 8-bit greyscale PNG.</summary>
+        static void WriteQRCode(string path, string text)
+        {
+            BitMatrix code = new MultiFormatWriter().encode(text, BarcodeFormat.QR_CODE, 300, 300);
+            var raw = new MemoryStream();
+            for (int y = 0; y < code.Height; y++)
+            {
+                raw.WriteByte(0);
+                for (int x = 0; x < code.Width; x++) raw.WriteByte(code[x, y] ? (byte)0 : (byte)255);
+            }
+            var packed = new MemoryStream();
+            using (var zlib = new ZLibStream(packed, CompressionLevel.Optimal, true)) zlib.Write(raw.ToArray());
+            using FileStream png = File.Create(path);
+            png.Write(new byte[] { 137, 80, 78, 71, 13, 10, 26, 10 });
+            Chunk(png, "IHDR", BigEndian(code.Width).Concat(BigEndian(code.Height)).Concat(new byte[] { 8, 0, 0, 0, 0 }).ToArray());
+            Chunk(png, "IDAT", packed.ToArray());
+            Chunk(png, "IEND", new byte[0]);
+        }
+
+        static void Chunk(Stream png, string type, byte[] data)
+        {
+            byte[] typed = Encoding.ASCII.GetBytes(type).Concat(data).ToArray();
+            uint crc = ~0u;
+            foreach (byte b in typed)
+            {
+                crc ^= b;
+                for (int bit = 0; bit < 8; bit++) crc = (crc & 1) != 0 ? (crc >> 1) ^ 0xEDB88320u : crc >> 1;
+            }
+            png.Write(BigEndian(data.Length));
+            png.Write(typed);
+            png.Write(BigEndian((int)~crc));
+        }
+
+        static byte[] BigEndian(int value) => new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
+    }
+
+    /// <summary>
+    /// Debian's OpenSSH server on a free loopback port, for the support upload: SFTP only, for one user with a
+    /// password of this run, into a folder of its own. The app's FTPUtility reaches it through FTPUTILITY_SERVER.
+    /// </summary>
+    public sealed class SftpServer : IDisposable
+    {
+        public const string User = "selvizasupport";
+        public readonly string Password = Guid.NewGuid().ToString("N");
+        public readonly string Folder;
+        readonly string home = Directory.CreateTempSubdirectory("selviza-sftp-").FullName;
+        readonly Process sshd;
+
+        public SftpServer()
+        {
+            if (!File.Exists("/usr/sbin/sshd")) throw new Exception("the support upload needs Debian's openssh-server (apt-get install -y openssh-server)");
+            File.SetUnixFileMode(home, (UnixFileMode)0b111_101_101);
+            Folder = Directory.CreateDirectory(Path.Combine(home, "upload")).FullName;
+            Command("ssh-keygen", "-q", "-t", "ed25519", "-N", "", "-f", Path.Combine(home, "host_key"));
+            if (Command("id", "-u", User) != 0) Command("useradd", "--no-create-home", "--home-dir", "/nonexistent", "--shell", "/usr/sbin/nologin", User);
+            Command("chown", User, Folder);
+            Process chpasswd = Process.Start(new ProcessStartInfo("chpasswd") { RedirectStandardInput = true });
+            chpasswd.StandardInput.WriteLine(User + ":" + Password);
+            chpasswd.StandardInput.Close();
+            chpasswd.WaitForExit();
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            string config = Path.Combine(home, "sshd_config");
+            File.WriteAllLines(config, new[] { "Port " + port, "ListenAddress 127.0.0.1", "HostKey " + Path.Combine(home, "host_key"), "PidFile " + Path.Combine(home, "sshd.pid"),
+                "UsePAM no", "PasswordAuthentication yes", "KbdInteractiveAuthentication no", "PubkeyAuthentication no", "StrictModes no", "AllowUsers " + User,
+                "Subsystem sftp internal-sftp", "ForceCommand internal-sftp -d " + Folder });
+            Directory.CreateDirectory("/run/sshd");
+            sshd = Process.Start(new ProcessStartInfo("/usr/sbin/sshd", new[] { "-D", "-e", "-f", config }) { RedirectStandardError = true });
+            var log = new StringBuilder();
+            sshd.ErrorDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
+            sshd.BeginErrorReadLine();
+            if (!SpinWait.SpinUntil(() => { lock (log) return log.ToString().Contains("Server listening"); }, 20000))
+                throw new Exception("sshd did not start:\n" + log);
+            Environment.SetEnvironmentVariable("FTPUTILITY_SERVER", "127.0.0.1:" + port);
+        }
+
+        static int Command(string program, params string[] arguments)
+        {
+            using Process p = Process.Start(new ProcessStartInfo(program, arguments) { RedirectStandardOutput = true, RedirectStandardError = true });
+            p.WaitForExit();
+            return p.ExitCode;
+        }
+
+        public void Dispose()
+        {
+            sshd.Kill();
+            sshd.WaitForExit();
+            Directory.Delete(home, true);
+        }
+    }
+}
