@@ -16,7 +16,8 @@ namespace SelviZa.Tests
 {
     /// <summary>
     /// The office for the device jobs: the shipped seed, with a handheld class that prints to a Bluetooth
-    /// printer and reads an LCR-II meter, and the truck and inspection form the creep test starts from.
+    /// printer, reads an LCR-II meter and takes cards, the truck and inspection form the creep test starts from,
+    /// and what a stop's sale and its payment read that the shipped seed leaves out.
     /// </summary>
     public sealed class DeviceOffice : Office
     {
@@ -24,7 +25,13 @@ namespace SelviZa.Tests
         {
             foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
                 File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
-            Upsert(seed, "HandheldClass", @"[{ ""ID"": 1, ""PrinterDetection"": 1, ""PrinterCommunication"": 3, ""MeterTransfer"": 6 }]");
+            Upsert(seed, "HandheldClass", @"[{ ""ID"": 1, ""PrinterDetection"": 1, ""PrinterCommunication"": 3, ""MeterTransfer"": 6,
+                ""PaymentTypeFlags"": ""111"", ""ProcessCreditCards"": true, ""AcceptedCreditCardTypes"": 15 }]");
+            Upsert(seed, "Branch", @"[{ ""ID"": 1, ""SecondaryCurrency"": """", ""PaymentLabel1"": ""Cash"", ""PaymentLabel2"": ""Check"", ""PaymentLabel3"": ""Credit card"" }]");
+            Upsert(seed, "CreditClass", @"[{ ""ID"": 1, ""Code"": ""STD"", ""Description"": ""Standard"", ""PastDueAt"": -1, ""HoldServiceAt"": -1, ""DunningAt"": -1 }]");
+            Upsert(seed, "Customer", @"[{ ""ID"": 1, ""CreditClassID"": 1 }, { ""ID"": 2, ""CreditClassID"": 1 }, { ""ID"": 3, ""CreditClassID"": 1 }]");
+            Upsert(seed, "Product", @"[{ ""ID"": 1, ""SubProductCode"": """", ""TaxCode"": ""A"" }, { ""ID"": 2, ""SubProductCode"": """", ""TaxCode"": ""A"" },
+                { ""ID"": 3, ""SubProductCode"": """", ""TaxCode"": ""A"" }]");
             Upsert(seed, "Truck", @"[{ ""ID"": 1, ""Code"": ""T1"", ""Description"": ""Truck 1"", ""TruckClassID"": 1 }]");
             Upsert(seed, "TruckClass", @"[{ ""ID"": 1, ""Code"": ""FT"", ""Description"": ""Fuel trucks"", ""MorningVehicleInspectionList"": ""PRE"", ""AfternoonVehicleInspectionList"": ""PRE"" }]");
             Upsert(seed, "VehicleInspectionHeader", @"[{ ""ID"": 1, ""FormId"": ""PRE"", ""Description"": ""Pre-trip"" }]");
@@ -102,6 +109,22 @@ namespace SelviZa.Tests
             Assert.Matches("SZ01_101_\\d{8}_\\d{14}\\.zip$", sent);
             using (ZipArchive upload = ZipFile.OpenRead(sent))
                 Assert.Contains(upload.Entries, e => e.FullName.EndsWith("MangoMobileTransaction.db"));
+        }
+
+        // Issue 4: the card payment of a stop reads the card from the paired reader, through the app's checks.
+        [Fact]
+        public void TheCardChargeScreenReadsACardFromThePairedReaderAndRefusesAnExpiredOne()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnCCReader", "pick lstPairedDevices 0", "back", "back",
+                "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "pick spnPaymentType 2",
+                "tap btnCreditCardCharge", "wait Reader - Ready", "card insert 4111111111111111 3012 DOE/JOHN", "wait JOHN DOE",
+                "card remove", "card swipe 5555555555554444 2001 ROE/JANE", "wait dialog:" }));
+            Assert.Contains("[0] \"Mango Card Reader\" | \"02:00:00:00:00:09\"", screens[5]);
+            Assert.StartsWith("activity PaymentCreditCardChargeNowActivity", screens[15]);
+            Assert.Matches("txtCardHolder EditText \"JOHN DOE\"\ntxtCardNumber EditText \"4111111111111111\"\ncardExpMonth Spinner selected=11\n(.*\n)*cardExpYear Spinner selected=" + (2030 - DateTime.Now.Year) + "\n", screens[18]);
+            Assert.Contains("dialog: Credit Card Expired", screens[21]);
+            Assert.Contains("txtCardNumber EditText \"4111111111111111\"", screens[21]);
         }
 
         /// <summary>A QR code of the text, made with ZXing.Net, as an 8-bit greyscale PNG.</summary>
