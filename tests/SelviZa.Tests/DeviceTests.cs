@@ -26,12 +26,17 @@ namespace SelviZa.Tests
             foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
                 File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             Upsert(seed, "HandheldClass", @"[{ ""ID"": 1, ""PrinterDetection"": 1, ""PrinterCommunication"": 3, ""MeterTransfer"": 6,
-                ""PaymentTypeFlags"": ""111"", ""ProcessCreditCards"": true, ""AcceptedCreditCardTypes"": 15 }]");
+                ""PaymentTypeFlags"": ""111"", ""ProcessCreditCards"": true, ""AcceptedCreditCardTypes"": 15, ""LeaseMessage"": """",
+                ""ShowSalesButton_ShoppingCart"": 1, ""ShowSalesButton_GPSCapture"": 6, ""ShowSalesButton_MangoSurvey"": 8, ""ShowSalesButton_Meter"": 9 }]");
             Upsert(seed, "Branch", @"[{ ""ID"": 1, ""SecondaryCurrency"": """", ""PaymentLabel1"": ""Cash"", ""PaymentLabel2"": ""Check"", ""PaymentLabel3"": ""Credit card"" }]");
             Upsert(seed, "CreditClass", @"[{ ""ID"": 1, ""Code"": ""STD"", ""Description"": ""Standard"", ""PastDueAt"": -1, ""HoldServiceAt"": -1, ""DunningAt"": -1 }]");
             Upsert(seed, "Customer", @"[{ ""ID"": 1, ""CreditClassID"": 1 }, { ""ID"": 2, ""CreditClassID"": 1 }, { ""ID"": 3, ""CreditClassID"": 1 }]");
-            Upsert(seed, "Product", @"[{ ""ID"": 1, ""SubProductCode"": """", ""TaxCode"": ""A"" }, { ""ID"": 2, ""SubProductCode"": """", ""TaxCode"": ""A"" },
-                { ""ID"": 3, ""SubProductCode"": """", ""TaxCode"": ""A"" }]");
+            Upsert(seed, "ProductClass", @"[{ ""ID"": 1, ""Code"": ""FUEL"", ""Description"": ""Metered fuel"", ""DirectMeterTransfer"": true },
+                { ""ID"": 2, ""Code"": ""WTR"", ""Description"": ""Water"" }]");
+            Upsert(seed, "Product", @"[{ ""ID"": 1, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 },
+                { ""ID"": 2, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 }, { ""ID"": 3, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 },
+                { ""ID"": 4, ""Code"": ""HO"", ""DisplayCode"": ""HO"", ""Description"": ""Heating oil"", ""UnitCode"": ""GAL"", ""RetailPrice"": 3.50, ""SubProductCode"": """",
+                  ""TaxCode"": ""A"", ""ProductClassID"": 1, ""QuantityDecimalsOverride"": true, ""QuantityDecimals"": 1 }]");
             Upsert(seed, "Truck", @"[{ ""ID"": 1, ""Code"": ""T1"", ""Description"": ""Truck 1"", ""TruckClassID"": 1 }]");
             Upsert(seed, "TruckClass", @"[{ ""ID"": 1, ""Code"": ""FT"", ""Description"": ""Fuel trucks"", ""MorningVehicleInspectionList"": ""PRE"", ""AfternoonVehicleInspectionList"": ""PRE"" }]");
             Upsert(seed, "VehicleInspectionHeader", @"[{ ""ID"": 1, ""FormId"": ""PRE"", ""Description"": ""Pre-trip"" }]");
@@ -109,6 +114,26 @@ namespace SelviZa.Tests
             Assert.Matches("SZ01_101_\\d{8}_\\d{14}\\.zip$", sent);
             using (ZipArchive upload = ZipFile.OpenRead(sent))
                 Assert.Contains(upload.Entries, e => e.FullName.EndsWith("MangoMobileTransaction.db"));
+        }
+
+        [Fact]
+        public void AMeteredDeliveryAtAStopPutsTheMeteredGallonsOnTheInvoice()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back",
+                "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "pick spnPaymentType 0", "type txtAmount 0",
+                "tap btnMeter", "tap btnPresetGallons", "type txtInput 25", "tap btnReadMeter", "meter pump 10", "tap button_stop_session",
+                "tap button_start_session", "meter pump 30", "tap button_cancel_and_restore", "dialog Okay", "type txtEndingPercentage 80", "tap btnShoppingCart" }));
+            Assert.Contains("lblPresets TextView \"Preset quantity: 25.0\"", screens[18]);
+            Assert.Contains("Gallons Preset: 25.00\\nPumping started...\\n\"", screens[19]);
+            Assert.Contains("text_view_tank2_gallons_read TextView \"10.00\"", screens[20]);
+            Assert.Contains("text_view_status TextView \"Pumping Paused / Waiting to Print\"", screens[21]);
+            Assert.Contains("text_view_status TextView \"Pumping / Ticket Not Printed\"", screens[22]);
+            Assert.Contains("text_view_tank2_gallons_read TextView \"25.00\"", screens[23]);
+            Assert.Contains("Pumping complete and ticket printed...\\nFuel quantity: 25\\n", screens[24]);
+            Assert.Contains("txtQuantity EditText \"25.0\" disabled", screens[25]);
+            Assert.Contains("activity ConfirmSaleActivity", screens[26]);
+            Assert.Contains("\"[HO] \" | \"Heating oil\" | \"     25.0\"", screens[27]);
         }
 
         // Issue 4: the card payment of a stop reads the card from the paired reader, through the app's checks.

@@ -1181,7 +1181,7 @@ namespace SelviZa.Presentation
                             {
                                 var endingCapacity = data.GetIntExtra("CapacityEnd", 0);
                                 var beginningCapacity = data.GetIntExtra("CapacityBeginning", 0);
-                                var quantity = Convert.ToDecimal(data.GetDoubleExtra("Quantity", 0));
+                                var quantity = data.GetStringExtra("Quantity").ToDecimal();
                                 var productId = data.GetLongExtra("ProductId", 0);
                                 var prod = DataAccess.Database.Find<Product>(productId);
                                 if (prod != null)

@@ -219,6 +219,13 @@ namespace SelviZa.Presentation
         // When adding a new line, earlier readings on the stop are reused so the ending percentage
         // carries over.
         detail = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Details.Where(data => data.EndingReadings > 0).FirstOrDefault();
+
+        // A new line's delivery is read from the meter when one is used.
+        if (DataAccess.HandheldClassSettings.MeterTransfer != MeterTransferType.None && DataAccess.HandheldClassSettings.MeterTransfer != MeterTransferType.Manual)
+        {
+          this.btnReadMeter.Enabled = true;
+          this.btnReadMeter.Click += btnReadMeter_Click;
+        }
       }
 
       // If we have any customer equipment.
