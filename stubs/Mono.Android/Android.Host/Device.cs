@@ -347,6 +347,9 @@ namespace Android.Host
         // Each system service is one object for the device, made on first request from the stand-in class that serves it.
         internal static Java.Lang.Object SystemService(string name)
         {
+            // The radios' services (location, phone) are the ones the host sets (Hardware).
+            Java.Lang.Object radio = Hardware.SystemService(name);
+            if (radio != null) return radio;
             lock (systemServices)
             {
                 Java.Lang.Object service;
