@@ -37,6 +37,13 @@ namespace SelviZa.Tests
                 { ""ID"": 2, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 }, { ""ID"": 3, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 },
                 { ""ID"": 4, ""Code"": ""HO"", ""DisplayCode"": ""HO"", ""Description"": ""Heating oil"", ""UnitCode"": ""GAL"", ""RetailPrice"": 3.50, ""SubProductCode"": """",
                   ""TaxCode"": ""A"", ""ProductClassID"": 1, ""QuantityDecimalsOverride"": true, ""QuantityDecimals"": 1 }]");
+            Upsert(seed, "MangoSurveyHeader", @"[{ ""ID"": 1, ""HeaderKey"": ""S1"", ""Code"": ""TANK"", ""Name"": ""Tank check"", ""Notes"": """", ""Disclaimer"": """",
+                ""MangoSurveyReportVariables"": ""A\nB"" }]");
+            Upsert(seed, "MangoSurveyQuestion", @"[
+                { ""ID"": 1, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q1"", ""Text"": ""Tank 1 gallons"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 1, ""WriteMangoSurveyReportVariable"": ""A"" },
+                { ""ID"": 2, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q2"", ""Text"": ""Tank 2 gallons"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 2, ""WriteMangoSurveyReportVariable"": ""B"" },
+                { ""ID"": 3, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q3"", ""Text"": ""Fill with reserve"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 3, ""ReadMangoSurveyReportVariables"": ""A\nB"",
+                  ""CalculationType"": 9, ""CustomCalculation"": ""([A]+[B])*1.1"" }]");
             Upsert(seed, "Truck", @"[{ ""ID"": 1, ""Code"": ""T1"", ""Description"": ""Truck 1"", ""TruckClassID"": 1 }]");
             Upsert(seed, "TruckClass", @"[{ ""ID"": 1, ""Code"": ""FT"", ""Description"": ""Fuel trucks"", ""MorningVehicleInspectionList"": ""PRE"", ""AfternoonVehicleInspectionList"": ""PRE"" }]");
             Upsert(seed, "VehicleInspectionHeader", @"[{ ""ID"": 1, ""FormId"": ""PRE"", ""Description"": ""Pre-trip"" }]");
@@ -134,6 +141,33 @@ namespace SelviZa.Tests
             Assert.Contains("txtQuantity EditText \"25.0\" disabled", screens[25]);
             Assert.Contains("activity ConfirmSaleActivity", screens[26]);
             Assert.Contains("\"[HO] \" | \"Heating oil\" | \"     25.0\"", screens[27]);
+        }
+
+        static readonly string[] SaleAtAStop = { "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave",
+            "pick spnPaymentType 0", "type txtAmount 0" };
+
+        [Fact]
+        public void ASurveyAtAStopWorksOutItsCustomCalculation()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, SaleAtAStop, new[] { "tap btnMangoSurvey", "pick lstSurvey 0", "type #10001 120", "type #10002 80",
+                "tap btnBottomButton", "dialog No" }));
+            Assert.Contains("activity MangoSurveyActivity: Survey - Tank check", screens[11]);
+            Assert.Contains("#10003 EditText \"132.0\" disabled", screens[12]);
+            Assert.Contains("#10003 EditText \"220.0\" disabled", screens[13]);
+            Assert.Contains("[0] \"Tank check  (done)\"", screens[15]);
+        }
+
+        [Fact]
+        public void AGpsCaptureAtAStopPutsThePositionOnTheInvoice()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, SaleAtAStop, new[] { "gps 39.80172 -89.64371", "tap btnGPSCapture", "wait Satellites",
+                "tap btnAcceptCapture", "tap btnNext" }));
+            Assert.Contains("[0] \"Location\" | \"39.80172, -89.64371\"", screens[12]);
+            Assert.Contains("activity ConfirmSaleActivity", screens[13]);
+            using var invoices = new SQLite.SQLiteConnection(Directory.GetFiles(handheld.Folder, "MangoMobileTransaction.db", SearchOption.AllDirectories).Single());
+            Assert.Equal("39.80172 -89.64371", invoices.ExecuteScalar<string>("select Latitude || ' ' || Longitude from TransactionInvoiceHeader"));
         }
 
         // Issue 4: the card payment of a stop reads the card from the paired reader, through the app's checks.

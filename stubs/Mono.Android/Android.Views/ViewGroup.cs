@@ -44,7 +44,8 @@ namespace Android.Views
         internal override View Locate(int id, Type type)
         {
             var found = Search(id, type);
-            if (found != null || id == 0) return found;
+            // An id the code gave a view of its own (no resource names it) is found, never made.
+            if (found != null || id == 0 || Android.Host.Ids.NameOf(id) == null) return found;
             var (xmlType, parentName) = LayoutInflater.FromXml(this, id);
             var where = this;
             int parentId = parentName == null ? 0 : Android.Host.Ids.IdOf("id", parentName);
