@@ -181,8 +181,8 @@ namespace SelviZa.Presentation
                     .SetMessage(
                         GetString(
                             Resource.String.IfTheTruckLoadIsNotVerified,
-                            Resource.String.Load,
-                            HandheldClassSettings.LoadVerificationRequired == true && HandheldClassSettings.MorningLoadVerificationNotRequired == false ? Resource.String.Verify : Resource.String.Close))
+                            GetString(Resource.String.Load),
+                            GetString(HandheldClassSettings.LoadVerificationRequired == true && HandheldClassSettings.MorningLoadVerificationNotRequired == false ? Resource.String.Verify : Resource.String.Close)))
                     .SetCancelable(true)
                     .SetPositiveButton(
                         Resource.String.Yes,
@@ -499,10 +499,10 @@ namespace SelviZa.Presentation
                         .SetMessage(
                             GetString(
                                 Resource.String.VerifyTruckLoad,
-                                verifyLoad == VerificationType.None
+                                GetString(verifyLoad == VerificationType.None
                                     ? Resource.String.Product
-                                    : Resource.String.Equipment,
-                                Resource.String.Load))
+                                    : Resource.String.Equipment),
+                                GetString(Resource.String.Load)))
                         .SetPositiveButton(Resource.String.Yes, btnVerifyLoad_Confirm_Click)
                         .SetNegativeButton(Resource.String.No, btnVerifyLoad_Confirm_Click)
                         .Create()
