@@ -143,6 +143,21 @@ namespace SelviZa.Tests
             Assert.Contains("\"[HO] \" | \"Heating oil\" | \"     25.0\"", screens[27]);
         }
 
+        [Fact]
+        public void TheMeterCreepTestOfTheVehicleInspectionIsReadFromTheMeterAndPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0" }, PairPrinter.Skip(2).ToArray(),
+                new[] { "tap btnLoadInOut", "tap btnMorning", "tap imageButtonVehicleInspection", "tap btnCreepTest", "meter pump 0.3", "tap button_cancel_and_restore",
+                "dialog Okay", "dialog Pass", "sign cscvSignatureCaptureView", "tap ibSave" }));
+            Assert.Contains("btnMeter Button \"Meter - Firefly LCR-II\"", screens[6]);
+            Assert.Contains("text_view_tank2_gallons_read TextView \"0.30\"", screens[15]);
+            Assert.Contains("dialog: Creep Test - Did the creep test pass?", screens[17]);
+            Assert.StartsWith("activity VehicleInspectionActivity", screens[20]);
+            string job = File.ReadAllText(Directory.GetFiles(Path.Combine(handheld.Folder, "printed"), "*.txt").Single());
+            Assert.Matches("Creep Test *\n\nGallons: 0.3\nStatus: Passed\n(.*\n)*Truck: T1", job);
+        }
+
         static readonly string[] SaleAtAStop = { "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave",
             "pick spnPaymentType 0", "type txtAmount 0" };
 
