@@ -517,7 +517,7 @@ namespace SelviZa.Utilities
                         }
                         else
                         {
-                            SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, Resource.String.card_reader_processing));
+                            SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, activity.GetString(Resource.String.card_reader_processing)));
                         }
 
 
@@ -626,21 +626,21 @@ namespace SelviZa.Utilities
                                 SetCardReaderStatus(activity.GetString(Resource.String.card_reader_success));
                                 break;
                             case -6: // Reset failed
-                                SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, Resource.String.card_reader_reset_failed));
+                                SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, activity.GetString(Resource.String.card_reader_reset_failed)));
                                 break;
                             default:
-                                SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, Resource.String.card_reader_failed));
+                                SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, activity.GetString(Resource.String.card_reader_failed)));
                                 break;
                         }
                     } //try
                     catch (Java.Lang.Exception exception)
                     {
-                        SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, Resource.String.card_reader_failed));
+                        SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, activity.GetString(Resource.String.card_reader_failed)));
                         // Catch Java exception
                     }
                     catch (Exception exception)
                     {
-                        SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, Resource.String.card_reader_failed));
+                        SetCardReaderStatus(activity.GetString(Resource.String.base_contactless, activity.GetString(Resource.String.card_reader_failed)));
                         // Catch .net exception
                     }
                     finally
