@@ -23,18 +23,19 @@ namespace AndroidHost
             cardReader = CardReader.Pair("SZZCS MPR-100", "02:00:00:00:00:09");
         }
 
-        // Waits until the app is idle (at most a minute); a session that polls a device keeps background
-        // work going until it ends, so a screen that has stood still for 10 seconds counts as settled too.
+        // Waits until the app is idle (at most a minute). In a meter delivery the app polls the LCR-II until the
+        // delivery ends, so a screen that has stood still for 3 seconds while the meter is polled counts as settled.
         bool WaitIdleOrStill()
         {
             string last = null;
+            long polls = 0;
             var still = Stopwatch.StartNew();
             for (int waited = 0; waited < 60000; waited += 500)
             {
                 if (Device.WaitIdle(500)) return true;
                 string now = Shown();
-                if (now != last) { last = now; still.Restart(); }
-                else if (still.ElapsedMilliseconds >= 10000) return false;
+                if (now != last) { last = now; polls = Devices.Lcr.Polls; still.Restart(); }
+                else if (still.ElapsedMilliseconds >= 3000 && Devices.Lcr.Polls > polls) return false;
             }
             return false;
         }

@@ -37,6 +37,8 @@ namespace Android.Host
         /// <summary>Decimals setting: 0 hundredths, 1 tenths, 2 whole gallons.</summary>
         public byte Decimals = 1;
         public string UnitId = "1";
+        /// <summary>Status requests answered so far (a handheld in a delivery session polls them).</summary>
+        public long Polls;
 
         public readonly SerialPeer RegisterPort;
         public readonly TicketPort PrinterPort;
@@ -133,6 +135,7 @@ namespace Android.Host
                     case 0x23:
                     case 0x28:
                         {
+                            Polls++;
                             Settle();
                             int status = (Ended ? 0x0400 : 0) | (StopRequested ? 0x0200 : 0) | (PresetStopped ? 0x0080 : 0);
                             int code = (Active ? 0x0008 | 0x0001 : 0) | (Flowing ? 0x0004 : 0) | (Active && Preset > 0 ? 0x0020 : 0) | (PresetStopped ? 0x0080 : 0);
