@@ -23,18 +23,19 @@ namespace AndroidHost
             cardReader = CardReader.Pair("SZZCS MPR-100", "02:00:00:00:00:09");
         }
 
-        // Waits until the app is idle (at most a minute); a session that polls a device keeps background
-        // work going until it ends, so a screen that has stood still for 10 seconds counts as settled too.
+        // Waits until the app is idle (at most a minute). In a meter delivery the app polls the LCR-II until the
+        // delivery ends, so a screen that has stood still for 3 seconds while the meter is polled counts as settled.
         bool WaitIdleOrStill()
         {
             string last = null;
+            long polls = 0;
             var still = Stopwatch.StartNew();
             for (int waited = 0; waited < 60000; waited += 500)
             {
                 if (Device.WaitIdle(500)) return true;
                 string now = Shown();
-                if (now != last) { last = now; still.Restart(); }
-                else if (still.ElapsedMilliseconds >= 10000) return false;
+                if (now != last) { last = now; polls = Devices.Lcr.Polls; still.Restart(); }
+                else if (still.ElapsedMilliseconds >= 3000 && Devices.Lcr.Polls > polls) return false;
             }
             return false;
         }
@@ -60,7 +61,7 @@ namespace AndroidHost
             return shown;
         }
 
-        // card insert|swipe|tap PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.
+        // card insert|swipe|tap PAN YYMM [NAME], card remove, camera FILE, meter pump GALLONS; null for another verb.
         string DeviceCommand(string[] words)
         {
             string[] args = words.Length > 2 ? words[2].Split(' ', 3, System.StringSplitOptions.RemoveEmptyEntries) : new string[0];
@@ -74,10 +75,6 @@ namespace AndroidHost
                     if (what == "tap") cardReader.Tap(card);
                     else if (!(what == "insert" ? cardReader.Insert(card) : what == "swipe" ? cardReader.Swipe(card) : throw new System.ArgumentException("card " + what + "?")))
                         return "error: the card reader is not connected to the app\n" + Settle();
-                    return Settle();
-                case "gps":
-                    if (words.Length < 3) return "error: gps LAT LON\n";
-                    Hardware.SetPosition(double.Parse(what, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
                     return Settle();
                 case "camera":
                     if (what == null) return "error: camera FILE\n";
