@@ -64,7 +64,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.Name
+						                 (Java.Lang.Object) this.GetString(Resource.String.Name)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -83,7 +83,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.Address
+						                 (Java.Lang.Object) this.GetString(Resource.String.Address)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -97,7 +97,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.City
+						                 (Java.Lang.Object) this.GetString(Resource.String.City)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -117,7 +117,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.State
+						                 (Java.Lang.Object) this.GetString(Resource.String.State)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -135,7 +135,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.ZIP
+						                 (Java.Lang.Object) this.GetString(Resource.String.ZIP)
 						               });
                     // Numeric mask of 9 characters for ZIP, paired with a number-only keyboard on
                     // the next line.
@@ -155,7 +155,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.PhoneNumber
+						                 (Java.Lang.Object) this.GetString(Resource.String.PhoneNumber)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -169,7 +169,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.EmailAddress
+						                 (Java.Lang.Object) this.GetString(Resource.String.EmailAddress)
 						               });
                     // 254 characters is the usual upper limit for an email address.
                     this.txtString.SetFilters(new IInputFilter[1]
@@ -185,7 +185,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.CellPhoneNumber
+						                 (Java.Lang.Object) this.GetString(Resource.String.CellPhoneNumber)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -199,7 +199,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.Contact
+						                 (Java.Lang.Object) this.GetString(Resource.String.Contact)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -213,7 +213,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.WorkPhone
+						                 (Java.Lang.Object) this.GetString(Resource.String.WorkPhone)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -227,7 +227,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.Fax
+						                 (Java.Lang.Object) this.GetString(Resource.String.Fax)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -241,7 +241,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.Extra
+						                 (Java.Lang.Object) this.GetString(Resource.String.Extra)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
@@ -255,7 +255,7 @@ namespace SelviZa.Presentation
                     this.FindViewById<TextView>(Resource.Id.lblString).Text = this.GetString(Resource.String.NewCustomerString, 
 						               new Java.Lang.Object[1]
 						               {
-						                 (Java.Lang.Object) Resource.String.LegalName
+						                 (Java.Lang.Object) this.GetString(Resource.String.LegalName)
 						               });
                     this.txtString.SetFilters(new IInputFilter[1]
 					          {
