@@ -3,7 +3,7 @@ using SQLite;
 
 namespace SelviZa.Common.DataLayer.Data
 {
-    public class TransactionDeliveryAddress : Transaction
+    public class TransactionDeliveryAddress : Transaction, IData
     {
         public TransactionDeliveryAddress() { }
 
