@@ -19,7 +19,7 @@ namespace SelviZa.Presentation
 {
     [Activity(Label = "@string/OffRouteConfirmSelectionActivity")]
     [SelviZaActivity(TitleResourceId = Resource.String.OffRouteConfirmSelectionActivity)]
-    public class OffRouteConfirmSelectionActivity : SelviZaActivity
+    public partial class OffRouteConfirmSelectionActivity : SelviZaActivity
     {
         /// <summary>
         /// Static, so the list outlives any one instance of this activity and is shared by all of
@@ -82,7 +82,7 @@ namespace SelviZa.Presentation
             {
                 // Finds the highest existing sequence number so the new stops are numbered after
                 // it; if the query fails or returns nothing, numbering starts from zero.
-                maxSeqNumber = Convert.ToInt32(DataAccess.Database.ExecuteScalar<string>("SELECT MAX(SequenceNumber) FROM ScheduledStop WHERE CAST(SequenceNumber AS INTEGER) GLOB '[0-9]"));
+                maxSeqNumber = Convert.ToInt32(DataAccess.Database.ExecuteScalar<string>("SELECT MAX(SequenceNumber) FROM ScheduledStop WHERE CAST(SequenceNumber AS INTEGER) GLOB '[0-9]*'"));
             }
             catch { }
             // Stops are sorted by their sub-area select sequence, and stops without one sort last

@@ -208,8 +208,8 @@ namespace SelviZa.Common.DataLayer.Utility
         }
 
         /// <summary>
-        /// Rows as dynamic objects whose members are the result's column names, holding long,
-        /// double, string, byte[] or null as SQLite gives them.
+        /// Rows as dynamic objects whose members are the result's column names, holding int (long
+        /// when it does not fit), double, string, byte[] or null as SQLite gives them.
         /// </summary>
         public List<dynamic> Query(string query, params object[] args)
         {
@@ -238,7 +238,7 @@ namespace SelviZa.Common.DataLayer.Utility
                     {
                         switch (SQLite3.ColumnType(stmt, c))
                         {
-                            case SQLite3.ColType.Integer: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnInt64(stmt, c); break;
+                            case SQLite3.ColType.Integer: long n = SQLite3.ColumnInt64(stmt, c); row[SQLite3.ColumnName16(stmt, c)] = n == (int)n ? (object)(int)n : n; break;
                             case SQLite3.ColType.Float: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnDouble(stmt, c); break;
                             case SQLite3.ColType.Text: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnString(stmt, c); break;
                             case SQLite3.ColType.Blob: row[SQLite3.ColumnName16(stmt, c)] = SQLite3.ColumnByteArray(stmt, c); break;
