@@ -93,7 +93,7 @@ namespace SelviZa.Tests
         }
 
         // The rows of a query on one of the device's databases, each row's columns joined by '|'.
-        static List<string> Rows(Handheld handheld, string database, string sql)
+        internal static List<string> Rows(Handheld handheld, string database, string sql)
         {
             using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database), SQLiteOpenFlags.ReadOnly);
             var statement = SQLite3.Prepare2(db.Handle, sql);
