@@ -125,6 +125,7 @@ namespace SelviZa.Presentation
             // On arrival: the distance from the truck to the stop, then the stop's alert on top.
             if (HandheldClassSettings.AutoGPSWarning > 0 && !string.IsNullOrWhiteSpace(customerStop.Latitude))
                 StartActivity(typeof(GPSDistanceWarningActivity));
+            SelviZa.BusinessLayer.Messages.AlertMessage = customerStop.AlertMessage;
             if (!HandheldClassSettings.HideAlertMessage && !string.IsNullOrWhiteSpace(customerStop.AlertMessage))
                 StartActivity(typeof(AlertMessageActivity));
         }

@@ -51,7 +51,7 @@ namespace SelviZa.Presentation
 
         void LoadRows()
         {
-            rows = invoice.AllSaleDetails.Concat(invoice.AllForwardSaleDetails).Where(d => d.Product != null)
+            rows = invoice.AllSaleDetails.Concat(invoice.AllForwardSaleDetails).Where(d => d.Product != null && d.Quantity != 0)
                 .Select(d => new ShoppingCartRowAdapterData { Detail = d }).ToList();
             rows.Add(new ShoppingCartRowAdapterData { TotalDescription = "---" });
             if (HandheldClassSettings.ShowQuantityTotalOnShoppingCart)

@@ -60,6 +60,10 @@ namespace SelviZa.Common.BusinessLayer
             // Sales leave out the extra charges, which print on a line of their own.
             else if (Is(type, TotalType.Sales, TotalType.Sale, TotalType.AuthorityTotal, TotalType.InvoiceNetTotal))
                 total = lines.Where(d => d.Product == null || !d.Product.ShowAsExtraCharge).Sum(d => d.LineTotal);
+            // The net amount leaves out the tax that tax-inclusive prices hold, so that amount and
+            // tax add up to the invoice total.
+            else if (Is(type, TotalType.Net))
+                total = lines.Sum(d => d.LineTotal - (DataAccess.BranchSettings.SalesTaxInclusive ? d.LineTax : 0M));
             else if (Is(type, TotalType.Total))
                 total = lines.Where(d => d.Type != LineItemType.Deposit).Sum(d => d.LineTotal);
             else if (Is(type, TotalType.Credit))
@@ -280,7 +284,8 @@ namespace SelviZa.Common.BusinessLayer
             PrintEquipmentService();
             PrintScannedHDSerials();
             PrintParSummary();
-            PrintSedimentAndWater();
+            if (Data.Any(d => d.SedimentAndWater.Count > 0))
+                PrintSedimentAndWater();
             PrintHalogenTest();
             PrintContractGallonsAvailable(printingForm);
             PrintDirectMeterTransfer();

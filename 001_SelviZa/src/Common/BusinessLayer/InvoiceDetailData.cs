@@ -1257,9 +1257,9 @@ namespace SelviZa.Common.BusinessLayer
 
 		public TransactionInvoiceDetail AddPromotionalProduct(PromotionalPriceDetail promotionDetail, decimal price, int takenQuantity)
 		{
-			// The promotion's quantity and the price are both multiplied by the number taken. For
-			// example, 2 per promotion taken 3 times at 1.50 gives quantity 6 at 4.50.
-			TransactionInvoiceDetail newDetail = Add(promotionDetail.ProductID.Value, promotionDetail.Quantity * (int)takenQuantity, price * (int)takenQuantity, promotionDetail.GratisReasonID, LineItemType.PromotionalPrice);
+			// The promotion's quantity is multiplied by the number taken, at the unit price. For
+			// example, 2 per promotion taken 3 times at 1.50 gives quantity 6 at 1.50.
+			TransactionInvoiceDetail newDetail = Add(promotionDetail.ProductID.Value, promotionDetail.Quantity * (int)takenQuantity, price, promotionDetail.GratisReasonID, LineItemType.PromotionalPrice);
 			newDetail.PromotionCode = DataAccess.Database.Find<PromotionalPrice>(promotionDetail.PromotionalPriceID).Code;
 
 			return newDetail;

@@ -25,8 +25,8 @@ namespace Android.Content.Res
         public Android.Graphics.Color GetColor(int id) { return new Android.Graphics.Color(Argb(Value(id, "color"))); }
         public Android.Graphics.Color GetColor(int id, Theme theme) { return GetColor(id); }
         public float GetDimension(int id) { return Dimension(Resolve(Value(id, "dimen")).Value.Trim()); }
-        // Nothing is drawn here, so a picture resource has no drawable.
-        public Android.Graphics.Drawables.Drawable GetDrawable(int id) { Name(id, "drawable"); return null; }
+        // Nothing is drawn here, so a picture resource's drawable is a transparent one.
+        public Android.Graphics.Drawables.Drawable GetDrawable(int id) { Name(id, "drawable"); return new Android.Graphics.Drawables.ColorDrawable(Android.Graphics.Color.Transparent); }
         public Android.Graphics.Drawables.Drawable GetDrawable(int id, Theme theme) { return GetDrawable(id); }
 
         public int GetIdentifier(string name, string defType, string defPackage)
