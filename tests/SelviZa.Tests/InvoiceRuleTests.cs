@@ -76,6 +76,20 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void UnderATaxLimitOnlyTheSalesUpToTheLimitAreTaxed()
+        {
+            using var handheld = office.WithRoute();
+            Patch(handheld, "UPDATE SalesTaxCode SET TaxLimit = 1, TaxLimitMaximumSalesAmount = 20");
+            var after = Run(handheld, "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "type txtProductCode CUP", "type txtAmount 3",
+                "tap btnShoppingCart", "tap btnContinue", "type txtAmount 21.53", "tap btnNext");
+
+            // The water's 15.00 is taxed; of the cups' 6.00 only the 5.00 up to the limit.
+            Assert.Contains("[4] \"0.53\" | \"Tax Total\"", after("tap btnShoppingCart"));
+            Assert.Equal(new[] { "W5G|0.15|0.0|0.0", "CUP|0.3125|0.0625|1.0" }, Rows(handheld, "MangoMobileTransaction",
+                "SELECT ProductCode, TaxAmount1, TaxAmount2, TaxExemptAmount FROM TransactionInvoiceDetail WHERE Quantity <> 0 ORDER BY ID"));
+        }
+
+        [Fact]
         public void ReturnedEmptiesCreditTheStopsDepositLineAndPrintAsARefund()
         {
             using var handheld = office.WithRoute();
