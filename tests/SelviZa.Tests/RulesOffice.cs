@@ -66,7 +66,7 @@ namespace SelviZa.Tests
             Upsert(seed, "OpenItem", $@"[{{ ""ID"": 1, ""CustomerID"": 2, ""InvoiceNumber"": ""000901"", ""InvoiceDate"": ""{ago(10)}"", ""OpenAmount"": 100 }},
                 {{ ""ID"": 2, ""CustomerID"": 2, ""InvoiceNumber"": ""000870"", ""InvoiceDate"": ""{ago(75)}"", ""OpenAmount"": 200 }},
                 {{ ""ID"": 3, ""CustomerID"": 3, ""InvoiceNumber"": ""000850"", ""InvoiceDate"": ""{ago(100)}"", ""OpenAmount"": 120 }}]");
-            Upsert(seed, "CustomerStop", @"[{ ""ID"": 1, ""SalesTaxId"": 1 },
+            Upsert(seed, "CustomerStop", @"[{ ""ID"": 1, ""SalesTaxId"": 1 }, { ""ID"": 2, ""SignatureRequired"": false },
                 { ""ID"": 5, ""CustomerID"": 5, ""RouteId"": ""00100500"", ""InternalAccountNumber"": ""001005"", ""Name"": ""Lake Motel"", ""Address1"": ""9 Lake Dr"",
                   ""City"": ""Springfield"", ""State"": ""IL"", ""ZIP"": ""62705"", ""AlertMessage"": ""Gate code 1234"", ""StopFlags"": 5 }]");
             Upsert(seed, "ScheduledStop", @"[{ ""ID"": 4, ""RouteId"": ""101"", ""CustomerStopID"": 5, ""CalendarId"": ""C1004"", ""CalendarType"": -2,
