@@ -61,7 +61,7 @@ namespace AndroidHost
             return shown;
         }
 
-        // card insert|swipe|tap PAN YYMM [NAME], card remove, camera FILE, meter pump GALLONS; null for another verb.
+        // card insert|swipe|tap PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.
         string DeviceCommand(string[] words)
         {
             string[] args = words.Length > 2 ? words[2].Split(' ', 3, System.StringSplitOptions.RemoveEmptyEntries) : new string[0];
@@ -75,6 +75,10 @@ namespace AndroidHost
                     if (what == "tap") cardReader.Tap(card);
                     else if (!(what == "insert" ? cardReader.Insert(card) : what == "swipe" ? cardReader.Swipe(card) : throw new System.ArgumentException("card " + what + "?")))
                         return "error: the card reader is not connected to the app\n" + Settle();
+                    return Settle();
+                case "gps":
+                    if (words.Length < 3) return "error: gps LAT LON\n";
+                    Hardware.SetPosition(double.Parse(what, CultureInfo.InvariantCulture), double.Parse(words[2], CultureInfo.InvariantCulture));
                     return Settle();
                 case "camera":
                     if (what == null) return "error: camera FILE\n";
