@@ -229,9 +229,11 @@ namespace OfficeServer
         }
 
         /// <summary>
-        /// The route's data database: a table for every data class of the app, filled with the seed's
-        /// rows, except other routes' rows (RouteCode or RouteId), dated for the delivery date, text
-        /// columns the seed leaves unset blank, and with the handheld class pointing at this server.
+        /// The route's data database: a table for every data class of the app but the handheld's own
+        /// output (Transaction*: the app's queries find those in the transaction database they attach),
+        /// filled with the seed's rows, except other routes' rows (RouteCode or RouteId), dated for the
+        /// delivery date, text columns the seed leaves unset blank, and with the handheld class pointing
+        /// at this server.
         /// </summary>
         private static byte[] RouteDatabase(string route, DateTime date, IPEndPoint local)
         {
@@ -240,7 +242,7 @@ namespace OfficeServer
             string file = Path.Combine(RouteFolder(route), "MangoMobile.db");
             File.Delete(file);
             Type[] dataClasses = typeof(ARC74).Assembly.GetTypes()
-                .Where(d => d.IsClass && !d.IsAbstract && !d.IsGenericType && typeof(IData).IsAssignableFrom(d) && d.GetConstructor(Type.EmptyTypes) != null).ToArray();
+                .Where(d => d.IsClass && !d.IsAbstract && !d.IsGenericType && typeof(IData).IsAssignableFrom(d) && d.GetConstructor(Type.EmptyTypes) != null && !d.Name.StartsWith("Transaction")).ToArray();
             using (SQLiteConnection database = new SQLiteConnection(file, SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create, false))
             {
                 foreach (Type type in dataClasses)
