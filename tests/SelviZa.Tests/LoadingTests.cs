@@ -1,0 +1,131 @@
+using System;
+using System.IO;
+using System.Linq;
+using SQLite;
+using Xunit;
+
+namespace SelviZa.Tests
+{
+    // Issue 10: loading, unloading, equipment, inspections and day end, on the seed route.
+    [Collection("office")]
+    public class LoadingTests
+    {
+        // The driver signs in and picks the paired Zebra printer (Utilities, Bluetooth, Printer): back on the main menu.
+        static readonly string[] SignInWithPrinter = { "type txtPassword 11", "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 1", "back", "back" };
+
+        // The morning: check-out mileage, two products in bay 1 and the cooler by the driver; the checker's
+        // count, one short; the verification, the recount, the checker's equipment tick, the signatures and
+        // the print; then the truck status printed.
+        static readonly string[] MorningCommands = SignInWithPrinter.Concat(new[]
+        {
+            "tap btnLoadInOut", "tap btnMorning", "tap imageButtonDriverLoad", "type txtPassword 11",
+            "tap btnTruck", "tap btnBeginningMiles", "type txtMileage 0", "dialog OK", "type txtMileage 12345", "back",
+            "tap btnBay1", "pick lstProduct 1", "type txtQuantity 10", "pick lstProduct 2", "type txtQuantity 5", "back",
+            "tap btnEquipment", "tap btnList", "pick lstEquipment 0", "tap btnAdd", "back", "back",
+            "tap imageButtonCheckerLoad", "type txtPassword 22",
+            "tap btnBay1", "pick lstProduct 1", "type txtQuantity ", "type txtQuantity 9", "pick lstProduct 2", "type txtQuantity 5", "back", "back",
+            "tap imageButtonVerifyLoad", "dialog Yes", "tap btnCheckerQuantity", "type txtPassword 22", "type txtQuantity 10", "tap btnContinue",
+            "dialog Okay", "type txtPassword 22", "pick equipmentList 0", "back",
+            "tap imageButtonVerifyLoad", "dialog Yes", "sign cscvSignatureCaptureView", "tap ibSave", "sign cscvSignatureCaptureView", "tap ibSave",
+            "dialog Yes", "wait", "dialog No", "back", "back",
+            "tap btnTruckStatus", "tap btnPrintReport", "dialog Print", "wait"
+        }).ToArray();
+
+        static readonly object morningLock = new object();
+        static Handheld morning;
+        static string morningTranscript;
+
+        readonly Office office;
+
+        public LoadingTests(Office office) { this.office = office; }
+
+        /// <summary>A device whose morning load is verified (MorningCommands run once on the seed route), and what the host answered.</summary>
+        Handheld Morning(out string transcript)
+        {
+            lock (morningLock)
+            {
+                if (morning == null)
+                {
+                    var device = office.WithRoute();
+                    morningTranscript = string.Concat(device.Run(MorningCommands));
+                    morning = device;
+                    AppDomain.CurrentDomain.ProcessExit += (sender, e) => device.Dispose();
+                }
+                transcript = morningTranscript;
+                return new Handheld(morning.Folder);
+            }
+        }
+
+        /// <summary>The first column of the first row the query gives, from Documents/NAME.db of the device.</summary>
+        static string Query(Handheld handheld, string database, string sql)
+        {
+            using var connection = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database + ".db"), SQLiteOpenFlags.ReadOnly);
+            return connection.ExecuteScalar<string>(sql);
+        }
+
+        /// <summary>The text of every job the device's printers have printed, in order.</summary>
+        static string Printed(Handheld handheld)
+        {
+            string folder = Path.Combine(handheld.Folder, "printed");
+            return Directory.Exists(folder) ? string.Concat(Directory.GetFiles(folder, "*.txt").OrderBy(d => d).Select(File.ReadAllText)) : "";
+        }
+
+        [Fact]
+        public void MorningLoadIsCountedCheckedAndVerifiedAndTheTruckStatusPrinted()
+        {
+            using var handheld = Morning(out string transcript);
+            Assert.Contains("dialog: Mileage can't be zero.", transcript);
+            Assert.Contains("toast: Please enter a quantity.", transcript);
+            Assert.Matches("activity TruckLoadVerificationErrorActivity.*\n(.*\n)*?txtProduct TextView \"\\[W3G\\] Spring water 3 gal\"\n(.*\n)*?lblDriverQuantity TextView \"10\"\n(.*\n)*?lblCheckerQuantity TextView \"9\"", transcript);
+            Assert.Contains("dialog: The checker must verify the equipment load.", transcript);
+            Assert.Equal("W3G 10.0/10.0 W5G 5.0/5.0", Query(handheld, "MangoMobile", "SELECT group_concat(ProductCode || ' ' || QuantityDriver || '/' || QuantityChecker, ' ') FROM (SELECT * FROM TruckInventory WHERE LoadType = 0 AND Bay = 1 ORDER BY ProductCode)"));
+            Assert.Equal("12345 1 1 1", Query(handheld, "MangoMobile", "SELECT StartingMileage || ' ' || CheckOutVerified || ' ' || (SignatureMorningDriver IS NOT NULL) || ' ' || (SignatureMorningChecker IS NOT NULL) FROM TodaysRoute"));
+            Assert.Equal("C1001 1 1", Query(handheld, "MangoMobile", "SELECT SerialNumber || ' ' || Driver || ' ' || Checker FROM EquipmentLoad"));
+            string printed = Printed(handheld);
+            Assert.Matches("Check Out Statement *\n\nBay 01:\nW3G +Spring water 3 gal - \\[EA\\] +10\nW5G +Spring water 5 gal - \\[EA\\] +5\n-+\n +Total Quantity: +15\n", printed);
+            Assert.Matches("Truck Status Report *\n\n-+\n\\[W3G\\] Spring water 3 gal +10\n\\[W5G\\] Spring water 5 gal +5\n", printed);
+        }
+
+        [Fact]
+        public void TheAfternoonUnloadIsVerifiedAndTheDayClosedOutAndItsStopsSkipped()
+        {
+            using var handheld = Morning(out _);
+            string day = string.Concat(handheld.Run(
+                "type txtPassword 11",
+                // A cash sale of two W5G at the first stop, its invoice printed.
+                "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "type txtAmount 15.00", "tap btnUp", "tap btnNext", "dialog No", "back",
+                // The unload: an ending mileage below the starting one refused; the driver's and the checker's counts, verified, signed, printed.
+                "tap btnLoadInOut", "tap btnAfternoon", "tap afternoonDriverLoadBtn", "type txtPassword 11",
+                "tap btnTruck", "tap btnEnter", "type txtMileage 12300", "dialog OK", "type txtMileage 12480", "back",
+                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 10", "pick lstProduct 2", "type txtQuantity 3", "back", "back",
+                "tap afternoonCheckerLoadBtn", "type txtPassword 22", "tap btnBay1", "pick lstProduct 1", "type txtQuantity 10", "pick lstProduct 2", "type txtQuantity 3", "back", "back",
+                "tap afternoonVerifyLoadBtn", "dialog Yes", "sign cscvSignatureCaptureView", "tap ibSave", "sign cscvSignatureCaptureView", "tap ibSave", "dialog Yes", "wait",
+                // The closeout reports, the invoice reconciliation and its settlement summary, the sales detail, the remaining stops.
+                "tap afternoonDriverCloseoutReportsBtn", "dialog Day End Payments", "wait",
+                "tap invoiceReconciliationBtn", "tap btnPrint", "dialog Print", "wait", "tap btnSettlementSummary", "dialog Print", "wait", "back",
+                "tap afternoonSalesDetailBtn", "dialog Yes", "tap btnPrint", "wait", "back",
+                "tap afternoonViewRemainingStopsBtn", "tap btnPrint", "dialog Yes", "wait", "back",
+                // The other two stops skipped (the skips are saved on a thread of the screen's own, before the app ends).
+                "tap btnSkipRemainingStops", "pick lstSkipReasons 0"));
+            string after = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnAfternoon", "tap afternoonViewRemainingStopsBtn")[^1];
+
+            Assert.Contains("dialog: Mileage must be greater than the starting mileage 12345.", day);
+            Assert.Matches("activity ViewRemainingStopsActivity.*\n(.*\n)*?  \\[0\\] .*\"Oak Dental\".*\n  \\[1\\] .*\"Hill School\"", day);
+            Assert.Contains("activity ChooseSkipReasonActivity: Choose Skip Reason\nlstSkipReasons ListView\n  [0] \"Customer closed\"", day);
+            Assert.EndsWith("activity ViewRemainingStopsActivity: Remaining Stops\nbtnPrint ImageButton disabled\nlstRemainingStops ListView\n", after);
+            Assert.Equal("W3G 10.0/10.0 W5G 3.0/3.0", Query(handheld, "MangoMobile", "SELECT group_concat(ProductCode || ' ' || QuantityDriver || '/' || QuantityChecker, ' ') FROM (SELECT * FROM TruckInventory WHERE LoadType = 3 ORDER BY ProductCode)"));
+            Assert.Equal("12480 1 1 1", Query(handheld, "MangoMobile", "SELECT EndingMileage || ' ' || CheckInVerified || ' ' || (SignatureAfternoonDriver IS NOT NULL) || ' ' || (SignatureAfternoonChecker IS NOT NULL) FROM TodaysRoute"));
+            // Stop, skip reason, amount: the sale, then the skips for the closed customer (product 4).
+            Assert.Equal("1 - 15.0, 2 4 0.0, 3 4 0.0", Query(handheld, "MangoMobileTransaction", "SELECT group_concat(ScheduledStopID || ' ' || ifnull(SkipReasonProductID, '-') || ' ' || Amount, ', ') FROM (SELECT * FROM TransactionInvoiceHeader ORDER BY ScheduledStopID)"));
+            string printed = Printed(handheld);
+            Assert.Contains("INVOICE TOTAL ( 15.00)", printed);
+            Assert.Matches("Check In Statement *\n\nBay 01:\nW3G +Spring water 3 gal - \\[EA\\] +10\nW5G +Spring water 5 gal - \\[EA\\] +3\n", printed);
+            Assert.Matches("Day End Payments *\n\n +Cash *\n(.*\n){3}0010 +001001- +Corner Cafe *\n +COD +15.00\n", printed);
+            Assert.Matches("Stock Summary *\n(.*\n){4}\\[W3G\\] .*\n +EA +0 +10 +10 +0 +0\n\\[W5G\\] .*\n +EA +0 +5 +3 +2 +0\n", printed);
+            Assert.Matches("Invoice Reconciliation *\n(.*\n)*?Grand Total +15.00\n", printed);
+            Assert.Matches("Settlement Summary *\n(.*\n)*?001001 Corner Cafe *\n001000 +2 +0 +15.00 +15.00", printed);
+            Assert.Matches("Sales Detail Report *\n(.*\n){2}001000 001001 W5G +2 +15.00\n", printed);
+            Assert.Matches("Remaining Stops *\n(.*\n){2}0020 +001002\n +Oak Dental\n(.*\n)0030 +001003\n +Hill School\n", printed);
+        }
+    }
+}
