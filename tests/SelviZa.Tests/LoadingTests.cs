@@ -127,5 +127,55 @@ namespace SelviZa.Tests
             Assert.Matches("Sales Detail Report *\n(.*\n){2}001000 001001 W5G +2 +15.00\n", printed);
             Assert.Matches("Remaining Stops *\n(.*\n){2}0020 +001002\n +Oak Dental\n(.*\n)0030 +001003\n +Hill School\n", printed);
         }
+
+        [Fact]
+        public void ThePreTripInspectionWithAFailedItemIsSignedSavedAndPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string inspection = string.Concat(handheld.Run(SignInWithPrinter.Concat(new[] {
+                "tap btnLoadInOut", "tap btnMorning", "tap imageButtonVehicleInspection",
+                "check #1001", "tap btnContinue", "dialog Okay",                // tire damaged; the mandatory lights item not ticked
+                "check #1000", "tap btnContinue", "dialog Okay",                // lights work: the no-drive warning, then the signature
+                "sign cscvSignatureCaptureView", "tap ibSave", "dialog Okay", "tap btnPrint", "dialog Yes", "wait" }).ToArray()));
+
+            Assert.Contains("dialog: A required field is missing.", inspection);
+            Assert.Contains("dialog: The vehicle failed inspection. Do not drive it.", inspection);
+            Assert.Contains("dialog: Vehicle inspection submitted.", inspection);
+            Assert.Equal("PRE 0 1: 1 1, 2 1", Query(handheld, "MangoMobileTransaction", "SELECT h.FormId || ' ' || h.Type || ' ' || (h.Signature IS NOT NULL) || ': ' || group_concat(d.VehicleInspectionDetailID || ' ' || d.FieldValue, ', ') FROM TransactionVehicleInspectionHeader h JOIN TransactionVehicleInspection d ON d.TransactionVehicleInspectionHeaderID = h.ID"));
+            Assert.Equal("1 1", Query(handheld, "MangoMobile", "SELECT (SignatureMorningVehicleInspection IS NOT NULL) || ' ' || PrintMorningVehicleInspection FROM TodaysRoute"));
+            Assert.Matches("Pre-trip *\n(.*\n)*? +Truck #T1 *\n\n  \\[X\\] Lights work\n  \\[X\\] Tire damaged\n", Printed(handheld));
+        }
+
+        [Fact]
+        public void TakingInventoryAsksBeforeSavingAnAllZeroCountAndPrintsTheCount()
+        {
+            using var handheld = office.WithRoute();
+            string count = string.Concat(handheld.Run(SignInWithPrinter.Concat(new[] {
+                "tap btnLoadInOut", "tap btnTakeInventory", "tap btnBay1", "pick lstProduct 0", "type txtQuantity 0", "back",
+                "tap btnPrint", "dialog No",
+                "tap btnBay1", "pick lstProduct 0", "type txtQuantity 8", "back", "tap btnPrint", "dialog Yes", "wait" }).ToArray()));
+
+            Assert.Contains("dialog: Are you sure you want to save the inventory? [positive: Yes] [negative: No]", count);
+            Assert.Contains("dialog: Print the pre-inventory inventory report?", count);
+            Assert.Equal("CUP 8.0 1", Query(handheld, "MangoMobile", "SELECT ProductCode || ' ' || QuantityChecker || ' ' || (SELECT TakeInventoryPrinted FROM TodaysRoute) FROM TruckInventory WHERE LoadType = 4"));
+            Assert.Matches("Truck Inventory *\n\nBay 01:\nCUP +Paper cups \\(sleeve\\) - \\[EA\\] +8\n", Printed(handheld));
+        }
+
+        [Fact]
+        public void AWarehouseReloadIsCountedVerifiedSignedAndPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string reload = string.Concat(handheld.Run(SignInWithPrinter.Concat(new[] {
+                "tap btnLoadInOut", "tap btnReload", "tap Warehouse",
+                "tap btnDriverCheckIn", "type txtPassword 11", "tap btnTruck", "tap btnReloadMileage", "type txtMileage 12400", "back",
+                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 4", "back", "back",
+                "tap btnCheckerCheckIn", "type txtPassword 22", "tap btnBay1", "pick lstProduct 1", "type txtQuantity 4", "back", "back",
+                "tap btnVerifyCheckIn", "sign cscvSignatureCaptureView", "tap ibSave", "sign cscvSignatureCaptureView", "tap ibSave", "dialog Exit", "wait" }).ToArray()));
+
+            Assert.Contains("dialog: Truck load verification completed. [positive: Exit] [negative: Cancel]", reload);
+            Assert.Equal("1 0 CC: W3G 4.0/4.0", Query(handheld, "MangoMobile", "SELECT r.VerifiedIn || ' ' || r.VerifiedOut || ' ' || r.CheckerEmployeeInitials || ': ' || group_concat(i.ProductCode || ' ' || i.QuantityDriver || '/' || i.QuantityChecker) FROM TruckInventoryReload r JOIN TruckInventory i ON i.TruckInventoryReloadID = r.ID"));
+            Assert.Equal("12400 1 1", Query(handheld, "MangoMobile", "SELECT ReloadMileage || ' ' || (SignatureReloadInDriver IS NOT NULL) || ' ' || (SignatureReloadInChecker IS NOT NULL) FROM TodaysRoute"));
+            Assert.Matches("Reload *\n +Check In Statement *\n\nBay 01:\nW3G +Spring water 3 gal - \\[EA\\] +4\n", Printed(handheld));
+        }
     }
 }
