@@ -177,5 +177,56 @@ namespace SelviZa.Tests
             Assert.Equal("12400 1 1", Query(handheld, "MangoMobile", "SELECT ReloadMileage || ' ' || (SignatureReloadInDriver IS NOT NULL) || ' ' || (SignatureReloadInChecker IS NOT NULL) FROM TodaysRoute"));
             Assert.Matches("Reload *\n +Check In Statement *\n\nBay 01:\nW3G +Spring water 3 gal - \\[EA\\] +4\n", Printed(handheld));
         }
+
+        [Fact]
+        public void ALoadRequestTakesTheStockLevelsOfItsDayAndIsPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string request = string.Concat(handheld.Run(SignInWithPrinter.Concat(new[] {
+                "tap btnLoadInOut", "tap btnLoadRequest", "type txtPassword 11",
+                "tap btnAdHoc", "dialog OK", "dialog Yes",                      // tomorrow, from the stock levels (W5G 12 a day)
+                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 4", "back", "tap btnPrint", "dialog Yes", "wait", "back" }).ToArray()));
+
+            string tomorrow = DateTime.Today.AddDays(1).ToString("MM/dd/yyyy");
+            Assert.Contains("lblLoadDate TextView \"Requested date: " + tomorrow + "\"", request);
+            Assert.Contains("[2] \"W5G - Spring water 5 gal   12\"", request);
+            Assert.Equal("W3G 4.0, W5G 12.0", Query(handheld, "MangoMobile", "SELECT group_concat(ProductCode || ' ' || QuantityDriver, ', ') FROM (SELECT * FROM TruckInventory WHERE LoadType = 8 ORDER BY ProductCode)"));
+            Assert.StartsWith(DateTime.Today.AddDays(1).ToString("yyyy-MM-dd"), Query(handheld, "MangoMobile", "SELECT LoadOrderDate FROM TodaysRoute"));
+            Assert.Matches("Load Request Statement *\n\n +Load for " + tomorrow + " *\n\nBay 01:\nW3G .* 4\nW5G .* 12\n", Printed(handheld));
+        }
+
+        [Fact]
+        public void ProductionBatchCodesOfTheDriversLoadAreConfirmedByTheCheckerAtVerification()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(
+                "type txtPassword 11", "tap btnLoadInOut", "tap btnMorning", "tap imageButtonDriverLoad", "type txtPassword 11",
+                "tap btnBay1", "pick lstProduct 3", "type txtQuantity 10", "back",
+                "tap btnProductionBatch", "pick lstBatchNumbers 0", "pick spinner 0", "type NumPad 6", "pick lstBatchNumbers 1", "pick spinner 1", "type NumPad 4", "back", "back",
+                "tap imageButtonCheckerLoad", "type txtPassword 22", "tap btnBay1", "pick lstProduct 3", "type txtQuantity 10", "back", "back",
+                "tap imageButtonVerifyLoad", "dialog Yes", "pick lstBatchNumbers 0", "type txtQuantity 6", "pick lstBatchNumbers 1", "type txtQuantity 4", "tap btnContinue");
+            string load = string.Concat(screens);
+
+            Assert.Contains("[0] \"WBC - Water bottle case\" | \"Loaded Qty: 10\" | \"Batch Qty: 10\" | \"B101\" | \"6.00\"\n  [1] \"B102\" | \"4.00\"", load);
+            Assert.Matches("activity TruckLoadVerificationBatchErrorActivity.*\n(.*\n)*?txtTotalRequired TextView \"10\"\nlstBatchNumbers ListView\n  \\[0\\] \"B101   6 / 0\"\n  \\[1\\] \"B102   4 / 0\"", load);
+            Assert.StartsWith("activity DriverCheckerSignatureCaptureActivity: Driver Signature", screens[^1]);
+            Assert.Equal("B101 6.0/6.0, B102 4.0/4.0", Query(handheld, "MangoMobileTransaction", "SELECT group_concat(Code || ' ' || Quantity || '/' || CheckerConfirmed, ', ') FROM (SELECT * FROM TransactionInventoryBatchCode WHERE LoadType = 0 AND ProductCode = 'WBC' ORDER BY Code)"));
+        }
+
+        [Fact]
+        public void ALoadOrderIsReceivedInPartThenWholeAndTheLoadOrdersPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(SignInWithPrinter.Concat(new[] {
+                "tap btnInventory", "pick lstLoadOrders 0", "pick lstLoadOrderDetails 0", "type txtQuantity 9", "tap btnContinue",
+                "pick lstLoadOrders 0", "dialog Yes", "tap btnReceiveAll", "tap btnContinue", "tap btnPrint", "wait" }).ToArray());
+
+            Assert.Contains("[0] \"L1001  12/01/2026  No\"", screens[8]);
+            Assert.Contains("[0] \"L1001  12/01/2026  Partial\"", screens[12]);
+            Assert.Contains("dialog: Load order already received. Receive it again?", screens[13]);
+            Assert.Contains("[0] \"L1001  12/01/2026  Full\"", screens[16]);
+            Assert.Equal("W5G 10.0/10.0, W3G 6.0/6.0", Query(handheld, "MangoMobile", "SELECT group_concat(d.ProductCode || ' ' || d.ReceivedQuantity || '/' || i.QuantityDriver, ', ') FROM LoadOrderDetail d JOIN TruckInventory i ON i.ProductID = d.ProductID AND i.LoadType = 0"));
+            Assert.Matches("Load Orders *\n(.*\n){2}Load Order: L1001\n.*\nW5G Spring water 5 gal +10 +10\nW3G Spring water 3 gal +6 +6\n", Printed(handheld));
+        }
     }
 }
