@@ -57,14 +57,14 @@ namespace SelviZa.Tests
         }
 
         /// <summary>The first column of the first row the query gives, from Documents/NAME.db of the device.</summary>
-        static string Query(Handheld handheld, string database, string sql)
+        internal static string Query(Handheld handheld, string database, string sql)
         {
             using var connection = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database + ".db"), SQLiteOpenFlags.ReadOnly);
             return connection.ExecuteScalar<string>(sql);
         }
 
         /// <summary>The text of every job the device's printers have printed, in order.</summary>
-        static string Printed(Handheld handheld)
+        internal static string Printed(Handheld handheld)
         {
             string folder = Path.Combine(handheld.Folder, "printed");
             return Directory.Exists(folder) ? string.Concat(Directory.GetFiles(folder, "*.txt").OrderBy(d => d).Select(File.ReadAllText)) : "";
@@ -227,6 +227,60 @@ namespace SelviZa.Tests
             Assert.Contains("[0] \"L1001  12/01/2026  Full\"", screens[16]);
             Assert.Equal("W5G 10.0/10.0, W3G 6.0/6.0", Query(handheld, "MangoMobile", "SELECT group_concat(d.ProductCode || ' ' || d.ReceivedQuantity || '/' || i.QuantityDriver, ', ') FROM LoadOrderDetail d JOIN TruckInventory i ON i.ProductID = d.ProductID AND i.LoadType = 0"));
             Assert.Matches("Load Orders *\n(.*\n){2}Load Order: L1001\n.*\nW5G Spring water 5 gal +10 +10\nW3G Spring water 3 gal +6 +6\n", Printed(handheld));
+        }
+
+        [Fact]
+        public void TheLocationOfACustomersCoolerIsEditedAndRecordedAgainstTheStop()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnRouteInput", "pick lstStops 2", "pick lstCustomerEquipment 0",
+                "tap btnEditInformation", "type txtInput Gym", "back", "tap btnSkip", "pick lstSkipReasons 0", "tap btnNext");
+
+            Assert.Contains("txtEquipmentSerialNumber TextView \"C2001\"", screens[4]);
+            Assert.Contains("[2] \"Location\" | \"Lobby\"", screens[4]);
+            Assert.Contains("[2] \"Location\" | \"Gym\"", screens[6]);
+            Assert.Equal("Gym", Query(handheld, "MangoMobile", "SELECT Location FROM Equipment WHERE ID = 2"));
+            Assert.Equal("C2001 Gym 3", Query(handheld, "MangoMobileTransaction", "SELECT SerialNumber || ' ' || Location || ' ' || ScheduledStopID FROM TransactionEquipmentMovement"));
+        }
+    }
+
+    /// <summary>The seed's office, where the inventory button creates load orders for any route (RouteMaster) instead.</summary>
+    public class LoadOrderOffice : Office
+    {
+        public LoadOrderOffice() : base(folder =>
+        {
+            string seed = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "OfficeServer", "seed");
+            foreach (string file in Directory.GetFiles(seed, "*.json"))
+                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+            string handheldClass = Path.Combine(folder, "HandheldClass.json");
+            File.WriteAllText(handheldClass, File.ReadAllText(handheldClass).Replace("\"InventoryModule\": true", "\"AllowCreateLoadOrdersForAllRotues\": true"));
+            File.WriteAllText(Path.Combine(folder, "RouteMaster.json"), "[ { \"ID\": 1, \"Code\": \"101\", \"Description\": \"North\" }, { \"ID\": 2, \"Code\": \"102\", \"Description\": \"South\" } ]");
+        }) { }
+    }
+
+    public class LoadOrderTests : IClassFixture<LoadOrderOffice>
+    {
+        readonly Office office;
+
+        public LoadOrderTests(LoadOrderOffice office) { this.office = office; }
+
+        [Fact]
+        public void ACheckersLoadOrderForAnotherRouteIsEnteredPrintedAndSent()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(
+                "type txtPassword 11", "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 1", "back", "back",
+                "tap btnInventory", "type txtPassword 22", "pick spnRoute 1", "tap btnContinue", "tap btnSendLoad", "dialog OK",
+                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 7", "back", "tap btnPrint", "dialog Yes", "wait", "tap btnSendLoad", "dialog Yes");
+
+            string tomorrow = DateTime.Today.AddDays(1).ToString("MM/dd/yyyy");
+            Assert.Contains("activity CreateLoadOrderActivity", screens[9]);
+            Assert.Contains("lblLoadDate TextView \"Requested date: " + tomorrow + "\"", screens[9]);
+            Assert.Contains("dialog: There are no load order quantities to save.", screens[12]);
+            Assert.Contains("dialog: Send the load order request for route 102?", screens[21]);
+            Assert.StartsWith("activity MainMenuActivity", screens[22]);
+            Assert.Equal("W3G 7.0 102 " + DateTime.Today.AddDays(1).ToString("yyyy-MM-dd") + " 1", LoadingTests.Query(handheld, "MangoMobile", "SELECT ProductCode || ' ' || QuantityChecker || ' ' || LoadRouteCode || ' ' || substr(LoadDate, 1, 10) || ' ' || Transferred FROM TruckInventory WHERE LoadType = 6"));
+            Assert.Matches("Load Order *\n\n +Load for " + tomorrow + " *\n\nW3G .* 7\n", LoadingTests.Printed(handheld));
         }
     }
 }
