@@ -11,7 +11,7 @@ namespace SelviZa.Tests
     public class LoadingTests
     {
         // The driver signs in and picks the paired Zebra printer (Utilities, Bluetooth, Printer): back on the main menu.
-        static readonly string[] SignInWithPrinter = { "type txtPassword 11", "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 1", "back", "back" };
+        internal static readonly string[] SignInWithPrinter = { "type txtPassword 11", "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 1", "back", "back" };
 
         // The morning: check-out mileage, two products in bay 1 and the cooler by the driver; the checker's
         // count, one short; the verification, the recount, the checker's equipment tick, the signatures and
@@ -214,22 +214,6 @@ namespace SelviZa.Tests
         }
 
         [Fact]
-        public void ALoadOrderIsReceivedInPartThenWholeAndTheLoadOrdersPrinted()
-        {
-            using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(SignInWithPrinter.Concat(new[] {
-                "tap btnInventory", "pick lstLoadOrders 0", "pick lstLoadOrderDetails 0", "type txtQuantity 9", "tap btnContinue",
-                "pick lstLoadOrders 0", "dialog Yes", "tap btnReceiveAll", "tap btnContinue", "tap btnPrint", "wait" }).ToArray());
-
-            Assert.Contains("[0] \"L1001  12/01/2026  No\"", screens[8]);
-            Assert.Contains("[0] \"L1001  12/01/2026  Partial\"", screens[12]);
-            Assert.Contains("dialog: Load order already received. Receive it again?", screens[13]);
-            Assert.Contains("[0] \"L1001  12/01/2026  Full\"", screens[16]);
-            Assert.Equal("W5G 10.0/10.0, W3G 6.0/6.0", Query(handheld, "MangoMobile", "SELECT group_concat(d.ProductCode || ' ' || d.ReceivedQuantity || '/' || i.QuantityDriver, ', ') FROM LoadOrderDetail d JOIN TruckInventory i ON i.ProductID = d.ProductID AND i.LoadType = 0"));
-            Assert.Matches("Load Orders *\n(.*\n){2}Load Order: L1001\n.*\nW5G Spring water 5 gal +10 +10\nW3G Spring water 3 gal +6 +6\n", Printed(handheld));
-        }
-
-        [Fact]
         public void TheLocationOfACustomersCoolerIsEditedAndRecordedAgainstTheStop()
         {
             using var handheld = office.WithRoute();
@@ -244,25 +228,48 @@ namespace SelviZa.Tests
         }
     }
 
-    /// <summary>The seed's office, where the inventory button creates load orders for any route (RouteMaster) instead.</summary>
-    public class LoadOrderOffice : Office
+    /// <summary>The seed's office with the inventory module on: the main menu's inventory button lists the truck's load orders.</summary>
+    public class InventoryOffice : Office
     {
-        public LoadOrderOffice() : base(folder =>
+        public InventoryOffice() : base(folder =>
         {
-            string seed = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "OfficeServer", "seed");
-            foreach (string file in Directory.GetFiles(seed, "*.json"))
+            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "OfficeServer", "seed")))
                 File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
             string handheldClass = Path.Combine(folder, "HandheldClass.json");
-            File.WriteAllText(handheldClass, File.ReadAllText(handheldClass).Replace("\"InventoryModule\": true", "\"AllowCreateLoadOrdersForAllRotues\": true"));
-            File.WriteAllText(Path.Combine(folder, "RouteMaster.json"), "[ { \"ID\": 1, \"Code\": \"101\", \"Description\": \"North\" }, { \"ID\": 2, \"Code\": \"102\", \"Description\": \"South\" } ]");
+            File.WriteAllText(handheldClass, File.ReadAllText(handheldClass).Replace("\"PerpetualInventoryModule\": true", "\"PerpetualInventoryModule\": true, \"InventoryModule\": true"));
         }) { }
     }
 
-    public class LoadOrderTests : IClassFixture<LoadOrderOffice>
+    public class LoadOrderReceiptTests : IClassFixture<InventoryOffice>
     {
         readonly Office office;
 
-        public LoadOrderTests(LoadOrderOffice office) { this.office = office; }
+        public LoadOrderReceiptTests(InventoryOffice office) { this.office = office; }
+
+        [Fact]
+        public void ALoadOrderIsReceivedInPartThenWholeAndTheLoadOrdersPrinted()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(LoadingTests.SignInWithPrinter.Concat(new[] {
+                "tap btnInventory", "pick lstLoadOrders 0", "pick lstLoadOrderDetails 0", "type txtQuantity 9", "tap btnContinue",
+                "pick lstLoadOrders 0", "dialog Yes", "tap btnReceiveAll", "tap btnContinue", "tap btnPrint", "wait" }).ToArray());
+
+            Assert.Contains("[0] \"L1001  12/01/2026  No\"", screens[8]);
+            Assert.Contains("[0] \"L1001  12/01/2026  Partial\"", screens[12]);
+            Assert.Contains("dialog: Load order already received. Receive it again?", screens[13]);
+            Assert.Contains("[0] \"L1001  12/01/2026  Full\"", screens[16]);
+            Assert.Equal("W5G 10.0/10.0, W3G 6.0/6.0", LoadingTests.Query(handheld, "MangoMobile", "SELECT group_concat(d.ProductCode || ' ' || d.ReceivedQuantity || '/' || i.QuantityDriver, ', ') FROM LoadOrderDetail d JOIN TruckInventory i ON i.ProductID = d.ProductID AND i.LoadType = 0"));
+            Assert.Matches("Load Orders *\n(.*\n){2}Load Order: L1001\n.*\nW5G Spring water 5 gal +10 +10\nW3G Spring water 3 gal +6 +6\n", LoadingTests.Printed(handheld));
+        }
+    }
+
+    // Load orders created on the menu tests' office, whose inventory button creates them for any route.
+    [Collection("menu office")]
+    public class LoadOrderTests
+    {
+        readonly Office office;
+
+        public LoadOrderTests(MenuOffice office) { this.office = office; }
 
         [Fact]
         public void ACheckersLoadOrderForAnotherRouteIsEnteredPrintedAndSent()
