@@ -112,7 +112,8 @@ namespace SelviZa.Tests
             Assert.Contains("dialog: Mileage must be greater than the starting mileage 12345.", day);
             Assert.Matches("activity ViewRemainingStopsActivity.*\n(.*\n)*?  \\[0\\] .*\"Oak Dental\".*\n  \\[1\\] .*\"Hill School\"", day);
             Assert.Contains("activity ChooseSkipReasonActivity: Choose Skip Reason\nlstSkipReasons ListView\n  [0] \"Customer closed\"", day);
-            Assert.EndsWith("activity ViewRemainingStopsActivity: Remaining Stops\nbtnPrint ImageButton disabled\nlstRemainingStops ListView\n", after);
+            Assert.StartsWith("activity ViewRemainingStopsActivity: Remaining Stops\nbtnPrint ImageButton disabled\nlstRemainingStops ListView\n", after);
+            Assert.DoesNotContain("  [0] ", after);
             Assert.Equal("W3G 10.0/10.0 W5G 3.0/3.0", Query(handheld, "MangoMobile", "SELECT group_concat(ProductCode || ' ' || QuantityDriver || '/' || QuantityChecker, ' ') FROM (SELECT * FROM TruckInventory WHERE LoadType = 3 ORDER BY ProductCode)"));
             Assert.Equal("12480 1 1 1", Query(handheld, "MangoMobile", "SELECT EndingMileage || ' ' || CheckInVerified || ' ' || (SignatureAfternoonDriver IS NOT NULL) || ' ' || (SignatureAfternoonChecker IS NOT NULL) FROM TodaysRoute"));
             // Stop, skip reason, amount: the sale, then the skips for the closed customer (product 4).
