@@ -24,6 +24,7 @@ namespace AndroidHost
             Device.DataFolder = dataFolder;
             Encoding.RegisterProvider(CodePagesEncodingProvider.Instance);
             PairDevices(dataFolder);
+            MappingAddOn.MappingMap.Register();     // the mapping add-on's activity, there once its package is installed
         }
 
         public bool Quit { get; private set; }

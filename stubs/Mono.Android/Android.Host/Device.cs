@@ -28,6 +28,8 @@ namespace Android.Host
         public static readonly List<Intent> OutsideIntents = new List<Intent>();
         public static readonly List<string> Installs = new List<string>();
         public static readonly List<Exception> Crashes = new List<Exception>();
+        // Stand-ins of other apps' activities ("package/class"), which the host registers: each runs while its package is installed.
+        public static readonly Dictionary<string, Type> OtherApps = new Dictionary<string, Type>();
 
         // The one folder holding everything the device keeps; HOME points at it, so System.Environment's Personal folder ($HOME/Documents here) is inside.
         public static string DataFolder
@@ -232,7 +234,8 @@ namespace Android.Host
             {
                 lock (sync) OutsideIntents.Add(intent);
                 if (intent.Action == Android.Provider.MediaStore.ActionImageCapture && requester != null) TakePicture(intent, requester, requestCode);
-                return;
+                ComponentName c = intent.Component;
+                if (c == null || !OtherApps.TryGetValue(c.PackageName + "/" + c.ClassName, out type) || Android.Content.PM.PackageManager.Installed(c.PackageName) == null) return;
             }
             intent = new Intent(intent);
             Post(() => Launch(type, intent, requester, requestCode));

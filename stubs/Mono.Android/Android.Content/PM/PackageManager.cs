@@ -31,7 +31,7 @@ namespace Android.Content.PM
 
         static string ManifestFile(string package) { return Path.Combine(Device.DataFolder, "packages", package, "AndroidManifest.xml"); }
 
-        static ManifestInfo Installed(string package)
+        internal static ManifestInfo Installed(string package)
         {
             lock (installed)
             {
