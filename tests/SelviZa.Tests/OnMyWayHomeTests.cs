@@ -41,7 +41,8 @@ namespace SelviZa.Tests
     }
 
     // J62 (issue 9, issue 13): "on my way home" from the off-route screen. The mapping add-on (stubs/MappingAddOn), installed
-    // through the mapping menu, picks the low stops within the default 3 mile detour between the truck and the route's end.
+    // through the mapping menu, picks the low stops within the default 3 mile detour between the truck and the route's end;
+    // the confirmation's map button shows the confirmed ones in it (mode 3).
     public class OnMyWayHomeTests : IClassFixture<HomewardOffice>
     {
         readonly HomewardOffice office;
@@ -53,7 +54,7 @@ namespace SelviZa.Tests
         {
             using var handheld = office.WithRoute();
             string[] commands = { "pick spnEmployees 0", "type txtPassword 11", "tap btnGPS", "dialog OK", "back", "gps 39.80 -89.65",
-                "tap btnRouteInput", "tap btnOffRoute", "tap btnOnMyWayHome", "tap btnAcceptCapture", "tap btnGenerate", "tap btnSave" };
+                "tap btnRouteInput", "tap btnOffRoute", "tap btnOnMyWayHome", "tap btnAcceptCapture", "tap btnGenerate", "tap btnMap", "tap btnSave" };
             string[] screens = handheld.Run(commands);
             Func<string, string> after = command => screens[Array.IndexOf(commands, command) + 1];
 
@@ -62,6 +63,7 @@ namespace SelviZa.Tests
             Assert.StartsWith("activity OnMyWayHomeActivity", after("tap btnAcceptCapture"));
             Assert.Contains("to another app: Intent { cmp=com.priredex.mobile.mapping/com.priredex.mobile.mapping.MappingMap Mode=2 StartLatitude=39.8 StartLongitude=-89.65 EndLatitude=39.7 EndLongitude=-89.65 MinimumAlarm=2 MaxDetour=3 KeepFullOnly=False }", after("tap btnGenerate"));
             Assert.Matches("activity OffRouteConfirmSelectionActivity.*\nlstCustomer ListView\n  \\[0\\] \"Elm Garage\" \\| \"8 South Rd\" \\| \"\" checked\n  \\[1\\] \"Lake Diner\" \\| \"5 South Rd\" \\| \"\" checked\n[^ ]", after("tap btnGenerate"));
+            Assert.Matches("^activity OffRouteConfirmSelectionActivity(.*\n)*to another app: Intent \\{ cmp=com.priredex.mobile.mapping/com.priredex.mobile.mapping.MappingMap Mode=3 TruckLatitude=39.8 TruckLongitude=-89.65 }", after("tap btnMap"));
             Assert.Matches("activity RouteInputActivity(.*\n)*  \\[3\\] .*\"Elm Garage\"(.*\n)*  \\[4\\] .*\"Lake Diner\"", after("tap btnSave"));
             foreach (string database in new[] { "MangoMobile.db", "MangoMobileTransaction.db" })
             {
