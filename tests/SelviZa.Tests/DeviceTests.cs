@@ -37,6 +37,8 @@ namespace SelviZa.Tests
                 { ""ID"": 2, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 }, { ""ID"": 3, ""SubProductCode"": """", ""TaxCode"": ""A"", ""ProductClassID"": 2 },
                 { ""ID"": 4, ""Code"": ""HO"", ""DisplayCode"": ""HO"", ""Description"": ""Heating oil"", ""UnitCode"": ""GAL"", ""RetailPrice"": 3.50, ""SubProductCode"": """",
                   ""TaxCode"": ""A"", ""ProductClassID"": 1, ""QuantityDecimalsOverride"": true, ""QuantityDecimals"": 1 }]");
+            foreach (string table in new[] { "MangoSurveyHeader", "MangoSurveyQuestion" })
+                File.Delete(Path.Combine(seed, table + ".json"));    // the tank survey alone, not the shipped one's questions
             Upsert(seed, "MangoSurveyHeader", @"[{ ""ID"": 1, ""HeaderKey"": ""S1"", ""Code"": ""TANK"", ""Name"": ""Tank check"", ""Notes"": """", ""Disclaimer"": """",
                 ""MangoSurveyReportVariables"": ""A\nB"" }]");
             Upsert(seed, "MangoSurveyQuestion", @"[

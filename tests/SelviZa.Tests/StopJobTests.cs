@@ -51,7 +51,7 @@ namespace SelviZa.Tests
             {
                 NewCustomer = "NEW", UseNewCustomerWizard = true, AutoGPSWarning = 100, UseDefaultLevel = true, DefaultLevel = 5,
                 ShowSalesButton_PAR = 1, ShowSalesButton_Bin = 2, ShowSalesButton_EmailCapture = 3, ShowSalesButton_DefaultProductManagement = 4,
-                ShowSalesButton_MangoSurvey = 5, ShowSalesButton_Lease = 6, LeaseMessage = "<<CUST_NAME>> leases <<EQ_TYPE>> <<SERIAL_NO>> at <<MO_RATE>> a month."
+                ShowSalesButton_MangoSurvey = 5, ShowSalesButton_Lease = 6, ShowSalesButton_CapturePhoto = 0, LeaseMessage = "<<CUST_NAME>> leases <<EQ_TYPE>> <<SERIAL_NO>> at <<MO_RATE>> a month."
             }),
             Set("CustomerStop", 1, new { Latitude = "", Longitude = "" }),
             Set("CustomerStop", 2, new { Latitude = "", Longitude = "" }),
@@ -78,6 +78,7 @@ namespace SelviZa.Tests
             Add("PromotionalPriceClassDetail", new { ID = 1, PromotionalPriceClassID = 1, ProductID = 3 }),
             Add("PromotionalPriceDetail", new { ID = 1, PromotionalPriceID = 1, Type = 0, ProductID = 1, Quantity = 2 }, new { ID = 2, PromotionalPriceID = 1, Type = 1, PromotionalPriceClassID = 1, Quantity = 1, Price = 0 }),
             Add("WorkBilling", new { ID = 1, Code = "SVC", Description = "Cooler service", Billable = true }),
+            ("MangoSurveyHeader", rows => rows.Clear()), ("MangoSurveyQuestion", rows => rows.Clear()),    // its survey alone
             Add("MangoSurveyHeader", new { ID = 1, Code = "SVC", HeaderKey = "S1", Name = "Service survey" }),
             Add("MangoSurveyQuestion", new { ID = 1, MangoSurveyHeaderID = 1, DetailKey = "Q1", Text = "Cooler cleaned", QuestionType = 1, DefaultValue = "True" }))
         { }

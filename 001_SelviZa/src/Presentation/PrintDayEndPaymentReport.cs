@@ -17,7 +17,7 @@ namespace SelviZa.Presentation
     /// Builds and prints the day-end payments report. It is also handed to
     /// PrintDayEndPaymentReportActivity as an intent extra, so it must survive Java serialization.
     /// </summary>
-    public class PrintDayEndPaymentReport : BaseObject
+    public class PrintDayEndPaymentReport : BaseObject, IPrintJob
     {
         private Printer printer;
         private ILogging logging = Logging.SetupLogging();

@@ -22,7 +22,7 @@ namespace SelviZa.Presentation
     /// the activity started by InitializePrint gets the same report, load type, bay, reload ID,
     /// copies, date and route.
     /// </summary>
-    public class PrintLoadReport : BaseObject
+    public class PrintLoadReport : BaseObject, IPrintJob
     {
         #region Variables
         public enum ReportType

@@ -18,7 +18,7 @@ using Resource = SelviZa.Resource;
 
 namespace SelviZa.Presentation
 {
-  public class PrintPropaneInspection : BaseObject
+  public class PrintPropaneInspection : BaseObject, IPrintJob
   {
     /// <summary>Restores the fields during Java deserialization</summary>
     [Java.Interop.ExportAttribute("readObject", Throws = new Type[] { typeof(Java.IO.IOException), typeof(Java.Lang.ClassNotFoundException) })]

@@ -12,7 +12,7 @@ namespace SelviZa.Presentation
     /// The part the reports below share: the printer, the print screen they pass themselves to as
     /// the "Parent" extra, and the open, eject and close around their lines.
     /// </summary>
-    public abstract class PrintReport : BaseObject
+    public abstract class PrintReport : BaseObject, IPrintJob
     {
         protected ILogging log = Logging.SetupLogging();
 

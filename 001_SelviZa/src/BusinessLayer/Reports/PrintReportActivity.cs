@@ -11,14 +11,23 @@ using SelviZa.Data.Enum;
 
 namespace SelviZa.Presentation
 {
+    /// <summary>What the print screen asks of the report it prints.</summary>
+    public interface IPrintJob
+    {
+        bool CreatePrinter(object printingForm);
+        void Print(object printingForm);
+        void CancelPrinting();
+        bool LoadPrinter(object printingForm);
+    }
+
     /// <summary>
     /// Shows a wait screen and prints the report passed in the "Parent" extra on a background
-    /// worker, as the other print screens do; it closes when printing ends or is cancelled.
+    /// worker; it closes when printing ends or is cancelled. The reports' own print screens are this one.
     /// </summary>
     [Activity(ScreenOrientation = ScreenOrientation.Portrait)]
     public class PrintReportActivity : SelviZaActivity
     {
-        private PrintReport report;
+        private IPrintJob report;
 
         protected override void OnCreate(Bundle savedInstanceState)
         {
@@ -27,7 +36,7 @@ namespace SelviZa.Presentation
             FindViewById<Button>(Resource.Id.btnCancelPrinting).Click += (sender, e) => CancelPrinting();
             var printingMessage = FindViewById<TextView>(Resource.Id.lblPrintingMessage);
             printingMessage.TextChanged += lblPrintingMessage_TextChanged;
-            report = (PrintReport)Intent.GetSerializableExtra("Parent");
+            report = (IPrintJob)Intent.GetSerializableExtra("Parent");
             if (report != null && report.CreatePrinter(this))
                 printingMessage.Text = Resources.GetString(Resource.String.PrintingDocumentMessage);
             else
