@@ -18,7 +18,7 @@ namespace SelviZa.Presentation
     [SelviZaActivity(TitleResourceId = Resource.String.DriverCheckerSignatureCaptureActivity)]
     public class DriverCheckerSignatureCaptureActivity : SelviZaActivity
     {
-        private const int MinimumSignaturePixels = 250;
+        private const int MinimumSignaturePixels = SignatureCaptureActivity.MinimumSignaturePixels;
         private SignatureCapture.SignatureCaptureView scvSignature;
         private EmployeeType employeeType;
         private TruckLoadType truckLoadType;
