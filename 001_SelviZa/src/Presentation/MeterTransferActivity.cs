@@ -32,7 +32,7 @@ namespace SelviZa.Presentation
             SetContentView(Resource.Layout.MeterTransfer);
 
             lblMeterTransfer = FindViewById<TextView>(Resource.Id.lblMeterTransfer);
-            lblMeterTransfer.Text = "";
+            lblMeterTransfer.Text = Prompt;
 
             BluetoothSettings meter = new BluetoothSettings();
             if (!Bluetooth.Load(DeviceType.Meter, ref meter) || meter.MACAddress.Length == 0)
@@ -48,7 +48,7 @@ namespace SelviZa.Presentation
                 communications = new MeterCommunications(this, new BluetoothSerialDevice(this, meter.MACAddress), worker);
                 if (communications.Open())
                 {
-                    e.Result = communications.ReadMeter(0);
+                    e.Result = Work(communications);
                     communications.Close();
                 }
             };
@@ -56,7 +56,13 @@ namespace SelviZa.Presentation
             worker.RunWorkerAsync();
         }
 
-        private void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        /// <summary>The text shown before the meter's progress.</summary>
+        protected virtual string Prompt => "";
+
+        /// <summary>The work done on the opened meter; its result goes to worker_RunWorkerCompleted.</summary>
+        protected virtual object Work(MeterCommunications communications) => communications.ReadMeter(0);
+
+        protected virtual void worker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             MeterData meterData = e.Cancelled || e.Error != null ? null : e.Result as MeterData;
 
