@@ -36,7 +36,7 @@ namespace SelviZa.Presentation
             FindViewById<EditText>(Resource.Id.txtProductCode).EditorAction += (sender, e) =>
             {
                 var code = ((EditText)sender).Text.Trim();
-                var product = Database.Table<Product>().Where(d => d.Code == code).FirstOrDefault();
+                var product = Product.Get(code);
                 if (product == null)
                     Toast.MakeText(this, Resource.String.PleaseEnterAValidProductCode, ToastLength.Long).Show();
                 else

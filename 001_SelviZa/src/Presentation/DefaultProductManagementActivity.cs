@@ -64,7 +64,7 @@ namespace SelviZa.Presentation
 
         void Add(string code)
         {
-            var product = Database.Table<Product>().Where(d => d.Code == code).FirstOrDefault();
+            var product = Product.Get(code);
             if (product == null)
             {
                 Toast.MakeText(this, Resource.String.PleaseEnterAValidProductCode, ToastLength.Long).Show();
