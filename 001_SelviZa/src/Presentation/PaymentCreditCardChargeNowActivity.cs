@@ -350,7 +350,7 @@ namespace SelviZa.Presentation
                             continueIntent.PutExtra("Country", ccCountry);
                             continueIntent.PutExtra("ExpMonth", ((MonthAdapter)spnExpMonth.Adapter)[currentMonthSelection].ToString());
                             continueIntent.PutExtra("ExpYear", ((YearAdapter)spnExpYear.Adapter)[currentYearSelection].ToString());
-                            continueIntent.PutExtra("Type", (int)Data.Enum.CreditCardTransactionType.Payment);
+                            continueIntent.PutExtra("Type", (int)TransactionTypes.OneTimeCredit);
                             StartActivityForResult(continueIntent, Resource.Id.btnCreditCardSubmitCharge);
 
                         }
