@@ -41,14 +41,14 @@ namespace SelviZa.Presentation
             btnOffRoute.Visibility = search || HandheldClassSettings.HideOffRouteButton ? ViewStates.Gone : ViewStates.Visible;
             btnOffRoute.Click += (sender, e) => StartActivityForResult(typeof(OffRouteActivity), Resource.Id.btnOffRoute);
 
+            // The route's stops are loaded by OnResume; the search's once, here.
             if (search)
-                Title = GetString(Resource.String.OffRouteSearchActivity);
-            LoadStops();
-
-            if (search && stops.Count == 0)
             {
-                new AlertDialog.Builder(this).SetMessage(Resource.String.NoDataFoundForOffRouteSearch)
-                    .SetPositiveButton(Resource.String.OK, (s, a) => Finish()).SetCancelable(false).Create().Show();
+                Title = GetString(Resource.String.OffRouteSearchActivity);
+                LoadStops();
+                if (stops.Count == 0)
+                    new AlertDialog.Builder(this).SetMessage(Resource.String.NoDataFoundForOffRouteSearch)
+                        .SetPositiveButton(Resource.String.OK, (s, a) => Finish()).SetCancelable(false).Create().Show();
             }
         }
 
