@@ -25,7 +25,7 @@ namespace SelviZa.Presentation
     public class QuickEntryActivity : SelviZaActivity
     {
         // The steps run when the sale is finished, in this order; each screen's Ok result moves on.
-        enum Step { OutOfStock, ShoppingCart, Promotions, Contract, Payment, ConfirmSale, Save }
+        enum Step { OutOfStock, ShoppingCart, Promotions, Contract, Payment, ConfirmSale }
 
         Invoice invoice;
         ListView lstDefaultProduct;
