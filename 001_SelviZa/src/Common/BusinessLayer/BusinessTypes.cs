@@ -30,17 +30,6 @@ namespace SelviZa.Common.DataLayer.Data
         ForwardSales = 5,
     }
 
-    /// <summary>
-    /// Invoice line types left out of the stock counts; the handheld itself writes only the
-    /// promotional ones (LineItemType.Promotional), the others come with loaded data.
-    /// </summary>
-    public enum TransactionDetailType
-    {
-        Promotional = (int)LineItemType.Promotional,
-        FuelSurcharge = 101,
-        Recurring = 102,
-    }
-
     public static class DataRecordTransaction
     {
         /// <summary>
