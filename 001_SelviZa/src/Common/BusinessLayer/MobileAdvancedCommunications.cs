@@ -1,3 +1,5 @@
+// The screens name the transfer TransferActivity runs (its "TransferType" int extra) TransferType alone.
+global using TransferType = SelviZa.Common.BusinessLayer.MobileAdvancedCommunications.TransferType;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -17,15 +19,6 @@ using SelviZa.Data.Data;
 using SelviZa.Data.Enum;
 using SelviZa.Utilities;
 
-namespace SelviZa.Presentation
-{
-    /// <summary>
-    /// The transfer TransferActivity runs, passed as its "TransferType" int extra. Same numbering as
-    /// MobileAdvancedCommunications.TransferType.
-    /// </summary>
-    public enum TransferType { Download, UploadAndDownload, UploadToday, UploadArchive1, UploadArchive2, UploadArchive3, UploadArchive4, UploadArchive5, SyncPublish, RequestCompany, UpdateDownload, DownloadMap, Normal }
-}
-
 namespace SelviZa.Common.BusinessLayer
 {
     /// <summary>
@@ -37,7 +30,7 @@ namespace SelviZa.Common.BusinessLayer
     public class MobileAdvancedCommunications
     {
         /// <summary>
-        /// Same numbering as SelviZa.Presentation.TransferType.
+        /// The transfer TransferActivity runs, passed as its "TransferType" int extra.
         /// </summary>
         public enum TransferType { Download, UploadAndDownload, UploadToday, UploadArchive1, UploadArchive2, UploadArchive3, UploadArchive4, UploadArchive5, SyncPublish, RequestCompany, UpdateDownload, DownloadMap, Normal }
 
