@@ -1,5 +1,4 @@
 using Android.Content;
-using FluentFTP;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Data;
 using Android.Database;
