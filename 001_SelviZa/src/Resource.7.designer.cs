@@ -93,8 +93,6 @@ namespace SelviZa
 
 		public partial class Id
 		{
-			public const int AddPropaneQuickEntryRegulatorLockCheckFragmentTitle = 2131101114;
-			public const int AddPropaneQuickEntryRegulatorPressureCheckFragmentTitle = 2131101115;
 			public const int advanced_button = 2131101116;
 			public const int afternoonCheckerLoadBtn = 2131101117;
 			public const int afternoonDriverCloseoutReportsBtn = 2131101118;
