@@ -16,7 +16,6 @@ namespace Android.Host
     {
         static string dataFolder;
         static Assembly app;
-        static Thread ui;
         static readonly object sync = new object();
         static int outstanding;
         static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
@@ -72,35 +71,20 @@ namespace Android.Host
 
         public static Activity CurrentActivity { get { lock (sync) return Stack.LastOrDefault(); } }
 
-        // Starts the UI thread (once) and the launcher activity on a fresh device: no activities, services or records of a run before.
+        // Starts the UI thread and the launcher activity: the device's start, once a host process.
         public static void Start(Type launcher)
         {
             App = launcher.Assembly;
-            lock (sync)
+            var ready = new ManualResetEventSlim();
+            new Thread(() =>
             {
-                if (ui == null)
-                {
-                    var ready = new ManualResetEventSlim();
-                    ui = new Thread(() =>
-                    {
-                        Looper.PrepareMain();
-                        SynchronizationContext.SetSynchronizationContext(new UiContext());
-                        ready.Set();
-                        Looper.Loop();
-                    }) { IsBackground = true, Name = "main" };
-                    ui.Start();
-                    ready.Wait();
-                }
-            }
-            RunOnUi(() =>
-            {
-                foreach (Activity a in Stack.ToList()) Destroy(a, false);
-                foreach (Service s in services.Values.ToList()) StopService(s);
-                bindings.Clear();
-                Dialogs.Clear(); Toasts.Clear(); Notifications.Clear(); OutsideIntents.Clear(); Installs.Clear(); Crashes.Clear();
-                var intent = new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
-                StartActivity(intent, null, -1);
-            });
+                Looper.PrepareMain();
+                SynchronizationContext.SetSynchronizationContext(new UiContext());
+                ready.Set();
+                Looper.Loop();
+            }) { IsBackground = true, Name = "main" }.Start();
+            ready.Wait();
+            RunOnUi(() => StartActivity(new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher), null, -1));
         }
 
         static Looper Main { get { return Looper.MainLooper ?? throw new InvalidOperationException("the device has not been started"); } }
