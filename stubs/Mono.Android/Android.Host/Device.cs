@@ -376,7 +376,6 @@ namespace Android.Host
         // Each system service is one object for the device, made on first request from the stand-in class that serves it.
         internal static Java.Lang.Object SystemService(string name)
         {
-            if (Hardware.SystemService(name) != null) return Hardware.SystemService(name);    // the radios' managers, which the host sets
             lock (systemServices)
             {
                 Java.Lang.Object service;
@@ -388,7 +387,7 @@ namespace Android.Host
                     case Context.ConnectivityService: typeName = "Android.Net.ConnectivityManager"; break;
                     case Context.HardwarePropertiesService: typeName = "Android.OS.HardwarePropertiesManager"; break;
                     case Context.InputMethodService: typeName = "Android.Views.InputMethods.InputMethodManager"; break;
-                    case Context.LocationService: typeName = "Android.Locations.LocationManager"; break;
+                    case Context.LocationService: return Android.Locations.LocationManager.Instance;    // the GPS, which the host sets (Hardware)
                     case Context.NotificationService: typeName = "Android.App.NotificationManager"; break;
                     case Context.PowerService: typeName = "Android.OS.PowerManager"; break;
                     case Context.TelephonyService: typeName = "Android.Telephony.TelephonyManager"; break;

@@ -8,7 +8,6 @@ using System.Threading;
 using Android.Bluetooth;
 using Android.Locations;
 using Android.Nfc;
-using Android.Telephony;
 
 namespace Android.Host
 {
@@ -117,7 +116,6 @@ namespace Android.Host
     public static class Hardware
     {
         static readonly List<BluetoothDevice> paired = new List<BluetoothDevice>();
-        static TelephonyManager phone;
 
         public static bool BluetoothEnabled = true;
 
@@ -174,16 +172,5 @@ namespace Android.Host
 
         /// <summary>The phone's device id (IMEI).</summary>
         public static string DeviceId = "000000000000000";
-
-        /// <summary>The device's system services (for Context.GetSystemService): "location", "phone".</summary>
-        public static Java.Lang.Object SystemService(string name)
-        {
-            switch (name)
-            {
-                case "location": return LocationManager.Instance;
-                case "phone": return phone ?? (phone = new TelephonyManager());
-                default: return null;
-            }
-        }
     }
 }
