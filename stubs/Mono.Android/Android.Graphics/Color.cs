@@ -1,6 +1,4 @@
 // Stand-in for Android.Graphics.Color (no Android here): an ARGB colour, as Xamarin.Android's struct.
-using System;
-using System.Globalization;
 
 namespace Android.Graphics
 {
@@ -23,15 +21,6 @@ namespace Android.Graphics
         public static int GetRedComponent(int color) => (color >> 16) & 0xFF;
         public static int GetGreenComponent(int color) => (color >> 8) & 0xFF;
         public static int GetBlueComponent(int color) => color & 0xFF;
-
-        // "#RRGGBB" or "#AARRGGBB", as Android parses it.
-        public static Color ParseColor(string colorString)
-        {
-            var hex = colorString.TrimStart('#');
-            if (colorString[0] != '#' || (hex.Length != 6 && hex.Length != 8)) throw new ArgumentException("Unknown color");
-            var v = (int)uint.Parse(hex, NumberStyles.HexNumber);
-            return new Color(hex.Length == 6 ? unchecked((int)0xFF000000) | v : v);
-        }
 
         public static implicit operator int(Color c) => c.argb;
 

@@ -129,11 +129,6 @@ namespace Android.Host
             }
         }
 
-        public static void Unpair(string address)
-        {
-            lock (paired) paired.RemoveAll(d => d.Address == address);
-        }
-
         internal static List<BluetoothDevice> PairedDevices()
         {
             lock (paired) return new List<BluetoothDevice>(paired);

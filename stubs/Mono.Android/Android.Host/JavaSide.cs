@@ -38,8 +38,6 @@ namespace Android.Host
         public IntPtr Handle { get; internal set; }
         /// <summary>The Java class it was made as (one implementation may serve several).</summary>
         public string ClassName { get; internal set; }
-        /// <summary>Its managed peer, once binding code has wrapped it.</summary>
-        public Java.Lang.Object Peer => JavaSide.PeerOf(Handle);
 
         /// <summary>Answers a member no [Java] member names; false when it has none.</summary>
         protected internal virtual bool Answer(string member, object[] args, out object result)
@@ -78,10 +76,6 @@ namespace Android.Host
         /// <summary>Calls a method on a Java object as Java code does: a managed override first.</summary>
         public static object Call(object target, string name, string signature, params object[] args)
             => CallVirtual(Ref(target), name + "." + signature, args);
-
-        /// <summary>Calls a static method or reads a static field of a Java class.</summary>
-        public static object CallStatic(string className, string member, params object[] args)
-            => CallJava(IntPtr.Zero, className, member, args);
 
         // ---- handles
 

@@ -86,7 +86,6 @@ namespace Android.Views
         public bool Post(Java.Lang.IRunnable action) => Post(action.Run);
 
         protected virtual void OnDraw(Canvas canvas) { }
-        protected virtual void OnSizeChanged(int w, int h, int oldw, int oldh) { }
 
         // --- click ---
         public event EventHandler Click;

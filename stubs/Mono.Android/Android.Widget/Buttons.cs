@@ -78,8 +78,6 @@ namespace Android.Widget
 
         public new event EventHandler<CheckedChangeEventArgs> CheckedChange;
 
-        public int CheckedRadioButtonId => checkedId;
-
         public override void AddView(View child, int index)
         {
             base.AddView(child, index);

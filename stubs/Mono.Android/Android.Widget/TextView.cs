@@ -23,7 +23,6 @@ namespace Android.Widget
 
         public enum BufferType { Normal = 0, Spannable = 1, Editable = 2 }
 
-        public event EventHandler<TextChangedEventArgs> BeforeTextChanged;
         public event EventHandler<TextChangedEventArgs> TextChanged;
         public event EventHandler<AfterTextChangedEventArgs> AfterTextChanged;
         public event EventHandler<EditorActionEventArgs> EditorAction;
@@ -67,8 +66,6 @@ namespace Android.Widget
         void Replace(int start, int end, string source, bool always = false)
         {
             if (start == end && source.Length == 0 && !always) return;
-            var before = new SpannableString(text);
-            BeforeTextChanged?.Invoke(this, new TextChangedEventArgs(before, start, end - start, source.Length));
             text = text.Substring(0, start) + source + text.Substring(end);
             selectionStart = selectionEnd = start + source.Length;
             TextChanged?.Invoke(this, new TextChangedEventArgs(new SpannableString(text), start, end - start, source.Length));

@@ -13,9 +13,8 @@ namespace Android.Widget
 
         public Context Context { get; private set; }
         public string Text { get; private set; }
-        public ToastLength Duration { get; set; }
 
-        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context) { Text = text, Duration = duration };
+        public static Toast MakeText(Context context, string text, ToastLength duration) => new Toast(context) { Text = text };
         public static Toast MakeText(Context context, int resId, ToastLength duration) => MakeText(context, context.GetString(resId), duration);
 
         public virtual void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { }

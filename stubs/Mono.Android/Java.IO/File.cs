@@ -13,9 +13,7 @@ namespace Java.IO
         public string Name => System.IO.Path.GetFileName(Path);
         public string AbsolutePath => System.IO.Path.GetFullPath(Path);
         public File AbsoluteFile => new File(AbsolutePath);
-        public bool IsDirectory => Directory.Exists(Path);
         public bool Exists() => System.IO.File.Exists(Path) || Directory.Exists(Path);
-        public bool Mkdirs() => !Exists() && Directory.CreateDirectory(Path).Exists;
         public bool CanWrite() => Exists() && (System.IO.File.GetUnixFileMode(Path) & UnixFileMode.UserWrite) != 0;
 
         /// <summary>Read permission for everyone (ownerOnly false) or the owner, as chmod does.</summary>

@@ -35,7 +35,6 @@ namespace Java.Interop
     {
         public JniObjectReference(IntPtr handle) { Handle = handle; }
         public IntPtr Handle { get; }
-        public bool IsValid => Handle != IntPtr.Zero;
     }
 
     public interface IJavaPeerable : IDisposable

@@ -27,7 +27,6 @@ namespace Java.Lang
     {
         readonly long value;
         public Long(long value) { this.value = value; }
-        public long LongValue() => value;
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Long l && l.value == value;
         public override int GetHashCode() => value.GetHashCode();
@@ -37,7 +36,6 @@ namespace Java.Lang
     {
         readonly double value;
         public Double(double value) { this.value = value; }
-        public double DoubleValue() => value;
         public override string ToString() => value.ToString("R", CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Double d && d.value.Equals(value);
         public override int GetHashCode() => value.GetHashCode();
