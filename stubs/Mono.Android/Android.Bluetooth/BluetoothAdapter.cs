@@ -13,7 +13,7 @@ namespace Android.Bluetooth
 
         public static BluetoothAdapter DefaultAdapter { get { return defaultAdapter; } }
 
-        public bool IsEnabled { get { return Hardware.BluetoothEnabled; } }
+        public bool IsEnabled { get { return true; } }
 
         public ICollection<BluetoothDevice> BondedDevices { get { return Hardware.PairedDevices(); } }
 

@@ -15,14 +15,14 @@ namespace Android.Bluetooth
         public Stream InputStream { get; private set; }
         public Stream OutputStream { get; private set; }
 
-        /// <summary>Throws Java.IO.IOException when Bluetooth is off, the device is not paired or
+        /// <summary>Throws Java.IO.IOException when the device is not paired or
         /// its stand-in does not answer.</summary>
         public void Connect()
         {
             Stream stream = null;
             try
             {
-                if (Hardware.BluetoothEnabled && device.Peer != null)
+                if (device.Peer != null)
                     stream = device.Peer.Connect();
             }
             catch (Exception) { }

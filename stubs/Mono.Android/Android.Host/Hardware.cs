@@ -22,12 +22,8 @@ namespace Android.Host
     /// device's end in a thread of its own.</summary>
     public abstract class SerialPeer : IBluetoothPeer
     {
-        public bool PoweredOn = true;
-
         public Stream Connect()
         {
-            if (!PoweredOn)
-                return null;
             Link device;
             Link app = Link.Pair(out device);
             Thread thread = new Thread(() => { try { Serve(device); } catch (IOException) { } finally { device.Dispose(); } });
@@ -117,8 +113,6 @@ namespace Android.Host
     {
         static readonly List<BluetoothDevice> paired = new List<BluetoothDevice>();
 
-        public static bool BluetoothEnabled = true;
-
         /// <summary>Pairs a device (address as Android gives it: upper-case hex, colon-separated).</summary>
         public static void Pair(string name, string address, IBluetoothPeer peer)
         {
@@ -150,8 +144,6 @@ namespace Android.Host
         {
             return NfcAdapter.Present(new Tag(responder));
         }
-
-        public static bool NfcEnabled = true;
 
         /// <summary>The image file the camera sees.</summary>
         public static string CameraImage;

@@ -2,7 +2,6 @@
 using System;
 using Android.App;
 using Android.Content;
-using Android.Host;
 using Android.OS;
 using Android.Runtime;
 
@@ -17,7 +16,7 @@ namespace Android.Nfc
 
         public static NfcAdapter GetDefaultAdapter(Context context) { return adapter; }
 
-        public bool IsEnabled { get { return Hardware.NfcEnabled; } }
+        public bool IsEnabled { get { return true; } }
 
         public void EnableReaderMode(Activity activity, IReaderCallback callback, NfcReaderFlags flags, Bundle extras)
         {
@@ -34,7 +33,7 @@ namespace Android.Nfc
         internal static bool Present(Tag tag)
         {
             IReaderCallback callback = reader;
-            if (callback == null || !Hardware.NfcEnabled)
+            if (callback == null)
                 return false;
             callback.OnTagDiscovered(tag);
             return true;
