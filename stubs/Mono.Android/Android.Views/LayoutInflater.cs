@@ -81,7 +81,7 @@ namespace Android.Views
             {
                 if (layouts.TryGetValue(resource, out var f)) return f;
                 var name = Android.Host.Ids.NameOf(resource);
-                var path = name == null ? null : Path.Combine(AppContext.BaseDirectory, "Resources", "layout", name + ".xml");
+                var path = name == null ? null : Path.Combine(Android.Host.Device.AppFolder, "Resources", "layout", name + ".xml");
                 if (path != null && File.Exists(path))
                 {
                     XNamespace android = "http://schemas.android.com/apk/res/android";
