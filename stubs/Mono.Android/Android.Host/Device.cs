@@ -42,15 +42,11 @@ namespace Android.Host
             }
         }
 
-        // The app's assembly: the launcher's, or the loaded one that declares a main launcher activity.
+        // The app's assembly: the launcher's, set by Start.
         public static Assembly App
         {
-            get
-            {
-                return app ?? (app = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && FindLauncher(a) != null))
-                    ?? throw new InvalidOperationException("no app assembly is loaded");
-            }
-            set { app = value; }
+            get { return app ?? throw new InvalidOperationException("the device has not been started"); }
+            private set { app = value; }
         }
 
         internal static string AppFolder { get { return Path.GetDirectoryName(App.Location); } }
