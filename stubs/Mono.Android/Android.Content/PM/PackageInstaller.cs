@@ -50,11 +50,13 @@ namespace Android.Content.PM
         public class Session : Java.Lang.Object
         {
             readonly PackageInstaller owner;
+            readonly int id;
             readonly string folder;
 
             internal Session(PackageInstaller owner, int id)
             {
                 this.owner = owner;
+                this.id = id;
                 folder = Path.Combine(Device.DataFolder, "installer", "session" + id);
             }
 
@@ -70,13 +72,13 @@ namespace Android.Content.PM
 
             public void Abandon()
             {
-                owner.sessions.Remove(owner.sessions.First(kv => kv.Value == this).Key);
+                owner.sessions.Remove(id);
                 if (Directory.Exists(folder)) Directory.Delete(folder, true);
             }
 
             public void Commit(IntentSender statusReceiver)
             {
-                owner.sessions.Remove(owner.sessions.First(kv => kv.Value == this).Key);
+                owner.sessions.Remove(id);
                 try
                 {
                     foreach (string file in Directory.GetFiles(folder))
