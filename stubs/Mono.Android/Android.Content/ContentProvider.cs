@@ -30,8 +30,8 @@ namespace Android.Content
 
         public Stream OpenInputStream(Uri uri)
         {
-            if (uri.Scheme == "file") return File.OpenRead(uri.Path);
-            if (uri.Scheme == "content" && uri.Path.StartsWith(Android.Support.V4.Content.FileProvider.Root)) return File.OpenRead(uri.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1));
+            string path = Android.Support.V4.Content.FileProvider.PathOf(uri);
+            if (path != null) return File.OpenRead(path);
             throw new FileNotFoundException("No content provider: " + uri);
         }
 

@@ -225,7 +225,7 @@ namespace Android.Host
         static void TakePicture(Intent intent, object requester, int requestCode)
         {
             var output = intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
-            string path = output?.Scheme == "content" ? output.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1) : output?.Path;
+            string path = output == null ? null : Android.Support.V4.Content.FileProvider.PathOf(output);
             bool taken = path != null && Hardware.TakePicture(path);
             Post(() => Activity.DeliverResult(requester, requestCode, taken ? Result.Ok : Result.Canceled, null));
         }

@@ -11,5 +11,9 @@ namespace Android.Support.V4.Content
         {
             return Android.Net.Uri.Parse("content://" + authority + "/root" + Android.Net.Uri.FromFile(file).ToString().Substring("file://".Length));
         }
+
+        // The file a file URI or one of these content URIs names; null for another URI.
+        internal static string PathOf(Android.Net.Uri uri) =>
+            uri.Scheme == "file" ? uri.Path : uri.Scheme == "content" && uri.Path.StartsWith(Root) ? uri.Path.Substring(Root.Length - 1) : null;
     }
 }
