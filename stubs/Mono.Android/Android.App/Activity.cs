@@ -49,7 +49,6 @@ namespace Android.App
             set { title = value; }
         }
         public Java.Lang.ICharSequence TitleFormatted { set { title = value?.ToString(); } }
-        public void SetTitle(int titleId) { Title = GetString(titleId); }
 
         public virtual void SetContentView(int layoutResID) { content = LayoutInflater.Inflate(layoutResID, null); }
         public virtual void SetContentView(View view) { content = view; }

@@ -3,19 +3,16 @@ using System;
 using System.Linq;
 using Android.Content;
 using Android.Host;
-using Android.Views;
 
 namespace Android.App
 {
     public class Dialog : Java.Lang.Object, IDialogInterface
     {
-        Window window;
         internal string TitleText;
 
         public Dialog(Context context) { Context = context; Cancelable = true; }
 
         public Context Context { get; private set; }
-        public Window Window { get { return window ?? (window = new Window(null)); } }
         internal bool Cancelable;
 
         public void SetTitle(int titleId) { TitleText = Context.GetString(titleId); }

@@ -12,7 +12,6 @@ namespace Android.Content
 {
     public abstract class ContentProvider : Java.Lang.Object
     {
-        public Context Context { get { return Android.App.Application.Context; } }
         public abstract bool OnCreate();
         public abstract ICursor Query(Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder);
         public abstract Uri Insert(Uri uri, ContentValues values);

@@ -8,7 +8,7 @@ namespace Android.Views
         readonly Android.App.Activity activity;
         internal Window(Android.App.Activity activity) { this.activity = activity; }
 
-        public void SetTitle(string title) { if (activity != null) activity.Title = title; }
+        public void SetTitle(string title) { activity.Title = title; }
         public void AddFlags(WindowManagerFlags flags) { }
         public void SetDimAmount(float amount) { }
         public void SetSoftInputMode(SoftInput mode) { }

@@ -50,8 +50,6 @@ namespace Android.Widget
             selectionStart = selectionEnd = 0;
         }
 
-        public void Append(string value) => Replace(text.Length, text.Length, RunFilters(value ?? "", new SpannableString(text), text.Length, text.Length));
-
         string RunFilters(string source, ISpanned dest, int dstart, int dend)
         {
             foreach (var f in filters)

@@ -18,7 +18,6 @@ namespace Android.Widget
         public static Toast MakeText(Context context, int resId, ToastLength duration) => MakeText(context, context.GetString(resId), duration);
 
         public virtual void SetGravity(GravityFlags gravity, int xOffset, int yOffset) { }
-        public virtual void SetText(string s) { Text = s; }
 
         public virtual void Show()
         {

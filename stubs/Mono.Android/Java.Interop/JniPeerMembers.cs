@@ -104,7 +104,6 @@ namespace Java.Interop
             public JniObjectReference GetObjectValue(string field) => new JniObjectReference(JavaSide.Ref(Get(field)));
             public sbyte GetSByteValue(string field) => As<sbyte>(Get(field));
             public int GetInt32Value(string field) => As<int>(Get(field));
-            public bool GetBooleanValue(string field) => As<bool>(Get(field));
             public void SetValue(string field, JniObjectReference value) => Set(field, JavaSide.Deref(value.Handle));
             public void SetValue(string field, sbyte value) => Set(field, value);
             public void SetValue(string field, int value) => Set(field, value);

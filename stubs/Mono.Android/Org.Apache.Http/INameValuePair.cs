@@ -1,11 +1,7 @@
-// Stand-in for org.apache.http.NameValuePair (no Java VM here): a name and a value.
+// Stand-in for org.apache.http.NameValuePair (no Java VM here): the type the card SDK binding's signatures name.
 using Android.Runtime;
 
 namespace Org.Apache.Http
 {
-    public interface INameValuePair : IJavaObject
-    {
-        string Name { get; }
-        string Value { get; }
-    }
+    public interface INameValuePair : IJavaObject { }
 }
