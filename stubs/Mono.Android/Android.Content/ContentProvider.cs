@@ -12,7 +12,6 @@ namespace Android.Content
 {
     public abstract class ContentProvider : Java.Lang.Object
     {
-        public Context Context { get { return Android.App.Application.Context; } }
         public abstract bool OnCreate();
         public abstract ICursor Query(Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder);
         public abstract Uri Insert(Uri uri, ContentValues values);
@@ -30,8 +29,8 @@ namespace Android.Content
 
         public Stream OpenInputStream(Uri uri)
         {
-            if (uri.Scheme == "file") return File.OpenRead(uri.Path);
-            if (uri.Scheme == "content" && uri.Path.StartsWith(Android.Support.V4.Content.FileProvider.Root)) return File.OpenRead(uri.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1));
+            string path = Android.Support.V4.Content.FileProvider.PathOf(uri);
+            if (path != null) return File.OpenRead(path);
             throw new FileNotFoundException("No content provider: " + uri);
         }
 

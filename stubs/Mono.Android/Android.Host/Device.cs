@@ -16,7 +16,6 @@ namespace Android.Host
     {
         static string dataFolder;
         static Assembly app;
-        static Thread ui;
         static readonly object sync = new object();
         static int outstanding;
         static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
@@ -43,15 +42,11 @@ namespace Android.Host
             }
         }
 
-        // The app's assembly: the launcher's, or the loaded one that declares a main launcher activity.
+        // The app's assembly: the launcher's, set by Start.
         public static Assembly App
         {
-            get
-            {
-                return app ?? (app = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => !a.IsDynamic && FindLauncher(a) != null))
-                    ?? throw new InvalidOperationException("no app assembly is loaded");
-            }
-            set { app = value; }
+            get { return app ?? throw new InvalidOperationException("the device has not been started"); }
+            private set { app = value; }
         }
 
         internal static string AppFolder { get { return Path.GetDirectoryName(App.Location); } }
@@ -72,35 +67,20 @@ namespace Android.Host
 
         public static Activity CurrentActivity { get { lock (sync) return Stack.LastOrDefault(); } }
 
-        // Starts the UI thread (once) and the launcher activity on a fresh device: no activities, services or records of a run before.
+        // Starts the UI thread and the launcher activity: the device's start, once a host process.
         public static void Start(Type launcher)
         {
             App = launcher.Assembly;
-            lock (sync)
+            var ready = new ManualResetEventSlim();
+            new Thread(() =>
             {
-                if (ui == null)
-                {
-                    var ready = new ManualResetEventSlim();
-                    ui = new Thread(() =>
-                    {
-                        Looper.PrepareMain();
-                        SynchronizationContext.SetSynchronizationContext(new UiContext());
-                        ready.Set();
-                        Looper.Loop();
-                    }) { IsBackground = true, Name = "main" };
-                    ui.Start();
-                    ready.Wait();
-                }
-            }
-            RunOnUi(() =>
-            {
-                foreach (Activity a in Stack.ToList()) Destroy(a, false);
-                foreach (Service s in services.Values.ToList()) StopService(s);
-                bindings.Clear();
-                Dialogs.Clear(); Toasts.Clear(); Notifications.Clear(); OutsideIntents.Clear(); Installs.Clear(); Crashes.Clear();
-                var intent = new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher);
-                StartActivity(intent, null, -1);
-            });
+                Looper.PrepareMain();
+                SynchronizationContext.SetSynchronizationContext(new UiContext());
+                ready.Set();
+                Looper.Loop();
+            }) { IsBackground = true, Name = "main" }.Start();
+            ready.Wait();
+            RunOnUi(() => StartActivity(new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher), null, -1));
         }
 
         static Looper Main { get { return Looper.MainLooper ?? throw new InvalidOperationException("the device has not been started"); } }
@@ -245,7 +225,7 @@ namespace Android.Host
         static void TakePicture(Intent intent, object requester, int requestCode)
         {
             var output = intent.GetParcelableExtra(Android.Provider.MediaStore.ExtraOutput) as Android.Net.Uri;
-            string path = output?.Scheme == "content" ? output.Path.Substring(Android.Support.V4.Content.FileProvider.Root.Length - 1) : output?.Path;
+            string path = output == null ? null : Android.Support.V4.Content.FileProvider.PathOf(output);
             bool taken = path != null && Hardware.TakePicture(path);
             Post(() => Activity.DeliverResult(requester, requestCode, taken ? Result.Ok : Result.Canceled, null));
         }
@@ -392,7 +372,6 @@ namespace Android.Host
         // Each system service is one object for the device, made on first request from the stand-in class that serves it.
         internal static Java.Lang.Object SystemService(string name)
         {
-            if (Hardware.SystemService(name) != null) return Hardware.SystemService(name);    // the radios' managers, which the host sets
             lock (systemServices)
             {
                 Java.Lang.Object service;
@@ -404,7 +383,7 @@ namespace Android.Host
                     case Context.ConnectivityService: typeName = "Android.Net.ConnectivityManager"; break;
                     case Context.HardwarePropertiesService: typeName = "Android.OS.HardwarePropertiesManager"; break;
                     case Context.InputMethodService: typeName = "Android.Views.InputMethods.InputMethodManager"; break;
-                    case Context.LocationService: typeName = "Android.Locations.LocationManager"; break;
+                    case Context.LocationService: return Android.Locations.LocationManager.Instance;    // the GPS, which the host sets (Hardware)
                     case Context.NotificationService: typeName = "Android.App.NotificationManager"; break;
                     case Context.PowerService: typeName = "Android.OS.PowerManager"; break;
                     case Context.TelephonyService: typeName = "Android.Telephony.TelephonyManager"; break;

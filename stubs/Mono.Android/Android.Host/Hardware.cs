@@ -8,7 +8,6 @@ using System.Threading;
 using Android.Bluetooth;
 using Android.Locations;
 using Android.Nfc;
-using Android.Telephony;
 
 namespace Android.Host
 {
@@ -23,12 +22,8 @@ namespace Android.Host
     /// device's end in a thread of its own.</summary>
     public abstract class SerialPeer : IBluetoothPeer
     {
-        public bool PoweredOn = true;
-
         public Stream Connect()
         {
-            if (!PoweredOn)
-                return null;
             Link device;
             Link app = Link.Pair(out device);
             Thread thread = new Thread(() => { try { Serve(device); } catch (IOException) { } finally { device.Dispose(); } });
@@ -117,9 +112,6 @@ namespace Android.Host
     public static class Hardware
     {
         static readonly List<BluetoothDevice> paired = new List<BluetoothDevice>();
-        static TelephonyManager phone;
-
-        public static bool BluetoothEnabled = true;
 
         /// <summary>Pairs a device (address as Android gives it: upper-case hex, colon-separated).</summary>
         public static void Pair(string name, string address, IBluetoothPeer peer)
@@ -129,11 +121,6 @@ namespace Android.Host
                 paired.RemoveAll(d => d.Address == address);
                 paired.Add(new BluetoothDevice(address, name, peer));
             }
-        }
-
-        public static void Unpair(string address)
-        {
-            lock (paired) paired.RemoveAll(d => d.Address == address);
         }
 
         internal static List<BluetoothDevice> PairedDevices()
@@ -158,8 +145,6 @@ namespace Android.Host
             return NfcAdapter.Present(new Tag(responder));
         }
 
-        public static bool NfcEnabled = true;
-
         /// <summary>The image file the camera sees.</summary>
         public static string CameraImage;
 
@@ -174,16 +159,5 @@ namespace Android.Host
 
         /// <summary>The phone's device id (IMEI).</summary>
         public static string DeviceId = "000000000000000";
-
-        /// <summary>The device's system services (for Context.GetSystemService): "location", "phone".</summary>
-        public static Java.Lang.Object SystemService(string name)
-        {
-            switch (name)
-            {
-                case "location": return LocationManager.Instance;
-                case "phone": return phone ?? (phone = new TelephonyManager());
-                default: return null;
-            }
-        }
     }
 }
