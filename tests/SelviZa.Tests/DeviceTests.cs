@@ -6,7 +6,6 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
-using System.Text.Json.Nodes;
 using System.Threading;
 using Xunit;
 using ZXing;
@@ -23,8 +22,6 @@ namespace SelviZa.Tests
     {
         public DeviceOffice() : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             Upsert(seed, "HandheldClass", @"[{ ""ID"": 1, ""PrinterDetection"": 1, ""PrinterCommunication"": 3, ""MeterTransfer"": 6,
                 ""PaymentTypeFlags"": ""111"", ""ProcessCreditCards"": true, ""AcceptedCreditCardTypes"": 15, ""LeaseMessage"": """",
                 ""ShowSalesButton_ShoppingCart"": 1, ""ShowSalesButton_GPSCapture"": 6, ""ShowSalesButton_MangoSurvey"": 8, ""ShowSalesButton_Meter"": 9 }]");
@@ -51,20 +48,6 @@ namespace SelviZa.Tests
             Upsert(seed, "VehicleInspectionHeader", @"[{ ""ID"": 1, ""FormId"": ""PRE"", ""Description"": ""Pre-trip"" }]");
             Upsert(seed, "VehicleInspectionDetail", @"[{ ""ID"": 1, ""VehicleInspectionHeaderId"": 1, ""InspectionId"": ""BRK"", ""Description"": ""Brakes"", ""List"": """" }]");
         }) { }
-
-        /// <summary>Sets the rows' values in the seed table (a row is matched by its ID, else added).</summary>
-        static void Upsert(string seed, string table, string rows)
-        {
-            string file = Path.Combine(seed, table + ".json");
-            JsonArray all = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
-            foreach (JsonObject row in JsonNode.Parse(rows).AsArray().Select(r => r.AsObject()))
-            {
-                JsonObject into = all.Select(r => r.AsObject()).FirstOrDefault(r => (long)r["ID"] == (long)row["ID"]);
-                if (into == null) all.Add(into = new JsonObject());
-                foreach (var value in row) into[value.Key] = value.Value?.DeepClone();
-            }
-            File.WriteAllText(file, all.ToJsonString());
-        }
     }
 
     [CollectionDefinition("device office")]

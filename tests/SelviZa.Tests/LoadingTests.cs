@@ -232,13 +232,7 @@ namespace SelviZa.Tests
     /// <summary>The seed's office with the inventory module on: the main menu's inventory button lists the truck's load orders.</summary>
     public class InventoryOffice : Office
     {
-        public InventoryOffice() : base(folder =>
-        {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "OfficeServer", "seed")))
-                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            string handheldClass = Path.Combine(folder, "HandheldClass.json");
-            File.WriteAllText(handheldClass, File.ReadAllText(handheldClass).Replace("\"PerpetualInventoryModule\": true", "\"PerpetualInventoryModule\": true, \"InventoryModule\": true"));
-        }) { }
+        public InventoryOffice() : base(folder => Change(folder, "HandheldClass", rows => rows[0]["InventoryModule"] = true)) { }
     }
 
     public class LoadOrderReceiptTests : IClassFixture<InventoryOffice>

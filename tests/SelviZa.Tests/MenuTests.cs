@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -15,16 +14,13 @@ namespace SelviZa.Tests
     {
         public MenuOffice() : base(seed =>
         {
-            string shipped = Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "OfficeServer", "seed");
-            foreach (string file in Directory.GetFiles(shipped))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
-            string classes = Path.Combine(seed, "HandheldClass.json");
-            JsonNode json = JsonNode.Parse(File.ReadAllText(classes));
-            json[0]["AllowDriverNotes"] = true;
-            json[0]["MangoMappingLevel"] = 1;
-            json[0]["AllowCreateLoadOrdersForAllRotues"] = true;
-            json[0]["InventoryModule"] = false;
-            File.WriteAllText(classes, json.ToJsonString());
+            Change(seed, "HandheldClass", json =>
+            {
+                json[0]["AllowDriverNotes"] = true;
+                json[0]["MangoMappingLevel"] = 1;
+                json[0]["AllowCreateLoadOrdersForAllRotues"] = true;
+                json[0]["InventoryModule"] = false;
+            });
         }) { }
     }
 

@@ -1,9 +1,11 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
+using System.Text.Json.Nodes;
 using System.Threading;
 using Xunit;
 
@@ -23,10 +25,16 @@ namespace SelviZa.Tests
 
         public Office() : this(null) { }
 
-        /// <summary>An office with a seed of its own: seed fills the seed folder (Folder/seed) before the office starts.</summary>
+        /// <summary>An office with a seed of its own: the shipped seed, copied to the seed folder (Folder/seed), which seed changes before the office starts.</summary>
         protected Office(Action<string> seed)
         {
-            seed?.Invoke(Directory.CreateDirectory(Path.Combine(Folder, "seed")).FullName);
+            if (seed != null)
+            {
+                string folder = Directory.CreateDirectory(Path.Combine(Folder, "seed")).FullName;
+                foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "seed")))
+                    File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
+                seed(folder);
+            }
             var free = new TcpListener(IPAddress.Loopback, 0);
             free.Start();
             Port = ((IPEndPoint)free.LocalEndpoint).Port;
@@ -47,6 +55,26 @@ namespace SelviZa.Tests
                 return template;
             });
         }
+
+        /// <summary>Changes the rows of a table in the seed folder (a table the seed lacks starts empty).</summary>
+        protected static void Change(string seed, string table, Action<JsonArray> change)
+        {
+            string file = Path.Combine(seed, table + ".json");
+            JsonArray rows = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
+            change(rows);
+            File.WriteAllText(file, rows.ToJsonString());
+        }
+
+        /// <summary>Sets the rows' values in the seed table (a row is matched by its ID, else added).</summary>
+        protected static void Upsert(string seed, string table, string rows) => Change(seed, table, all =>
+        {
+            foreach (JsonObject row in JsonNode.Parse(rows).AsArray().Select(r => r.AsObject()))
+            {
+                JsonObject into = all.Select(r => r.AsObject()).FirstOrDefault(r => (long)r["ID"] == (long)row["ID"]);
+                if (into == null) all.Add(into = new JsonObject());
+                foreach (var value in row) into[value.Key] = value.Value?.DeepClone();
+            }
+        });
 
         /// <summary>What the office server has printed: each request it got, and its errors.</summary>
         public string Log { get { lock (log) return log.ToString(); } }

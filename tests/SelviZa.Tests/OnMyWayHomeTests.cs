@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using System.Text.Json.Nodes;
 using System.Xml.Linq;
 using SQLite;
 using Xunit;
@@ -18,21 +17,12 @@ namespace SelviZa.Tests
     {
         public HomewardOffice() : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "seed")))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
-            void Change(string table, Action<JsonArray> change)
-            {
-                string file = Path.Combine(seed, table + ".json");
-                JsonArray rows = JsonNode.Parse(File.ReadAllText(file)).AsArray();
-                change(rows);
-                File.WriteAllText(file, rows.ToJsonString());
-            }
             var stops = new[] { (5, "Lake Diner", "39.7500", "-89.6600", 20), (6, "Mill Farm", "39.7500", "-89.8000", 10), (7, "Pine Motel", "39.7200", "-89.6400", 80), (8, "Elm Garage", "39.7800", "-89.6800", 25) };
-            Change("TodaysRoute", rows => { rows[0]["EndLatitude"] = 39.70; rows[0]["EndLongitude"] = -89.65; });
-            Change("HandheldClass", rows => rows[0]["MangoMappingLevel"] = 1);
-            Change("CustomerStop", rows => { foreach (var (id, name, latitude, longitude, level) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, CustomerID = id, RouteId = "00100" + id + "00", InternalAccountNumber = "00100" + id, Name = name, Address1 = id + " South Rd", City = "Springfield", State = "IL", ZIP = "62707", Latitude = latitude, Longitude = longitude, CurrentLevel = level, UsePriceList = true, PriceListID = 1 })); });
-            Change("Customer", rows => { foreach (var (id, name, _, _, _) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, AccountNumber = "00100" + id, Name = name, BranchId = "01", CreditClassID = 1 })); });
-            Change("Equipment", rows => { foreach (var (id, _, _, _, _) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, SerialNumber = "T" + id, EquipmentTypeID = 1, CustomerStopID = id, Capacity = 500, AlarmLow = 30, AlarmCritical = 10 })); });
+            Change(seed, "TodaysRoute", rows => { rows[0]["EndLatitude"] = 39.70; rows[0]["EndLongitude"] = -89.65; });
+            Change(seed, "HandheldClass", rows => rows[0]["MangoMappingLevel"] = 1);
+            Change(seed, "CustomerStop", rows => { foreach (var (id, name, latitude, longitude, level) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, CustomerID = id, RouteId = "00100" + id + "00", InternalAccountNumber = "00100" + id, Name = name, Address1 = id + " South Rd", City = "Springfield", State = "IL", ZIP = "62707", Latitude = latitude, Longitude = longitude, CurrentLevel = level, UsePriceList = true, PriceListID = 1 })); });
+            Change(seed, "Customer", rows => { foreach (var (id, name, _, _, _) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, AccountNumber = "00100" + id, Name = name, BranchId = "01", CreditClassID = 1 })); });
+            Change(seed, "Equipment", rows => { foreach (var (id, _, _, _, _) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, SerialNumber = "T" + id, EquipmentTypeID = 1, CustomerStopID = id, Capacity = 500, AlarmLow = 30, AlarmCritical = 10 })); });
         })
         {
             Apk.Write(Path.Combine(Folder, "map", "MangoMapping.apk"), new XElement("manifest", new XAttribute("package", "com.priredex.mobile.mapping"), new XAttribute(Apk.Android + "versionName", "2.0"),

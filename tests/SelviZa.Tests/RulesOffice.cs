@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
 using SQLite;
 using Xunit;
@@ -21,8 +20,6 @@ namespace SelviZa.Tests
     {
         public RulesOffice() : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             string ago(int days) => DateTime.Today.AddDays(-days).ToString("yyyy-MM-ddT00:00:00");
             Upsert(seed, "Branch", @"[{ ""ID"": 1, ""ExchangeRate"": 0, ""UseCustomPricing"": true, ""ShowTaxAuthorityBreakdownOnInvoice"": true,
                 ""AgingDaysLevel1"": 30, ""AgingDaysLevel2"": 60, ""AgingDaysLevel3"": 90, ""AgingDaysLevel4"": 120, ""AgingDaysLevel5"": 150 }]");
@@ -75,20 +72,6 @@ namespace SelviZa.Tests
                 { ""ID"": 2, ""ProductCode"": ""CUP"", ""ProductID"": 3, ""Bay"": 1, ""QuantityDriver"": 10, ""QuantityChecker"": 10, ""LoadType"": 0 },
                 { ""ID"": 3, ""ProductCode"": ""W3G"", ""ProductID"": 2, ""Bay"": 1, ""QuantityDriver"": 6, ""QuantityChecker"": 6, ""LoadType"": 18 }]");
         }) { }
-
-        /// <summary>Sets the rows' values in the seed table (a row is matched by its ID, else added).</summary>
-        static void Upsert(string seed, string table, string rows)
-        {
-            string file = Path.Combine(seed, table + ".json");
-            JsonArray all = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
-            foreach (JsonObject row in JsonNode.Parse(rows).AsArray().Select(r => r.AsObject()))
-            {
-                JsonObject into = all.Select(r => r.AsObject()).FirstOrDefault(r => (long)r["ID"] == (long)row["ID"]);
-                if (into == null) all.Add(into = new JsonObject());
-                foreach (var value in row) into[value.Key] = value.Value?.DeepClone();
-            }
-            File.WriteAllText(file, all.ToJsonString());
-        }
 
         /// <summary>The driver signs in and opens the route input.</summary>
         public static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };

@@ -16,15 +16,8 @@ namespace SelviZa.Tests
     {
         protected SeededOffice(params (string Table, Action<JsonArray> Change)[] changes) : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "seed")))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             foreach (var (table, change) in changes)
-            {
-                string file = Path.Combine(seed, table + ".json");
-                JsonArray rows = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
-                change(rows);
-                File.WriteAllText(file, rows.ToJsonString());
-            }
+                Change(seed, table, change);
         }) { }
 
         /// <summary>New rows of the table.</summary>
