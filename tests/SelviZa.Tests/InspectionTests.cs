@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using SQLite;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -50,7 +49,7 @@ namespace SelviZa.Tests
             Assert.Equal(new[] { "FN-200|FURN" }, Rows(handheld, "SELECT SerialNumber, PropaneApplianceCode FROM TransactionPropaneInspectionAppliance"));
             Assert.Equal(new[] { "12.0|Failed|Regulator does not lock up" }, Rows(handheld, "SELECT LockTest, LockPassedFailed, LockFailedReason FROM TransactionPropaneInspectionRegulatorTest"));
             Assert.Equal(new[] { "8" }, Rows(handheld, "SELECT count(*) FROM TransactionPropaneInspectionCheck"));
-            string printed = Printed(handheld);
+            string printed = LoadingTests.Printed(handheld);
             foreach (string line in new[] { "Inspection status: Failed", "TK-100", "FN-200", "Regulator does not lock up", "Permit Number P-77" })
                 Assert.Contains(line, printed);
         }
@@ -113,7 +112,7 @@ namespace SelviZa.Tests
             Assert.Contains("[0] \"Safety survey  (done)\"", screens[^3]);
             Assert.Equal(new[] { "SAFE|SAFETY" }, Rows(handheld, "SELECT Code, HeaderKey FROM TransactionMangoSurveyHeader"));
             Assert.Equal(new[] { "1|1", "2|4", "3|Pat" }, Rows(handheld, "SELECT MangoSurveyQuestionID, FieldValue FROM TransactionMangoSurveyQuestion ORDER BY MangoSurveyQuestionID"));
-            Assert.Matches("Tank area clear of debris +Yes\nCylinders on site +4\nContact name +Pat", Printed(handheld));
+            Assert.Matches("Tank area clear of debris +Yes\nCylinders on site +4\nContact name +Pat", LoadingTests.Printed(handheld));
         }
 
         [Fact]
@@ -129,7 +128,7 @@ namespace SelviZa.Tests
             Assert.Contains("dialog: Print Note - Print the note?", screens[13]);
             Assert.Equal(new[] { "2||DRVRNOTE|Truck tire low", "5||DRVRNOTE|", "2|1|001000|Leave at back door" },
                 Rows(handheld, "SELECT Type, CustomerStopID, InvoiceNumber, Text FROM TransactionNote ORDER BY CustomerStopID IS NOT NULL, Type"));
-            Assert.Matches("Driver Note +\n.*\n\nTruck tire low(.|\n)*Account # 001001\nCorner Cafe\n12 Main St\n.*\n\nLeave at back door", Printed(handheld));
+            Assert.Matches("Driver Note +\n.*\n\nTruck tire low(.|\n)*Account # 001001\nCorner Cafe\n12 Main St\n.*\n\nLeave at back door", LoadingTests.Printed(handheld));
         }
 
         // A picture for the camera to see: a small PNG in the device's folder.
@@ -140,20 +139,7 @@ namespace SelviZa.Tests
             return path;
         }
 
-        // The text of the receipt printer's jobs, in order.
-        static string Printed(Handheld handheld) =>
-            string.Concat(Directory.GetFiles(Path.Combine(handheld.Folder, "printed"), "*.txt").OrderBy(f => f).Select(File.ReadAllText));
-
         // The rows of a query on the device's transaction database, each row's columns joined by '|'.
-        static List<string> Rows(Handheld handheld, string sql)
-        {
-            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", "MangoMobileTransaction.db"), SQLiteOpenFlags.ReadOnly);
-            var statement = SQLite3.Prepare2(db.Handle, sql);
-            var rows = new List<string>();
-            while (SQLite3.Step(statement) == SQLite3.Result.Row)
-                rows.Add(string.Join("|", Enumerable.Range(0, SQLite3.ColumnCount(statement)).Select(i => SQLite3.ColumnString(statement, i))));
-            SQLite3.Finalize(statement);
-            return rows;
-        }
+        static List<string> Rows(Handheld handheld, string sql) => StopTests.Rows(handheld, "MangoMobileTransaction.db", sql);
     }
 }

@@ -34,19 +34,14 @@ namespace SelviZa.Tests
         // The driver logs in, then the commands.
         static string[] Driver(Handheld handheld, params string[] commands) => handheld.Run(new[] { "pick spnEmployees 0", "type txtPassword 11" }.Concat(commands).ToArray());
 
-        static SQLiteConnection Database(Handheld handheld, string name = "MangoMobile.db") => new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", name));
-
-        static void Sql(Handheld handheld, string sql, params object[] args)
+        // Changes the device's route database.
+        internal static void Sql(Handheld handheld, string sql, params object[] args)
         {
-            using SQLiteConnection db = Database(handheld);
+            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", "MangoMobile.db"));
             db.Execute(sql, args);
         }
 
-        static string Scalar(Handheld handheld, string sql, string name = "MangoMobile.db")
-        {
-            using SQLiteConnection db = Database(handheld, name);
-            return db.ExecuteScalar<string>(sql);
-        }
+        static string Scalar(Handheld handheld, string sql, string name = "MangoMobile") => LoadingTests.Query(handheld, name, sql);
 
         // An order the office sent with the route: 7001 for Corner Cafe, 2 x W5G.
         static void Order(Handheld handheld)
@@ -239,7 +234,7 @@ namespace SelviZa.Tests
             Sql(handheld, "UPDATE HandheldClass SET LogGPS = 1, GPSDelay = 5, RealTimeTrackingEnabled = 1, RealTimeTrackingIntervalInSeconds = 3");
             string[] screens = handheld.Run("gps 39.77 -89.61", "pick spnEmployees 0", "type txtPassword 11", "sleep 12");
             Assert.Contains("tvGPSStatus TextView \"GPS: Connected - 5m\"", screens[4]);
-            Assert.True(int.Parse(Scalar(handheld, "SELECT count(*) FROM TransactionGPS WHERE Latitude = 39.77 AND Longitude = -89.61", "MangoMobileTransaction.db")) >= 2);
+            Assert.True(int.Parse(Scalar(handheld, "SELECT count(*) FROM TransactionGPS WHERE Latitude = 39.77 AND Longitude = -89.61", "MangoMobileTransaction")) >= 2);
             Assert.Matches(@"GPS\|101\|T1\|39.77\|-89.61\|0\|0\|\d{14}\|", File.ReadAllText(Route("gps.txt")));
         }
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text.Json;
 using System.Xml.Linq;
-using SQLite;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -56,11 +55,8 @@ namespace SelviZa.Tests
             Assert.Matches("^activity OffRouteConfirmSelectionActivity(.*\n)*to another app: Intent \\{ cmp=com.priredex.mobile.mapping/com.priredex.mobile.mapping.MappingMap Mode=3 TruckLatitude=39.8 TruckLongitude=-89.65 }", after("tap btnMap"));
             Assert.Matches("activity RouteInputActivity(.*\n)*  \\[3\\] .*\"Elm Garage\"(.*\n)*  \\[4\\] .*\"Lake Diner\"", after("tap btnSave"));
             foreach (string database in new[] { "MangoMobile.db", "MangoMobileTransaction.db" })
-            {
-                using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database));
                 Assert.Equal(new[] { "1|0010|-2", "2|0020|-2", "3|0030|-2", "8|0040|-8", "5|0050|-8" }.Skip(database == "MangoMobile.db" ? 0 : 3),
-                    db.QueryScalars<string>("SELECT CustomerStopID || '|' || SequenceNumber || '|' || CalendarType FROM ScheduledStop ORDER BY SequenceNumber"));
-            }
+                    StopTests.Rows(handheld, database, "SELECT CustomerStopID, SequenceNumber, CalendarType FROM ScheduledStop ORDER BY SequenceNumber"));
         }
     }
 }

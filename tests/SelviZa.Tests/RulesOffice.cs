@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text.RegularExpressions;
-using SQLite;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -85,23 +84,10 @@ namespace SelviZa.Tests
         }
 
         /// <summary>The rows of a query on one of the device's databases (Documents/NAME.db), each row's columns joined by '|'.</summary>
-        public static List<string> Rows(Handheld handheld, string database, string sql)
-        {
-            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database + ".db"), SQLiteOpenFlags.ReadOnly);
-            var statement = SQLite3.Prepare2(db.Handle, sql);
-            var rows = new List<string>();
-            while (SQLite3.Step(statement) == SQLite3.Result.Row)
-                rows.Add(string.Join("|", Enumerable.Range(0, SQLite3.ColumnCount(statement)).Select(i => SQLite3.ColumnString(statement, i))));
-            SQLite3.Finalize(statement);
-            return rows;
-        }
+        public static List<string> Rows(Handheld handheld, string database, string sql) => StopTests.Rows(handheld, database + ".db", sql);
 
         /// <summary>Changes the device's route database as the office would send it (a branch setting).</summary>
-        public static void Patch(Handheld handheld, string sql)
-        {
-            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", "MangoMobile.db"));
-            db.Execute(sql);
-        }
+        public static void Patch(Handheld handheld, string sql) => LiveTests.Sql(handheld, sql);
 
         /// <summary>
         /// The invoice the console printer printed: what it wrote to the app's log (debug rows) while the
