@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
 using System.Threading;
 using Xunit;
@@ -246,10 +244,7 @@ namespace SelviZa.Tests
             chpasswd.StandardInput.WriteLine(User + ":" + Password);
             chpasswd.StandardInput.Close();
             chpasswd.WaitForExit();
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = Office.FreePort();
             string config = Path.Combine(home, "sshd_config");
             File.WriteAllLines(config, new[] { "Port " + port, "ListenAddress 127.0.0.1", "HostKey " + Path.Combine(home, "host_key"), "PidFile " + Path.Combine(home, "sshd.pid"),
                 "UsePAM no", "PasswordAuthentication yes", "KbdInteractiveAuthentication no", "PubkeyAuthentication no", "StrictModes no", "AllowUsers " + User,

@@ -35,10 +35,7 @@ namespace SelviZa.Tests
                     File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
                 seed(folder);
             }
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            Port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            Port = FreePort();
             server = Handheld.Start("OfficeServer", "--port", Port.ToString(), "--data", Folder);
             server.OutputDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
             server.ErrorDataReceived += (sender, e) => { lock (log) log.AppendLine(e.Data); };
@@ -54,6 +51,16 @@ namespace SelviZa.Tests
                     throw new Exception("the first-run setup gave no route:\n" + login + Log);
                 return template;
             });
+        }
+
+        /// <summary>A loopback port nothing listens on.</summary>
+        internal static int FreePort()
+        {
+            var free = new TcpListener(IPAddress.Loopback, 0);
+            free.Start();
+            int port = ((IPEndPoint)free.LocalEndpoint).Port;
+            free.Stop();
+            return port;
         }
 
         /// <summary>Changes the rows of a table in the seed folder (a table the seed lacks starts empty).</summary>

@@ -1,7 +1,5 @@
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using Xunit;
 
@@ -33,10 +31,7 @@ namespace SelviZa.Tests
         [Fact]
         public void AnUnreachableOfficeAndAWrongPasswordFailTheFirstDownload()
         {
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int closed = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int closed = Office.FreePort();
             using var handheld = new Handheld();
             int mark = office.Log.Length;
             string[] screens = handheld.Run("dialog Download", "type txtServerAddress 127.0.0.1", "type txtPortNumber " + closed, "type txtUser 101",
