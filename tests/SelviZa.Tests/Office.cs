@@ -83,6 +83,9 @@ namespace SelviZa.Tests
             }
         });
 
+        /// <summary>The driver signs in and opens the route input.</summary>
+        public static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
+
         /// <summary>What the office server has printed: each request it got, and its errors.</summary>
         public string Log { get { lock (log) return log.ToString(); } }
 

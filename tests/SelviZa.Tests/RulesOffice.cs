@@ -72,9 +72,6 @@ namespace SelviZa.Tests
                 { ""ID"": 3, ""ProductCode"": ""W3G"", ""ProductID"": 2, ""Bay"": 1, ""QuantityDriver"": 6, ""QuantityChecker"": 6, ""LoadType"": 18 }]");
         }) { }
 
-        /// <summary>The driver signs in and opens the route input.</summary>
-        public static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
-
         /// <summary>Runs the commands after ToRoute; the answer to each command, by the command.</summary>
         public static Func<string, string> Run(Handheld handheld, params string[] commands)
         {

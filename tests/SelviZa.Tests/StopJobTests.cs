@@ -85,12 +85,10 @@ namespace SelviZa.Tests
 
         public StopJobTests(StopJobsOffice office) { this.office = office; }
 
-        internal static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
-
         // Runs the commands after the login and route input; what the host answered to the nth giving of a command.
         internal static Func<string, int, string> Run(Handheld handheld, params string[] commands)
         {
-            string[] all = ToRoute.Concat(commands).ToArray(), screens = handheld.Run(all);
+            string[] all = Office.ToRoute.Concat(commands).ToArray(), screens = handheld.Run(all);
             return (command, nth) => screens[Enumerable.Range(0, all.Length).Where(i => all[i] == command).ElementAt(nth - 1) + 1];
         }
 

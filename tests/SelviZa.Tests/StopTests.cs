@@ -16,13 +16,11 @@ namespace SelviZa.Tests
 
         public StopTests(Office office) { this.office = office; }
 
-        static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
-
         [Fact]
         public void ASaleIsPricedPaidByCheckAndCashWithChangeSignedAndPrinted()
         {
             using var handheld = office.WithRoute();
-            string[] commands = ToRoute.Concat(new[] {
+            string[] commands = Office.ToRoute.Concat(new[] {
                 "pick lstStops 1", "type txtProductCode W5G", "tap btnSave",                  // no quantity yet: Save is refused
                 "type txtAmount 2", "type txtProductCode CUP", "type txtAmount 3", "tap btnSave",
                 "pick spnPaymentType 1", "type txtCheckNumber 4711", "keys txtAmount 10",    // payment 1: a check
@@ -57,7 +55,7 @@ namespace SelviZa.Tests
         public void TheHistoryIsViewedAndTheStopSkippedWithAReason()
         {
             using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(ToRoute.Concat(new[] { "pick lstStops 2", "tap btnHistory", "back", "tap btnSkip", "pick lstSkipReasons 0", "tap btnNext" }).ToArray());
+            string[] screens = handheld.Run(Office.ToRoute.Concat(new[] { "pick lstStops 2", "tap btnHistory", "back", "tap btnSkip", "pick lstSkipReasons 0", "tap btnNext" }).ToArray());
 
             Assert.Matches("lblHeaderName TextView \"Hill School\"\n.*\"History for account 001003\"\n(.*\n)*  \\[0\\] \"Date: 11/29/2026\" \\| \"Invoice: 000990\"\n  \\[1\\] \"Spring water 5 gal\" \\| \"2\" \\| \"7.50\"", screens[5]);
             Assert.Contains("[0] \"Customer closed\"", screens[7]);
@@ -74,7 +72,7 @@ namespace SelviZa.Tests
         public void AnOffRouteCustomerFoundByNameIsSoldToAndItsShortPaymentRefused()
         {
             using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(ToRoute.Concat(new[] {
+            string[] screens = handheld.Run(Office.ToRoute.Concat(new[] {
                 "tap btnOffRoute", "tap btnName", "type txtOSASearchText bay", "pick lstStops 0",
                 "type txtProductCode W3G", "type txtAmount 2", "tap btnSave",
                 "type txtAmount 5", "dialog OK", "type txtAmount 10.50", "tap btnNext" }).ToArray());
