@@ -23,6 +23,10 @@ namespace SelviZa.Tests
             return manifest;
         }
 
+        /// <summary>The mapping add-on's manifest (its package, version 2.0, for the app's mapping version 1.0).</summary>
+        public static XElement Mapping() => new XElement("manifest", new XAttribute("package", "com.priredex.mobile.mapping"), new XAttribute(Android + "versionName", "2.0"),
+            new XElement("application", new XElement("meta-data", new XAttribute(Android + "name", "MangoMappingVersion"), new XAttribute(Android + "value", "1.0"))));
+
         public static void Write(string file, XElement manifest)
         {
             Directory.CreateDirectory(Path.GetDirectoryName(file));

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using System.Xml.Linq;
 using SQLite;
 using Xunit;
 
@@ -170,8 +169,7 @@ namespace SelviZa.Tests
         public void MappingAddOnIsDownloadedInstalledAndOpened()
         {
             string map = Path.Combine(office.Folder, "map", "MangoMapping.apk");
-            Apk.Write(map, new XElement("manifest", new XAttribute("package", "com.priredex.mobile.mapping"), new XAttribute(Apk.Android + "versionName", "2.0"),
-                new XElement("application", new XElement("meta-data", new XAttribute(Apk.Android + "name", "MangoMappingVersion"), new XAttribute(Apk.Android + "value", "1.0")))));
+            Apk.Write(map, Apk.Mapping());
             try
             {
                 using Handheld handheld = office.WithRoute();

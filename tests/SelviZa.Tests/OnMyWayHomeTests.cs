@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Text.Json;
-using System.Xml.Linq;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -24,8 +23,7 @@ namespace SelviZa.Tests
             Change(seed, "Equipment", rows => { foreach (var (id, _, _, _, _) in stops) rows.Add(JsonSerializer.SerializeToNode(new { ID = id, SerialNumber = "T" + id, EquipmentTypeID = 1, CustomerStopID = id, Capacity = 500, AlarmLow = 30, AlarmCritical = 10 })); });
         })
         {
-            Apk.Write(Path.Combine(Folder, "map", "MangoMapping.apk"), new XElement("manifest", new XAttribute("package", "com.priredex.mobile.mapping"), new XAttribute(Apk.Android + "versionName", "2.0"),
-                new XElement("application", new XElement("meta-data", new XAttribute(Apk.Android + "name", "MangoMappingVersion"), new XAttribute(Apk.Android + "value", "1.0")))));
+            Apk.Write(Path.Combine(Folder, "map", "MangoMapping.apk"), Apk.Mapping());
         }
     }
 
