@@ -110,9 +110,8 @@ namespace SelviZa.Tests
         public void AMeteredDeliveryAtAStopPutsTheMeteredGallonsOnTheInvoice()
         {
             using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back",
-                "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "pick spnPaymentType 0", "type txtAmount 0",
-                "tap btnMeter", "tap btnPresetGallons", "type txtInput 25", "tap btnReadMeter", "meter pump 10", "tap button_stop_session",
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back" },
+                SaleAtAStop, new[] { "tap btnMeter", "tap btnPresetGallons", "type txtInput 25", "tap btnReadMeter", "meter pump 10", "tap button_stop_session",
                 "tap button_start_session", "meter pump 30", "tap button_cancel_and_restore", "dialog Okay", "type txtEndingPercentage 80", "tap btnShoppingCart" }));
             Assert.Contains("lblPresets TextView \"Preset quantity: 25.0\"", screens[18]);
             Assert.Contains("Gallons Preset: 25.00\\nPumping started...\\n\"", screens[19]);

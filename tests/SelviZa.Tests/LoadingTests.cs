@@ -270,10 +270,9 @@ namespace SelviZa.Tests
         public void ACheckersLoadOrderForAnotherRouteIsEnteredPrintedAndSent()
         {
             using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(
-                "type txtPassword 11", "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 1", "back", "back",
+            string[] screens = handheld.Run(LoadingTests.SignInWithPrinter.Concat(new[] {
                 "tap btnInventory", "type txtPassword 22", "pick spnRoute 1", "tap btnContinue", "tap btnSendLoad", "dialog OK",
-                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 7", "back", "tap btnPrint", "dialog Yes", "wait", "tap btnSendLoad", "dialog Yes");
+                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 7", "back", "tap btnPrint", "dialog Yes", "wait", "tap btnSendLoad", "dialog Yes" }).ToArray());
 
             string tomorrow = DateTime.Today.AddDays(1).ToString("MM/dd/yyyy");
             Assert.Contains("activity CreateLoadOrderActivity", screens[9]);
