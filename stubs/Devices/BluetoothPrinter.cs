@@ -1,8 +1,7 @@
 // Stand-in for a Bluetooth receipt printer (no printer here), as BusinessLayer/Printer.cs drives it.
 // Each connection is one job, kept in the folder as NNNN-<name>.bin (the bytes as sent) and
 // NNNN-<name>.txt (the text printed, control sequences dropped). It answers the status queries that
-// Printer.CanCloseSocket sends for its family once what came before them has printed, so not while
-// the paper is out; the Field Pro's real-time query is answered at once with what still waits.
+// Printer.CanCloseSocket sends for its family; the Field Pro's real-time query says nothing waits.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -29,11 +28,9 @@ namespace Android.Host
         {
             public Link Link;
             public readonly List<byte> Data = new List<byte>();
-            public int Pos, HeldBytes;
-            public readonly StringBuilder Text = new StringBuilder(), Held = new StringBuilder();
-            public readonly List<string> HeldReplies = new List<string>();
-            public bool Braces, Page, Closed;
-            public string File;
+            public int Pos;
+            public readonly StringBuilder Text = new StringBuilder();
+            public bool Braces, Page;
         }
 
         static readonly char[] cp437;
@@ -51,45 +48,15 @@ namespace Android.Host
         public readonly PrinterFamily Family;
         public readonly string Name;
         readonly string folder;
-        readonly List<Job> waiting = new List<Job>();
-        bool paperOut;
 
         /// <summary>Battery charge in percent, as the Zebra reports it.</summary>
         public int Battery = 100;
-
-        /// <summary>The text files of the saved jobs, oldest first.</summary>
-        public readonly List<string> Jobs = new List<string>();
 
         public BluetoothPrinter(PrinterFamily family, string name, string folder)
         {
             Family = family;
             Name = name;
             this.folder = folder;
-        }
-
-        /// <summary>While set, what comes in waits unprinted and status replies wait with it;
-        /// loading paper prints it and sends them.</summary>
-        public bool PaperOut
-        {
-            get { lock (this) return paperOut; }
-            set
-            {
-                lock (this)
-                {
-                    paperOut = value;
-                    if (value) return;
-                    foreach (Job job in waiting)
-                    {
-                        job.Text.Append(job.Held);
-                        job.Held.Clear();
-                        job.HeldBytes = 0;
-                        foreach (string reply in job.HeldReplies) Send(job, reply);
-                        job.HeldReplies.Clear();
-                        if (job.Closed) Save(job);
-                    }
-                    waiting.Clear();
-                }
-            }
         }
 
         protected override void Serve(Link link)
@@ -103,16 +70,12 @@ namespace Android.Host
                     for (int i = 0; i < n; i++) job.Data.Add(buffer[i]);
                     int k;
                     while (job.Pos < job.Data.Count && (k = Element(job, job.Pos)) > 0)
-                    {
-                        if (paperOut) job.HeldBytes += k;
                         job.Pos += k;
-                    }
                 }
             lock (this)
             {
                 if (Family == PrinterFamily.Zebra && job.Pos < job.Data.Count)
                     Line(job, Decode(job.Data, job.Pos, job.Data.Count - job.Pos));
-                job.Closed = true;
                 if (job.Data.Count > 0) Save(job);
             }
         }
@@ -132,14 +95,14 @@ namespace Android.Host
                 int open = job.Braces ? i : i + 1, close = d.IndexOf((byte)'}', open);
                 if (close < 0) return 0;
                 string command = Decode(d, open + 1, close - open - 1);
-                if (command == "BT?") Reply(job, "{BT!}");
-                else if (command == "QST:VR") Reply(job, "{QST:VR}");
+                if (command == "BT?") Send(job, "{BT!}");
+                else if (command == "QST:VR") Send(job, "{QST:VR}");
                 return close - i + 1;
             }
             if (b == 0x02 && Family == PrinterFamily.FieldPro)
             {
-                // Real-time status: the blocks of 32 bytes that wait to print.
-                Send(job, (paperOut ? "PE" : "OK") + "B" + Math.Min(9999, (job.HeldBytes + 31) / 32).ToString("D4"));
+                // Real-time status: paper in, no blocks of 32 bytes waiting to print.
+                Send(job, "OKB0000");
                 return 1;
             }
             if (b == 0x1B || b == 0x1D || b == 0x1C)
@@ -151,8 +114,8 @@ namespace Android.Host
                 job.Braces = Family == PrinterFamily.Intermec && d[i] == 0x1B && d[i + 1] == 'E';
                 return length;
             }
-            if (b == '\n') Print(job, "\n");
-            else if (b >= 0x20 && b != 0x7F) Print(job, cp437[b].ToString());
+            if (b == '\n') job.Text.Append('\n');
+            else if (b >= 0x20 && b != 0x7F) job.Text.Append(cp437[b]);
             return 1;
         }
 
@@ -221,32 +184,10 @@ namespace Android.Host
             else if (line.StartsWith("! U1 "))
             {
                 if (line.Contains("getvar \"power.percent_full\""))
-                    Reply(job, "\"" + Battery + "%\"");
+                    Send(job, "\"" + Battery + "%\"");
             }
             else
-                Print(job, line + "\n");
-        }
-
-        void Print(Job job, string text)
-        {
-            if (!paperOut)
-            {
-                job.Text.Append(text);
-                return;
-            }
-            job.Held.Append(text);
-            if (!waiting.Contains(job)) waiting.Add(job);
-        }
-
-        void Reply(Job job, string reply)
-        {
-            if (!paperOut)
-                Send(job, reply);
-            else
-            {
-                job.HeldReplies.Add(reply);
-                if (!waiting.Contains(job)) waiting.Add(job);
-            }
+                job.Text.Append(line + "\n");
         }
 
         static void Send(Job job, string reply)
@@ -263,22 +204,19 @@ namespace Android.Host
             return new string(chars);
         }
 
-        /// <summary>Writes the job's files (again, when paper loaded later prints what waited).</summary>
+        /// <summary>Writes the job's files.</summary>
         void Save(Job job)
         {
             lock (numbering)
             {
-                if (job.File == null)
-                {
-                    Directory.CreateDirectory(folder);
-                    string name = "";
-                    foreach (char c in Name) name += char.IsLetterOrDigit(c) ? c : '_';
-                    for (int n = Directory.GetFiles(folder, "*.bin").Length + 1; job.File == null || File.Exists(job.File + ".bin"); n++)
-                        job.File = Path.Combine(folder, n.ToString("D4") + "-" + name);
-                    Jobs.Add(job.File + ".txt");
-                }
-                File.WriteAllBytes(job.File + ".bin", job.Data.ToArray());
-                File.WriteAllText(job.File + ".txt", job.Text.ToString());
+                Directory.CreateDirectory(folder);
+                string name = "";
+                foreach (char c in Name) name += char.IsLetterOrDigit(c) ? c : '_';
+                string file = null;
+                for (int n = Directory.GetFiles(folder, "*.bin").Length + 1; file == null || File.Exists(file + ".bin"); n++)
+                    file = Path.Combine(folder, n.ToString("D4") + "-" + name);
+                File.WriteAllBytes(file + ".bin", job.Data.ToArray());
+                File.WriteAllText(file + ".txt", job.Text.ToString());
             }
         }
     }
