@@ -13,10 +13,9 @@ namespace CardReaderSdk
         /// <summary>Puts the SDK's Java classes on the Java side (the app carries the SDK).</summary>
         public static void Install() => JavaSide.Register(typeof(CardReader).Assembly);
 
-        /// <summary>Pairs a reader with the phone (address: upper-case hex, colon-separated).</summary>
+        /// <summary>Pairs a reader with the phone (address: upper-case hex, colon-separated); the SDK is installed apart (Install).</summary>
         public static CardReader Pair(string name, string address)
         {
-            Install();
             var reader = new CardReader();
             lock (readers) readers[address] = reader;
             Hardware.Pair(name, address, reader);
