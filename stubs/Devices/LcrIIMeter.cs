@@ -1,7 +1,7 @@
 // Stand-in for an LCR-II meter register and its two Bluetooth serial adapters (no meter here).
 // RegisterPort answers the framed protocol of Common/BusinessLayer/LCRIIDirect.cs; PrinterPort prints
 // each delivery's ticket as a printer-emulating handheld reads it (LCRII.cs, LCRIIDirect's emulation):
-// a pulse (ESC v 1, or GS r 1 on the other ticket layout) before each line, waiting for the 00.
+// a pulse (ESC v 1) before each line, waiting for the 00.
 //
 // Frames both ways: 7E 7E <to> <from> <toggle> <length> <payload...> <CRC lo> <CRC hi>; from index 3
 // on each 1B or 7E is sent as 1B and the byte; the CRC-16 (polynomial 0x1021, seed 0x7E7E) runs over
@@ -42,15 +42,13 @@ namespace Android.Host
 
         public readonly SerialPeer RegisterPort;
         public readonly TicketPort PrinterPort;
-        readonly bool gsPulse;
         readonly string[] headers = new string[12];
         int headerIndex;
 
-        public LcrIIMeter(bool gsPulse = false)
+        public LcrIIMeter()
         {
-            this.gsPulse = gsPulse;
             RegisterPort = new Port(this);
-            PrinterPort = new TicketPort(gsPulse ? new byte[] { 0x1D, 0x72, 0x01 } : new byte[] { 0x1B, 0x76, 0x01 });
+            PrinterPort = new TicketPort(new byte[] { 0x1B, 0x76, 0x01 });
         }
 
         protected override int Places { get { return Decimals == 0 ? 2 : Decimals == 1 ? 1 : 0; } }
@@ -222,25 +220,13 @@ namespace Android.Host
 
         static byte[] Text(string text) { return Encoding.ASCII.GetBytes(text + "\0"); }
 
-        /// <summary>The ticket in the layout LCRII.cs parses for this register's pulse.</summary>
+        /// <summary>The ticket in the layout LCRII.cs parses for the ESC v pulse.</summary>
         protected override void PrintTicket(decimal gallons)
         {
             List<string> ticket = headers.Where(h => !string.IsNullOrWhiteSpace(h)).ToList();
-            string date = SaleStart.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture);
-            if (gsPulse)
-            {
-                ticket.Add("SALE NUMBER".PadRight(29) + SaleNumber.ToString("D6"));
-                ticket.Add("START TIME".PadRight(18) + date);
-                ticket.Add("START COUNT".PadRight(18) + Count(StartCount).PadLeft(9));
-                ticket.Add("END NET COUNT".PadRight(18) + Count(Totalizer).PadLeft(9));
-                ticket.Add("NET DELIVERY".PadRight(18) + Count(gallons).PadLeft(9));
-            }
-            else
-            {
-                ticket.Add("SALE #" + SaleNumber.ToString("D6") + "  DATE " + date);
-                ticket.Add("COUNT: START" + Count(StartCount).PadLeft(9) + " END" + Count(Totalizer).PadLeft(9));
-                ticket.Add("NET DELIVERY" + Count(gallons).PadLeft(13));
-            }
+            ticket.Add("SALE #" + SaleNumber.ToString("D6") + "  DATE " + SaleStart.ToString("MM/dd/yy HH:mm:ss", CultureInfo.InvariantCulture));
+            ticket.Add("COUNT: START" + Count(StartCount).PadLeft(9) + " END" + Count(Totalizer).PadLeft(9));
+            ticket.Add("NET DELIVERY" + Count(gallons).PadLeft(13));
             ticket.AddRange(new[] { "", "", "" });  // paper feed
             PrinterPort.Print(ticket);
         }
