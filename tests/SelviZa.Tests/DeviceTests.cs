@@ -3,10 +3,7 @@ using System.Diagnostics;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Text;
-using System.Text.Json.Nodes;
 using System.Threading;
 using Xunit;
 using ZXing;
@@ -23,8 +20,6 @@ namespace SelviZa.Tests
     {
         public DeviceOffice() : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             Upsert(seed, "HandheldClass", @"[{ ""ID"": 1, ""PrinterDetection"": 1, ""PrinterCommunication"": 3, ""MeterTransfer"": 6,
                 ""PaymentTypeFlags"": ""111"", ""ProcessCreditCards"": true, ""AcceptedCreditCardTypes"": 15, ""LeaseMessage"": """",
                 ""ShowSalesButton_ShoppingCart"": 1, ""ShowSalesButton_GPSCapture"": 6, ""ShowSalesButton_MangoSurvey"": 8, ""ShowSalesButton_Meter"": 9 }]");
@@ -51,20 +46,6 @@ namespace SelviZa.Tests
             Upsert(seed, "VehicleInspectionHeader", @"[{ ""ID"": 1, ""FormId"": ""PRE"", ""Description"": ""Pre-trip"" }]");
             Upsert(seed, "VehicleInspectionDetail", @"[{ ""ID"": 1, ""VehicleInspectionHeaderId"": 1, ""InspectionId"": ""BRK"", ""Description"": ""Brakes"", ""List"": """" }]");
         }) { }
-
-        /// <summary>Sets the rows' values in the seed table (a row is matched by its ID, else added).</summary>
-        static void Upsert(string seed, string table, string rows)
-        {
-            string file = Path.Combine(seed, table + ".json");
-            JsonArray all = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
-            foreach (JsonObject row in JsonNode.Parse(rows).AsArray().Select(r => r.AsObject()))
-            {
-                JsonObject into = all.Select(r => r.AsObject()).FirstOrDefault(r => (long)r["ID"] == (long)row["ID"]);
-                if (into == null) all.Add(into = new JsonObject());
-                foreach (var value in row) into[value.Key] = value.Value?.DeepClone();
-            }
-            File.WriteAllText(file, all.ToJsonString());
-        }
     }
 
     [CollectionDefinition("device office")]
@@ -129,9 +110,8 @@ namespace SelviZa.Tests
         public void AMeteredDeliveryAtAStopPutsTheMeteredGallonsOnTheInvoice()
         {
             using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back",
-                "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "pick spnPaymentType 0", "type txtAmount 0",
-                "tap btnMeter", "tap btnPresetGallons", "type txtInput 25", "tap btnReadMeter", "meter pump 10", "tap button_stop_session",
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back" },
+                SaleAtAStop, new[] { "tap btnMeter", "tap btnPresetGallons", "type txtInput 25", "tap btnReadMeter", "meter pump 10", "tap button_stop_session",
                 "tap button_start_session", "meter pump 30", "tap button_cancel_and_restore", "dialog Okay", "type txtEndingPercentage 80", "tap btnShoppingCart" }));
             Assert.Contains("lblPresets TextView \"Preset quantity: 25.0\"", screens[18]);
             Assert.Contains("Gallons Preset: 25.00\\nPumping started...\\n\"", screens[19]);
@@ -263,10 +243,7 @@ namespace SelviZa.Tests
             chpasswd.StandardInput.WriteLine(User + ":" + Password);
             chpasswd.StandardInput.Close();
             chpasswd.WaitForExit();
-            var free = new TcpListener(IPAddress.Loopback, 0);
-            free.Start();
-            int port = ((IPEndPoint)free.LocalEndpoint).Port;
-            free.Stop();
+            int port = Office.FreePort();
             string config = Path.Combine(home, "sshd_config");
             File.WriteAllLines(config, new[] { "Port " + port, "ListenAddress 127.0.0.1", "HostKey " + Path.Combine(home, "host_key"), "PidFile " + Path.Combine(home, "sshd.pid"),
                 "UsePAM no", "PasswordAuthentication yes", "KbdInteractiveAuthentication no", "PubkeyAuthentication no", "StrictModes no", "AllowUsers " + User,

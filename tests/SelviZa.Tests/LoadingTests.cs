@@ -232,13 +232,7 @@ namespace SelviZa.Tests
     /// <summary>The seed's office with the inventory module on: the main menu's inventory button lists the truck's load orders.</summary>
     public class InventoryOffice : Office
     {
-        public InventoryOffice() : base(folder =>
-        {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "..", "..", "..", "..", "..", "stubs", "OfficeServer", "seed")))
-                File.Copy(file, Path.Combine(folder, Path.GetFileName(file)));
-            string handheldClass = Path.Combine(folder, "HandheldClass.json");
-            File.WriteAllText(handheldClass, File.ReadAllText(handheldClass).Replace("\"PerpetualInventoryModule\": true", "\"PerpetualInventoryModule\": true, \"InventoryModule\": true"));
-        }) { }
+        public InventoryOffice() : base(folder => Change(folder, "HandheldClass", rows => rows[0]["InventoryModule"] = true)) { }
     }
 
     public class LoadOrderReceiptTests : IClassFixture<InventoryOffice>
@@ -276,10 +270,9 @@ namespace SelviZa.Tests
         public void ACheckersLoadOrderForAnotherRouteIsEnteredPrintedAndSent()
         {
             using var handheld = office.WithRoute();
-            string[] screens = handheld.Run(
-                "type txtPassword 11", "tap btnUtilities", "tap btnBluetooth", "tap btnPrinter", "pick lstPairedDevices 1", "back", "back",
+            string[] screens = handheld.Run(LoadingTests.SignInWithPrinter.Concat(new[] {
                 "tap btnInventory", "type txtPassword 22", "pick spnRoute 1", "tap btnContinue", "tap btnSendLoad", "dialog OK",
-                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 7", "back", "tap btnPrint", "dialog Yes", "wait", "tap btnSendLoad", "dialog Yes");
+                "tap btnBay1", "pick lstProduct 1", "type txtQuantity 7", "back", "tap btnPrint", "dialog Yes", "wait", "tap btnSendLoad", "dialog Yes" }).ToArray());
 
             string tomorrow = DateTime.Today.AddDays(1).ToString("MM/dd/yyyy");
             Assert.Contains("activity CreateLoadOrderActivity", screens[9]);

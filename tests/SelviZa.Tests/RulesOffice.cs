@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
-using SQLite;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -21,8 +19,6 @@ namespace SelviZa.Tests
     {
         public RulesOffice() : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "../../../../../stubs/OfficeServer/seed"), "*.json"))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             string ago(int days) => DateTime.Today.AddDays(-days).ToString("yyyy-MM-ddT00:00:00");
             Upsert(seed, "Branch", @"[{ ""ID"": 1, ""ExchangeRate"": 0, ""UseCustomPricing"": true, ""ShowTaxAuthorityBreakdownOnInvoice"": true,
                 ""AgingDaysLevel1"": 30, ""AgingDaysLevel2"": 60, ""AgingDaysLevel3"": 90, ""AgingDaysLevel4"": 120, ""AgingDaysLevel5"": 150 }]");
@@ -76,23 +72,6 @@ namespace SelviZa.Tests
                 { ""ID"": 3, ""ProductCode"": ""W3G"", ""ProductID"": 2, ""Bay"": 1, ""QuantityDriver"": 6, ""QuantityChecker"": 6, ""LoadType"": 18 }]");
         }) { }
 
-        /// <summary>Sets the rows' values in the seed table (a row is matched by its ID, else added).</summary>
-        static void Upsert(string seed, string table, string rows)
-        {
-            string file = Path.Combine(seed, table + ".json");
-            JsonArray all = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
-            foreach (JsonObject row in JsonNode.Parse(rows).AsArray().Select(r => r.AsObject()))
-            {
-                JsonObject into = all.Select(r => r.AsObject()).FirstOrDefault(r => (long)r["ID"] == (long)row["ID"]);
-                if (into == null) all.Add(into = new JsonObject());
-                foreach (var value in row) into[value.Key] = value.Value?.DeepClone();
-            }
-            File.WriteAllText(file, all.ToJsonString());
-        }
-
-        /// <summary>The driver signs in and opens the route input.</summary>
-        public static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
-
         /// <summary>Runs the commands after ToRoute; the answer to each command, by the command.</summary>
         public static Func<string, string> Run(Handheld handheld, params string[] commands)
         {
@@ -102,23 +81,10 @@ namespace SelviZa.Tests
         }
 
         /// <summary>The rows of a query on one of the device's databases (Documents/NAME.db), each row's columns joined by '|'.</summary>
-        public static List<string> Rows(Handheld handheld, string database, string sql)
-        {
-            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", database + ".db"), SQLiteOpenFlags.ReadOnly);
-            var statement = SQLite3.Prepare2(db.Handle, sql);
-            var rows = new List<string>();
-            while (SQLite3.Step(statement) == SQLite3.Result.Row)
-                rows.Add(string.Join("|", Enumerable.Range(0, SQLite3.ColumnCount(statement)).Select(i => SQLite3.ColumnString(statement, i))));
-            SQLite3.Finalize(statement);
-            return rows;
-        }
+        public static List<string> Rows(Handheld handheld, string database, string sql) => StopTests.Rows(handheld, database + ".db", sql);
 
         /// <summary>Changes the device's route database as the office would send it (a branch setting).</summary>
-        public static void Patch(Handheld handheld, string sql)
-        {
-            using var db = new SQLiteConnection(Path.Combine(handheld.Folder, "Documents", "MangoMobile.db"));
-            db.Execute(sql);
-        }
+        public static void Patch(Handheld handheld, string sql) => LiveTests.Sql(handheld, sql);
 
         /// <summary>
         /// The invoice the console printer printed: what it wrote to the app's log (debug rows) while the

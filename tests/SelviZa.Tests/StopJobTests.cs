@@ -16,15 +16,8 @@ namespace SelviZa.Tests
     {
         protected SeededOffice(params (string Table, Action<JsonArray> Change)[] changes) : base(seed =>
         {
-            foreach (string file in Directory.GetFiles(Path.Combine(AppContext.BaseDirectory, "seed")))
-                File.Copy(file, Path.Combine(seed, Path.GetFileName(file)));
             foreach (var (table, change) in changes)
-            {
-                string file = Path.Combine(seed, table + ".json");
-                JsonArray rows = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)).AsArray() : new JsonArray();
-                change(rows);
-                File.WriteAllText(file, rows.ToJsonString());
-            }
+                Change(seed, table, change);
         }) { }
 
         /// <summary>New rows of the table.</summary>
@@ -92,12 +85,10 @@ namespace SelviZa.Tests
 
         public StopJobTests(StopJobsOffice office) { this.office = office; }
 
-        internal static readonly string[] ToRoute = { "pick spnEmployees 0", "type txtPassword 11", "tap btnRouteInput" };
-
         // Runs the commands after the login and route input; what the host answered to the nth giving of a command.
         internal static Func<string, int, string> Run(Handheld handheld, params string[] commands)
         {
-            string[] all = ToRoute.Concat(commands).ToArray(), screens = handheld.Run(all);
+            string[] all = Office.ToRoute.Concat(commands).ToArray(), screens = handheld.Run(all);
             return (command, nth) => screens[Enumerable.Range(0, all.Length).Where(i => all[i] == command).ElementAt(nth - 1) + 1];
         }
 
