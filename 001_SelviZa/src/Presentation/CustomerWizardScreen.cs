@@ -1,4 +1,5 @@
 using Android.Content;
+using FluentFTP;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Data;
 using Android.Database;
