@@ -61,7 +61,7 @@ namespace AndroidHost
             return shown;
         }
 
-        // card insert|swipe|tap PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.
+        // card insert|swipe|tap|camera PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.
         string DeviceCommand(string[] words)
         {
             string[] args = words.Length > 2 ? words[2].Split(' ', 3, System.StringSplitOptions.RemoveEmptyEntries) : new string[0];
@@ -70,7 +70,13 @@ namespace AndroidHost
             {
                 case "card":
                     if (what == "remove") { cardReader.Remove(); return Settle(); }
-                    if (args.Length < 2) return "error: card insert|swipe|tap PAN YYMM [NAME], or card remove\n";
+                    if (args.Length < 2) return "error: card insert|swipe|tap|camera PAN YYMM [NAME], or card remove\n";
+                    if (what == "camera")
+                    {
+                        Android.Host.CardCamera.Card = new Card.IO.CreditCard { CardNumber = args[0], ExpiryYear = 2000 + int.Parse(args[1].Substring(0, 2)),
+                            ExpiryMonth = int.Parse(args[1].Substring(2)), CardholderName = args.Length > 2 ? args[2] : "" };
+                        return Settle();
+                    }
                     var card = new CardReaderSdk.Card(args[0], args[1], args.Length > 2 ? args[2] : "");
                     if (what == "tap") cardReader.Tap(card);
                     else if (!(what == "insert" ? cardReader.Insert(card) : what == "swipe" ? cardReader.Swipe(card) : throw new System.ArgumentException("card " + what + "?")))

@@ -169,18 +169,20 @@ namespace SelviZa.Tests
 
         // Issue 4: the card payment of a stop reads the card from the paired reader, through the app's checks.
         [Fact]
-        public void TheCardChargeScreenReadsACardFromThePairedReaderAndRefusesAnExpiredOne()
+        public void TheCardChargeScreenReadsACardFromThePairedReaderAndRefusesAnExpiredOneAndScansOne()
         {
             using var handheld = office.WithRoute();
             string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnCCReader", "pick lstPairedDevices 0", "back", "back",
                 "tap btnRouteInput", "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave", "pick spnPaymentType 2",
                 "tap btnCreditCardCharge", "wait Reader - Ready", "card insert 4111111111111111 3012 DOE/JOHN", "wait JOHN DOE",
-                "card remove", "card swipe 5555555555554444 2001 ROE/JANE", "wait dialog:" }));
+                "card remove", "card swipe 5555555555554444 2001 ROE/JANE", "wait dialog:",
+                "dialog positive", "card camera 4012888888881881 2812", "tap btnCamera" }));
             Assert.Contains("[0] \"Mango Card Reader\" | \"02:00:00:00:00:09\"", screens[5]);
             Assert.StartsWith("activity PaymentCreditCardChargeNowActivity", screens[15]);
             Assert.Matches("txtCardHolder EditText \"JOHN DOE\"\ntxtCardNumber EditText \"4111111111111111\"\ncardExpMonth Spinner selected=11\n(.*\n)*cardExpYear Spinner selected=" + (2030 - DateTime.Now.Year) + "\n", screens[18]);
             Assert.Contains("dialog: Credit Card Expired", screens[21]);
             Assert.Contains("txtCardNumber EditText \"4111111111111111\"", screens[21]);
+            Assert.Contains("txtCardNumber EditText \"4012888888881881\"", screens[24]);    // the card scanned by the camera
         }
 
         /// <summary>A QR code of the text, made with ZXing.Net, as an 8-bit greyscale PNG.</summary>
