@@ -23,8 +23,8 @@ namespace AndroidHost
             cardReader = CardReader.Pair("SZZCS MPR-100", "02:00:00:00:00:09");
         }
 
-        // Waits until the app is idle (at most a minute). In a meter delivery the app polls the LCR-II until the
-        // delivery ends, so a screen that has stood still for 3 seconds while the meter is polled counts as settled.
+        // Waits until the app is idle (at most a minute). In a meter delivery the app polls the LCR-II, or waits on the TCS 3000's
+        // port for its ticket, until the delivery ends, so a screen that has stood still for 3 seconds meanwhile counts as settled.
         bool WaitIdleOrStill()
         {
             string last = null;
@@ -35,7 +35,7 @@ namespace AndroidHost
                 if (Device.WaitIdle(500)) return true;
                 string now = Shown();
                 if (now != last) { last = now; polls = Devices.Lcr.Polls; still.Restart(); }
-                else if (still.ElapsedMilliseconds >= 3000 && Devices.Lcr.Polls > polls) return false;
+                else if (still.ElapsedMilliseconds >= 3000 && (Devices.Lcr.Polls > polls || Devices.Tcs.Port.Connected)) return false;
             }
             return false;
         }
@@ -61,7 +61,7 @@ namespace AndroidHost
             return shown;
         }
 
-        // card insert|swipe|tap|camera PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS; null for another verb.
+        // card insert|swipe|tap|camera PAN YYMM [NAME], card remove, gps LAT LON, camera FILE, meter pump GALLONS, meter start|end; null for another verb.
         string DeviceCommand(string[] words)
         {
             string[] args = words.Length > 2 ? words[2].Split(' ', 3, System.StringSplitOptions.RemoveEmptyEntries) : new string[0];
@@ -91,7 +91,9 @@ namespace AndroidHost
                     Hardware.CameraImage = Path.GetFullPath(words[1] + (words.Length > 2 ? " " + words[2] : ""));
                     return Settle();
                 case "meter":
-                    if (what != "pump" || args.Length < 1) return "error: meter pump GALLONS\n";
+                    // The driver starts and ends a TCS 3000 delivery at its register (the app starts and ends the LCR-II's); the end prints the ticket.
+                    if (what == "start" || what == "end") return ((what == "start" ? Devices.Tcs.Start() : Devices.Tcs.End()) ? "" : "error: no TCS 3000 delivery is open\n") + Settle();
+                    if (what != "pump" || args.Length < 1) return "error: meter pump GALLONS, or meter start|end\n";
                     decimal gallons = decimal.Parse(args[0], CultureInfo.InvariantCulture);
                     return (Devices.Lcr.Pump(gallons) | Devices.Tcs.Pump(gallons) ? "" : "error: no delivery is flowing\n") + Settle();
                 default: return null;

@@ -141,6 +141,9 @@ namespace Android.Host
 
         public TicketPort(byte[] pulse) { this.pulse = pulse; }
 
+        /// <summary>A handheld is connected (it waits for a ticket).</summary>
+        public bool Connected { get { lock (this) return connections > 0; } }
+
         /// <summary>A ticket is printing.</summary>
         public bool Busy { get { lock (this) return lines.Count > 0; } }
 
