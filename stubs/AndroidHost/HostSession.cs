@@ -29,11 +29,11 @@ namespace AndroidHost
 
         public bool Quit { get; private set; }
 
-        // Starts the activity whose [Activity] says MainLauncher = true and tells the first screen.
-        public string Start()
+        // Starts the activity whose [Activity] says MainLauncher = true (with a link: as another app opens the link in it) and tells the first screen.
+        public string Start(string link = null)
         {
             Type launcher = Device.FindLauncher(Assembly.Load("SelviZa")) ?? throw new InvalidOperationException("the app has no main launcher activity");
-            Device.Start(launcher);
+            Device.Start(launcher, link == null ? null : Android.Net.Uri.Parse(link));
             return Settle();
         }
 

@@ -1,4 +1,4 @@
-// Stands in for the device's user (no Android here): starts the app's launcher, then reads one command a line from standard input.
+// Stands in for the device's user (no Android here): starts the app's launcher (or opens a link in it), then reads one command a line from standard input.
 using System;
 using System.IO;
 
@@ -8,11 +8,12 @@ namespace AndroidHost
     {
         static void Main(string[] args)
         {
-            string data = "host-data";
+            string data = "host-data", link = null;
             for (int i = 0; i + 1 < args.Length; i++)
                 if (args[i] == "--data") data = args[++i];
+                else if (args[i] == "--link") link = args[++i];
             var session = new HostSession(Path.GetFullPath(data));
-            Console.Write(session.Start());
+            Console.Write(session.Start(link));
             string line;
             while (!session.Quit && (line = Console.ReadLine()) != null)
             {

@@ -67,8 +67,8 @@ namespace Android.Host
 
         public static Activity CurrentActivity { get { lock (sync) return Stack.LastOrDefault(); } }
 
-        // Starts the UI thread and the launcher activity: the device's start, once a host process.
-        public static void Start(Type launcher)
+        // Starts the UI thread and the launcher activity, or with a link a VIEW intent of it to the launcher (whose filter takes it): the device's start, once a host process.
+        public static void Start(Type launcher, Android.Net.Uri link = null)
         {
             App = launcher.Assembly;
             var ready = new ManualResetEventSlim();
@@ -80,7 +80,8 @@ namespace Android.Host
                 Looper.Loop();
             }) { IsBackground = true, Name = "main" }.Start();
             ready.Wait();
-            RunOnUi(() => StartActivity(new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher), null, -1));
+            RunOnUi(() => StartActivity(link != null ? new Intent(Intent.ActionView, link) { ComponentType = launcher }
+                : new Intent(Application.Context, launcher).SetAction(Intent.ActionMain).AddCategory(Intent.CategoryLauncher), null, -1));
         }
 
         static Looper Main { get { return Looper.MainLooper ?? throw new InvalidOperationException("the device has not been started"); } }
