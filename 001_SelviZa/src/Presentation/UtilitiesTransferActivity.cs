@@ -73,6 +73,10 @@ namespace SelviZa.Presentation
                 string savePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "TeamViewerQS.apk");
                 WebClient client = new WebClient();
                 string apkUrl = "https://download.teamviewer.com/mobile/TeamViewerQS.apk";
+                // DOWNLOAD_SERVER ("host:port"), when set, names a plain HTTP server reached in place of the download host, as FTPUTILITY_SERVER does for the upload.
+                string server = System.Environment.GetEnvironmentVariable("DOWNLOAD_SERVER");
+                if (!string.IsNullOrEmpty(server))
+                    apkUrl = "http://" + server + new System.Uri(apkUrl).AbsolutePath;
                 client.DownloadFile(apkUrl, savePath);
 
                 if (System.IO.File.Exists(savePath))
