@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading.Tasks;
 
 namespace SelviZa.Tests
@@ -13,6 +14,8 @@ namespace SelviZa.Tests
     public sealed class Handheld : IDisposable
     {
         public readonly string Folder = Directory.CreateTempSubdirectory("selviza-handheld-").FullName;
+        /// <summary>The host's start options beyond the data folder (--link URI: the app is opened by a link).</summary>
+        public string[] Options = { };
 
         /// <summary>A fresh device with no data, or a copy of the template's data folder.</summary>
         public Handheld(string template = null)
@@ -31,7 +34,7 @@ namespace SelviZa.Tests
         /// </summary>
         public string[] Run(params string[] commands)
         {
-            using Process host = Start("AndroidHost", "--data", Folder);
+            using Process host = Start("AndroidHost", new[] { "--data", Folder }.Concat(Options).ToArray());
             Task<string> output = host.StandardOutput.ReadToEndAsync(), errors = host.StandardError.ReadToEndAsync();
             foreach (string command in commands)
                 host.StandardInput.WriteLine(command);
