@@ -1,4 +1,4 @@
-// Stand-in for a Bluetooth receipt printer (no printer here), as BusinessLayer/Printer.cs drives it.
+// Stand-in for a Bluetooth receipt printer, or the USB Persona page printer (no printer here), as BusinessLayer/Printer.cs drives it.
 // Each connection is one job, kept in the folder as NNNN-<name>.bin (the bytes as sent) and
 // NNNN-<name>.txt (the text printed, control sequences dropped). It answers the status queries that
 // Printer.CanCloseSocket sends for its family; the Field Pro's real-time query says nothing waits.
@@ -12,7 +12,7 @@ namespace Android.Host
     /// <summary>The printer languages of Printer.cs.</summary>
     public enum PrinterFamily
     {
-        /// <summary>ESC/POS (BT-4, Mango, Epson, Citizen, Star...): no status query.</summary>
+        /// <summary>ESC/POS (BT-4, Mango, Epson, Citizen, Star...): no status query. Also the Persona's plain text.</summary>
         EscPos,
         /// <summary>Field Pro RT43 / Printek MTP400: STX asks for the 32-byte blocks still to print.</summary>
         FieldPro,

@@ -133,6 +133,7 @@ namespace SelviZa.BusinessLayer
                 case PrinterType.MangoCardReader: { retMsg = "Mango Card Reader"; break; }
                 case PrinterType.K329: { retMsg = "BTU-3"; break; }
                 case PrinterType.POSTerminal: { retMsg = "Mango POS Terminal"; break; }
+                case PrinterType.Persona: { retMsg = "Persona"; break; }
                 default: { retMsg = "<< UNKNOWN >>"; break; }
             }
             return retMsg;
@@ -269,6 +270,18 @@ namespace SelviZa.BusinessLayer
                             SetupPrinter();
                             break;
                         }
+                    case PrinterCommunicationType.USB:
+                        {
+                            this.Settings.CommunicationType = PrinterCommunicationType.USB;
+                            SetupPrinter();
+                            break;
+                        }
+                    case PrinterCommunicationType.UsbLink:
+                        {
+                            // Only the saved configuration is read (its printer's name); no device is made.
+                            this.Load();
+                            break;
+                        }
                 }
             }
             catch (Exception x)
@@ -294,6 +307,11 @@ namespace SelviZa.BusinessLayer
                 case PrinterCommunicationType.Console:
                     {
                         this.printer = new ConsolePrinter();
+                        break;
+                    }
+                case PrinterCommunicationType.USB:
+                    {
+                        this.printer = new UsbSerialDevice((Activity)this.parent);
                         break;
                     }
                 case PrinterCommunicationType.BuiltIn:
@@ -822,6 +840,10 @@ namespace SelviZa.BusinessLayer
                     break;
                 case PrinterType.StarMicronicsWSPi350:
                     charactersPerLine = this.GetStarMicronicsWSPi350CharactersPerLine(font);
+                    break;
+                case PrinterType.Persona:
+                    // The USB page printer takes no font commands: one font, 96 a line (the daily transaction report's width).
+                    charactersPerLine = 96;
                     break;
             }
             return charactersPerLine;
@@ -3833,6 +3855,7 @@ namespace SelviZa.BusinessLayer
                 else if (upperName.Contains("SZZCS")) { retValue = PrinterType.MangoCardReader; }
                 else if (upperName.Contains("K329_")) { retValue = PrinterType.K329; }
                 else if (upperName.Contains("POS TERMINAL")) { retValue = PrinterType.POSTerminal; }
+                else if (upperName.Contains("PERSONA")) { retValue = PrinterType.Persona; }
             }
             catch (Exception x)
             {

@@ -15,13 +15,13 @@ namespace Android.Bluetooth
 
         public bool IsEnabled { get { return true; } }
 
-        public ICollection<BluetoothDevice> BondedDevices { get { return Hardware.PairedDevices(); } }
+        public ICollection<BluetoothDevice> BondedDevices { get { return Host.Hardware.PairedDevices(); } }
 
         public BluetoothDevice GetRemoteDevice(string address)
         {
             if (address == null || !Regex.IsMatch(address, "^([0-9A-F]{2}:){5}[0-9A-F]{2}$"))
                 throw new Java.Lang.IllegalArgumentException(address + " is not a valid Bluetooth address");
-            return Hardware.PairedDevices().Find(d => d.Address == address) ?? new BluetoothDevice(address, null, null);
+            return Host.Hardware.PairedDevices().Find(d => d.Address == address) ?? new BluetoothDevice(address, null, null);
         }
     }
 }

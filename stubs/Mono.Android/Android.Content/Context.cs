@@ -17,6 +17,7 @@ namespace Android.Content
         public const string NotificationService = "notification";
         public const string PowerService = "power";
         public const string TelephonyService = "phone";
+        public const string UsbService = "usb";
 
         protected Context() { }
         protected Context(IntPtr handle, JniHandleOwnership transfer) : base(handle, transfer) { }

@@ -387,6 +387,7 @@ namespace Android.Host
                     case Context.NotificationService: typeName = "Android.App.NotificationManager"; break;
                     case Context.PowerService: typeName = "Android.OS.PowerManager"; break;
                     case Context.TelephonyService: typeName = "Android.Telephony.TelephonyManager"; break;
+                    case Context.UsbService: typeName = "Android.Hardware.Usb.UsbManager"; break;
                     default: return null;
                 }
                 Type type = typeof(Device).Assembly.GetType(typeName);

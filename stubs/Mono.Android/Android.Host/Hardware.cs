@@ -1,11 +1,12 @@
 // Stand-in for the phone's radios and sensors as the host sets them (no Android here).
-// Bluetooth pairing, the GPS position, a contactless card, the camera's picture, the phone's ids:
-// device stand-ins plug in here; Android.Bluetooth, .Locations, .Nfc and .Telephony read from it.
+// Bluetooth pairing, USB devices, the GPS position, a contactless card, the camera's picture, the phone's ids:
+// device stand-ins plug in here; Android.Bluetooth, .Hardware.Usb, .Locations, .Nfc and .Telephony read from it.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Threading;
 using Android.Bluetooth;
+using Android.Hardware.Usb;
 using Android.Locations;
 using Android.Nfc;
 
@@ -126,6 +127,19 @@ namespace Android.Host
         internal static List<BluetoothDevice> PairedDevices()
         {
             lock (paired) return new List<BluetoothDevice>(paired);
+        }
+
+        static readonly List<UsbDevice> usb = new List<UsbDevice>();
+
+        /// <summary>Plugs a USB printer (its product name) into the phone's USB host port.</summary>
+        public static void AttachUsbPrinter(string productName, SerialPeer peer)
+        {
+            lock (usb) usb.Add(new UsbDevice("/dev/bus/usb/001/" + (usb.Count + 2).ToString("D3"), productName, peer));
+        }
+
+        internal static List<UsbDevice> UsbDevices()
+        {
+            lock (usb) return new List<UsbDevice>(usb);
         }
 
         /// <summary>Where the GPS is: each fix from here on reports it, with the time of the fix.</summary>

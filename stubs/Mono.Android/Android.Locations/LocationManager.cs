@@ -65,7 +65,7 @@ namespace Android.Locations
 
         public GpsStatus GetGpsStatus(GpsStatus status) { return new GpsStatus(Status()); }
 
-        GnssStatus Status() { return new GnssStatus(Hardware.Satellites, position == null ? 0 : Hardware.Satellites); }
+        GnssStatus Status() { return new GnssStatus(Host.Hardware.Satellites, position == null ? 0 : Host.Hardware.Satellites); }
 
         internal void SetPosition(double latitude, double longitude, float accuracy)
         {

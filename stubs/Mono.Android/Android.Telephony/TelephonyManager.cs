@@ -8,7 +8,7 @@ namespace Android.Telephony
     {
         internal TelephonyManager() { }
 
-        public string DeviceId { get { return Hardware.DeviceId; } }
+        public string DeviceId { get { return Host.Hardware.DeviceId; } }
 
         public TelephonyPhoneType PhoneType { get { return TelephonyPhoneType.Gsm; } }
 
