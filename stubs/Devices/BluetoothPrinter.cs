@@ -35,7 +35,7 @@ namespace Android.Host
 
         static readonly char[] cp437;
         static readonly object numbering = new object();
-        const int IntermecHeadBytes = 104;  // a 4-inch head: 832 dots a row
+        const int IntermecHeadBytes = 72;   // the head Printer.cs gives these types: 576 dots a row
 
         static BluetoothPrinter()
         {

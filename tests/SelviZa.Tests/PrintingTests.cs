@@ -1,6 +1,8 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text;
+using System.Text.RegularExpressions;
 using Xunit;
 
 namespace SelviZa.Tests
@@ -15,7 +17,8 @@ namespace SelviZa.Tests
         }) { }
     }
 
-    // Issue 20 (item 1): the daily transaction report on the USB printer, and the printer Utilities names.
+    // Issues 20 (item 1) and 21: the daily transaction report on the USB printer, the printer Utilities names, and the
+    // images (a drawn note, a customer's signature) on the Bluetooth printers, in each printer's own language.
     public class PrintingTests : IClassFixture<PrintingOffice>
     {
         readonly PrintingOffice office;
@@ -38,6 +41,33 @@ namespace SelviZa.Tests
             Assert.Contains("\"Printer\" | \"Zebra 4\" Mobile Printer\"", screens[9]);
             Assert.Matches(" Daily Transaction Report (.*\n)*Invoice +Customer Driver .*\n001000 +001003 Water cylinders +2.00 0.00 -2.00 -80.00\n",
                 File.ReadAllText(Job(handheld, "*-Persona.txt")));
+        }
+
+        [Fact]
+        public void ADrawnNotePrintsAsACpclBitmapOnTheZebra()
+        {
+            using var handheld = office.WithRoute();
+            handheld.Run(WithPrinter(1).Concat(new[] { "tap btnNotes", "sign signatureCapture", "tap btnSave", "dialog Yes", "wait" }).ToArray());
+
+            string job = Encoding.Latin1.GetString(File.ReadAllBytes(Job(handheld, "*.bin")));
+            Match bitmap = Regex.Match(job, "! U1 END-PAGE\r\n! 0 200 200 (\\d+) 1 \r\nCG 54 \\1 0 0 ");     // half the 576-dot head, centred: 18 + 36 bytes a row
+            Assert.True(bitmap.Success, job);
+            string dots = job.Substring(bitmap.Index + bitmap.Length, 54 * int.Parse(bitmap.Groups[1].Value));
+            Assert.Contains(dots, c => c != '\0');
+            Assert.StartsWith("\r\nPRINT\r\n! U1 BEGIN-PAGE\r\n", job.Substring(bitmap.Index + bitmap.Length + dots.Length));
+        }
+
+        [Fact]
+        public void ACustomersSignatureOnAnInvoicePrintsAsEscPosBitImageBandsOnTheEpson()
+        {
+            using var handheld = office.WithRoute();
+            handheld.Run(WithPrinter(0).Concat(new[] { "tap btnRouteInput", "pick lstStops 1", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave",
+                "type txtAmount 15.00", "tap btnUp", "tap btnNext", "sign scvSignature", "tap btnSave", "wait", "dialog No" }).ToArray());
+
+            string job = Encoding.Latin1.GetString(File.ReadAllBytes(Job(handheld, "*.bin")));
+            Match bands = Regex.Match(job, "    Received By:\r\n\u001b@\u001bS\u001b2\u001b3\u0001((\u001b\\*\u0001@\u0002[\\s\\S]{576})+)\u001b3\u001e");   // after a reset, ESC * rows of the 576-dot head
+            Assert.True(bands.Success, job);
+            Assert.Contains(bands.Groups[1].Value.Replace("\u001b*\u0001@\u0002", ""), c => c != '\0');
         }
     }
 }

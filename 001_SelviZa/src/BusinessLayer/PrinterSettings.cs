@@ -110,8 +110,8 @@ namespace SelviZa.BusinessLayer
 		{
 			get {
 				// Dot counts go with the widths above: 832 for width 4, 576 for 3, 384 for 2.
-				// Unlisted types give 0, unlike PrintWidth, which falls back to 3.
-				int length = 0;
+				// Unlisted types print at PrintWidth's fallback of 3, so they get 576.
+				int length = 576;
 				switch (Type)
 				{
 				case PrinterType.ZQ310:
