@@ -925,7 +925,8 @@ namespace SelviZa.Presentation
                 //this also handles the credit amounts, when they amount paid is less than the total, but the amount
                 //paid from open credits will cause the invoice to have a zero balance
 
-                amount += QuickEntryInvoice.Instance.CustomerInvoice.Total(TotalType.Payments) - QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].Amount;
+                // The other rows' payments are added: Total(TotalType.Payments) is negative (as in Finish).
+                amount -= QuickEntryInvoice.Instance.CustomerInvoice.Total(TotalType.Payments) + QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].Amount;
 
                 decimal invoiceTotal = QuickEntryInvoice.Instance.CustomerInvoice.InvoiceTotal;
                 decimal accountBalancePlusInvoice = QuickEntryInvoice.Instance.CustomerInvoice.Customer.Balance + invoiceTotal;
