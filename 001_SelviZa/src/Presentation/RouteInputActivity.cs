@@ -17,7 +17,9 @@ namespace SelviZa.Presentation
     /// <summary>
     /// Today's stops in sequence; a tap services the stop. Started with a SearchType extra (from
     /// OffRouteSearchActivity) it lists the customer stops matching SearchText instead, and a tap
-    /// returns the picked CustomerStopID.
+    /// returns the picked CustomerStopID. With ForceBarcodeScanningForStopSelection a route's stop
+    /// opens only from a scan of its customer's account number, which the laser scanner types into
+    /// txtScanned (see ScannerLaser), not from a tap.
     /// </summary>
     [Activity(Label = "@string/RouteInputActivity", ScreenOrientation = ScreenOrientation.Portrait)]
     [SelviZaActivity(TitleResourceId = Resource.String.RouteInputActivity)]
@@ -25,7 +27,8 @@ namespace SelviZa.Presentation
     {
         ListView lstStops;
         List<RouteInputData> stops;
-        bool search;
+        bool search, scanOnly;
+        EditText txtScanned;
 
         protected override void OnCreate(Bundle bundle)
         {
@@ -40,6 +43,15 @@ namespace SelviZa.Presentation
             ImageButton btnOffRoute = FindViewById<ImageButton>(Resource.Id.btnOffRoute);
             btnOffRoute.Visibility = search || HandheldClassSettings.HideOffRouteButton ? ViewStates.Gone : ViewStates.Visible;
             btnOffRoute.Click += (sender, e) => StartActivityForResult(typeof(OffRouteActivity), Resource.Id.btnOffRoute);
+
+            scanOnly = !search && HandheldClassSettings.ForceBarcodeScanningForStopSelection;
+            if (scanOnly)
+            {
+                txtScanned = FindViewById<EditText>(Resource.Id.txtScanned);
+                txtScanned.Visibility = ViewStates.Visible;
+                txtScanned.RequestFocus();
+                txtScanned.EditorAction += txtScanned_EditorAction;
+            }
 
             // The route's stops are loaded by OnResume; the search's once, here.
             if (search)
@@ -111,9 +123,30 @@ namespace SelviZa.Presentation
                 .OrderBy(d => d.Name).Select(d => new RouteInputData(d)).ToList();
         }
 
+        void txtScanned_EditorAction(object sender, TextView.EditorActionEventArgs e)
+        {
+            e.Handled = true;
+            string accountNumber = txtScanned.Text.Trim();
+            txtScanned.Text = "";
+            RouteInputData stop = stops.FirstOrDefault(d => CustomerStop.Get(d.ID)?.InternalAccountNumber == accountNumber);
+            if (stop == null)
+                new AlertDialog.Builder(this).SetMessage(Resource.String.CustomerNotFound).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
+            else
+                Open(stop);
+        }
+
         void lstStops_ItemClick(object sender, AdapterView.ItemClickEventArgs e)
         {
-            RouteInputData stop = stops[e.Position];
+            if (scanOnly)
+            {
+                new AlertDialog.Builder(this).SetMessage(Resource.String.UseBarcodeScannerToSelectCustomer).SetPositiveButton(Resource.String.OK, (s, a) => { }).Create().Show();
+                return;
+            }
+            Open(stops[e.Position]);
+        }
+
+        void Open(RouteInputData stop)
+        {
             if (search)
             {
                 Intent intent = new Intent();
