@@ -41,6 +41,7 @@
 //      ACCEPT|route|stem|order   ETA|route|stem|eta   REJECT|route|stem|reason
 //      REPLY|route|stem|initials|headerKey|readTime|text   OPTSTATUS|route|initials|stem|status
 //      EMAIL|route|invoiceKey|yyyyMMdd|email
+//      EMAILINSPECTION|route|inspectionGuid|email
 //      GPS|route|truck|latitude|longitude|speed|bearing|time|deviceId   (kept in gps.txt instead)
 using System;
 using System.Collections;
@@ -66,7 +67,7 @@ namespace OfficeServer
     {
         private const string ArcPassword = "ARC_PASSWORD_PLACEHOLDER";     // SocketCommunications' key
         private const string ZipPassword = "ZIP_PASSWORD_PLACEHOLDER";     // MangoCompression's password
-        private static readonly string[] Verbs = { "LOGIN", "CMC", "ACCEPT", "ETA", "REJECT", "REPLY", "OPTSTATUS", "EMAIL", "GPS" };
+        private static readonly string[] Verbs = { "LOGIN", "CMC", "ACCEPT", "ETA", "REJECT", "REPLY", "OPTSTATUS", "EMAIL", "EMAILINSPECTION", "GPS" };
         private static readonly object cipherLock = new object();           // ARC74 keeps its state in statics
         private static string data, seed;
 

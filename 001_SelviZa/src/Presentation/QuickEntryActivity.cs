@@ -91,6 +91,7 @@ namespace SelviZa.Presentation
             TextView lblCreditButton = FindViewById<TextView>(Resource.Id.lblCreditButton);
             lblCreditButton.Text = customer.Status();
             lblCreditButton.Visibility = lblCreditButton.Text.Length > 0 ? ViewStates.Visible : ViewStates.Gone;
+            lblCreditButton.Click += (s, e) => StartActivity(typeof(CreditButtonActivity));
 
             lstDefaultProduct = FindViewById<ListView>(Resource.Id.lstDefaultProduct);
             lstDefaultProduct.ItemClick += lstDefaultProduct_ItemClick;

@@ -248,6 +248,7 @@ namespace SelviZa.Common.BusinessLayer
         public bool SendOrderRejection(string fileNameStem, string reasonCode) => Send(Join("REJECT", Route, fileNameStem, reasonCode));
         public bool SendOptimizationStatus(string initials, string fileNameStem, string status) => Send(Join("OPTSTATUS", Route, initials, fileNameStem, status));
         public bool EmailInvoice(string invoiceKey, DateTime date, string email) => Send(Join("EMAIL", Route, invoiceKey, date.ToString("yyyyMMdd"), email));
+        public bool EmailPropaneInspection(string inspectionGuid, string email) => Send(Join("EMAILINSPECTION", Route, inspectionGuid, email));
 
         public bool SendMessageReply(string fileNameStem, string initials, string text, string headerKey, DateTime? readTime)
         {
