@@ -31,6 +31,22 @@ namespace SelviZa.Presentation
 		int selectedIndex = -1;
         #endregion
 
+		protected override void OnCreate(Bundle bundle)
+		{
+			base.OnCreate(bundle);
+			SetContentView(Resource.Layout.ChooseWarehouse);
+
+			adapter = new ChooseWarehouseAdapter(this, DataAccess.Database.Table<Warehouse>().ToList());
+			lstWarehouse = FindViewById<ListView>(Resource.Id.lstWarehouse);
+			lstWarehouse.Adapter = adapter;
+			lstWarehouse.ChoiceMode = ChoiceMode.Single;
+			lstWarehouse.ItemClick += ChooseWarehouseActivity_ItemClick;
+
+			ImageButton btnContinue = FindViewById<ImageButton>(Resource.Id.btnContinue);
+			btnContinue.Enabled = false;
+			btnContinue.Click += btnContinue_Click;
+		}
+
         #region Events
 
         private void btnContinue_Click(object sender, EventArgs e)
