@@ -72,6 +72,13 @@ namespace SelviZa
                 // Toggle - from check -> not check & not check -> check
                 this.transactionEquipmentLoad[e.Position].Checker = !this.transactionEquipmentLoad[e.Position].Checker;
 
+                // Equipment the driver loaded is verified once the checker has ticked it too.
+                EquipmentLoad equipmentLoad = this.transactionEquipmentLoad[e.Position];
+                if (equipmentLoad.Status == EquipmentLoadStatus.New || equipmentLoad.Status == EquipmentLoadStatus.Verified)
+                {
+                    equipmentLoad.Status = equipmentLoad.Verified ? EquipmentLoadStatus.Verified : EquipmentLoadStatus.New;
+                }
+
                 // Notify change
                 this.equipmentLoadCheckerAdapter.NotifyDataSetChanged();
 

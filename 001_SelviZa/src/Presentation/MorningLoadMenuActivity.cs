@@ -345,6 +345,8 @@ namespace SelviZa.Presentation
             // CheckOutTime is set before printing so that the load report includes it.
             TodaysRouteSettings.CheckOutTime = DateHelper.CurrentTime;
             DataAccess.Database.SaveItem(TodaysRouteSettings);
+            // The load is complete, so the equipment loaded for it is on the truck.
+            DataAccess.Database.Execute("UPDATE EquipmentLoad SET Status = ? WHERE Status = ? OR Status = ?", (int)EquipmentLoadStatus.OnTruck, (int)EquipmentLoadStatus.New, (int)EquipmentLoadStatus.Verified);
 
             // The lock is applied immediately, so the verify button turns into reprint without
             // reopening the screen.

@@ -385,6 +385,8 @@ namespace SelviZa.Presentation
                     }
 
                     truckInventoryReload.VerifiedOut = true;
+                    // The load is complete, so the equipment loaded for it is on the truck.
+                    DataAccess.Database.Execute("UPDATE EquipmentLoad SET Status = ? WHERE Status = ? OR Status = ?", (int)EquipmentLoadStatus.OnTruck, (int)EquipmentLoadStatus.New, (int)EquipmentLoadStatus.Verified);
                 }
 
                 // The print prompt below is shown even when the reload row was not found and
