@@ -667,7 +667,7 @@ namespace SelviZa.Presentation
                 else
                 {
                     AlertDialog.Builder alert = new AlertDialog.Builder(this)
-                        .SetMessage(GetString(Resource.String.YouMustEnterDriverAndCheckerPriorToVerification, Resource.String.AfternoonLoadSettings))
+                        .SetMessage(GetString(Resource.String.YouMustEnterDriverAndCheckerPriorToVerification, GetString(Resource.String.AfternoonLoadSettings)))
                         .SetPositiveButton(Resource.String.Ok, (EventHandler<DialogClickEventArgs>)null);
                         
                     Dialog alertDialog = alert.Create();

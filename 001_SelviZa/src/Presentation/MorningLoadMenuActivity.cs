@@ -513,7 +513,7 @@ namespace SelviZa.Presentation
                 else
                 {
                     new AlertDialog.Builder(this)
-                        .SetMessage(GetString(Resource.String.DriverAndCheckerDidNotAccurately, Resource.String.Load))
+                        .SetMessage(GetString(Resource.String.DriverAndCheckerDidNotAccurately, GetString(Resource.String.Load)))
                         .SetPositiveButton(Resource.String.Okay, (object alertDialogSender, DialogClickEventArgs alertDialogEventArgs) => { })
                         .Create()
                         .Show();
