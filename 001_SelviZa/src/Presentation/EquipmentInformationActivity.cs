@@ -51,6 +51,12 @@ namespace SelviZa.Presentation
             lstEquipmentInformation = FindViewById<ListView>(Resource.Id.lstEquipmentInformation);
 
             btnEditLocation.Click += btnEditLocation_Click;
+            FindViewById<Button>(Resource.Id.btnHistory).Click += (sender, e) =>
+            {
+                Intent intent = new Intent(this, typeof(EquipmentServiceHistoryActivity));
+                intent.PutExtra("EquipmentID", equipment.ID);
+                StartActivity(intent);
+            };
 
             // ShowData must run before the adapter is attached, because it creates the adapter. If
             // no equipment was found, the adapter stays null and the list is empty.
