@@ -36,7 +36,7 @@ namespace SelviZa.Presentation
             SQLQ += "(SELECT a.ProductID, b.Code, b.AlternateProductCode, b.Description, SUM(a.QuantityChecker + a.QuantityStarting) AS Quantity FROM TruckInventory a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct AND (LoadType == ? OR LoadType == ?) GROUP BY ProductID";
 
             // Unload
-            SQLQ += " UNION ";
+            SQLQ += " UNION ALL ";
             // The unload leg is negated, so unloads reduce the net. It shares the two-placeholder
             // shape of the load leg, which keeps the argument order fixed.
             SQLQ += "SELECT a.ProductID, b.Code, b.AlternateProductCode, b.Description, (SUM(a.QuantityChecker) * -1) AS Quantity FROM TruckInventory a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct AND (LoadType == ? OR LoadType == ?) GROUP BY ProductID";
@@ -44,7 +44,7 @@ namespace SelviZa.Presentation
             // Remainder
             if (!loadedOnly)
             {
-                SQLQ += " UNION ";
+                SQLQ += " UNION ALL ";
                 // Invoiced quantities are negated because sales leave the truck. Mixdown,
                 // case-break and damaged transaction types are left out of this leg.
                 SQLQ += "SELECT a.ProductID, b.Code, b.AlternateProductCode, b.Description, (SUM(a.Quantity) * -1) AS Quantity FROM TransactionInvoiceDetail a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct " 
