@@ -8,13 +8,14 @@ using Android.OS;
 using Android.Widget;
 using SelviZa.Common.DataLayer.Data;
 using SelviZa.Common.DataLayer.Utility;
+using SelviZa.Utilities;
 
 namespace SelviZa.Presentation
 {
     /// <summary>
     /// The inventory menu: the truck's load orders, each received by tapping it
     /// (TruckLoadOrderReceiveActivity, which books it onto the morning load), and the print of the
-    /// load orders received.
+    /// load orders received. On opening it asks RMLive for the load orders the office sent since.
     /// </summary>
     [Activity(Label = "@string/InventoryMenuActivity", ScreenOrientation = ScreenOrientation.Portrait)]
     [SelviZaActivity(TitleResourceId = Resource.String.InventoryMenuActivity)]
@@ -41,6 +42,24 @@ namespace SelviZa.Presentation
             };
             FindViewById<ImageButton>(Resource.Id.btnPrint).Click += (s, e) => new PrintLoadOrdersReport().InitializePrint(this);
             ShowLoadOrders();
+            // The office's newer load orders: RMLive fetches them, then the list is shown again.
+            if (MangoServices.Current.RMLiveService != null)
+            {
+                MangoServices.Current.RMLiveService.RunLoadOrdersProcessed += RMLiveService_RunLoadOrdersProcessed;
+                MangoServices.Current.RMLiveService.Process(false, true);
+            }
+        }
+
+        private void RMLiveService_RunLoadOrdersProcessed(object sender, EventArgs e)
+        {
+            RunOnUiThread(ShowLoadOrders);
+        }
+
+        protected override void OnDestroy()
+        {
+            if (MangoServices.Current.RMLiveService != null)
+                MangoServices.Current.RMLiveService.RunLoadOrdersProcessed -= RMLiveService_RunLoadOrdersProcessed;
+            base.OnDestroy();
         }
 
         private void ShowLoadOrders()

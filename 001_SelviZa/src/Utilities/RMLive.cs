@@ -2432,7 +2432,7 @@ namespace SelviZa.Utilities
         /// </summary>
         /// <param name="loadOrderFile"></param>
         /// <returns></returns>
-        private static bool ProcessLoadOrder(string loadOrderFile)
+        internal static bool ProcessLoadOrder(string loadOrderFile)
         {
             bool success = false;
             Debugging("RMLive", "ProcessLoadOrder");
@@ -2459,10 +2459,11 @@ namespace SelviZa.Utilities
                             // below.
                             if (truck != null)
                             {
-                                if (dataDatabase.Find<LoadOrder>(find => find.OrderNumber == loadOrderData[0].Substring(0, 10)) == null)
+                                string orderNumber = loadOrderData[0].Substring(0, 10);
+                                if (dataDatabase.Find<LoadOrder>(find => find.OrderNumber == orderNumber) == null)
                                 {
                                     LoadOrder loadOrder = new LoadOrder();
-                                    loadOrder.OrderNumber = loadOrderData[0].Substring(0, 10);
+                                    loadOrder.OrderNumber = orderNumber;
                                     loadOrder.Date = new DateTime(Convert.ToInt32(loadOrderData[0].Substring(10, 4)), Convert.ToInt32(loadOrderData[0].Substring(14, 2)), Convert.ToInt32(loadOrderData[0].Substring(16, 2)));
                                     loadOrder.TruckID = truck.ID;
                                     loadOrder.LoadReceived = LoadReceivedType.No;

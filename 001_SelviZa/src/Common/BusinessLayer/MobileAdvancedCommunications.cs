@@ -287,7 +287,12 @@ namespace SelviZa.Common.BusinessLayer
 
         public bool DownloadMessages(string messagePath) => DownloadFiles("MESSAGES", messagePath);
         public bool DownloadOrders(string orderPath) => DownloadFiles("ORDERS", orderPath);
-        public bool RefreshLoadOrderData() => DownloadFiles("LOADORDERS", DataAccess.OrderPath);
+
+        /// <summary>
+        /// The route's load orders the office holds (.lod files), imported at once, so the screen
+        /// refreshed after this shows them.
+        /// </summary>
+        public bool RefreshLoadOrderData() => DownloadFiles("LOADORDERS", DataAccess.OrderPath) && Directory.GetFiles(DataAccess.OrderPath, "*.lod").Count(RMLive.ProcessLoadOrder) > 0;
 
         /// <summary>
         /// Office-to-driver messages, added to the MDMMessagingDetail table.
