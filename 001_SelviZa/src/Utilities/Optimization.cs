@@ -213,9 +213,11 @@ namespace SelviZa.Utilities
                                     DataAccess.Database.UpdateAll(changedStops);
 
                                     // Records when the sequence last changed, and is saved only
-                                    // after the stop updates succeed.
+                                    // after the stop updates succeed. RMLive's next run sends the
+                                    // new sequence to the office.
                                     DataAccess.TodaysRouteSettings.LastSequenceCheck = DateHelper.CurrentTime;
                                     DataAccess.Database.Update(DataAccess.TodaysRouteSettings);
+                                    RMLive.UploadSequence = true;
 
                                     activity.RunOnUiThread(() =>
                                         {
