@@ -577,7 +577,7 @@ namespace SelviZa.Common.DataLayer.Utility
             if (HandheldClassSettings?.LogToDatabase ?? false || (HandheldClassSettings?.LogToDatabase ?? false && level == LoggingLevel.Critical))
             {
                 if (level == LoggingLevel.Critical ||
-                    (((level == LoggingLevel.Debug && HandheldClassSettings.LogDebug) || (level == LoggingLevel.Information && HandheldClassSettings.LogInfo))) &&
+                    (((level == LoggingLevel.Debug && HandheldClassSettings.LogDebug) || (level == LoggingLevel.Error && HandheldClassSettings.LogErrors) || (level == LoggingLevel.Information && HandheldClassSettings.LogInfo))) &&
                     (HandheldClassSettings.LogPrinting || type != LoggingType.Printing))
                 {
                     LogData log = new LogData();
