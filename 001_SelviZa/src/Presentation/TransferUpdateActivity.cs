@@ -73,6 +73,9 @@ namespace SelviZa.Presentation
                     case MobileAdvancedCommunications.STATUS_SUCCESS:
                         {
                             Toast.MakeText(this, Resource.String.MsgUpdateSuccessful, ToastLength.Long).Show();
+                            // The mapping add-on the program needs is in: the program follows.
+                            if (intent.GetBooleanExtra("MappingInstall", false))
+                                MobileAdvancedCommunications.InstallUpdate(this);
                             break;
                         }
                     case MobileAdvancedCommunications.STATUS_FAILURE:

@@ -111,7 +111,8 @@ namespace SelviZa.Common.BusinessLayer
         /// <summary>
         /// Installs the downloaded program through the package installer; its result comes back to
         /// the activity as PACKAGE_INSTALLED_ACTION. A mapping add-on that does not suit the new
-        /// program is uninstalled first (the activity then reinstalls it on PACKAGE_UNINSTALLED_ACTION).
+        /// program is replaced first: it is uninstalled (the activity then installs the downloaded
+        /// add-on on PACKAGE_UNINSTALLED_ACTION, and this again once that is installed).
         /// </summary>
         public static void InstallUpdate(Activity activity)
         {
@@ -119,7 +120,10 @@ namespace SelviZa.Common.BusinessLayer
             try
             {
                 if (MappingInstall.CheckMappingInstall() && !MappingInstall.ValidateMappingVersion(false, true))
+                {
                     MappingInstall.UnintsallMapping(activity);
+                    return;
+                }
 
                 PackageInstaller installer = Application.Context.PackageManager.PackageInstaller;
                 session = installer.OpenSession(installer.CreateSession(new PackageInstaller.SessionParams(PackageInstallMode.FullInstall)));
@@ -160,7 +164,7 @@ namespace SelviZa.Common.BusinessLayer
         /// <summary>
         /// The route's data for today arrives as a new data database and is swapped in. The company
         /// download (first run) names the handheld's user instead of a route. A program update the
-        /// office holds comes along.
+        /// office holds comes along, with the mapping add-on it needs.
         /// </summary>
         public bool DownloadRouteData(bool company)
         {
@@ -168,7 +172,7 @@ namespace SelviZa.Common.BusinessLayer
             string date = DateHelper.CurrentTime.ToString("yyyyMMdd");
             bool received = WithOffice(comms =>
                 GetFile(comms, company ? Join("COMPANY", DataAccess.HandheldClassSettings.SocketUser, date) : Join("ROUTE", Route, date), newDatabase)
-                && (GetFile(comms, "PROGRAM", ProgramUpdateFilename) || true), false);
+                && ((GetFile(comms, "PROGRAM", ProgramUpdateFilename) && GetFile(comms, "MAP", MappingInstall.MappingInstallFile)) || true), false);
             if (!received || !DataAccess.LoadNewDatabase(newDatabase))
                 return false;
             DownloadComplete = true;
