@@ -75,7 +75,7 @@ namespace SelviZa.Presentation
             // An index of -1 tells the location screen to append a new entry rather than edit an
             // existing one.
             PropaneInspectionCappedOpeningsLocationFragment frag = new PropaneInspectionCappedOpeningsLocationFragment(-1);
-            (Activity as PropaneInspectionActivity).SetFragment(Resource.Id.propaneInspectionLayout, frag, true);
+            (Activity as PropaneInspectionActivity).SetFragment(Resource.String.PropaneCappedOpenings, frag, true);
         }
 
         void btnEdit_Click(object sender, System.EventArgs e)
@@ -88,7 +88,7 @@ namespace SelviZa.Presentation
                 lstLocations.ClearChoices();
 
                 PropaneInspectionCappedOpeningsLocationFragment frag = new PropaneInspectionCappedOpeningsLocationFragment(position);
-                (Activity as PropaneInspectionActivity).SetFragment(Resource.Id.propaneInspectionLayout, frag, true);
+                (Activity as PropaneInspectionActivity).SetFragment(Resource.String.PropaneCappedOpenings, frag, true);
             }
         }
 

@@ -76,7 +76,7 @@ namespace SelviZa.Presentation
 
         private void btnAdd_Click(object sender, System.EventArgs e)
         {
-            ((PropaneInspectionActivity)Activity).SetFragment(Resource.Id.flContent, new PropaneInspectionExtraPartDetailFragment(-1), true);
+            ((PropaneInspectionActivity)Activity).SetFragment(Resource.String.PropaneExtraParts, new PropaneInspectionExtraPartDetailFragment(-1), true);
         }
 
         private void btnEdit_Click(object sender, System.EventArgs e)
@@ -87,7 +87,7 @@ namespace SelviZa.Presentation
                 // The choice is cleared before navigating, so Edit and Delete cannot act on a
                 // stale position on return.
                 lstExtraParts.ClearChoices();
-                ((PropaneInspectionActivity)Activity).SetFragment(Resource.Id.flContent, new PropaneInspectionExtraPartDetailFragment(index), true);
+                ((PropaneInspectionActivity)Activity).SetFragment(Resource.String.PropaneExtraParts, new PropaneInspectionExtraPartDetailFragment(index), true);
             }
         }
         private void btnDelete_Click(object sender, System.EventArgs e)
