@@ -12,12 +12,12 @@ namespace SelviZa.Presentation
     public static class TakeMe
     {
         /// <summary>
-        /// To the stop being served, else to the first unserviced stop of the route, else just
-        /// opens the navigation app.
+        /// To the stop being served (its invoice not yet saved), else to the first unserviced stop
+        /// of the route, else just opens the navigation app.
         /// </summary>
         public static void ToNavigation(Activity activity)
         {
-            CustomerStop customerStop = QuickEntryInvoice.Instance.CustomerInvoice?.CurrentStop?.CustomerStop;
+            CustomerStop customerStop = QuickEntryInvoice.Instance.CustomerInvoice?.Header.ID == 0 ? QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop?.CustomerStop : null;
             if (customerStop == null)
             {
                 ScheduledStop next = DataAccess.Database.Table<ScheduledStop>().Where(d => !d.Deleted && d.TransactionInvoiceHeaderID == null).OrderBy(d => d.SequenceNumber).FirstOrDefault();
