@@ -123,9 +123,18 @@ namespace SelviZa.Presentation
 
             UpdateTotals();
 
-            // On arrival: the distance from the truck to the stop, then the stop's alert on top.
-            if (HandheldClassSettings.AutoGPSWarning > 0 && !string.IsNullOrWhiteSpace(customerStop.Latitude))
-                StartActivity(typeof(GPSDistanceWarningActivity));
+            // On arrival: the distance from the truck to the stop when it is beyond the warning
+            // distance (each warning recorded), then the stop's alert on top.
+            Android.Locations.Location location = HandheldClassSettings.AutoGPSWarning > 0 ? Utilities.MangoServices.Current.LocationService.CurrentLocation : null;
+            if (location != null && double.TryParse(customerStop.Latitude, out double latitude) && double.TryParse(customerStop.Longitude, out double longitude))
+            {
+                double distance = Calculation.Distance(location.Latitude, location.Longitude, latitude, longitude);
+                if (distance > HandheldClassSettings.AutoGPSWarning)
+                {
+                    TransactionDatabase.Insert(new TransactionAutoGPSWarning { RouteId = customerStop.RouteId, Latitude = location.Latitude, Longitude = location.Longitude, Distance = distance });
+                    StartActivity(typeof(GPSDistanceWarningActivity));
+                }
+            }
             BusinessLayer.Messages.AlertMessage = customerStop.AlertMessage;
             if (!HandheldClassSettings.HideAlertMessage && !string.IsNullOrWhiteSpace(customerStop.AlertMessage))
                 StartActivity(typeof(AlertMessageActivity));
