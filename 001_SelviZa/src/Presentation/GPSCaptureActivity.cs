@@ -84,6 +84,8 @@ namespace SelviZa.Presentation
 
             Button btnCancelCapture = FindViewById<Button>(Resource.Id.btnCancelCapture);
             btnCancelCapture.Click += btnCancel_Click;
+            // A required capture (DisableCancel) can't be cancelled: it ends only with a position.
+            btnCancelCapture.Visibility = Intent.GetBooleanExtra("DisableCancel", false) ? ViewStates.Gone : ViewStates.Visible;
 
             locationManager = (LocationManager)GetSystemService(LocationService);
             providerAdapter = new ProviderAdapter(this, providers);
