@@ -1187,13 +1187,17 @@ namespace SelviZa.Presentation
                                 if (prod != null)
                                 {
                                     // The meter quantity is priced as a new line on the primary
-                                    // stop, and its beginning and ending readings are stored on
-                                    // that line.
+                                    // stop, and its beginning and ending readings, the meter's
+                                    // sale number and counts are stored on that line.
                                     var detail = QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.Add(productId, quantity, Pricing.Price(QuickEntryInvoice.Instance.Customer, QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.CustomerStop, prod, null, quantity, false, false));
                                     if (detail != null)
                                     {
                                         detail.BeginningReadings = beginningCapacity;
                                         detail.EndingReadings = endingCapacity;
+                                        detail.MeterSalesNumber = data.GetIntExtra("SalesNumber", 0);
+                                        detail.MeterStart = data.GetStringExtra("QuantityBeginning").ToDecimal();
+                                        detail.MeterEnd = data.GetStringExtra("QuantityEnding").ToDecimal();
+                                        detail.MeterMultipleDeliveries = data.GetBooleanExtra("MultipleDeliveries", false);
                                     }
                                     else
                                     {
