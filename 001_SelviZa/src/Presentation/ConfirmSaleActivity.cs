@@ -803,8 +803,14 @@ namespace SelviZa.Presentation
 
         void btnStopMileage_Click(object sender, EventArgs e)
         {
-            StartActivity(typeof(StopMileageActivity));
+            StartActivity(new Intent(this, typeof(StopMileageActivity)).PutExtra("FirstStopMileage", FirstStopMileage));
         }
+
+        /// <summary>
+        /// The first stop's mileage is asked (above the starting mileage) when the handheld class
+        /// requires it and the day has none yet.
+        /// </summary>
+        bool FirstStopMileage => DataAccess.HandheldClassSettings.RequireFirstStopMileage && DataAccess.TodaysRouteSettings.FirstStopMileage == 0;
 
         /// <summary>
         /// Entry point for the save checks and the re-entry target after each required step. Checks
@@ -832,12 +838,14 @@ namespace SelviZa.Presentation
 
                 // nextCheck starts at -1, so this check applies only on the first pass. A header
                 // mileage of zero is read as "not entered".
-                if (nextCheck < 0 && DataAccess.HandheldClassSettings.EndOfDayMileageEntry == EndOfDayMileageEntryType.AfterEachStop && QuickEntryInvoice.Instance.CustomerInvoice.Header.Mileage == 0)
+                if (nextCheck < 0 && (DataAccess.HandheldClassSettings.EndOfDayMileageEntry == EndOfDayMileageEntryType.AfterEachStop || FirstStopMileage) && QuickEntryInvoice.Instance.CustomerInvoice.Header.Mileage == 0)
                 {
                     // Kept at -1 so that an Ok result moves the chain to 0, which skips this check
                     // and leaves the future route check (nextCheck < 1) next.
                     nextCheck = -1;
-                    StartActivityForResult(typeof(StopMileageActivity), Resource.Id.btnNext);
+                    i = new Intent(this, typeof(StopMileageActivity));
+                    i.PutExtra("FirstStopMileage", FirstStopMileage);
+                    StartActivityForResult(i, Resource.Id.btnNext);
                     return;
                 }
 
