@@ -81,6 +81,7 @@ namespace SelviZa.Tests
             using var handheld = office.WithRoute();
             RulesOffice.Patch(handheld, "UPDATE HandheldClass SET AllowROAPaymentsToApplyToOpenItems = 1");
             RulesOffice.Patch(handheld, "UPDATE OpenItem SET InvoiceKey = 'K' || InvoiceNumber");
+            RulesOffice.Patch(handheld, "UPDATE HandheldClass SET PaymentTypeFlags = '111'");     // cards offered, none processed live: the screen asks for the customer's saved cards
             var after = RulesOffice.Run(handheld, "pick lstStops 1", "type txtProductCode W5G", "type txtAmount 2", "tap btnSave",
                 "check optCOD", "keys txtAmount 10", "pick spnPaymentNumber 1", "check optROA", "type txtAmount 250",
                 "pick lstOpenItems 0", "pick lstOpenItems 1", "tap btnContinue", "tap btnNext");

@@ -593,7 +593,9 @@ namespace SelviZa.Common.DataLayer.Data
             {
                 // Monthly cards are left out unless the handheld setting allows processing cards
                 // for all customers.
-                List<CustomerCreditCard> customerCreditCards = DataAccess.Database.Table<CustomerCreditCard>().Where(data => data.CustomerID == this.ID && (DataAccess.HandheldClassSettings.AllowProcessingCreditCardsForAllCustomers ? true : data.Monthly == false)).ToList();
+                // (sqlite-net can't translate a conditional in the query: the setting is read first)
+                Boolean allCustomers = DataAccess.HandheldClassSettings.AllowProcessingCreditCardsForAllCustomers;
+                List<CustomerCreditCard> customerCreditCards = DataAccess.Database.Table<CustomerCreditCard>().Where(data => data.CustomerID == this.ID && (allCustomers || data.Monthly == false)).ToList();
                 return customerCreditCards.Count > 0;
             }
         }
