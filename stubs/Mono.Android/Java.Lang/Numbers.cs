@@ -27,6 +27,7 @@ namespace Java.Lang
     {
         readonly long value;
         public Long(long value) { this.value = value; }
+        public long LongValue() => value;
         public override string ToString() => value.ToString(CultureInfo.InvariantCulture);
         public override bool Equals(object obj) => obj is Long l && l.value == value;
         public override int GetHashCode() => value.GetHashCode();

@@ -20,5 +20,6 @@ namespace Java.Lang
         public static implicit operator Object(int value) { return new Integer(value); }
         public static implicit operator Object(long value) { return new Long(value); }
         public static explicit operator int(Object value) { return ((Integer)value).IntValue(); }
+        public static explicit operator long(Object value) { return ((Long)value).LongValue(); }
     }
 }
