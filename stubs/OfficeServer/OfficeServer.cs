@@ -67,6 +67,8 @@ namespace OfficeServer
         private const string ArcPassword = "ARC_PASSWORD_PLACEHOLDER";     // SocketCommunications' key
         private const string ZipPassword = "ZIP_PASSWORD_PLACEHOLDER";     // MangoCompression's password
         private static readonly string[] Verbs = { "LOGIN", "CMC", "ACCEPT", "ETA", "REJECT", "REPLY", "OPTSTATUS", "EMAIL", "GPS" };
+        // Text columns only the handheld fills, which the app reads as set when not null (a scheduled stop's RMLive order file): left null.
+        private static readonly string[] HandheldColumns = { "RMLiveFileName" };
         private static readonly object cipherLock = new object();           // ARC74 keeps its state in statics
         private static string data, seed;
 
@@ -232,8 +234,8 @@ namespace OfficeServer
         /// The route's data database: a table for every data class of the app but the handheld's own
         /// output (Transaction*: the app's queries find those in the transaction database they attach),
         /// filled with the seed's rows, except other routes' rows (RouteCode or RouteId), dated for the
-        /// delivery date, text columns the seed leaves unset blank, and with the handheld class pointing
-        /// at this server.
+        /// delivery date, text columns the seed leaves unset blank (but the handheld's own), and with the
+        /// handheld class pointing at this server.
         /// </summary>
         private static byte[] RouteDatabase(string route, DateTime date, IPEndPoint local)
         {
@@ -263,7 +265,7 @@ namespace OfficeServer
                         Set(row, "SocketServer", local.Address.ToString());
                         Set(row, "ActiveSocketServer", local.Address.ToString());
                         Set(row, "SocketPort", local.Port);
-                        foreach (TableMapping.Column column in database.GetMapping(type).Columns.Where(d => d.ColumnType == typeof(string) && d.GetValue(row) == null))
+                        foreach (TableMapping.Column column in database.GetMapping(type).Columns.Where(d => d.ColumnType == typeof(string) && d.GetValue(row) == null && !HandheldColumns.Contains(d.Name)))
                             column.SetValue(row, "");       // an office database's text columns are blank, not null
                         database.InsertOrReplace(row);
                     }
