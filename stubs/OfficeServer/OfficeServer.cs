@@ -258,8 +258,8 @@ namespace OfficeServer
                     Type type = dataClasses.Where(d => d.Name == Path.GetFileNameWithoutExtension(json)).OrderBy(d => d.Namespace != typeof(HandheldClass).Namespace).First();
                     foreach (object row in (IEnumerable)JsonConvert.DeserializeObject(File.ReadAllText(json), typeof(List<>).MakeGenericType(type)))
                     {
-                        // (a customer stop's RouteId is its account and stop number, not a route)
-                        if (new[] { "RouteCode", type == typeof(CustomerStop) ? "" : "RouteId" }.Select(d => Get(row, d) as string).Any(d => !string.IsNullOrEmpty(d) && d != route))
+                        // (a customer stop's RouteId, which its scheduled stops carry, is its account and stop number, not a route)
+                        if (new[] { "RouteCode", type == typeof(CustomerStop) || type == typeof(ScheduledStop) ? "" : "RouteId" }.Select(d => Get(row, d) as string).Any(d => !string.IsNullOrEmpty(d) && d != route))
                             continue;
                         Set(row, "DeliveryDate", date);
                         Set(row, "SocketServer", local.Address.ToString());

@@ -65,7 +65,7 @@ namespace SelviZa.Tests
             Upsert(seed, "CustomerStop", @"[{ ""ID"": 1, ""SalesTaxId"": 1 }, { ""ID"": 2, ""SignatureRequired"": false },
                 { ""ID"": 5, ""CustomerID"": 5, ""RouteId"": ""00100500"", ""InternalAccountNumber"": ""001005"", ""Name"": ""Lake Motel"", ""Address1"": ""9 Lake Dr"",
                   ""City"": ""Springfield"", ""State"": ""IL"", ""ZIP"": ""62705"", ""AlertMessage"": ""Gate code 1234"", ""StopFlags"": 5 }]");
-            Upsert(seed, "ScheduledStop", @"[{ ""ID"": 4, ""RouteId"": ""101"", ""CustomerStopID"": 5, ""CalendarId"": ""C1004"", ""CalendarType"": -2,
+            Upsert(seed, "ScheduledStop", @"[{ ""ID"": 4, ""RouteId"": ""00100500"", ""CustomerStopID"": 5, ""CalendarId"": ""C1004"", ""CalendarType"": -2,
                 ""SequenceNumber"": ""0040"", ""OriginalSequenceNumber"": ""0040"", ""TicketNumber"": """" }]");
             Upsert(seed, "TruckInventory", @"[{ ""ID"": 1, ""ProductCode"": ""W5G"", ""ProductID"": 1, ""Bay"": 1, ""QuantityDriver"": 20, ""QuantityChecker"": 20, ""LoadType"": 0 },
                 { ""ID"": 2, ""ProductCode"": ""CUP"", ""ProductID"": 3, ""Bay"": 1, ""QuantityDriver"": 10, ""QuantityChecker"": 10, ""LoadType"": 0 },
