@@ -2,7 +2,8 @@
 // app opens with a Mode extra and which reads the app's data through the app's content provider. It shows no map:
 // mode 2 ("on my way home") picks the monitored customer stops whose detour from the way between the truck and the
 // route's end is within MaxDetour (miles, as the app's distances are) and answers with their ids, nearest to the truck
-// first; the other modes read what they name (0 stops, 1 trucks, 3 the confirmed off-route stops) and close.
+// first; mode 0 shows the day's stops (their pins) for the driver to pick one, which it answers with; the other modes
+// read what they name (1 trucks, 3 the confirmed off-route stops) and close.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -12,6 +13,7 @@ using Android.Content;
 using Android.Database;
 using Android.Host;
 using Android.OS;
+using Android.Widget;
 
 namespace MappingAddOn
 {
@@ -37,6 +39,18 @@ namespace MappingAddOn
                     .Where(s => Miles(startLatitude, startLongitude, s.Latitude, s.Longitude) + Miles(s.Latitude, s.Longitude, endLatitude, endLongitude) - direct <= maxDetour)
                     .OrderBy(s => Miles(startLatitude, startLongitude, s.Latitude, s.Longitude)).Select(s => s.Id).ToArray();
                 SetResult(Result.Ok, new Intent().PutExtra("SelectedCustomerStopIds", picked));
+            }
+            else if (mode == 0)
+            {
+                // The stops' pins, as a list: the driver picks one (pick List ROW) and the app opens it, unless the app blocks that.
+                ListView pins = new ListView(this) { Id = Android.Resource.Id.List };
+                pins.Adapter = new ArrayAdapter<string>(this, Android.Resource.Layout.SimpleListItem1, rows.Select(r => r["CustomerName"] + ", " + r["CustomerAddress"]).ToList());
+                if (!Intent.GetBooleanExtra("BlockOpenStop", false))
+                    pins.ItemClick += (sender, e) => { SetResult(Result.Ok, new Intent().PutExtra("ScheduledStopId", long.Parse(rows[e.Position]["ScheduledStopId"]))); Finish(); };
+                LinearLayout map = new LinearLayout(this);
+                map.AddView(pins);
+                SetContentView(map);
+                return;
             }
             Finish();
         }

@@ -57,7 +57,8 @@ namespace Android.Host
             int id = idName.StartsWith("#") ? int.Parse(idName.Substring(1)) : Ids.IdOf("id", idName);
             var root = activity.Content;
             var all = Views(root, false).Where(v => v.LookupOrder != 0).OrderBy(v => v.LookupOrder).Concat(Views(root, true));
-            var found = all.Where(v => v.Id == id && id != 0).ToList();
+            // (or by the name it is shown with: a framework id, such as android.R.id.list, whose name the app's ids use too)
+            var found = all.Where(v => (v.Id == id && id != 0) || Name(v) == idName).ToList();
             return found.FirstOrDefault(v => v.IsShown) ?? found.FirstOrDefault();
         }
 

@@ -15,6 +15,7 @@ namespace Android
 
         public sealed class Id
         {
+            public const int List = 0x0102000a;
             public const int Text1 = 0x01020014;
             public const int Text2 = 0x01020015;
         }
