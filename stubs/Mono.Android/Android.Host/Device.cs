@@ -18,6 +18,13 @@ namespace Android.Host
         static Assembly app;
         static readonly object sync = new object();
         static int outstanding;
+        // Set on the UI thread, so a thread the app starts carries it in its execution context: while such a plain thread runs (not a pool
+        // thread or a task: those are the app's timers, tasks and watchdog loops), it counts as outstanding background work.
+        static readonly AsyncLocal<bool> appThread = new AsyncLocal<bool>(e =>
+        {
+            if (e.ThreadContextChanged && !Thread.CurrentThread.IsThreadPoolThread && System.Threading.Tasks.Task.CurrentId == null && !Main.IsCurrent)
+                Interlocked.Add(ref outstanding, e.CurrentValue ? 1 : -1);
+        });
         static readonly Dictionary<string, Java.Lang.Object> systemServices = new Dictionary<string, Java.Lang.Object>();
         internal static readonly List<Activity> Stack = new List<Activity>();
 
@@ -76,6 +83,7 @@ namespace Android.Host
             {
                 Looper.PrepareMain();
                 SynchronizationContext.SetSynchronizationContext(new UiContext());
+                appThread.Value = true;
                 ready.Set();
                 Looper.Loop();
             }) { IsBackground = true, Name = "main" }.Start();

@@ -28,7 +28,7 @@ namespace Android.Host
             Link app = Link.Pair(out device);
             Thread thread = new Thread(() => { try { Serve(device); } catch (IOException) { } finally { device.Dispose(); } });
             thread.IsBackground = true;
-            thread.Start();
+            thread.UnsafeStart();       // the device's own thread, not the app's work
             return app;
         }
 
