@@ -178,10 +178,10 @@ namespace SelviZa.Tests
                 Assert.Contains("MappingMenuActivity_btnViewAllStopsOnMap Button \"\" hidden", install[3]);
                 Assert.Contains("dialog: Bad Install - Reinstall mapping? [positive: OK] [negative: Cancel]", install[3]);
                 Assert.Matches(@"MappingMenuActivity_btnViewAllStopsOnMap Button """"\n(.*\n)*toast: Mapping installed.\ninstall .*/installer/session1/package \(\d+ bytes\)", install[4]);
-                string[] open = Driver(handheld, "tap btnGPS", "tap MappingMenuActivity_btnViewAllStopsOnMap", "tap MappingMenuActivity_btnViewAllTrucksOnMap");
+                string[] open = Driver(handheld, "tap btnGPS", "tap MappingMenuActivity_btnViewAllStopsOnMap", "back", "tap MappingMenuActivity_btnViewAllTrucksOnMap");
                 Assert.DoesNotContain("dialog:", open[3]);
                 Assert.Contains("to another app: Intent { cmp=com.priredex.mobile.mapping/com.priredex.mobile.mapping.MappingMap Mode=0 BlockOpenStop=False }", open[4]);
-                Assert.Contains("to another app: Intent { cmp=com.priredex.mobile.mapping/com.priredex.mobile.mapping.MappingMap Mode=1 }", open[5]);
+                Assert.Contains("to another app: Intent { cmp=com.priredex.mobile.mapping/com.priredex.mobile.mapping.MappingMap Mode=1 }", open[6]);
             }
             finally
             {
