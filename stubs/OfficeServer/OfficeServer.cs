@@ -68,6 +68,8 @@ namespace OfficeServer
         private const string ArcPassword = "ARC_PASSWORD_PLACEHOLDER";     // SocketCommunications' key
         private const string ZipPassword = "ZIP_PASSWORD_PLACEHOLDER";     // MangoCompression's password
         private static readonly string[] Verbs = { "LOGIN", "CMC", "ACCEPT", "ETA", "REJECT", "REPLY", "OPTSTATUS", "EMAIL", "EMAILINSPECTION", "GPS" };
+        // Text columns only the handheld fills, which the app reads as set when not null (a scheduled stop's RMLive order file): left null.
+        private static readonly string[] HandheldColumns = { "RMLiveFileName" };
         private static readonly object cipherLock = new object();           // ARC74 keeps its state in statics
         private static string data, seed;
 
@@ -233,8 +235,8 @@ namespace OfficeServer
         /// The route's data database: a table for every data class of the app but the handheld's own
         /// output (Transaction*: the app's queries find those in the transaction database they attach),
         /// filled with the seed's rows, except other routes' rows (RouteCode or RouteId), dated for the
-        /// delivery date, text columns the seed leaves unset blank, and with the handheld class pointing
-        /// at this server.
+        /// delivery date, text columns the seed leaves unset blank (but the handheld's own), and with the
+        /// handheld class pointing at this server.
         /// </summary>
         private static byte[] RouteDatabase(string route, DateTime date, IPEndPoint local)
         {
@@ -257,14 +259,14 @@ namespace OfficeServer
                     Type type = dataClasses.Where(d => d.Name == Path.GetFileNameWithoutExtension(json)).OrderBy(d => d.Namespace != typeof(HandheldClass).Namespace).First();
                     foreach (object row in (IEnumerable)JsonConvert.DeserializeObject(File.ReadAllText(json), typeof(List<>).MakeGenericType(type)))
                     {
-                        // (a customer stop's RouteId is its account and stop number, not a route)
-                        if (new[] { "RouteCode", type == typeof(CustomerStop) ? "" : "RouteId" }.Select(d => Get(row, d) as string).Any(d => !string.IsNullOrEmpty(d) && d != route))
+                        // (a customer stop's RouteId, which its scheduled stops carry, is its account and stop number, not a route)
+                        if (new[] { "RouteCode", type == typeof(CustomerStop) || type == typeof(ScheduledStop) ? "" : "RouteId" }.Select(d => Get(row, d) as string).Any(d => !string.IsNullOrEmpty(d) && d != route))
                             continue;
                         Set(row, "DeliveryDate", date);
                         Set(row, "SocketServer", local.Address.ToString());
                         Set(row, "ActiveSocketServer", local.Address.ToString());
                         Set(row, "SocketPort", local.Port);
-                        foreach (TableMapping.Column column in database.GetMapping(type).Columns.Where(d => d.ColumnType == typeof(string) && d.GetValue(row) == null))
+                        foreach (TableMapping.Column column in database.GetMapping(type).Columns.Where(d => d.ColumnType == typeof(string) && d.GetValue(row) == null && !HandheldColumns.Contains(d.Name)))
                             column.SetValue(row, "");       // an office database's text columns are blank, not null
                         database.InsertOrReplace(row);
                     }
