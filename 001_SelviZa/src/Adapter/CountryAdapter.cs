@@ -58,8 +58,8 @@ namespace SelviZa.Adapter
 
         /// <summary>
         /// Binary search over the sorted array. Returns -1 when there is no match. With
-        /// showThreeDigitCode set, the three-letter codes are searched even though the array is
-        /// sorted by the two-letter code, so the search can miss or land wrong.
+        /// showThreeDigitCode set, the three-letter codes are searched one by one, because the
+        /// array is sorted by the two-letter code.
         /// </summary>
         public int GetItemPositiion(string countryCode)
         {
@@ -68,6 +68,8 @@ namespace SelviZa.Adapter
             {
                 int lowestSearchIndex = 0;
                 int highestSearchIndex = locales.Length - 1;
+                if (showThreeDigitCode)
+                    return Array.FindIndex(locales, d => String.Compare(d.ISO3Country, countryCode) == 0);
 
                 while (lowestSearchIndex <= highestSearchIndex)
                 {
