@@ -73,9 +73,9 @@ namespace SelviZa.Adapter
                         break;
 
                     case Presentation.ReportRowType.Detail:
-                        // Detail rows show the group-total section as well as the data section.
+                        // Detail rows show the data section only; the group-total section stays hidden.
                         view.FindViewById<LinearLayout>(Resource.Id.rowData).Visibility = ViewStates.Visible;
-                        view.FindViewById<LinearLayout>(Resource.Id.rowGroupTotal).Visibility = ViewStates.Visible;
+                        view.FindViewById<LinearLayout>(Resource.Id.rowGroupTotal).Visibility = ViewStates.Gone;
 
                         view.FindViewById<TextView>(Resource.Id.dataSequence).Text = data.Sequence;
                         view.FindViewById<TextView>(Resource.Id.dataAccountNumber).Text = data.AccountNumber;
