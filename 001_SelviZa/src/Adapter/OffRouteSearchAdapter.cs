@@ -19,13 +19,13 @@ namespace SelviZa.Adapter
 {
     /// <summary>
     /// Searches customer stops in the database by the field chosen in Type. Until the first filter
-    /// results are published, _items is null and Count throws.
+    /// results are published, _items is empty.
     /// </summary>
     public class OffRouteSearchAdapter : BaseAdapter<CustomerStop>, IFilterable
     {
         private Activity context;
         private OffRouteSearchFilter mFilter;
-        private List<CustomerStop> _items;
+        private List<CustomerStop> _items = new List<CustomerStop>();
         public OffRouteSearchField Type { get; set; }
         public OffRouteSearchAdapter(Activity context)
         {
