@@ -364,12 +364,11 @@ namespace SelviZa.BralaDex.BusinessLayer
         #region Connection
         /// <summary>
         /// Tries the insecure RFCOMM socket first, and falls back to the secure one if that throws.
-        /// Both use the Serial Port Profile UUID. A null device returns true with no socket, so
-        /// Send later refuses.
+        /// Both use the Serial Port Profile UUID. A null device returns false with no socket.
         /// </summary>
         private bool ConnectBluetoothDevice()
         {
-            bool connected = true;
+            bool connected = device != null;
             if (device != null)
             {
                 try
@@ -425,6 +424,7 @@ namespace SelviZa.BralaDex.BusinessLayer
                 catch (Exception ex)
                 {
                     Logging.SetupLogging().Error(Data.Enum.LoggingType.AllPublic, "Error in BluetoothSerialDevice.ConnectBluetoothDevice", ex, false);
+                    connected = false;
                 }
             }
             return connected;
