@@ -3948,7 +3948,7 @@ namespace SelviZa.BusinessLayer
                             {
                                 byte[] logo;
                                 // get the Dynamic Header Message image if we loaded a Dynamic Header and it has a message image
-                                if (messageType == InvoiceMessageType.Customer_Sales && stop.DynamicHeaderCode.Length > 0)
+                                if (isDynamicHeader)
                                 {
                                     logo = DynamicHeader.GetMessageImage(index, stop.DynamicHeaderCode);
                                 }
