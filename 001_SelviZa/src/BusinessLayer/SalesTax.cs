@@ -171,8 +171,8 @@ namespace SelviZa.BusinessLayer {
             if (salesTaxCode.TaxLimit == true && salesTaxCode.TaxLimitMaximumSalesAmount != 0) {
                 decimal totalFinisher = QuickEntryInvoice.Instance.CustomerInvoice.Total(TotalType.FlooringTaxableSales, detail);
                 // If the other lines already reach exactly the limit, in either sign, the whole
-                // line is exempt.
-                if (totalFinisher != salesTaxCode.TaxLimitMaximumSalesAmount && totalFinisher != -salesTaxCode.TaxLimitMaximumSalesAmount) {
+                // line is exempt, unless the line has the opposite sign and brings the total back.
+                if ((totalFinisher != salesTaxCode.TaxLimitMaximumSalesAmount && totalFinisher != -salesTaxCode.TaxLimitMaximumSalesAmount) || detail.LineTotal * totalFinisher < 0) {
                     if ((detail.LineTotal + totalFinisher <= (salesTaxCode.TaxLimitMaximumSalesAmount < 0 ? salesTaxCode.TaxLimitMaximumSalesAmount : -salesTaxCode.TaxLimitMaximumSalesAmount)) ||
                         (detail.LineTotal + totalFinisher >= (salesTaxCode.TaxLimitMaximumSalesAmount < 0 ? -salesTaxCode.TaxLimitMaximumSalesAmount : salesTaxCode.TaxLimitMaximumSalesAmount))) {
                         if (detail.LineTotal + totalFinisher <= (salesTaxCode.TaxLimitMaximumSalesAmount < 0 ? salesTaxCode.TaxLimitMaximumSalesAmount : -salesTaxCode.TaxLimitMaximumSalesAmount)) {
