@@ -121,9 +121,16 @@ namespace SelviZa.Common.BusinessLayer
 
             this.Customer = customer;
             this.CustomerStop = customerStop;
+            if (customerStop != null)
+            {
+                Transaction.RouteId = customerStop.RouteId;
+            }
             this.Location = location;
+            Transaction.LocationId = location == null ? "" : location.LocationId;
             this.UnloadLocation = unloadLocation;
+            Transaction.UnloadLocationId = unloadLocation == null ? "" : unloadLocation.LocationId;
             this.TransferLocation = transferLocation;
+            Transaction.TransferLocationId = transferLocation == null ? "" : transferLocation.LocationId;
             this.Type = type;
         }
     }
