@@ -15,6 +15,7 @@ namespace Android.OS
         internal Thread Thread { get; private set; }
 
         public static Looper MainLooper { get { return main; } }
+        public static Looper MyLooper() { return mine; }
         internal static void PrepareMain() { main = mine = new Looper { Thread = Thread.CurrentThread }; }
         internal static void Loop() { mine.Run(); }
         internal bool IsCurrent { get { return Thread == Thread.CurrentThread; } }

@@ -14,7 +14,7 @@ namespace SelviZa.Common.BusinessLayer
 		/// </summary>
 		private static bool waitingForAnswer;
 		/// <summary>
-		/// Shows a message dialog on the UI thread of the given activity and waits until it is answered.
+		/// Shows a message dialog on the UI thread of the given activity and, when called from another thread, waits until it is answered.
 		/// </summary>
 		/// <param name="message">message to display</param>
 		/// <param name="caption">caption to display</param>
@@ -47,9 +47,9 @@ namespace SelviZa.Common.BusinessLayer
 					waitingForAnswer = false;
 				}
 			});
-			// The calling thread polls every 100 ms until Ok is pressed; called on the UI thread,
-			// the dialog never appears and this loop never ends.
-			while (waitingForAnswer)
+			// The calling thread polls every 100 ms until Ok is pressed; on the UI thread there is
+			// no wait, since blocking it would keep the dialog from ever appearing.
+			while (waitingForAnswer && Android.OS.Looper.MyLooper() != Android.OS.Looper.MainLooper)
 			{
 				System.Threading.Thread.Sleep(100);
 			}
