@@ -57,10 +57,9 @@ namespace SelviZa.Common.BusinessLayer
                     // contract line never claims more gallons than remain. Example: 100 gallons
                     // available, 6 gallons per unit and 0 decimals give 16 units.
                     contractQuantity = (ContractGallonsAvailable / contractProduct.Gallons).RoundDown(contractProduct.QuantityDecimals);
-                    // The overage is rounded down separately rather than taken as total minus
-                    // contract quantity. Fractional units lost in rounding therefore appear on
-                    // neither line.
-                    overageQuantity = ((totalGallons - ContractGallonsAvailable) / contractProduct.Gallons).RoundDown(contractProduct.QuantityDecimals);
+                    // The overage is taken as total minus contract quantity, so every unit sold
+                    // appears on one of the two lines.
+                    overageQuantity = totalQuantity - contractQuantity;
 
                     // The overage is priced as a normal sale of the overage quantity, not at the
                     // contract price.
