@@ -34,9 +34,8 @@ namespace SelviZa.Common.BusinessLayer
             // total when the customer and master balances are adjusted near the end.
             decimal paymentsOnThisInvoice = 0;
 
-            // This list is created once for the whole method and is never cleared between stops.
-            // With two stops of 3 and 2 PAR items, the second InsertAll gets all 5 records,
-            // including the 3 already inserted.
+            // This list is created once for the whole method and is cleared after each stop's
+            // PAR records are inserted, so each InsertAll gets only the current stop's records.
             var parsForInsert = new List<TransactionPar>();
             var stopRouteId = "";
 
@@ -431,6 +430,7 @@ namespace SelviZa.Common.BusinessLayer
 
                         if (parsForInsert.Count > 0) {
                             DataAccess.TransactionDatabase.InsertAll(parsForInsert, database);
+                            parsForInsert.Clear();
                         }
 
                         // The PAR rows are saved to the main database with QuantityOriginal
@@ -628,16 +628,6 @@ namespace SelviZa.Common.BusinessLayer
                         DataAccess.Database.Update(Customer);
                     }
 
-                    // This first commit or rollback closes the main database's transaction before
-                    // the RMLive transfer below. The later DataAccess.Database.Commit in the else
-                    // branch then runs with that transaction already finished.
-                    if (duplicateInvoice) {
-                        DataAccess.Database.Rollback();
-                    }
-                    else {
-                        DataAccess.Database.Commit();
-                    }
-
                     if (database != null) {
                         // On the RMLive path, truck inventory, equipment, load orders and this
                         // invoice's propane inspections are copied into the RMLive database. All
@@ -666,9 +656,10 @@ namespace SelviZa.Common.BusinessLayer
                         }
                     }
 
-                    // On a duplicate, the transaction and RMLive databases are rolled back. The
+                    // On a duplicate, the main, transaction and RMLive databases are rolled back. The
                     // exception is then caught just below, so the method returns false.
                     if (duplicateInvoice) {
+                        DataAccess.Database.Rollback();
                         DataAccess.TransactionDatabase.Rollback();
                         if (database != null) {
                             database.Rollback();
@@ -691,8 +682,7 @@ namespace SelviZa.Common.BusinessLayer
                 catch (Exception ex) {
                     logging.Error(LoggingType.Database, "Save Invoice - Error Saving Invoice", ex);
 
-                    // The main database's transaction may already be committed here, so this
-                    // rollback can only undo what is still open.
+                    // This rollback undoes whatever is still open in the main database.
                     DataAccess.Database.Rollback();
                     DataAccess.TransactionDatabase.Rollback();
 
