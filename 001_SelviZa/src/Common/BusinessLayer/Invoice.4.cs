@@ -46,6 +46,7 @@ namespace SelviZa.Common.BusinessLayer
             EquipmentLoad currentLoad;
 
             var savedEquipment = new List<CustomerEquipmentListItem>();
+            var truckEquipmentSaved = false;
 
             foreach (var stop in this.Data)
             {
@@ -230,7 +231,7 @@ namespace SelviZa.Common.BusinessLayer
                 }
 
                 // Save equipment data for equipment that was on customer stop but no longer
-                foreach (var item in TruckEquipment.Where(data => !(data.CurrentType == data.OriginalType)))
+                foreach (var item in TruckEquipment.Where(data => !truckEquipmentSaved && !(data.CurrentType == data.OriginalType)))
                 {
                     // Get Item
                     currentEquipment = DataAccess.Database.Find<Equipment>(item.EquipmentID);
@@ -304,6 +305,8 @@ namespace SelviZa.Common.BusinessLayer
                         DataAccess.Database.Insert(eq);
                     }
                 }
+
+                truckEquipmentSaved = true;
 
                 // Add services to list of those on customer site to save below
                 var modList = stop.CustomerEquipment.Where(data => data.Services.Any()).ToList();
