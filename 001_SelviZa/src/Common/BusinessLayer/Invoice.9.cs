@@ -171,7 +171,7 @@ namespace SelviZa.Common.BusinessLayer
             // right-aligned across the rest of the line.
             if ((PrimaryStop.CustomerStop.SuppressPrices | printAsReceipt) && !QuickEntryInvoice.Instance.CustomerInvoice.Header.PrintAsInvoice || printPicklist)
             {
-                printer.Print(font, Printer.Justification.Left, GetReverseNegativeQuantitiesOnInvoice(detail.Quantity).ToQuantityString(detail.Product).PadLeft(printer.GetCharactersPerLine(Printer.Font.A) - maxSpaceForProductDescription));
+                printer.Print(font, Printer.Justification.Left, GetReverseNegativeQuantitiesOnInvoice(detail.Quantity).ToQuantityString(detail.Product).PadLeft(printer.GetCharactersPerLine(Printer.Font.A) - maxSpaceForProductDescription - (DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt && lineNumber > 0 ? 4 : 0)));
             }
             else if (DataAccess.HandheldClassSettings.PrintDetailWithRedemption)
             {
@@ -193,13 +193,13 @@ namespace SelviZa.Common.BusinessLayer
                 string total = (detail.GratisReasonID != null ? (DataAccess.HandheldClassSettings.GratisLabel.Length > 0 ? DataAccess.HandheldClassSettings.GratisLabel : "GRATIS") : detail.PackagePlanProduct ? "PKG PLAN" : GetReverseNegativeQuantitiesOnInvoice(productLineTotalOriginal + sumOfDetails).ToTotalString(true));
                 // The total is padded to fill whatever is left of the line after the description,
                 // quantity, " @ ", price and saving. The 3 is the length of " @ ".
-                printer.Print(font, Printer.Justification.Left, quantity + " @ " + productPriceOrig + saving + total.PadLeft(printer.GetCharactersPerLine(Printer.Font.A) - maxSpaceForProductDescription - quantity.Length - productPriceOrig.Length - saving.Length - 3));
+                printer.Print(font, Printer.Justification.Left, quantity + " @ " + productPriceOrig + saving + total.PadLeft(printer.GetCharactersPerLine(Printer.Font.A) - maxSpaceForProductDescription - quantity.Length - productPriceOrig.Length - saving.Length - 3 - (DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt && lineNumber > 0 ? 4 : 0)));
             }
             else
             {
                 string total = (detail.GratisReasonID != null ? (DataAccess.HandheldClassSettings.GratisLabel.Length > 0 ? DataAccess.HandheldClassSettings.GratisLabel : "GRATIS") : detail.PackagePlanProduct ? "PKG PLAN" : GetReverseNegativeQuantitiesOnInvoice(productLineTotalOriginal).ToTotalString(true));
-                // The extra 4 offsets the line-number column already printed on this line. The
-                // redemption branch above does not take this off.
+                // The extra 4 offsets the line-number column already printed on this line, as in
+                // the redemption branch above.
                 printer.Print(font, Printer.Justification.Left, quantity + " @ " + productPriceOrig + total.PadLeft(printer.GetCharactersPerLine(Printer.Font.A) - maxSpaceForProductDescription - quantity.Length - productPriceOrig.Length - 3 - (DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt && lineNumber > 0 ? 4 : 0)));
             }
 
