@@ -309,7 +309,7 @@ namespace SelviZa.Common.BusinessLayer
     {
       get
       {
-        if (contractProduct == null && HasContractPricing)
+        if (contractProduct == null && HasContractPricing && contract.ContractProductID.HasValue)
           contractProduct = DataLayer.Utility.DataAccess.Database.Find<Product>((object) contract.ContractProductID.Value);
         return contractProduct;
       }
