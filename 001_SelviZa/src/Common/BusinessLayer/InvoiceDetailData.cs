@@ -1375,7 +1375,9 @@ namespace SelviZa.Common.BusinessLayer
 						}
 						else
 						{
-							Details.Insert(Details.IndexOf(invoiceDetail), detail);
+							var collection = Details.Contains(invoiceDetail) ? Details : ForwardSaleDetails;
+							int index = collection.IndexOf(invoiceDetail);
+							collection.Insert(index > -1 ? index : 0, detail);
 						}
 					}
 					else
