@@ -302,7 +302,7 @@ namespace SelviZa.Common.BusinessLayer
 				 */
 				while (i < d.Length && !foundData)
 				{
-					if (d[i].Equals('S'))
+					if (d[i].Equals('S') && (i >= (d.Length - 11) || (d[i + 1] == 'A' && d[i + 2] == 'L' && d[i + 3] == 'E')))
 					{
 						// The check keeps 11 characters after 'S' for the lookups below. When 'S'
 						// is that close to the end, the search stops.
