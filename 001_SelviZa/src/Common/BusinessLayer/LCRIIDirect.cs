@@ -1800,10 +1800,10 @@ namespace SelviZa.Common.BusinessLayer
 			{
 				LCRMessageData data = ReceiveLCRMessage();
 
-				// The lock state is taken from the first data byte of the reply.
-				if (data.ReturnCode == 0 && data.Data.Length > 0)
+				// The lock state is taken from Data[2], after the return code and the field byte.
+				if (data.ReturnCode == 0 && data.Data.Length > 2)
 				{
-					locked = data.Data[0] == 0x00;
+					locked = data.Data[2] == 0x00;
 				}
 			}
 			return locked;
@@ -2039,7 +2039,7 @@ namespace SelviZa.Common.BusinessLayer
 				// Then the shift delivery count is polled every 250 ms, up to 120 times (about 30
 				// seconds), until it reads 0 or less.
 				LCRIIStatus status = GetDeviceStatus();
-				while (!status.Success)
+				while (!status.Success && !worker.CancellationPending)
 				{
 					Thread.Sleep(250);
 					status = GetDeviceStatus();
