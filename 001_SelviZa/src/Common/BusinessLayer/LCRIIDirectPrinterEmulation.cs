@@ -101,7 +101,7 @@ namespace SelviZa.Common.BusinessLayer
 
         public bool Open(int tries = 0)
         {
-            bool open = false;
+            bool open = this.IsPortOpen;
             // The flag prevents a second open attempt from starting while one is still in
             // progress.
             if (!this.attemptingToOpen && !this.IsPortOpen)
