@@ -136,7 +136,7 @@ namespace SelviZa.Common.BusinessLayer
         /// </summary>
         public bool Open(int tries = 0)
         {
-            var open = false;
+            var open = IsPortOpen;
             // The flag stops a nested or concurrent call from starting a second open while one is
             // in progress.
             if (!attemptingToOpen && !IsPortOpen)
