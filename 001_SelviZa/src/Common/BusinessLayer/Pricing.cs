@@ -74,9 +74,9 @@ namespace SelviZa.Common.BusinessLayer
             {
               case CostPlusType.Percentage:
               {
-                // The percentage is applied to the already scaled cost and the sum is scaled
-                // again, e.g. cost 2, 10%, multiplier 5: (2 + 0.1 * 10) * 5 = 15.
-                price = Math.Round((calculatedCost + ((costPlusData.CostPlusAmount / 100) * (calculatedCost * unitMultiplier))) * unitMultiplier, DataAccess.BranchSettings.PriceDecimals, MidpointRounding.AwayFromZero);
+                // The percentage is applied to the cost and the sum is scaled, e.g. cost 2, 10%,
+                // multiplier 5: (2 + 0.1 * 2) * 5 = 11.
+                price = Math.Round((calculatedCost + ((costPlusData.CostPlusAmount / 100) * calculatedCost)) * unitMultiplier, DataAccess.BranchSettings.PriceDecimals, MidpointRounding.AwayFromZero);
                 result = true;
               }
               break;
@@ -191,7 +191,7 @@ namespace SelviZa.Common.BusinessLayer
           lookupItemPrices = DataAccess.Database.Query<AdvancedPricingDetail>("SELECT d.*" +
               " FROM AdvancedPricingDetail d" +
               " LEFT JOIN AdvancedPricing a ON a.ID = d.AdvancedPricingID" +
-              " LEFT JOIN AdvancedPricingCustomerType c ON c.AdvancedPricingID = a.ID AND c.ID = ?" +
+              " LEFT JOIN AdvancedPricingCustomerType c ON c.AdvancedPricingID = a.ID AND c.CustomerTypeID = ?" +
               " WHERE a.Type = ? AND (c.ID IS NOT NULL OR a.code = ?) AND d.ProductID = ?",
                 customerTypes.First().ID, DiscountType.None, DataAccess.BranchSettings.DefaultAdvancedPricingListCode, product.ID);
         }
