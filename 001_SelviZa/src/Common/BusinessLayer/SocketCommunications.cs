@@ -179,7 +179,9 @@ namespace SelviZa.Common.BusinessLayer
                             if (ServicePointManager.ServerCertificateValidationCallback == null)
                                 ServicePointManager.ServerCertificateValidationCallback += (sender, certificate, chain, sslPolicyErrors) => sslPolicyErrors == SslPolicyErrors.None;
 
-                            ClientStream = new SslStream(Client.GetStream());
+                            SslStream sslStream = new SslStream(Client.GetStream());
+                            sslStream.AuthenticateAsClient(HandheldClassSettings.ActiveSocketServer);
+                            ClientStream = sslStream;
                         }
                         else
                         {
