@@ -528,9 +528,9 @@ namespace SelviZa.Common.DataLayer.Data
                         
                         if (detailToBump == null)
                         {
-                            // With no matching line, a new line is added, but on this path
-                            // item.InvoiceDetail is not set to it.
-                            invoiceDetail.Add(item);
+                            // With no matching line, a new line is added and
+                            // item.InvoiceDetail is set to it.
+                            item.InvoiceDetail = invoiceDetail.Add(item);
                         }
                         else
                         {
