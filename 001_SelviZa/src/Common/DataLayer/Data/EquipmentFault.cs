@@ -44,7 +44,8 @@ namespace SelviZa.Common.DataLayer.Data
         {
             try
             {
-                return DataAccess.Database.Table<EquipmentFault>().FirstOrDefault(d => d.ID == (equipmentFaultID == null ? 0 : equipmentFaultID.Value));
+                long id = equipmentFaultID == null ? 0 : equipmentFaultID.Value;
+                return DataAccess.Database.Table<EquipmentFault>().FirstOrDefault(d => d.ID == id);
             }
             catch
             {
