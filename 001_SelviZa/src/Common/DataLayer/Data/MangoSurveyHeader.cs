@@ -231,9 +231,9 @@ namespace SelviZa.Common.DataLayer.Data
                     case MangoSurveyQuestionType.SignatureBox:
                         {
                             printer.Print(Font.B, Justification.Left, question.Text);
-                            // This assumes a transaction answer exists for every signature
-                            // question; a missing one throws here.
-                            if (tmsq.Signature != null && tmsq.Signature.Length > 0)
+                            // A signature question with no transaction answer prints no
+                            // image.
+                            if (tmsq != null && tmsq.Signature != null && tmsq.Signature.Length > 0)
                             {
                                 int maxWidthPercent = 0;
                                 MangoSurveySigantureType size;
@@ -272,7 +272,7 @@ namespace SelviZa.Common.DataLayer.Data
                             // Autocomplete questions also reuse NumericInputMaximum, here as a bit
                             // mask of the fields to print, and NumericInputMinimum to pick the
                             // search table.
-                            List<TransactionMangoSurveyAutoCompleteField> fieldList = tmsq.AutoCompleteFieldList;
+                            List<TransactionMangoSurveyAutoCompleteField> fieldList = tmsq?.AutoCompleteFieldList ?? new List<TransactionMangoSurveyAutoCompleteField>();
                             Type enumType = typeof(AutocompleteSearchFieldsCustomerStop);
                             switch (question.AutocompleteSearchTable)
                             {
