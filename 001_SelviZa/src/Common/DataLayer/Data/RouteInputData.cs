@@ -92,8 +92,8 @@ namespace SelviZa.Common.DataLayer.Data
         }
 
         /// <summary>
-        /// Transparent unless both major-account colour settings are on and the customer's major
-        /// account code has a route input colour.
+        /// Transparent unless a scheduled stop is linked, both major-account colour settings are on
+        /// and the customer's major account code has a route input colour.
         /// </summary>
         public Color MajorAccountColor
         {
@@ -101,7 +101,7 @@ namespace SelviZa.Common.DataLayer.Data
             {
                 Color color = Color.Transparent;
 
-                if (DataAccess.HandheldClassSettings.UseMajorAccountCodeColorForUnservicedStop && DataAccess.HandheldClassSettings.ShowMajorAccountCodeColorForAllStops)
+                if (ScheduledStopID.HasValue && DataAccess.HandheldClassSettings.UseMajorAccountCodeColorForUnservicedStop && DataAccess.HandheldClassSettings.ShowMajorAccountCodeColorForAllStops)
                 {
                     // Find majorAccountCodeID
                     ScheduledStop scheduledStop = DataAccess.Database.Find<ScheduledStop>(ScheduledStopID);
