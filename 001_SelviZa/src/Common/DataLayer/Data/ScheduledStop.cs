@@ -196,9 +196,8 @@ namespace SelviZa.Common.DataLayer.Data
 					{
 						this.deliveryOrder = DataAccess.Database.Find<DeliveryOrder>(DeliveryOrderID.Value);
 					}
-					// This throws if the DeliveryOrderID points to a missing row, because
-					// DeliveryOrder stays null.
-					_value = DeliveryOrder.RequirePhoto;
+					// A DeliveryOrderID that points to a missing row counts as not requiring a photo.
+					_value = DeliveryOrder != null && DeliveryOrder.RequirePhoto;
 				}
 				return _value;
 			}
@@ -214,7 +213,7 @@ namespace SelviZa.Common.DataLayer.Data
 					{
 						this.deliveryOrder = DataAccess.Database.Find<DeliveryOrder>(DeliveryOrderID.Value);
 					}
-					_value = DeliveryOrder.RequireSignature;
+					_value = DeliveryOrder != null && DeliveryOrder.RequireSignature;
 				}
 				return _value;
 			}
@@ -247,9 +246,9 @@ namespace SelviZa.Common.DataLayer.Data
 
                 }else if (this.CalendarType == CalendarType.Special || CalendarType == CalendarType.Trip)
                 {
-                    // Order numbers that are blank are treated as having no order. This
-                    // dereferences DeliveryOrder, which throws if the order row is missing.
-                    if (DeliveryOrderID.HasValue && ! string.IsNullOrWhiteSpace(this.DeliveryOrder.Number))
+                    // Order numbers that are blank, or an order row that is missing, are treated
+                    // as having no order.
+                    if (DeliveryOrderID.HasValue && this.DeliveryOrder != null && ! string.IsNullOrWhiteSpace(this.DeliveryOrder.Number))
                     {
                         color = DataAccess.HandheldClassSettings.StopColor_Special;
                         var deliveryOrder = DataAccess.Database.Find<DeliveryOrder>(this.DeliveryOrderID);
