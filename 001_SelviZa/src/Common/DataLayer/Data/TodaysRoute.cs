@@ -77,7 +77,7 @@ namespace SelviZa.Common.DataLayer.Data
                 {
                     try
                     {
-                        driverEmployeeId = DataAccess.Database.Table<TodaysRoute>().Select(item => item.DriverEmployeeID).FirstOrDefault();
+                        driverEmployeeId = DataAccess.Database.ExecuteScalar<long>("select DriverEmployeeID from TodaysRoute limit 1");
                     }catch(Exception ex)
                     {
                         SelviZa.Common.BusinessLayer.Interface.Logging.SetupLogging().Error(SelviZa.Data.Enum.LoggingType.Create, "Error getting proper driver id: " + driverEmployeeId, ex, false);
