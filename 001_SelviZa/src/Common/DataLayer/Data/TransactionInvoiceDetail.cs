@@ -664,8 +664,8 @@ namespace SelviZa.Common.DataLayer.Data
         /// </summary>
         public static List<TransactionInvoiceDetail> GetGroupedDetails(List<TransactionInvoiceDetail> invoiceDetails)
         {
-            // The new line's setters run in this initializer order, so the Quantity assignment can
-            // move the side lines copied from the first line.
+            // The new line's setters run in this initializer order; the summed quantity is stored
+            // in the field directly so the side lines copied from the first line are not moved.
             var query = invoiceDetails.GroupBy(detail => new { detail.ProductID, detail.Price })
                 .Select(detailGroup => new TransactionInvoiceDetail()
                 {
@@ -721,7 +721,7 @@ namespace SelviZa.Common.DataLayer.Data
                     ProductSerialNumber = detailGroup.First().ProductSerialNumber,
                     PromotionGUID = detailGroup.First().PromotionGUID,
                     PurchaseOrderNumber = detailGroup.First().PurchaseOrderNumber,
-                    Quantity = detailGroup.Sum(d => d.Quantity),
+                    quantity = detailGroup.Sum(d => d.Quantity),
                     RedemptionDetail1 = detailGroup.First().RedemptionDetail1,
                     RedemptionDetail2 = detailGroup.First().RedemptionDetail2,
                     RedemptionDetail3 = detailGroup.First().RedemptionDetail3,
