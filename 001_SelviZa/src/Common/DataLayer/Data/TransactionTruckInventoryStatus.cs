@@ -153,10 +153,14 @@ namespace SelviZa.Common.DataLayer.Data
                         }
                     }
 
-                    // Inserting into the upload database gives each object a new ID; the update
-                    // then writes them into the transaction database by that ID.
+                    // Inserting into the upload database gives each object a new ID; the snapshot
+                    // in the transaction database is then replaced by the same rows with that ID.
                     database.InsertAll(statusData);
-                    DataAccess.TransactionDatabase.UpdateAll(statusData);
+                    DataAccess.TransactionDatabase.DeleteAll<TransactionTruckInventoryStatus>();
+                    foreach (var status in statusData)
+                    {
+                        DataAccess.TransactionDatabase.InsertWithId(status);
+                    }
 
                     rt = true;
                 }
