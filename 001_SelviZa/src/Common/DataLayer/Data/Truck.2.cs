@@ -80,7 +80,7 @@ namespace SelviZa.Common.DataLayer.Data
                 }
             }
 
-            return Math.Abs(totalInStock);
+            return Math.Max(0m, totalInStock);
         }
     }
 
