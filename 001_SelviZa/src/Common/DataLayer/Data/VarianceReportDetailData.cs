@@ -142,10 +142,10 @@ namespace SelviZa.Common.DataLayer.Data
                 {
                     productDetail.Sold += detail.Sold;
                     productDetail.CustomerDamaged += isDamagedGood ? detail.CustomerDamaged : 0;
-                    // Every return line, damaged code or not, reduces FactoryDamaged here. This
+                    // Only return lines with a damaged goods code reduce FactoryDamaged here. This
                     // happens only when the product already has a row, not when the row is
                     // created.
-                    productDetail.FactoryDamaged -= detail.CustomerDamaged; // subtract customer damaged from factory damaged
+                    productDetail.FactoryDamaged -= isDamagedGood ? detail.CustomerDamaged : 0; // subtract customer damaged from factory damaged
                 }
             }
 
