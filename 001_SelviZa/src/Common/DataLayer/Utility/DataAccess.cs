@@ -49,7 +49,7 @@ namespace SelviZa.Common.DataLayer.Utility
 
         public static MangoDatabase Database { get { return database; } }
         public static MangoDatabase TransactionDatabase { get { return transactionDatabase; } }
-        public static MangoDatabase InventoryDatabase { get { return transactionDatabase; } }
+        public static MangoDatabase InventoryDatabase { get { return inventoryDatabase; } }
         public static HandheldClass HandheldClassSettings { get { return handheldClass; } }
         public static Branch BranchSettings { get { return branch; } }
         public static TodaysRoute TodaysRouteSettings
@@ -188,11 +188,14 @@ namespace SelviZa.Common.DataLayer.Utility
                     File.Delete(dataDatabaseLocation);
                     database = null;
                 }
-                branch = database.Table<Branch>().First();
-                handheldClass = database.Table<HandheldClass>().First();
-                todaysRoute = database.Table<TodaysRoute>().First();
+                if (database != null)
+                {
+                    branch = database.Table<Branch>().First();
+                    handheldClass = database.Table<HandheldClass>().First();
+                    todaysRoute = database.Table<TodaysRoute>().First();
+                }
             }
-            else
+            if (database == null)
             {
                 database = null;
                 transactionDatabase = null;
