@@ -471,8 +471,8 @@ namespace SelviZa.Common.DataLayer.Utility
 
         public int DeleteItem<T>(long id) where T : IData, new()
         {
-            // Delete works by primary key, so a new object with only ID set is enough.
-            return Connection.Delete<T>(new T { ID = id });
+            // Delete works by primary key, so the ID alone is enough.
+            return Connection.Delete<T>(id);
         }
 
         ~MangoDatabase()
