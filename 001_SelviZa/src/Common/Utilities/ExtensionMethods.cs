@@ -98,7 +98,7 @@ namespace SelviZa.Common.Utilities
 
 		public static string ToFoxProDateString(this System.DateTime date)
         {
-            return " CTOD('" + date.ToString("MM/dd/yyyy") + "') ";
+            return " CTOD('" + date.ToString("MM/dd/yyyy", System.Globalization.CultureInfo.InvariantCulture) + "') ";
         }
 
 		/// <summary>
