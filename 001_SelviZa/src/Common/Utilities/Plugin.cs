@@ -106,7 +106,10 @@ namespace SelviZa.Common.Utilities
 			foreach (var file in dllFiles)
 			{
 				// The full name must match exactly, including version and public key token.
-				if (AssemblyName.GetAssemblyName(file).FullName == args.Name)
+				AssemblyName fileAssemblyName;
+				try { fileAssemblyName = AssemblyName.GetAssemblyName(file); }
+				catch (BadImageFormatException) { continue; }
+				if (fileAssemblyName.FullName == args.Name)
 				{
 					return Assembly.LoadFrom(file);
 				}
