@@ -92,12 +92,11 @@ namespace SelviZa
             if (this.equipmentLoadList[position].EquipmentTypeID != null)
             {
                 long equipmentTypeID = (long)this.equipmentLoadList[position].EquipmentTypeID;
-                // Looked up on every bind; throws if no EquipmentType row has this ID, since the
-                // result is used unchecked.
+                // Looked up on every bind; no EquipmentType row with this ID shows empty text.
                 EquipmentType equipmentType = DataAccess.Database.Find<EquipmentType>(row => row.ID == equipmentTypeID);
 
                 // Format is "[Code] Description", e.g. "[TR] Trailer".
-                equipmentTypeTextView.Text = "[" + equipmentType.Code + "] " + equipmentType.Description;
+                equipmentTypeTextView.Text = equipmentType == null ? string.Empty : "[" + equipmentType.Code + "] " + equipmentType.Description;
             }
             else
             {

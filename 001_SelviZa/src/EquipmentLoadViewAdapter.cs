@@ -87,13 +87,13 @@ namespace SelviZa
             if (this.equipmentLoadList[position].EquipmentTypeID != null)
             {
                 long equipmentTypeID = (long)this.equipmentLoadList[position].EquipmentTypeID;
-                // One database lookup per row on each bind. The result is dereferenced unchecked,
-                // so a type ID with no matching EquipmentType row throws here.
+                // One database lookup per row on each bind. A type ID with no matching
+                // EquipmentType row shows empty text.
                 EquipmentType equipmentType = DataAccess.Database.Find<EquipmentType>(row => row.ID == equipmentTypeID);
 
                 // Shown as "[Code] Description", e.g. Code "TR" and Description "Trailer" gives
                 // "[TR] Trailer".
-                equipmentTypeDescriptionTextView.Text = "[" + equipmentType.Code + "] " + equipmentType.Description;
+                equipmentTypeDescriptionTextView.Text = equipmentType == null ? string.Empty : "[" + equipmentType.Code + "] " + equipmentType.Description;
             }
             else
             {

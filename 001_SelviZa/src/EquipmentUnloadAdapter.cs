@@ -86,11 +86,11 @@ namespace SelviZa
             if (this.equipmentLoadList[position].EquipmentTypeID != null)
             {
                 long equipmentTypeID = (long)this.equipmentLoadList[position].EquipmentTypeID;
-                // Database lookup per bind; a missing EquipmentType makes the next line throw.
+                // Database lookup per bind; a missing EquipmentType shows empty text.
                 EquipmentType equipmentType = DataAccess.Database.Find<EquipmentType>(row => row.ID == equipmentTypeID);
 
                 // Shown as "[Code] Description", e.g. "[TR] Trailer".
-                equipmentTypeDescriptionTextView.Text = "[" + equipmentType.Code + "] " + equipmentType.Description;
+                equipmentTypeDescriptionTextView.Text = equipmentType == null ? string.Empty : "[" + equipmentType.Code + "] " + equipmentType.Description;
             }
             else
             {
