@@ -73,7 +73,7 @@ namespace MangoCompression
                         }
                         for (int i = 0; i < filesToZip.Length; i++)
                         {
-                            if (File.GetAttributes(filesToZip[i]).HasFlag(FileAttributes.Directory))
+                            if (Directory.Exists(filesToZip[i]))
                             {
                                 string relativeFilePath = GetZipEntryName(topDirectory, filesToZip[i]);
                                 ZipEntry zipEntry = new ZipEntry(relativeFilePath + "\\");
@@ -267,7 +267,11 @@ namespace MangoCompression
                                         }
                                     }
                                 } while (size > 0);
-                                success = true;
+                                if (!success)
+                                {
+                                    result = null;
+                                    break;
+                                }
                             }
                         }
                     }
@@ -305,7 +309,7 @@ namespace MangoCompression
             {
 
             }
-            return zipped.ToArray();
+            return result ? zipped.ToArray() : null;
         }
         public static bool ExtractFile(string zipFileName, string fileToExtract, string unzipTargetDirectory, string newFileName = "")
         {
@@ -354,7 +358,6 @@ namespace MangoCompression
                                         }
                                     }
                                 } while (size > 0);
-                                result = true;
                             }
                         }
                     }
@@ -414,6 +417,7 @@ namespace MangoCompression
         public static bool ExtractAll(string zipFileName, string unzipTargetDirectory, string password = "", string[] filesToExtract = null, MangoCompressionProgressHelper progressHelper = null, bool keepInternalDirectoryStructure = false)
         {
             bool result = false;
+            bool failed = false;
             List<Task> taskList = new List<Task>();
             bool allFiles = false;
             if (filesToExtract == null)
@@ -443,7 +447,7 @@ namespace MangoCompression
                     while ((theEntry = s.GetNextEntry()) != null)
                     {
                         string fileName = keepInternalDirectoryStructure ? theEntry.Name : Path.GetFileName(theEntry.Name);
-                        if (theEntry.Name.Length > 0 && (allFiles || filesToExtract.Any(d => Regex.IsMatch(fileName, d, RegexOptions.IgnoreCase))) && IsInsideDirectory(unzipTargetDirectory, Path.Combine(unzipTargetDirectory, fileName)))
+                        if (theEntry.IsFile && theEntry.Name.Length > 0 && (allFiles || filesToExtract.Any(d => Regex.IsMatch(fileName, d, RegexOptions.IgnoreCase))) && IsInsideDirectory(unzipTargetDirectory, Path.Combine(unzipTargetDirectory, fileName)))
                         {
                             fileName = Path.Combine(unzipTargetDirectory, fileName);
                             if (!Directory.Exists(Path.GetDirectoryName(fileName)))
@@ -495,6 +499,7 @@ namespace MangoCompression
                                         }
                                     }
                                 } while (size > 0);
+                                failed |= !result;
                                 if (progressHelper != null)
                                 {
                                     taskList.Add(progressHelper.ZipProgress(fileName, theEntry.Size, theEntry.Size));
@@ -509,7 +514,7 @@ namespace MangoCompression
                             }
                         }
                     }
-                    result = true;
+                    result = result && !failed;
                 }
             }
             Task.WhenAll(taskList).Wait();  //wait for exit results we need that message pumped out befor returning
