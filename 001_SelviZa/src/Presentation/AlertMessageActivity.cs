@@ -41,6 +41,7 @@ namespace SelviZa.Presentation
         {
             base.OnCreate(bundle);
             SetContentView(Resource.Layout.alertmessage);
+            FindViewById<ImageButton>(Resource.Id.btnContinue).Click += btnContinue_Click;
 
             try
             {
@@ -113,7 +114,7 @@ namespace SelviZa.Presentation
                 }
 
                 // Set the Account No.
-                if (QuickEntryInvoice.Instance.Customer != null)
+                if (QuickEntryInvoice.Instance.Customer != null && QuickEntryInvoice.Instance.CustomerInvoice != null && QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop != null && QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop != null)
                 {
                     // The account number is shown as "AccountNumber-StopNumber", for example
                     // "Account No.: 1042-3".
@@ -200,8 +201,6 @@ namespace SelviZa.Presentation
                 // Every successful pass posts a notification, whichever branch built it.
                 alertMessageNotification = (NotificationManager)GetSystemService(NotificationService);
                 alertMessageNotification.Notify(Resource.Layout.alertmessage, notificationBuilder.Build());
-
-                FindViewById<ImageButton>(Resource.Id.btnContinue).Click += btnContinue_Click;
 
             }
             catch (Exception ex)
