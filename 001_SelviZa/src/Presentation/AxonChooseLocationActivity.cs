@@ -114,9 +114,8 @@ namespace SelviZa.Presentation
 
 		private void SetAxonLocationID(string location)
 		{
-			// The lookup is by name alone, not by stop, so duplicate LoadAt names across stops can
-			// resolve to another stop's row. No match stores 0.
-			AxonLocation loc = DataAccess.Database.Find<AxonLocation>(data => data.LoadAt == location);
+			// The lookup is by name within the current stop. No match stores 0.
+			AxonLocation loc = DataAccess.Database.Find<AxonLocation>(data => data.CustomerStopID == Data.CustomerStopID && data.LoadAt == location);
 
 			if (transfer)
 			{
