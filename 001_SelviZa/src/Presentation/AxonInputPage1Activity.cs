@@ -269,7 +269,7 @@ namespace SelviZa.Presentation
 				{
 					Axon.Data.Transaction.ProductCode = "100";
 				}
-				else
+				else if (btnWater.Checked)
 				{
 					Axon.Data.Transaction.ProductCode = "200";
 				}
@@ -495,28 +495,34 @@ namespace SelviZa.Presentation
 				if (!Axon.EnteredStartGauge1 && Axon.EnteredFinalGauge1 && txtGaugeFinal1.Text.ToInt() != 0)
 				{
 					Toast.MakeText(this, "Please enter a START gauge value, or clear the final gauge value, for Gauge 1.", ToastLength.Long).Show();
+					ok = false;
 				}
 				if (Axon.EnteredStartGauge1 && txtGaugeStart1.Text.ToInt() != 0 && !Axon.EnteredFinalGauge1)
 				{
 					Toast.MakeText(this, "Please enter a FINAL gauge value, or clear the start gauge value, for Gauge 1.", ToastLength.Long).Show();
+					ok = false;
 				}
 
 				if (!Axon.EnteredStartGauge2 && Axon.EnteredFinalGauge2 && txtGaugeFinal2.Text.ToInt() != 0)
 				{
 					Toast.MakeText(this, "Please enter a START gauge value, or clear the final gauge value, for Gauge 2.", ToastLength.Long).Show();
+					ok = false;
 				}
 				if (Axon.EnteredStartGauge2 && txtGaugeStart2.Text.ToInt() != 0 && !Axon.EnteredFinalGauge2)
 				{
 					Toast.MakeText(this, "Please enter a FINAL gauge value, or clear the start gauge value, for Gauge 2.", ToastLength.Long).Show();
+					ok = false;
 				}
 
 				if (!Axon.EnteredStartGauge3 && Axon.EnteredFinalGauge3 && txtGaugeFinal3.Text.ToInt() != 0)
 				{
 					Toast.MakeText(this, "Please enter a START gauge value, or clear the final gauge value, for Gauge 3.", ToastLength.Long).Show();
+					ok = false;
 				}
 				if (Axon.EnteredStartGauge3 && txtGaugeStart3.Text.ToInt() != 0 && !Axon.EnteredFinalGauge3)
 				{
 					Toast.MakeText(this, "Please enter a FINAL gauge value, or clear the start gauge value, for Gauge 3.", ToastLength.Long).Show();
+					ok = false;
 				}
 			}
 
