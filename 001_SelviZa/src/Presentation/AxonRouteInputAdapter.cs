@@ -93,9 +93,9 @@ namespace SelviZa.Presentation
             }
 
             view.FindViewById<TextView>(Resource.Id.TextView1).Visibility = ViewStates.Gone;
-            // This runs after the invoice-copies check above, so this label ends up hidden for
-            // every row whatever InvoiceCopies holds.
-            view.FindViewById<TextView>(Resource.Id.lblFileCopyLabel).Visibility = ViewStates.Gone;
+            // This runs after the invoice-copies check above, so it applies the same rule: the
+            // label shows only when InvoiceCopies is above zero.
+            view.FindViewById<TextView>(Resource.Id.lblFileCopyLabel).Visibility = routeInputList[position].InvoiceCopies > 0 ? ViewStates.Visible : ViewStates.Gone;
             view.FindViewById<TextView>(Resource.Id.lblPartsBillable).Visibility = ViewStates.Gone;
             view.FindViewById<TextView>(Resource.Id.lblLaborBillable).Visibility = ViewStates.Gone;
             view.FindViewById<ImageView>(Resource.Id.OnsiteImageStatus).Visibility = ViewStates.Gone;
