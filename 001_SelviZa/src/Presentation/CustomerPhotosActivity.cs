@@ -48,6 +48,16 @@ namespace SelviZa.Presentation
 
       base.OnCreate(savedInstanceState);
 
+      if (savedInstanceState != null)
+      {
+        currentPhotoNumber = savedInstanceState.GetInt("CurrentPhotoNumber", 0);
+        string capturePath = savedInstanceState.GetString("CapturePhotoPath");
+        if (capturePath != null && fileCapturePhoto == null)
+        {
+          fileCapturePhoto = new Java.IO.File(capturePath);
+        }
+      }
+
       SetContentView(Resource.Layout.CustomerPhotosLayout);
 
       // A scheduled stop, when present, takes priority over the invoice's current stop for both
@@ -98,6 +108,18 @@ namespace SelviZa.Presentation
       }
 
       logging.Debug(SelviZa.Data.Enum.LoggingType.Presentation, "CustomerPhotosActivity - OnCreate - End");
+    }
+
+    // *****************************************************************************
+    protected override void OnSaveInstanceState(Bundle outState)
+    {
+      base.OnSaveInstanceState(outState);
+
+      outState.PutInt("CurrentPhotoNumber", currentPhotoNumber);
+      if (fileCapturePhoto != null)
+      {
+        outState.PutString("CapturePhotoPath", fileCapturePhoto.AbsolutePath);
+      }
     }
 
     // *****************************************************************************

@@ -15,6 +15,9 @@ namespace Android.OS
 
         public Java.Lang.Object Get(string key) { object v; Values.TryGetValue(key, out v); return v as Java.Lang.Object; }
         public int GetInt(string key) { return Read(key, 0); }
+        public int GetInt(string key, int defaultValue) { return Read(key, defaultValue); }
+        public void PutInt(string key, int value) { Values[key] = value; }
+        public void PutString(string key, string value) { Values[key] = value; }
         public string GetString(string key) { return Read<string>(key, null); }
         public string GetString(string key, string defaultValue) { return Read<string>(key, null) ?? defaultValue; }
     }
