@@ -148,8 +148,10 @@ namespace SelviZa.Presentation
                 // Empty numbers are ignored so no bare tel: URI is launched.
                 if (this.information[e.Position].Column2.Length > 0)
                 {
-                    // The shown value is dialed as is, extension text included.
-                    Uri uri = Uri.Parse("tel:" + this.information[e.Position].Column2);
+                    // The shown value is dialed without the appended extension text.
+                    string number = this.information[e.Position].Column2;
+                    int extensionIndex = number.IndexOf(" " + GetString(Resource.String.msg_extension) + " ");
+                    Uri uri = Uri.Parse("tel:" + (extensionIndex >= 0 ? number.Substring(0, extensionIndex) : number));
                     Intent intent = new Intent(Intent.ActionView, uri);
                     StartActivity(intent);
                 }
