@@ -153,9 +153,8 @@ namespace SelviZa.Presentation
             logging.Debug(LoggingType.Debug, "DefaultProductPricePopupActivity - Save - Begin");
             // This local shadows the field but refers to the same view.
             EditText txtPrice = FindViewById<EditText>(Resource.Id.txtPrice);
-			// An empty box counts as zero. Any other text goes through Convert.ToDecimal, so it
-			// must parse as a decimal.
-			Decimal newPrice = txtPrice.Text.Length > 0 ? Convert.ToDecimal(txtPrice.Text) : 0;
+			// An empty box, or text that does not parse as a decimal, counts as zero.
+			Decimal newPrice = txtPrice.Text.Length > 0 ? txtPrice.Text.ToDecimal() : 0;
 
 			Intent resultIntent = new Intent();
 

@@ -96,8 +96,12 @@ namespace SelviZa.Presentation
 			{
 				case ImeAction.Done:
 					Intent resultIntent = new Intent();
-					// An empty box returns zero. Any other text must parse as a decimal.
-					Decimal newQuantity = txtQuantity.Text.Length > 0 ? Convert.ToDecimal(txtQuantity.Text) : 0;
+					// An empty box, or text that does not parse as a decimal, returns zero.
+					Decimal newQuantity = 0;
+					if (txtQuantity.Text.Length > 0 && !Decimal.TryParse(txtQuantity.Text, out newQuantity))
+					{
+						newQuantity = 0;
+					}
 
                     if (product.ReverseQuantity)
                     {
