@@ -40,7 +40,7 @@ namespace SelviZa.Presentation
             equipment = DataAccess.Database.Find<Equipment>(equipmentID);
 			// A location change already recorded on the current stop takes precedence over the
 			// stored location, so reopening the screen shows the technician's latest edit.
-			CustomerEquipmentChange customerEquipmentChange = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerEquipmentChange.Find(find => find.EquipmentID == equipment.ID);
+			CustomerEquipmentChange customerEquipmentChange = equipment == null ? null : QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerEquipmentChange.Find(find => find.EquipmentID == equipment.ID);
 			if (customerEquipmentChange != null)
 			{
 				equipment.Location = customerEquipmentChange.Location;
@@ -249,13 +249,17 @@ namespace SelviZa.Presentation
 
         /// <summary>
         /// Back always returns Ok with the equipment ID and the current location, even when nothing
-        /// was edited, so the caller can refresh its copy.
+        /// was edited, so the caller can refresh its copy. Equipment that was not found returns Ok
+        /// without them.
         /// </summary>
         public override void OnBackPressed()
         {
             Intent resultIntent = new Intent();
-            resultIntent.PutExtra("EquipmentId", equipment.ID);
-            resultIntent.PutExtra("Location", equipment.Location);
+            if (equipment != null)
+            {
+                resultIntent.PutExtra("EquipmentId", equipment.ID);
+                resultIntent.PutExtra("Location", equipment.Location);
+            }
             SetResult(Android.App.Result.Ok, resultIntent);
             Finish();
         }
