@@ -103,9 +103,8 @@ namespace SelviZa.Presentation
       this.txtCylinderQuantity = FindViewById<EditText>(Resource.Id.txtCylinderQuantity);
 
       this.btnReadMeter = FindViewById<Button>(Resource.Id.btnReadMeter);
-      // The read button starts disabled. The branches below enable it only when a meter transfer
-      // is needed.
-      this.btnReadMeter.Enabled = false;
+      // The read button starts enabled. It is disabled once a meter sale exists for the line.
+      this.btnReadMeter.Enabled = true;
       this.btnPumpOut = FindViewById<Button>(Resource.Id.btnPump);
       this.btnPumpOut.Visibility = ViewStates.Gone;
 
@@ -178,6 +177,8 @@ namespace SelviZa.Presentation
                 // can change.
                 this.txtQuantity.Enabled = false;
                 this.txtQuantity.Focusable = false;
+
+                this.btnReadMeter.Enabled = false;
 
                 this.optCylinder.Enabled = false;
                 this.optFill.Enabled = false;
@@ -781,15 +782,15 @@ namespace SelviZa.Presentation
         Intent resultIntent = new Intent();
         // A missing product selection is sent as ID 0.
         resultIntent.PutExtra("ProductId", this.spnProduct.SelectedItemPosition >= 0 ? this.meterProducts[this.spnProduct.SelectedItemPosition].ID : 0);
-        // Convert.ToInt32 throws if the text is not a whole number. When a cylinder quantity was
-        // taken, the ending capacity is sent as zero.
-        resultIntent.PutExtra("CapacityEnd", cylinderQuantity.HasValue ? 0 : Convert.ToInt32(this.txtEndingPercentage.Text));
+        // Convert.ToInt32 throws if the text is not a whole number. In cylinder mode the ending
+        // capacity is sent as zero.
+        resultIntent.PutExtra("CapacityEnd", optCylinder.Checked ? 0 : Convert.ToInt32(this.txtEndingPercentage.Text));
         resultIntent.PutExtra("CapacityBeginning", Convert.ToInt32(this.lblBeginningPercentageValue.Text));
         resultIntent.PutExtra("QuantityBeginning", meterBeginningQuantity.ToString());
         resultIntent.PutExtra("QuantityEnding", meterEndingQuantity.ToString());
         resultIntent.PutExtra("Quantity", quantity.ToString());
         resultIntent.PutExtra("CylinderProductId", optCylinder.Checked && spnCylinderProduct.SelectedItemPosition >= 0 ? this.cylinderProducts[this.spnCylinderProduct.SelectedItemPosition].ID : 0);
-        resultIntent.PutExtra("CylinderQuantity", cylinderQuantity.GetValueOrDefault().ToString());
+        resultIntent.PutExtra("CylinderQuantity", optCylinder.Checked ? cylinderQuantity.GetValueOrDefault().ToString() : "0");
         resultIntent.PutExtra("MultipleDeliveries", meterMultipleDeliveries);
 
         resultIntent.PutExtra("SalesNumber", meterSaleNumber);
