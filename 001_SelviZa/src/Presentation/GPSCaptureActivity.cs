@@ -381,10 +381,9 @@ namespace SelviZa.Presentation
 
         private void btnCancel_Click(object sender, EventArgs e)
         {
-            // Cancel reports Result.Ok too, so callers cannot tell cancel from accept by the
-            // result code. In the return-intent case, the missing extras are the only sign of a
-            // cancel.
-            SetResult(Result.Ok);
+            // Cancel reports Result.Canceled, so callers can tell cancel from accept by the
+            // result code. No extras are returned on a cancel.
+            SetResult(Result.Canceled);
             Finish();
         }
 
