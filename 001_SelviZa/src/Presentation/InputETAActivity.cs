@@ -53,15 +53,13 @@ namespace SelviZa.Presentation
 		}
 
 		/// <summary>
-		/// The keyboard Done action passes the text on and closes, without the checks made by the
-		/// continue button.
+		/// The keyboard Done action makes the same checks as the continue button.
 		/// </summary>
 		private void txtInput_EditorAction(object sender, TextView.EditorActionEventArgs e)
 		{
 			if (e.ActionId == Android.Views.InputMethods.ImeAction.Done)
 			{
-				SelviZa.Utilities.RMLive.RMLiveOrderETA(txtInput.Text);
-				Finish();
+				btnContinue_Click(sender, EventArgs.Empty);
 			}
 		}
 
