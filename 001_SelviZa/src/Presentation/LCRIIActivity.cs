@@ -114,8 +114,11 @@ namespace SelviZa.Presentation
         /// </summary>
         private void BtnPromptToCaptureReading_Click(object sender, EventArgs e)
         {
-            // Uses IgnoredTransactionData with no null check, so this throws if there is no
-            // leftover reading.
+            // There is nothing to offer when there is no leftover reading.
+            if (IgnoredTransactionData == null)
+            {
+                return;
+            }
             new AlertDialog.Builder(this).SetMessage(string.Format(GetString(
                             Resource.String.txtUnexpectedMeterReading),
                         IgnoredTransactionData.FuelQuantity.ToString("F1")))
