@@ -23,10 +23,9 @@ namespace SelviZa.Presentation
 			long equipmentID = this.Intent.GetLongExtra("EquipmentID", 0L);
 			equipment = DataAccess.Database.Find<Equipment>(equipmentID);
 			// Location is taken from the current stop's pending equipment change, if one exists,
-			// so the screen shows the latest location and not the stored one. This line needs
-			// equipment to be found, so an unknown EquipmentID makes it fail before ShowData's
-			// null check is reached.
-			CustomerEquipmentChange ce = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerEquipmentChange.Find(find => find.EquipmentID == equipment.ID);
+			// so the screen shows the latest location and not the stored one. The lookup is
+			// skipped when equipment is not found, and ShowData handles the missing equipment.
+			CustomerEquipmentChange ce = equipment == null ? null : QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerEquipmentChange.Find(find => find.EquipmentID == equipment.ID);
 			if (ce != null)
 			{
 				equipment.Location = ce.Location;
