@@ -454,9 +454,15 @@ namespace SelviZa.Presentation
 
                 string DeviceID = Android.Provider.Settings.Secure.GetString(ApplicationContext.ContentResolver, Android.Provider.Settings.Secure.AndroidId);
                 TelephonyManager tm = (TelephonyManager)GetSystemService(Context.TelephonyService);
-                if (!string.IsNullOrWhiteSpace(tm.DeviceId))
+                try
                 {
-                    DeviceID += " / " + tm.DeviceId;
+                    if (!string.IsNullOrWhiteSpace(tm.DeviceId))
+                    {
+                        DeviceID += " / " + tm.DeviceId;
+                    }
+                }
+                catch (Java.Lang.SecurityException)
+                {
                 }
                 #region -- Login Driver or Checker Check Logic to set Today's Route Task --
                 if (checkPasswordType == EmployeeType.None)

@@ -29,6 +29,11 @@ namespace Java.Lang
         public RuntimeException(string message) : base(message) { }
     }
 
+    public class SecurityException : RuntimeException
+    {
+        public SecurityException(string message) : base(message) { }
+    }
+
     public class UnsupportedOperationException : RuntimeException
     {
         public UnsupportedOperationException(string message) : base(message) { }
