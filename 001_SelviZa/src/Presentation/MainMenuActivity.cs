@@ -264,7 +264,7 @@ namespace SelviZa.Presentation
         {
             // Nothing is checked while the live service reports Paused. The timer keeps running
             // and tries again 10 seconds later.
-            if (!MangoServices.Current.RMLiveService.Paused)
+            if (MangoServices.Current.RMLiveService == null || !MangoServices.Current.RMLiveService.Paused)
             {
                 // The timer is stopped while the stops are scanned and waited on, so Elapsed does
                 // not run again on another thread in the middle. The finally block restarts it
@@ -344,7 +344,7 @@ namespace SelviZa.Presentation
                 }
                 finally
                 {
-                    this.scheduleNotificationTimer.Start();
+                    this.scheduleNotificationTimer?.Start();
                 }
             }
         }
@@ -797,6 +797,21 @@ namespace SelviZa.Presentation
             base.Finish();
         }
 
+        /// <summary>
+        /// Releases the schedule notification timer.
+        /// </summary>
+        protected override void OnDestroy()
+        {
+            if (this.scheduleNotificationTimer != null)
+            {
+                this.scheduleNotificationTimer.Stop();
+                this.scheduleNotificationTimer.Dispose();
+                this.scheduleNotificationTimer = null;
+            }
+
+            base.OnDestroy();
+        }
+
         #endregion
 
         #region Events
@@ -1245,6 +1260,7 @@ namespace SelviZa.Presentation
                     {
                         // Recreate reruns OnCreate so changed preferences take effect on every
                         // label and button.
+                        this.StopServices();
                         this.Recreate();
                     }
                     break;
