@@ -118,8 +118,8 @@ namespace SelviZa.Presentation
 				TransactionMangoSurveyHeader.PrintWidth = DataAccess.TodaysRouteSettings.PrintWidth;
 				TransactionMangoSurveyHeader.Completed = DateHelper.CurrentTime;
 				TransactionMangoSurveyHeader.TransactionInvoiceHeaderGuid = QuickEntryInvoice.Instance.CustomerInvoice.Header.GUID;
-				// The new header joins the stop at once, so leaving without saving still leaves it
-				// on the stop.
+				// The new header joins the stop at once; leaving without saving takes it off the
+				// stop again.
 				QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.MangoSurveys.Add(TransactionMangoSurveyHeader);
 			}
 			surveyQuestions = DataAccess.Database.Table<MangoSurveyQuestion>().Where(find => find.MangoSurveyHeaderID.Equals(this.surveyHeaderID)).ToList();
@@ -724,17 +724,17 @@ namespace SelviZa.Presentation
 									DataAccess.Database.Table<CustomerStop>().Where(d => d.RouteId == fieldId).FirstOrDefault() : customerStop;
 								// The stop chosen is the one whose route ID is already saved,
 								// otherwise the current stop.
-								TransactionMangoSurveyQuestion.FieldValue = selectedCustomerStop.RouteId;
+								TransactionMangoSurveyQuestion.FieldValue = selectedCustomerStop != null ? selectedCustomerStop.RouteId : "";
 
 								//store survey data
 								if (question.AutocompleteSearchCustomerStopFieldAccountNumber)
-									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.AccountNumber, TransactionMangoSurveyQuestion, customerStop != null ? customerStop.AccountNumber : "");
+									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.AccountNumber, TransactionMangoSurveyQuestion, selectedCustomerStop != null ? selectedCustomerStop.AccountNumber : "");
 								if (question.AutocompleteSearchCustomerStopFieldDeliveryName)
-									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.DeliveryName, TransactionMangoSurveyQuestion, customerStop != null ? customerStop.Name : "");
+									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.DeliveryName, TransactionMangoSurveyQuestion, selectedCustomerStop != null ? selectedCustomerStop.Name : "");
 								if (question.AutocompleteSearchCustomerStopFieldContactName)
-									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.ContactName, TransactionMangoSurveyQuestion, customerStop != null ? customerStop.ContactName : "");
+									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.ContactName, TransactionMangoSurveyQuestion, selectedCustomerStop != null ? selectedCustomerStop.ContactName : "");
 								if (question.AutocompleteSearchCustomerStopFieldStopType)
-									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.StopType, TransactionMangoSurveyQuestion, customerStop == null || !customerStop.StopTypeId.HasValue ? "" : DataAccess.Database.Table<StopType>().Where(d => d.ID == customerStop.StopTypeId.Value).FirstOrDefault().Description);
+									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.StopType, TransactionMangoSurveyQuestion, selectedCustomerStop == null || !selectedCustomerStop.StopTypeId.HasValue ? "" : DataAccess.Database.Table<StopType>().Where(d => d.ID == selectedCustomerStop.StopTypeId.Value).FirstOrDefault().Description);
 								//Get the customer for the stop
 								if (customerStop != null && question.AutocompleteSearchCustomerAddress)
 								{
@@ -756,7 +756,7 @@ namespace SelviZa.Presentation
 									customerStopAddress += customerStop.City + ", " + customerStop.State + " " + customerStop.ZIP;
 									this.InsertAutoCompleteField<AutocompleteSearchFieldsCustomerStop>(AutocompleteSearchFieldsCustomerStop.StopAddress, TransactionMangoSurveyQuestion, customerStopAddress);
 								}
-								autoCompleteTextView.Text = selectedCustomerStop.AccountNumber;
+								autoCompleteTextView.Text = selectedCustomerStop != null ? selectedCustomerStop.AccountNumber : "";
 								break;
 
 							case AutocompleteSearchTable.Equipment:
@@ -1448,6 +1448,7 @@ namespace SelviZa.Presentation
 				// removed from the survey drop out.
 				transactionSurveyHeader.TransactionMangoSurveyQuestions.Clear();
 				transactionSurveyHeader.TransactionMangoSurveyQuestions.AddRange(this.transactionSurveyQuestions);
+				hadToCreateHeader = false;
 				this.SurveyDone();
 			}
 		}
@@ -1496,6 +1497,12 @@ namespace SelviZa.Presentation
 			var alertDialog = new AlertDialog.Builder(this).SetMessage(Resource.String.MangoSurveyConfirmLeaveMessage).
 					  SetPositiveButton(Resource.String.Yes, delegate (object alertDialogSender, DialogClickEventArgs alertDialogEventArgs)
 					  {
+						  if (hadToCreateHeader)
+						  {
+							  var createdHeader = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.MangoSurveys.FirstOrDefault(d => d.MangoSurveyHeaderID == surveyHeaderID);
+							  if (createdHeader != null)
+								  QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.MangoSurveys.Remove(createdHeader);
+						  }
 						  Finish();
 					  }).SetNegativeButton(Resource.String.No, delegate (object alertDialogSender, DialogClickEventArgs alertDialogEventArgs)
 					  {
