@@ -28,7 +28,7 @@ namespace SelviZa.Presentation
 
             var header = DataAccess.Database.Table<Common.DataLayer.Data.MangoSurveyHeader>().Where(find => find.ID == surveyHeaderID).FirstOrDefault();
             var disclaimer = this.FindViewById<Android.Widget.TextView>(Resource.Id.lblSurveyDisclaimer);
-            disclaimer.Text = header.Disclaimer;
+            disclaimer.Text = header != null ? header.Disclaimer : string.Empty;
             this.FindViewById<Android.Widget.ImageButton>(Resource.Id.btnContinue).Click += btnContinue_Click;
         }
 
