@@ -90,6 +90,7 @@ namespace SelviZa.Presentation
                 var viewAllStopsOnMapButton =
                     FindViewById<Button>(Resource.Id.MappingMenuActivity_btnViewAllStopsOnMap);
 
+                viewAllStopsOnMapButton.Click -= btnViewAllStopsOnMap_Click;
                 viewAllStopsOnMapButton.Click += btnViewAllStopsOnMap_Click;
                 viewAllStopsOnMapButton.Visibility = ViewStates.Visible;
 
@@ -98,6 +99,7 @@ namespace SelviZa.Presentation
                     var viewAllTrucksOnMap =
                         FindViewById<Button>(Resource.Id.MappingMenuActivity_btnViewAllTrucksOnMap);
 
+                    viewAllTrucksOnMap.Click -= btnViewAllTrucksOnMap_Click;
                     viewAllTrucksOnMap.Click += btnViewAllTrucksOnMap_Click;
                     viewAllTrucksOnMap.Visibility = ViewStates.Visible;
                 }
@@ -128,6 +130,7 @@ namespace SelviZa.Presentation
                 Button btnOptimizeRemainingStops =
                         FindViewById<Button>(Resource.Id.MappingMenuActivity_btnOptimizeRemainingStops);
 
+                btnOptimizeRemainingStops.Click -= btnOptimizeRemainingStops_Click;
                 btnOptimizeRemainingStops.Click += btnOptimizeRemainingStops_Click;
             }
             else
@@ -348,8 +351,8 @@ namespace SelviZa.Presentation
                     case (int)PackageInstallStatus.Success:
                         Toast.MakeText(this, Resource.String.MappingInstallSuccess, ToastLength.Long).Show();
                         // Re-evaluates the buttons now that the add-on passes validation; handlers
-                        // are added again on each call, so repeated successes can attach a
-                        // listener twice.
+                        // are detached before being added, so each button keeps a single
+                        // listener.
                         ShowButtons();
                         break;
                     case (int)PackageInstallStatus.Failure:
