@@ -464,11 +464,15 @@ namespace SelviZa.Presentation
 		void btnContinue_Click(object sender, EventArgs e)
 		{
 
-            // With no row picked, any previously kept reason code is left unchanged.
+            // With no row picked, any previously kept reason code is cleared.
             if (lstCustomerStartReason.CheckedItemPosition > -1)
             {
                 //Save the user selection
                 QuickEntryNewCustomer.NewCustomer.StartReasonCode = newCustomerStartReasonAdapter[lstCustomerStartReason.CheckedItemPosition].Code;
+            }
+            else
+            {
+                QuickEntryNewCustomer.NewCustomer.StartReasonCode = String.Empty;
             }
             // ALWAYS go on to the NewCustomerStringActivity
             Intent newStartReasonGroupActivityIntent = new Intent(this, typeof(NewCustomerStringActivity));
