@@ -34,6 +34,7 @@ namespace SelviZa.Presentation
 		private bool showAsBlank;
 		private decimal previoustValue;
 		private bool disableAddButton;
+		private bool touchCancelled;
 
 		//The delay between each increment of the adjustment.
 		private int repeatDelay = 150;
@@ -370,6 +371,10 @@ namespace SelviZa.Presentation
 		public NumericUpDownControl(Context context) :
 			base(context)
 		{
+			Initialize();
+
+			LayoutInflater.From(context).Inflate(Resource.Layout.NumericUpDown, this);
+
 			LoadViews();
 		}
 
@@ -465,24 +470,25 @@ namespace SelviZa.Presentation
 			if (SubtractWorker != null)
 			{
 				running = true;
+				touchCancelled = true;
 				SubtractWorker.CancelAsync();
 			}
 
 			if (AddWorker != null)
 			{
 				running = true;
+				touchCancelled = true;
 				AddWorker.CancelAsync();
 			}
 
-			// Cancelling only makes the worker loop stop. The worker's finally block still posts
-			// its own Value update, which can run after this restore.
+			// Cancelling makes the worker loop stop, and the worker's finally block then skips
+			// its own Value update so this restore is kept.
 			if (running)
 			{
-				// The field is restored before the setter runs. The setter then copies this same
-				// value into previoustValue, so a second CancelTouch restores the same number
-				// again.
-				value = previoustValue;
-				Value = previoustValue;
+				// A hold changes only the shown text, so the field still holds the value from
+				// before the hold, and the setter shows it again. (previoustValue is the value
+				// before the last change, not before this hold.)
+				Value = value;
 			}
 		}
 		#endregion
@@ -527,9 +533,11 @@ namespace SelviZa.Presentation
 						SubtractWorker.WorkerSupportsCancellation = true;
 
 						//Begin decrementing the value.
+						touchCancelled = false;
 						SubtractWorker.RunWorkerAsync();
 						break;
 						//Ended Press (Release the button.)
+					case MotionEventActions.Cancel:
 					case MotionEventActions.Up:
 						//Cancel the SubtractWorker.
 						if (SubtractWorker != null && SubtractWorker.IsBusy)
@@ -596,9 +604,11 @@ namespace SelviZa.Presentation
 						AddWorker.WorkerSupportsCancellation = true;
 
 						//Begin increment the value.
+						touchCancelled = false;
 						AddWorker.RunWorkerAsync();
 						break;
 						//Ended Press (Release the button.)
+					case MotionEventActions.Cancel:
 					case MotionEventActions.Up:
 						//Cancel the AddWorker.
 						if (AddWorker != null && AddWorker.IsBusy)
@@ -675,20 +685,22 @@ namespace SelviZa.Presentation
 			}
 			finally
 			{
-				// Always runs, including after cancel, so the clamped final value and ValueChanged
-				// are applied once per hold.
+				// Always runs; unless CancelTouch was called, the clamped final value and
+				// ValueChanged are applied once per hold.
 				if (activity != null)
 				{
 					activity.RunOnUiThread(() =>
 					{
 						//Update the true value of the control.
-						Value = displayValue;
+						if (!touchCancelled)
+							Value = displayValue;
 					});
 				}
 				else
 				{
 					//Update the true value of the control.
-					Value = displayValue;
+					if (!touchCancelled)
+						Value = displayValue;
 				}
 
 				SubtractWorker.Dispose();
@@ -754,13 +766,15 @@ namespace SelviZa.Presentation
 					activity.RunOnUiThread(() =>
 					{
 						//Update the true value of the control.
-						Value = displayValue;
+						if (!touchCancelled)
+							Value = displayValue;
 					});
 				}
 				else
 				{
 					//Update the true value of the control.
-					Value = displayValue;
+					if (!touchCancelled)
+						Value = displayValue;
 				}
 
 				AddWorker.Dispose();
