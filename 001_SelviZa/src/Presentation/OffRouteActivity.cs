@@ -126,8 +126,10 @@ namespace SelviZa.Presentation
                 if (customerStop.WillCall || customerStop.LastDelivery != null)
                 {
                     view.FindViewById<TextView>(Resource.Id.tvWillCall).Visibility = (customerStop.WillCall) ? ViewStates.Visible : ViewStates.Gone;
+                    view.FindViewById<LinearLayout>(Resource.Id.llTransactionDescriptionsLayout).Visibility = ViewStates.Visible;
                     if (customerStop.LastDelivery != null)
                     {
+                        view.FindViewById<TextView>(Resource.Id.tvLastDelivery).Visibility = ViewStates.Visible;
                         view.FindViewById<TextView>(Resource.Id.tvLastDelivery).Text = string.Format(activity.GetString(Resource.String.LastDelivery), customerStop.LastDelivery.Value);
                     }
                     else
