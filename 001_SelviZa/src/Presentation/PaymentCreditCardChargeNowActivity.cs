@@ -178,6 +178,8 @@ namespace SelviZa.Presentation
 
                 var cvvLength = CreditCardUtility.GetCVVLength(cardType);
 
+                cvvSetFilter.Numeric(txtCardCVV, cvvLength, 0, false);
+
                 // A CVV typed before the card number is cut down to the length for the card type
                 // once the type is known.
                 if (txtCardCVV.Text.Length > cvvLength)
