@@ -92,6 +92,9 @@ namespace SelviZa.Presentation
             this.tank = Intent.GetIntExtra("TankNumber", -1);
             this.forceCapture = Intent.GetBooleanExtra("ForceCapture", false);
 
+            if (bundle == null)
+                fileCapturePhoto = null;
+
             // A tank index shows the customer header and narrows the title to that tank.
             if(this.tank > -1)
             {
@@ -357,7 +360,7 @@ namespace SelviZa.Presentation
 
                     // The camera may return Ok without writing a file, so the file is checked
                     // before it is read.
-                    if (System.IO.File.Exists(fileCapturePhoto.AbsoluteFile.ToString()))
+                    if (fileCapturePhoto != null && System.IO.File.Exists(fileCapturePhoto.AbsoluteFile.ToString()))
                     {
                         logging.Debug(LoggingType.Diagnostic, "PhotoListActivity - OnActivityResult - Resource.Id.btnCapture 2");
                         // The image is reloaded at the configured camera resolution. The stored
