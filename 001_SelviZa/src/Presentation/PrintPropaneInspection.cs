@@ -365,7 +365,7 @@ namespace SelviZa.Presentation
                     PrintDetail(Resource.String.Lockup, pressureTest.LockTest + " " + Database.Find<PropanePressureUnit>(d => d.Code == pressureTest.LockUnit)?.Description);
                     // When time entry is disabled for lock and flow tests, the hold-time lines are
                     // left out.
-                    if (!propaneInspectionSetup.DisableTimeEntryForLockFlowTests)
+                    if (propaneInspectionSetup?.DisableTimeEntryForLockFlowTests != true)
                     {
                       PrintDetail(Resource.String.LockupTime, string.Format(activity.GetString(Resource.String.SecondsValue), pressureTest.LockTimeHeld));
                     }
@@ -381,7 +381,7 @@ namespace SelviZa.Presentation
                   if (pressureTest.FlowTest != 0 || pressureTest.FlowTimeHeld != 0)
                   {
                     PrintDetail(Resource.String.Flow, pressureTest.FlowTest + " " + Database.Find<PropanePressureUnit>(d => d.Code == pressureTest.FlowUnit)?.Description);
-                    if (!propaneInspectionSetup.DisableTimeEntryForLockFlowTests)
+                    if (propaneInspectionSetup?.DisableTimeEntryForLockFlowTests != true)
                     {
                       PrintDetail(Resource.String.FlowTime, string.Format(activity.GetString(Resource.String.SecondsValue), pressureTest.FlowTimeHeld));
                     }
@@ -445,7 +445,7 @@ namespace SelviZa.Presentation
 
                 // An empty configured disclaimer is replaced by the resource text. Lines split on
                 // CRLF, and each line is word-wrapped.
-                if (propaneInspectionSetup.PrintDisclaimer)
+                if (propaneInspectionSetup?.PrintDisclaimer == true)
                 {
                   if (string.IsNullOrWhiteSpace(propaneInspectionSetup.Disclaimer))
                   {

@@ -279,7 +279,7 @@ namespace SelviZa.Presentation
             // current stop.
             var invoiceType = PropaneSetup.GetInspection(QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop.PropaneInspectionID);
 
-            if (this.txtSerialNumber.Text.Length == 0 && invoiceType.SerialNumberRequireForAppliance)
+            if (this.txtSerialNumber.Text.Length == 0 && invoiceType?.SerialNumberRequireForAppliance == true)
             {
                 var builder = new AlertDialog.Builder(Activity)
                                              .SetMessage(Resource.String.str_propaneinspectionappliedserialnumberrequire)

@@ -134,7 +134,7 @@ namespace SelviZa.Presentation
             // When time entry is disabled, the lock and flow time-held rows are hidden. Their
             // fields then get no numeric filter and no focus range check, but they still hold
             // whatever value the loaded test carries.
-            if (propaneInspection.DisableTimeEntryForLockFlowTests)
+            if (propaneInspection?.DisableTimeEntryForLockFlowTests == true)
             {
                 view.FindViewById<LinearLayout>(2131100615).Visibility = ViewStates.Gone;
                 view.FindViewById<LinearLayout>(2131100630).Visibility = ViewStates.Gone;
