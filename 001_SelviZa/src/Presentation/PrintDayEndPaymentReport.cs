@@ -148,7 +148,7 @@ namespace SelviZa.Presentation
             }
             this.printer.Print(Font.A, Justification.Left, strFormat);
             // Print the second line
-            strFormat = (payment.CheckNumber.Length > 0 ? "   CHK# " + payment.CheckNumber : "").PadRight(19) + (showCODROA ? (payment.COD == true ? "COD" : "ROA") : "");
+            strFormat = (!string.IsNullOrEmpty(payment.CheckNumber) ? "   CHK# " + payment.CheckNumber : "").PadRight(19) + (showCODROA ? (payment.COD == true ? "COD" : "ROA") : "");
             // The amount fills the rest of the line. For example, with 40 characters per line and
             // a 22-character prefix, the amount is left-padded to 18.
             strFormat += payment.Amount.ToTotalString().PadLeft(this.printer.GetCharactersPerLine(Font.A) - strFormat.Length);

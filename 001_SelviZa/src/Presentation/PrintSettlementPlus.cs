@@ -268,8 +268,8 @@ namespace SelviZa.Presentation
                                     var paymentTotalAmount = paymentsInTransaction.Sum(sum => sum.Amount);
                                     string checkNo = "";
                                     // Only the first payment that has a check number is shown. A
-                                    // null CheckNumber would throw here.
-                                    var CheckInTransaction = paymentsInTransaction.Where(find => find.CheckNumber.Length > 0).FirstOrDefault();
+                                    // null CheckNumber counts as no check number.
+                                    var CheckInTransaction = paymentsInTransaction.Where(find => !string.IsNullOrEmpty(find.CheckNumber)).FirstOrDefault();
 
                                     if (CheckInTransaction != null)
                                         checkNo = CheckInTransaction.CheckNumber;

@@ -187,7 +187,7 @@ namespace SelviZa.Presentation
                                     string CheckNumber = "";
                                     // Only the first payment that has a cheque number is shown;
                                     // later cheques on the same invoice are not printed.
-                                    TransactionPayment ChqNum = Payment.Where(find => find.CheckNumber.Length > 0).FirstOrDefault();
+                                    TransactionPayment ChqNum = Payment.Where(find => !string.IsNullOrEmpty(find.CheckNumber)).FirstOrDefault();
                                     if (ChqNum != null)
                                         CheckNumber = ChqNum.CheckNumber;
 
