@@ -325,12 +325,12 @@ namespace SelviZa.Presentation
                             printer.Column((item.Quantity).ToString(), Printer.Justification.Right, Numsp) +
                             printer.Column(sumQuantity.ToString(), Printer.Justification.Right, Numsp) +
                             printer.Column((item.Quantity - sumQuantity).ToString(), Printer.Justification.Right, Numsp);
-                        printer.Print(Printer.Font.A, Printer.Justification.Left, line);
+                        printer.Print(Printer.Font.B, Printer.Justification.Left, line);
                     }
                     else
                     {
                         printer.Print(Printer.Font.A, Printer.Justification.Left, item.Description);
-                        printer.Print(Printer.Font.A, Printer.Justification.Left, "".PadRight(FirstColumnWidth) +
+                        printer.Print(Printer.Font.B, Printer.Justification.Left, "".PadRight(FirstColumnWidth) +
                             printer.Column((item.Quantity).ToString(), Printer.Justification.Right, Numsp) +
                             printer.Column(sumQuantity.ToString(), Printer.Justification.Right, Numsp) +
                             printer.Column((item.Quantity - sumQuantity).ToString(), Printer.Justification.Right, Numsp));
@@ -607,9 +607,9 @@ namespace SelviZa.Presentation
                         }
 
                         // The quantity is padded so the row ends at the Font A line width. If
-                        // prodDescrLine is already longer than maxLength, the pad width is
-                        // negative and PadLeft throws.
-                        printer.Print(Printer.Font.A, Printer.Justification.Left, prodDescrLine + item.Quantity.ToQuantityString(item.ProductID).PadLeft(maxLength - prodDescrLine.Length));
+                        // prodDescrLine is already longer than maxLength, no padding is added and
+                        // the quantity follows it directly.
+                        printer.Print(Printer.Font.A, Printer.Justification.Left, prodDescrLine + item.Quantity.ToQuantityString(item.ProductID).PadLeft(Math.Max(0, maxLength - prodDescrLine.Length)));
                         returnsLineQty += item.Quantity;
                     }
                 }
