@@ -62,10 +62,10 @@ namespace SelviZa.Presentation
             { InitializeForRedraw(); }
 
             bool productHasBeenShown;
-            // A product header is drawn only on the first row of each product code that is
-            // rendered in this pass. The list is therefore expected to be grouped by product code.
+            // A product header is drawn only on the first row of each run of the same product
+            // code. The list is therefore expected to be grouped by product code.
             // Rows with a blank product code never get a header.
-            if (!string.IsNullOrWhiteSpace(batches[position].ProductCode) && !productsShown.TryGetValue(batches[position].ProductCode, out productHasBeenShown))
+            if (!string.IsNullOrWhiteSpace(batches[position].ProductCode) && (position == 0 || batches[position - 1].ProductCode != batches[position].ProductCode))
             {
                 v.FindViewById<LinearLayout>(Resource.Id.productHeader).Visibility = ViewStates.Visible;
                 v.FindViewById<LinearLayout>(Resource.Id.productHeaderAmounts).Visibility = ViewStates.Visible;
@@ -74,8 +74,8 @@ namespace SelviZa.Presentation
                 v.FindViewById<TextView>(Resource.Id.loadedQty).Text = "Loaded Qty: " + batches[position].TotalQuantityLoaded.ToString();
                 v.FindViewById<TextView>(Resource.Id.batchQty).Text = "Batch Qty: " + batches[position].TotalQuantityBatches.ToString();
                 // The code is recorded only after its header is drawn. Later rows for the same
-                // product take the else branch even if they are rendered out of order.
-                productsShown.Add(batches[position].ProductCode, true);
+                // product take the else branch because the previous row has the same code.
+                productsShown[batches[position].ProductCode] = true;
             }
             else
             {
@@ -261,7 +261,13 @@ namespace SelviZa.Presentation
             intent.PutExtra("BatchNumber", ((InventoryBatchCodeAdapter)spnBatchNumber.Adapter)[spnBatchNumber.SelectedItemPosition].Code);
             // The quantity goes back to the caller as a double, matching the double extra read on
             // entry.
-            intent.PutExtra("Quantity", Convert.ToDouble(txtQuantity.Text));
+            double enteredQuantity;
+            if (!double.TryParse(txtQuantity.Text, out enteredQuantity))
+            {
+                Toast.MakeText(this, Resources.GetString(Resource.String.PleaseEnterAQuantity), ToastLength.Short).Show();
+                return;
+            }
+            intent.PutExtra("Quantity", enteredQuantity);
 
             SetResult(Result.Ok, intent);
             Finish();
