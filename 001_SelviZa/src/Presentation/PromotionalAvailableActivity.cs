@@ -32,6 +32,10 @@ namespace SelviZa.Presentation
 
         List<PromotionalPrice> promotionList;
 
+        // Set when the promotion's own Get products recorded the deal, so the class screen's
+        // return does not record it again.
+        private bool takenWithProducts;
+
         protected override void OnCreate(Bundle bundle)
         {
             this.logging.Debug(LoggingType.Trace, "PromotionalAvailableActivity - OnCreate - Begin", true);
@@ -214,12 +218,19 @@ namespace SelviZa.Presentation
                         long promotionalPriceID = data.GetLongExtra("PromotionalPriceID", 0);
                         // The checked row is still the one the class screen was opened for,
                         // because the list is only rebuilt after this call.
-                        AddPromotion(promotionalPriceID, takenQuantity, promotionList[this.lstPromotions.CheckedItemPosition]);
+                        if (!takenWithProducts)
+                        {
+                            AddPromotion(promotionalPriceID, takenQuantity, promotionList[this.lstPromotions.CheckedItemPosition]);
+                        }
                         GetData();
                     }
                     else if (resultCode == Result.FirstUser)
                     {
                         ClearPromotion(this.promotionList[this.lstPromotions.CheckedItemPosition].ID);
+                        GetData();
+                    }
+                    else if (takenWithProducts)
+                    {
                         GetData();
                     }
                     break;
@@ -241,6 +252,7 @@ namespace SelviZa.Presentation
             long promotionalPriceID = this.promotionList[this.lstPromotions.CheckedItemPosition].ID;
             string promotionCode = this.promotionList[this.lstPromotions.CheckedItemPosition].Code;
             bool refreshData = false;
+            bool classScreenOpened = false;
 
             if (this.promotionList[this.lstPromotions.CheckedItemPosition].DiscountPromotion)
             {
@@ -261,8 +273,11 @@ namespace SelviZa.Presentation
                     // in another screen, and the result comes back in OnActivityResult.
                     if (promotionalPriceDetail.ProductID != null)
                     {
+                        if (!refreshData)
+                        {
+                            this.AddPromotion(promotionalPriceID, takenQuantity, this.promotionList[this.lstPromotions.CheckedItemPosition]);
+                        }
                         refreshData = true;
-                        this.AddPromotion(promotionalPriceID, takenQuantity, this.promotionList[this.lstPromotions.CheckedItemPosition]);
 
                         Product product = DataAccess.Database.Find<Product>(promotionalPriceDetail.ProductID.Value);
 
@@ -308,14 +323,16 @@ namespace SelviZa.Presentation
                         intent.PutExtra("TakenQuantity", takenQuantity);
                         intent.PutExtra("RequireAllQuantity", this.promotionList[this.lstPromotions.CheckedItemPosition].RequireRedemptionOfFullQuantity);
                         // This request code has to match the case in OnActivityResult.
+                        classScreenOpened = true;
                         this.StartActivityForResult(intent, 2131230927);
                     }
                 }
             }
             
-            // In the class path nothing is added here, so the list is rebuilt only after the class
-            // screen returns.
-            if(refreshData)
+            // With a class screen open, the list is rebuilt only after it returns; a deal already
+            // recorded here with the promotion's own products is not recorded again there.
+            this.takenWithProducts = refreshData;
+            if(refreshData && !classScreenOpened)
             {
                 GetData();
             }
@@ -535,12 +552,13 @@ namespace SelviZa.Presentation
             // Must match the marker value set by the activity when it adds class product rows.
             if(detailList[position].Quantity == -9999)
             {
-                // The detail block is hidden on class rows but never shown again here, so a
-                // recycled row can keep it hidden.
+                // The detail block is hidden on class rows and shown again for other rows, since
+                // rows are recycled.
                 view.FindViewById<LinearLayout>(Resource.Id.promotionalDetails).Visibility = Android.Views.ViewStates.Gone;
             }
             else
             {
+                view.FindViewById<LinearLayout>(Resource.Id.promotionalDetails).Visibility = Android.Views.ViewStates.Visible;
                 view.FindViewById<TextView>(Resource.Id.txtPromotionalDetailsRowQuantityUnitsValue).Text = string.Format(view.Context.GetString(Resource.String.forwardsalesdialog_invoice_forward_grid_col_quantity), detailList[position].Quantity);
 
                 if (detailList[position].DiscountedPercentage == 0)
