@@ -72,6 +72,10 @@ namespace SelviZa.Presentation
                     })
                     .ToList();
 
+            // Class products missing from the product table are left out, since the stock lookup
+            // below, TakePromotion and the row click read the product of every row.
+            productList.RemoveAll(delegate (PromotionalPriceDetail d) { return DataAccess.Database.Find<Product>(d.ProductID.Value) == null; });
+
             foreach (PromotionalPriceDetail promotionalPriceDetail in productList)
             {
                 promotionalPriceDetail.PromotionalPriceID = promotionalGetDetail.PromotionalPriceID;
@@ -81,8 +85,8 @@ namespace SelviZa.Presentation
                 promotionalPriceDetail.GratisReasonID = promotionalGetDetail.GratisReasonID;
                 promotionalPriceDetail.Type = promotionalGetDetail.Type;
                 promotionalPriceDetail.Quantity = 0;
-                // Class detail rows without a product keep the default in-stock quantity;
-                // TakePromotion and the row click still read ProductID.Value for every row.
+                // Every row has a product here: class details always carry a product ID, and rows
+                // whose product is missing were left out above.
                 if (promotionalPriceDetail.ProductID != null)
                 {
                     Product product = DataAccess.Database.Find<Product>(promotionalPriceDetail.ProductID.Value);
@@ -428,8 +432,8 @@ namespace SelviZa.Presentation
 
             string DisplayCode = "";
 
-            // Product is read without a null check here, unlike the description above.
-            DisplayCode = product.DisplayCode;
+            // A missing product leaves the code empty, like the description above.
+            DisplayCode = product?.DisplayCode ?? "";
 
             if (DataAccess.BranchSettings.ShowSecondaryProductCode)
             {
