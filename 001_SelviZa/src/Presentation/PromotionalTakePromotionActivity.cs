@@ -44,13 +44,12 @@ namespace SelviZa.Presentation
         void btnContinue_Click(object sender, EventArgs e)
         {
             int inputValue = 0;
-            // Text that is not a whole number leaves the value at zero, which passes the check
-            // below and can be confirmed as taking the promotion zero times.
+            // Text that is not a whole number leaves the value at zero, which the check below
+            // refuses.
             int.TryParse(txtQuantity.Text, out inputValue);
 
-            // Taking the promotion more often than qualified is refused; only the upper bound is
-            // checked, so zero or a negative number goes on to confirmation.
-            if (inputValue > qualifiedQuantity)
+            // Taking the promotion more often than qualified, or fewer than once, is refused.
+            if (inputValue < 1 || inputValue > qualifiedQuantity)
             {
                 AlertDialog alertDialog = new AlertDialog.Builder(this)
                                             .SetMessage(string.Format(Resources.GetString(Resource.String.cannot_take_more_than_qualified), qualifiedQuantity))
