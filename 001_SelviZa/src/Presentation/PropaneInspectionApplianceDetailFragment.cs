@@ -300,7 +300,7 @@ namespace SelviZa.Presentation
             }
 
             ((PropaneInspectionActivity)Activity).PropaneAppliances[index].PropaneApplianceID = this.spnType.SelectedItemId;
-            ((PropaneInspectionActivity)Activity).PropaneAppliances[index].ManufacturerID = manufacturer[spnManufacturer.SelectedItemPosition].ID;
+            ((PropaneInspectionActivity)Activity).PropaneAppliances[index].ManufacturerID = manufacturer[spnManufacturer.SelectedItemPosition].ID == long.MaxValue ? (long?)null : manufacturer[spnManufacturer.SelectedItemPosition].ID;
 
             ((PropaneInspectionActivity)Activity).PropaneAppliances[index].SerialNumber = this.txtSerialNumber.Text;
             ((PropaneInspectionActivity)Activity).PropaneAppliances[index].Vented = this.chkVented.Checked;
