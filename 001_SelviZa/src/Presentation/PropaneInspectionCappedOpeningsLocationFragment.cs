@@ -23,6 +23,12 @@ namespace SelviZa.Presentation
         private List<PropaneApplianceLocation> applianceLocation;
         private int index = -1;
 
+        // Android recreates a fragment through this constructor; the activity then shows its
+        // first step again.
+        public PropaneInspectionCappedOpeningsLocationFragment()
+        {
+        }
+
         public PropaneInspectionCappedOpeningsLocationFragment(int index)
         {
             this.index = index;
