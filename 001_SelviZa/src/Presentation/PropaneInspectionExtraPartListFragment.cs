@@ -166,6 +166,12 @@ namespace SelviZa.Presentation
     /// </summary>
     public class PropaneInspectionExtraPartDetailFragment : Fragment
     {
+        // Android recreates a fragment through this constructor; the activity then shows its
+        // first step again.
+        public PropaneInspectionExtraPartDetailFragment()
+        {
+        }
+
         public PropaneInspectionExtraPartDetailFragment(int index)
         {
             this.index = index;
