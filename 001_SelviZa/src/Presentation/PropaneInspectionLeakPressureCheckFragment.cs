@@ -1029,6 +1029,7 @@ namespace SelviZa.Presentation
             pressureTimer?.Stop();
             lockTimer?.Stop();
             flowTimer?.Stop();
+            mHandler.RemoveCallbacksAndMessages(null);
         }
 
         /// <summary>

@@ -10,6 +10,10 @@ namespace Android.OS
         public Handler(Looper looper) { this.looper = looper; }
         protected Handler(IntPtr javaReference, Android.Runtime.JniHandleOwnership transfer) : base(javaReference, transfer) { looper = Looper.MainLooper; }
 
-        public bool Post(Action action) { looper.Post(action, 0); return true; }
+        int generation;
+
+        public bool Post(Action action) { int posted = generation; looper.Post(() => { if (posted == generation) action(); }, 0); return true; }
+        // Drops what is posted and not yet run (no tokens are used, so every token means all).
+        public void RemoveCallbacksAndMessages(Java.Lang.Object token) { generation++; }
     }
 }
