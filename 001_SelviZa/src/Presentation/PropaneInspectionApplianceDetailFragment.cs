@@ -20,6 +20,12 @@ namespace SelviZa.Presentation
     /// </summary>
     public class PropaneInspectionApplianceDetailFragment : Fragment
     {
+        // Android recreates a fragment through this constructor; the activity then shows its
+        // first step again.
+        public PropaneInspectionApplianceDetailFragment()
+        {
+        }
+
         /// <summary>
         /// An index of -1 means a new appliance. Any other value must be a valid position in
         /// PropaneAppliances at the time the view is created.

@@ -52,6 +52,12 @@ namespace SelviZa.Presentation
         private List<PropanePressureUnit> units = new List<PropanePressureUnit>();
 
         string comments = "";
+        // Android recreates a fragment through this constructor; the activity then shows its
+        // first step again.
+        public PropaneInspectionRegulatorDetailFragment()
+        {
+        }
+
         /// <summary>
         /// An index of -1 means a new regulator. Any other value is a position in the activity's
         /// PropaneRegulators list.

@@ -40,6 +40,12 @@ namespace SelviZa.Presentation
 	    private int index = -1;
 	    private string comments = "";
 
+        // Android recreates a fragment through this constructor; the activity then shows its
+        // first step again.
+        public PropaneInspectionTankDetailFragment()
+        {
+        }
+
         public PropaneInspectionTankDetailFragment(int index)
 	    {
             this.index = index;
