@@ -123,12 +123,14 @@ namespace SelviZa.Presentation
                 textViewCreditButton.Visibility = ViewStates.Gone;
                 textViewCreditButton.SetTextColor(Color.Transparent);
                 textViewCreditButton.SetBackgroundColor(Color.Transparent);
+                textViewCOD.Visibility = ViewStates.Gone;
+                textViewWillCall.Visibility = ViewStates.Gone;
 
                 C.DataLayer.Data.CustomerStop customerStop = null;
 
                 // The first six characters of RouteId are used as the customer account number.
                 // Shorter ids skip the customer, credit, COD and will-call lookups, and those
-                // views keep whatever state the recycled row had.
+                // views stay hidden.
                 if (routeInputList[position].RouteId.Length > 5)
                 {
                     string accountNumber = routeInputList[position].RouteId.Substring(0, 6);
@@ -307,6 +309,7 @@ namespace SelviZa.Presentation
                 if (stopFlags != D.Enum.StopFlags.None)
                 {
                     LinearLayout layout = view.FindViewById<LinearLayout>(Resource.Id.linearLayoutStopFlags);
+                    layout.Visibility = ViewStates.Visible;
                     layout.SetBackgroundColor(backColor);
                     // Flag images from a recycled row are cleared before this stop's flags are
                     // added.
@@ -335,8 +338,8 @@ namespace SelviZa.Presentation
                 }
                 else
                 {
-                    // With no flags, the flag layout is hidden. The branch above never sets it
-                    // back to visible, so a recycled row that was hidden here keeps it hidden.
+                    // With no flags, the flag layout is hidden. The branch above sets it
+                    // back to visible when a recycled row is bound to a stop with flags.
                     view.FindViewById<LinearLayout>(Resource.Id.linearLayoutStopFlags).Visibility = ViewStates.Gone;
                 }
 
