@@ -111,11 +111,15 @@ namespace SelviZa.Presentation
                 view.FindViewById<ImageView>(Resource.Id.DottedSeparator).Visibility = ViewStates.Gone;
 
                 view.FindViewById<TextView>(Resource.Id.ProductNumber).Text = "[" + detail.Product.DisplayCode + "] ";
-                // The green background is set but never cleared, so a recycled view from a scanned
-                // row keeps it on an unscanned row.
+                // The green background marks a scanned row and is cleared on other rows, since a
+                // recycled view may come from a scanned row.
                 if (detailList[position].Scanned)
                 {
                     view.FindViewById<LinearLayout>(Resource.Id.ProductDetail).SetBackgroundColor(Color.LightGreen);
+                }
+                else
+                {
+                    view.FindViewById<LinearLayout>(Resource.Id.ProductDetail).SetBackgroundColor(Color.Transparent);
                 }
 
                 var productDescription = detailList[position].Detail.Product.Description;
