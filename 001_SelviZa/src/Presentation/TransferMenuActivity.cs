@@ -157,7 +157,7 @@ namespace SelviZa.Presentation
                             string route = data.GetStringExtra("Route");
                             string date = data.GetStringExtra("Date");
                             message = message + System.Environment.NewLine + System.Environment.NewLine
-                                              + string.Format(GetString(Resource.String.Transfer_UploadDownload_RouteDate), route, date);
+                                              + string.Format(GetString(Resource.String.Transfer_UploadDownload_RouteDate), route, date, "");
                         }
                         // Same sequence as the download case, but the result carries a single Date
                         // extra instead of a range.
