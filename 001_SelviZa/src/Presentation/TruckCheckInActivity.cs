@@ -54,8 +54,8 @@ namespace SelviZa.Presentation
                     // check, so it relies on an OK result always carrying data.
                     int miles = data.GetIntExtra("Miles", 0);
 
-                    // A reading below the last stop's mileage only shows a warning. The value is
-                    // still saved by the lines below, for example 950 entered after a last stop of
+                    // A reading below the last stop's mileage shows a warning and is not saved,
+                    // for example 950 entered after a last stop of
                     // 1000.
                     if (miles < DataAccess.TodaysRouteSettings.LastStopMileage)
                     {
@@ -66,6 +66,7 @@ namespace SelviZa.Presentation
                            })
                            .Create()
                            .Show();
+                        return;
                     }
 
                     DataAccess.TodaysRouteSettings.EndingMileage = miles;
