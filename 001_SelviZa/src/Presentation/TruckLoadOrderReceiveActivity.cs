@@ -203,10 +203,10 @@ namespace SelviZa.Presentation
 				DataAccess.Database.Rollback();
 
 				Logging.SetupLogging().Error(LoggingType.Common, "Error saving load order data!", ex);
+				return;
 			}
 
-			// The result is returned even after a rollback, worked out from the rows handled
-			// before the failure.
+			// The result is returned only after a commit, worked out from the rows saved above.
 			Intent data = new Intent();
             data.PutExtra("LoadReceivedType", Convert.ToInt32(fullyReceived ? LoadReceivedType.AllReceived: notReceived ? LoadReceivedType.NothingReceived: LoadReceivedType.PartiallyReceived));
 			SetResult(Result.Ok, data);
