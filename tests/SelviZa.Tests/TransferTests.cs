@@ -80,7 +80,8 @@ namespace SelviZa.Tests
         {
             using var handheld = office.WithRoute();
             int mark = office.Log.Length;
-            string[] screens = handheld.Run(LoginAndSell.Append("tap btnLoadInOut").Append("tap btnTransfer").ToArray());
+            string[] screens = handheld.Run(LoginAndSell.Append("tap btnLoadInOut").Append("tap btnTransfer").Append("dialog Yes").ToArray());
+            Assert.Matches(@"dialog: Transfer successful\.", screens[^2]);
             Assert.StartsWith("no activity: the app has closed", screens[^1]);
             Assert.Matches(@"PUT\|TRANSACTIONS\|\d+\|101\|\d{8}\|0\n(.*\n)*< GET\|ROUTE\|101\|", office.Log.Substring(mark).Replace("\r", ""));
 

@@ -201,13 +201,12 @@ namespace SelviZa.Presentation
 
 						new AlertDialog.Builder(this).
 							SetMessage(message).
-							SetPositiveButton(Resource.String.YesButton, (senderAlert, args) => { }).
+							SetCancelable(false).
+							SetPositiveButton(Resource.String.YesButton, (senderAlert, args) => { Finish(); }).
 							Create().
 							Show();
-						// The activity finishes right after Show, so the dialog is tied to an
-						// activity that is already closing.
+						// The activity finishes once the dialog is confirmed.
 						SetResult(Result.Ok);
-						Finish();
 					}
 					break;
 				case Resource.Id.btnTransferOptions:
