@@ -190,14 +190,17 @@ namespace SelviZa.Presentation
                         truckInventory.QuantityDriver = (decimal)data.GetDoubleExtra("Quantity", 0);
                         truckInventory.BrokenQuantityDriver = (decimal)data.GetDoubleExtra("DamagedQuantity", 0);
 
-                        // When both of the driver's entries are zero, the row is removed instead
-                        // of saved. It is only deleted if it was already stored (ID > 0). An
-                        // unsaved row is never inserted.
-                        if (truckInventory.QuantityDriver == 0 && truckInventory.BrokenQuantityDriver == 0)
+                        // When both of the driver's entries are zero and the checker's counts are
+                        // also zero, the row is removed instead of saved. It is only deleted if it
+                        // was already stored (ID > 0), and is then marked unsaved so that a later
+                        // entry inserts it again. An unsaved row is not inserted here.
+                        if (truckInventory.QuantityDriver == 0 && truckInventory.BrokenQuantityDriver == 0
+                            && truckInventory.QuantityChecker == 0 && truckInventory.BrokenQuantityChecker == 0)
                         {
                             if (truckInventory.ID > 0)
                             {
                                 DataAccess.Database.Delete(truckInventory);
+                                truckInventory.ID = 0;
                             }
                         }
                         else
@@ -217,12 +220,14 @@ namespace SelviZa.Presentation
                         truckInventory.BrokenQuantityChecker = (decimal)data.GetDoubleExtra("DamagedQuantity", 0);
 
                         // Same zero rule for the checker. Both people's counts live on the same
-                        // row, so this delete drops the driver's counts too.
-                        if (truckInventory.QuantityChecker == 0 && truckInventory.BrokenQuantityChecker == 0)
+                        // row, so it is only removed when the driver's counts are zero too.
+                        if (truckInventory.QuantityChecker == 0 && truckInventory.BrokenQuantityChecker == 0
+                            && truckInventory.QuantityDriver == 0 && truckInventory.BrokenQuantityDriver == 0)
                         {
                             if (truckInventory.ID > 0)
                             {
                                 DataAccess.Database.Delete(truckInventory);
+                                truckInventory.ID = 0;
                             }
                         }
                         else
