@@ -820,6 +820,7 @@ namespace SelviZa.Presentation
 
                         // A fresh database is prepared for the next transfer, so a later
                         // verification does not reuse the renamed one.
+                        rmliveDbName = "";
                         new Thread(() =>
                         {
                             rmliveDbName = RMLive.CreateDatabase(RMLiveDatabaseType.Inventory);

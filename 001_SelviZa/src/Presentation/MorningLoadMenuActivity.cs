@@ -982,6 +982,7 @@ namespace SelviZa.Presentation
                         }
 
                         // Create another backup of transactions.
+                        rmliveDbName = "";
                         new Thread(() =>
                         {
                             rmliveDbName = RMLive.CreateDatabase(RMLiveDatabaseType.Inventory);

@@ -189,12 +189,12 @@ namespace SelviZa.Presentation
 
             // See if the load verification has already been completed
             var truckInventoryReload = DataAccess.Database.Find<TruckInventoryReload>(this.truckInventoryReloadID);
-            // This is already verified out, but MarkAsComplete is called with CheckIn. That marks
-            // VerifiedIn and prints the check-in report, not the check-out one.
+            // This is already verified out, so MarkAsComplete is called with CheckOut to show the
+            // check-out completion prompt and report.
             if (truckInventoryReload.VerifiedOut)
             {
                 // We are done here - users cant verify twice.
-                this.MarkAsComplete(TruckLoadType.CheckIn);
+                this.MarkAsComplete(TruckLoadType.CheckOut);
                 return;
             }
 
@@ -579,9 +579,12 @@ namespace SelviZa.Presentation
                     btnVerifyCheckOut_Click(null, null);
                     break;
 
-                // The first signature's result code is not checked. The second signature is
-                // requested no matter what.
+                // The second signature is requested only when the first one was saved.
                 case ResourceIdGetSignature:
+                    if (resultCode != Result.Ok)
+                    {
+                        break;
+                    }
                     if (HandheldClassSettings.SwapOrderOfSignaturesOnLoadVerification)
                     {
                         // Driver (Reverse of the above)
@@ -596,12 +599,18 @@ namespace SelviZa.Presentation
                 case ResourceIdSignatureDone:
                     // Uses the load type stored by CaptureSignatures, because this callback has no
                     // other way to know it.
-                    this.MarkAsComplete(this.truckLoadType);
+                    if (resultCode == Result.Ok)
+                    {
+                        this.MarkAsComplete(this.truckLoadType);
+                    }
                     break;
                 case Resource.Id.EquipmentVerificationTruckReloadWarehouseMenu:
-                    intent = new Intent(this, typeof(EquipmentLoadCheckerActivity));
-                    intent.PutExtra("TruckLoadType", Convert.ToInt32(TruckLoadType.CheckOut));
-                    this.StartActivity(intent);
+                    if (resultCode == Result.Ok)
+                    {
+                        intent = new Intent(this, typeof(EquipmentLoadCheckerActivity));
+                        intent.PutExtra("TruckLoadType", Convert.ToInt32(TruckLoadType.CheckOut));
+                        this.StartActivity(intent);
+                    }
                     break;
                 case Resource.Id.ChooseWarehouseForLoad:
                     // A cancelled choice, an empty result, or an unknown warehouse ID leaves the
@@ -658,6 +667,7 @@ namespace SelviZa.Presentation
                             success = MangoDatabase.RenameRMLiveDatabase(database);
                         }
                         // We always want to create an RMLive Database so the Payment Activity can add in data if we are set up to transfer key events.
+                        rmliveDbName = string.Empty;
                         var thread = new Thread(new ThreadStart(() => rmliveDbName = RMLive.CreateDatabase(RMLiveDatabaseType.Inventory)));
                         thread.Start();
                         if (success)
