@@ -58,7 +58,7 @@ namespace SelviZa.Presentation
 
             if (inspectionHeaderAdapter.Count == 0)
             {
-                new AlertDialog.Builder(this).SetTitle(Resource.String.ConfigurationErrorDialogTitle).SetMessage(Resource.String.InspectionsNotConfigured).SetNeutralButton(Resource.String.Okay, (object sender, DialogClickEventArgs e) => { Finish(); }).Create().Show();
+                new AlertDialog.Builder(this).SetTitle(Resource.String.ConfigurationErrorDialogTitle).SetMessage(Resource.String.InspectionsNotConfigured).SetNeutralButton(Resource.String.Okay, (object sender, DialogClickEventArgs e) => { Finish(); }).SetCancelable(false).Create().Show();
 
                 return;
             }
@@ -147,7 +147,7 @@ namespace SelviZa.Presentation
                     }
                     else
                     {
-                        spnForm.SetSelection(inspectionHeaderAdapter.IndexOf(inspectionHeader.ID));
+                        spnForm.SetSelection(inspectionHeaderAdapter.IndexOf(this.inspectionHeader.ID));
                     }
                 })
                 .SetNegativeButton(Resource.String.No, (alertDialogSender, alertDialogEventArgs) =>
@@ -745,12 +745,12 @@ namespace SelviZa.Presentation
                             // The mileage is saved only here, after a successful signature, and is
                             // stored under the starting or ending field to match the inspection
                             // type.
-                            DataAccess.TodaysRouteSettings.StartingMileage = Convert.ToInt32(txtMileage.Text);
+                            DataAccess.TodaysRouteSettings.StartingMileage = int.TryParse(txtMileage.Text, out int startingMileage) ? startingMileage : DataAccess.TodaysRouteSettings.StartingMileage;
                         }
                         else
                         {
                             DataAccess.TodaysRouteSettings.AfternoonVehicleInspection = true;
-                            DataAccess.TodaysRouteSettings.EndingMileage = Convert.ToInt32(txtMileage.Text);
+                            DataAccess.TodaysRouteSettings.EndingMileage = int.TryParse(txtMileage.Text, out int endingMileage) ? endingMileage : DataAccess.TodaysRouteSettings.EndingMileage;
                         }
                         DataAccess.Database.SaveItem(DataAccess.TodaysRouteSettings);
 
