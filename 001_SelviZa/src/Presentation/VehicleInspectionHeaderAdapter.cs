@@ -31,7 +31,7 @@ namespace SelviZa.Presentation
             // filter below.
             string[] formList = DataAccess.Database.ExecuteScalar<string>("SELECT tc." + (type == VehicleInspectionType.Morning ? "MorningVehicleInspectionList" : "AfternoonVehicleInspectionList")
                                                                          + " FROM TruckClass tc LEFT JOIN Truck t ON t.TruckClassID == tc.ID WHERE t.ID = ?",
-                                                                         new object[] { DataAccess.TodaysRouteSettings.TruckID }).Split('\r');
+                                                                         new object[] { DataAccess.TodaysRouteSettings.TruckID })?.Split('\r') ?? new string[0];
             
             // Every header is loaded and then filtered in memory, so the list keeps the table's
             // order, not the order of the class's form list.
