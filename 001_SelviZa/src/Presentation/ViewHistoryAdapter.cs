@@ -131,10 +131,12 @@ namespace SelviZa.Presentation
                     case HistoryType.InvoiceDetail:
                         view.FindViewById<TextView>(Resource.Id.lblHistoryDetailLabel).Text = historyList[position].Description;
                         view.FindViewById<TextView>(Resource.Id.lblHistoryDetailQuantity).Text = historyList[position].TaxOrQuantity.ToQuantityString(historyList[position].ProductID);
-						// Detail rows never set their label, quantity or price views back to
-						// visible, so they depend on those views not having been hidden by a
-						// Last5Date row that used the same view.
+						// Detail rows set their label, quantity and price views back to visible,
+						// since a Last5Date row that used the same view may have hidden them.
 						view.FindViewById<TextView>(Resource.Id.lblHistoryDetailPrice).Text = historyList[position].AmountOrPrice.ToPriceString();
+						view.FindViewById<TextView>(Resource.Id.lblHistoryDetailLabel).Visibility = ViewStates.Visible;
+						view.FindViewById<TextView>(Resource.Id.lblHistoryDetailQuantity).Visibility = ViewStates.Visible;
+						view.FindViewById<TextView>(Resource.Id.lblHistoryDetailPrice).Visibility = ViewStates.Visible;
 
                         view.FindViewById<LinearLayout>(Resource.Id.llHistoryTotalRow).Visibility = ViewStates.Gone;
                         view.FindViewById<LinearLayout>(Resource.Id.llHistoryDetailRow).Visibility = ViewStates.Visible;
@@ -145,8 +147,8 @@ namespace SelviZa.Presentation
                         view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5QuantityRow).Visibility = ViewStates.Gone;
                         break;
                     case HistoryType.Payment:
-						// When price information is hidden, nothing in a payment row is set. A
-						// recycled view then shows whatever it displayed before.
+						// When price information is hidden, every section of a payment row is
+						// hidden.
 						if(!DataAccess.BranchSettings.HidePriceInformationOnQuickEntry)
 						{
 							if (position > 0)
@@ -175,6 +177,16 @@ namespace SelviZa.Presentation
 		                    view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5DateRow).Visibility = ViewStates.Gone;
 		                    view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5DateDetailRow).Visibility = ViewStates.Gone;
 		                    view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5QuantityRow).Visibility = ViewStates.Gone;
+						}
+						else
+						{
+							view.FindViewById<LinearLayout>(Resource.Id.llHistoryTotalRow).Visibility = ViewStates.Gone;
+							view.FindViewById<LinearLayout>(Resource.Id.llHistoryDetailRow).Visibility = ViewStates.Gone;
+							view.FindViewById<LinearLayout>(Resource.Id.llHistoryPaymentRow).Visibility = ViewStates.Gone;
+							view.FindViewById<TextView>(Resource.Id.lblHistoryPaymentType).Visibility = ViewStates.Gone;
+							view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5DateRow).Visibility = ViewStates.Gone;
+							view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5DateDetailRow).Visibility = ViewStates.Gone;
+							view.FindViewById<LinearLayout>(Resource.Id.llHistoryLast5QuantityRow).Visibility = ViewStates.Gone;
 						}
                         break;
                     case HistoryType.Last5Header:
