@@ -210,6 +210,9 @@ namespace SelviZa.Presentation
                     .SetPositiveButton(Resource.String.yes, (alertDialogSender, alertDialogEventArgs) =>
                     {
                         workTimeAdapter.RemoveItem(entry);
+                        position = -1;
+                        btnDelete.Enabled = false;
+                        btnEdit.Enabled = false;
                     })
                     .SetNegativeButton(Resource.String.no, (alertDialogSender, alertDialogEventArgs) =>
                     {
@@ -361,9 +364,9 @@ namespace SelviZa.Presentation
                 // empty or blank string clears the time. A malformed non-empty string throws
                 // FormatException.
                 entry.StartTime = string.IsNullOrWhiteSpace(startTimeString) ? null : new DateTime?(
-                    DateTime.ParseExact(startTimeString, "yyyyMMddHHmm",CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal));
+                    DateTime.ParseExact(startTimeString, "yyyyMMddHHmm",CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal));
                 entry.EndTime = string.IsNullOrWhiteSpace(endTimeString) ? null : new DateTime?(
-                    DateTime.ParseExact(endTimeString, "yyyyMMddHHmm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal));
+                    DateTime.ParseExact(endTimeString, "yyyyMMddHHmm", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal));
                 entry.Notes = comment;
                 workTimeAdapter.UpdateItem(entry);
             }
