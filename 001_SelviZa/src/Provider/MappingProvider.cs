@@ -157,10 +157,10 @@ namespace SelviZa.Provider
                             CustomerCityStateZip = deliveryOrder.CityStateZIP,
                             OnHandQuantity = onHandQuantity,
                             StopColor = stop.DisplayColor.ToArgb(),
-                            PercentFull = customerStop.CurrentLevel,
+                            PercentFull = customerStop?.CurrentLevel ?? 0,
                             Monitored = monitorEquipments.Any(d => d.PercentFullRecordDate.HasValue),
-                            AlarmLow = customerStop.LowLevel > 0 ? customerStop.LowLevel : (monitorEquipments.Any() ? monitorEquipments.Min(d => d.AlarmLow) : 0),
-                            AlarmCritical = customerStop.LowLevel > 0 ? (int)((decimal)customerStop.LowLevel * 0.4M) : (monitorEquipments.Any() ? monitorEquipments.Min(d => d.AlarmCritical) : 0),
+                            AlarmLow = customerStop?.LowLevel > 0 ? customerStop.LowLevel : (monitorEquipments.Any() ? monitorEquipments.Min(d => d.AlarmLow) : 0),
+                            AlarmCritical = customerStop?.LowLevel > 0 ? (int)((decimal)customerStop.LowLevel * 0.4M) : (monitorEquipments.Any() ? monitorEquipments.Min(d => d.AlarmCritical) : 0),
                             Capacity = monitorEquipments.Any() ? monitorEquipments.Sum(d => d.Capacity) : 0
                         };
 
