@@ -403,7 +403,7 @@ namespace SelviZa
                                         // relation code points at this lowest base product, so
                                         // whole reference units can be loaded instead of singles.
                                         Product relationProduct = DataAccess.Database.Find<Product>(d => d.BaseRelationLoadReference && d.BaseRelationProductCode == combinedProduct.Product.Code);
-                                        if (relationProduct != null)
+                                        if (relationProduct != null && relationProduct.BaseRelationQuantity > 0)
                                         {
                                             inventoryToAdd.Add(new TruckInventory()
                                             {
