@@ -92,6 +92,7 @@ namespace SelviZa.Utilities
             //Start location manager
             task = new Task(() =>
             {
+                while (getGPSData)
                 try
                 {
                     int ErrorCount = 0, counter = 0, RTTcounter = 0;
@@ -186,9 +187,9 @@ namespace SelviZa.Utilities
                 }
                 catch (Exception ex)
                 {
-                    // Any exception ends the loop for good, and no further positions are saved or
-                    // sent.
+                    // Any exception is logged, and the loop starts again after a short delay.
                     Log.Error(LoggingType.Error, "Error in LocationService (GPS)", ex);
+                    Thread.Sleep(LocationServiceId);
                 }
             });
             task.Start();
