@@ -285,7 +285,7 @@ namespace SelviZa.Presentation
                             int minutesDueIn;
                             DeliveryOrder order = DataAccess.Database.Find<DeliveryOrder>(stop.DeliveryOrderID.Value);
 
-                            if (order.ScheduleType >= Data.Data.DeliveryOrderScheduleType.DeliverATime)
+                            if (order != null && order.ScheduleType >= Data.Data.DeliveryOrderScheduleType.DeliverATime)
                             {
                                 if (order.PromiseTime.HasValue)
                                 {

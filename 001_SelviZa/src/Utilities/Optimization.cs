@@ -130,7 +130,7 @@ namespace SelviZa.Utilities
                             {
                                 DeliveryOrder order = DataAccess.Database.Find<DeliveryOrder>(d.DeliveryOrderID.Value);
 
-                                if (order.Latitude.HasValue && order.Longitude.HasValue
+                                if (order != null && order.Latitude.HasValue && order.Longitude.HasValue
                                     && (order.Latitude.Value != 0 || order.Longitude.Value != 0))
                                 {
                                     detail.Latitude = (decimal)order.Latitude.Value;
