@@ -1362,6 +1362,10 @@ namespace SelviZa.Utilities
                     }
                 }
             }
+            catch (TimeoutException)
+            {
+                throw;
+            }
             catch (Exception ex)
             {
                 Log.Error(ex: ex, message: "Error parsing order file:" + orderFile);
@@ -2620,7 +2624,8 @@ namespace SelviZa.Utilities
                                     {
                                         WarehouseInventory warehouseInventory = dataDatabase.Find<WarehouseInventory>(find => find.ProductID == product.ID && find.WarehouseID == warehouse.ID);
 
-                                        if (warehouseInventory == null)
+                                        bool newInventory = warehouseInventory == null;
+                                        if (newInventory)
                                         {
                                             warehouseInventory = new WarehouseInventory();
                                             warehouseInventory.ProductID = product.ID;
@@ -2629,9 +2634,15 @@ namespace SelviZa.Utilities
 
                                         warehouseInventory.Quantity = Convert.ToDecimal(inventory[i].Substring(15, 10));
 
-                                        // Update is called for both existing and newly created
-                                        // rows.
-                                        dataDatabase.Update(warehouseInventory);
+                                        // New rows are inserted and existing rows are updated.
+                                        if (newInventory)
+                                        {
+                                            dataDatabase.Insert(warehouseInventory);
+                                        }
+                                        else
+                                        {
+                                            dataDatabase.Update(warehouseInventory);
+                                        }
                                     }
                                     else
                                     {
