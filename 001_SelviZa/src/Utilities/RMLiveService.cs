@@ -137,7 +137,14 @@ namespace SelviZa.Utilities
                             if (!paused)
                             {
                                 threshholdPassed = false;
-                                Process();
+                                try
+                                {
+                                    Process();
+                                }
+                                catch (Exception ex)
+                                {
+                                    log.Error(LoggingType.MangoServices, "Error in RMLive Polling", ex);
+                                }
                             }
                             else threshholdPassed = true;
                         }
