@@ -90,6 +90,20 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void UnderATaxLimitAReturnAfterSalesOfExactlyTheLimitIsCreditedItsTax()
+        {
+            using var handheld = office.WithRoute();
+            Patch(handheld, "UPDATE SalesTaxCode SET TaxLimit = 1, TaxLimitMaximumSalesAmount = 9");
+            Patch(handheld, "UPDATE CustomerStop SET SalesTaxId = 1 WHERE ID = 2");
+            var after = Run(handheld, "pick lstStops 1", "type txtProductCode CUP", "type txtAmount 5", "pick lstDefaultProduct 0", "type txtQuantity -1",
+                "tap btnShoppingCart");
+
+            // The cups' 9.00 reach the limit; the returned bottle takes the taxed sales down to 2.00 and gets its
+            // 1% back: 0.675 - 0.07.
+            Assert.Contains("[4] \"0.61\" | \"Tax Total\"", after("tap btnShoppingCart"));
+        }
+
+        [Fact]
         public void ReturnedEmptiesCreditTheStopsDepositLineAndPrintAsARefund()
         {
             using var handheld = office.WithRoute();
