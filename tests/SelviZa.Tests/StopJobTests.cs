@@ -175,6 +175,18 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ADeletedWorkTimeEntryLeavesNothingSelectedToDeleteAgain()
+        {
+            using var handheld = office.WithRoute();
+            var after = Run(handheld, "pick lstStops 0", "tap btnWorkTime", "tap btnAdd", "type txtHours 1.5", "tap btnSave", "pick lstWorkTime 0",
+                "tap btnDelete", "dialog Yes", "tap btnDelete");
+
+            Assert.Contains("dialog: Delete work time SVC (1.5 hours)?", after("tap btnDelete", 1));
+            Assert.Matches("^error: .*\nactivity ViewWorkTimeActivity(.*\n)*btnDelete ImageButton disabled", after("tap btnDelete", 2));
+            Assert.DoesNotContain("crash:", after("tap btnDelete", 2));
+        }
+
+        [Fact]
         public void OnArrivalTheAlertAndDistanceShowThenAPastInvoiceIsEmailedTheAddressAndInstructionsChangedAndTheStopSkippedToANextDate()
         {
             using var handheld = office.WithRoute();
