@@ -185,6 +185,17 @@ namespace SelviZa.Tests
             Assert.Contains("txtCardNumber EditText \"4012888888881881\"", screens[24]);    // the card scanned by the camera
         }
 
+        [Fact]
+        public void AnAmericanExpressCardTakesItsFourDigitSecurityCode()
+        {
+            using var handheld = office.WithRoute();
+            LiveTests.Sql(handheld, "UPDATE Branch SET RequireCreditCardCVV = 1");
+            string[] screens = handheld.Run(Commands(Login, SaleAtAStop.Take(5).ToArray(), new[] { "pick spnPaymentType 2", "tap btnCreditCardCharge",
+                "type txtCardNumber 378282246310005", "type txtCardCVV 1234" }));
+            Assert.StartsWith("activity PaymentCreditCardChargeNowActivity", screens[^3]);
+            Assert.Contains("txtCardCVV EditText \"1234\"", screens[^1]);
+        }
+
         /// <summary>A QR code of the text, made with ZXing.Net, as an 8-bit greyscale PNG.</summary>
         static void WriteQRCode(string path, string text)
         {
