@@ -141,6 +141,18 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void APromotionGivingAProductAndAClassIsCountedOnceWhenTaken()
+        {
+            using var handheld = office.WithRoute();
+            RulesOffice.Patch(handheld, "INSERT INTO PromotionalPriceDetail (ID, PromotionalPriceID, Type, ProductID, Quantity, Price, DiscountedPercentage) VALUES (3, 1, 1, 2, 1, 0, 0)");     // a 3 gal free too
+            var after = Run(handheld, "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 4", "tap btnSave", "pick lstPromotionalHeader 0",
+                "tap btnContinue", "type txtQuantity 1", "tap btnContinue", "dialog Yes", "pick lstProducts 0", "type txtQuantity 1", "tap btnContinue");
+
+            // Taken once of the two it qualifies for: it is offered once more.
+            Assert.Matches("activity PromotionalAvailableActivity(.*\n)*  \\[0\\] \"W5GCUP\" \\| \"Two 5 gal, a cup sleeve free\" \\| \"1\"", after("tap btnContinue", 3));
+        }
+
+        [Fact]
         public void WorkTimeAndTheSaleExtrasAreSavedWithTheSale()
         {
             using var handheld = office.WithRoute();
