@@ -148,6 +148,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void APreTripInspectionWithTheMileageClearedIsSignedAndKeepsTheMileage()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnMorning", "tap imageButtonVehicleInspection",
+                "type txtMileage ", "check #1000", "tap btnContinue", "sign cscvSignatureCaptureView", "tap ibSave");
+
+            Assert.Contains("dialog: Vehicle inspection submitted.", screens[^1]);
+            Assert.Equal("0 1", Query(handheld, "MangoMobile", "SELECT StartingMileage || ' ' || MorningVehicleInspection FROM TodaysRoute"));
+        }
+
+        [Fact]
         public void TakingInventoryAsksBeforeSavingAnAllZeroCountAndPrintsTheCount()
         {
             using var handheld = office.WithRoute();
