@@ -226,6 +226,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ABatchQuantityClearedIsAskedForAgain()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnMorning", "tap imageButtonDriverLoad", "type txtPassword 11",
+                "tap btnBay1", "pick lstProduct 3", "type txtQuantity 10", "back", "tap btnProductionBatch", "pick lstBatchNumbers 0", "pick spinner 0", "type NumPad ");
+
+            Assert.Matches("activity AddProductionBatchActivity(.*\n)*toast: Please enter a quantity\\.", screens[^1]);
+            Assert.Equal("0", Query(handheld, "MangoMobileTransaction", "SELECT count(*) FROM TransactionInventoryBatchCode"));
+        }
+
+        [Fact]
         public void TheLocationOfACustomersCoolerIsEditedAndRecordedAgainstTheStop()
         {
             using var handheld = office.WithRoute();
