@@ -237,6 +237,19 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ADriversRecountOfZeroKeepsTheCheckersCount()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnMorning",
+                "tap imageButtonDriverLoad", "type txtPassword 11", "tap btnBay1", "pick lstProduct 1", "type txtQuantity 10", "back", "back",
+                "tap imageButtonCheckerLoad", "type txtPassword 22", "tap btnBay1", "pick lstProduct 1", "type txtQuantity 9", "back", "back",
+                "tap imageButtonVerifyLoad", "dialog Yes", "tap btnDriverQuantity", "type txtPassword 11", "type txtQuantity 0");
+
+            Assert.Matches("activity TruckLoadVerificationErrorActivity.*\n(.*\n)*?lblDriverQuantity TextView \"0\"\n(.*\n)*?lblCheckerQuantity TextView \"9\"", screens[^1]);
+            Assert.Equal("W3G 0.0/9.0", Query(handheld, "MangoMobile", "SELECT ProductCode || ' ' || QuantityDriver || '/' || QuantityChecker FROM TruckInventory WHERE LoadType = 0"));
+        }
+
+        [Fact]
         public void TheLocationOfACustomersCoolerIsEditedAndRecordedAgainstTheStop()
         {
             using var handheld = office.WithRoute();
