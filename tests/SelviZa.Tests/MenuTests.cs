@@ -66,6 +66,18 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ARouteWithNoDriverYetOpensTheLoginAndTheDriverSignsIn()
+        {
+            using Handheld handheld = office.WithRoute();
+            LiveTests.Sql(handheld, "UPDATE TodaysRoute SET DriverEmployeeID = 0");     // the office has given the route no driver yet
+            string[] screens = handheld.Run("pick spnEmployees 0", "type txtPassword 11");
+            Assert.Contains("[0] \"DD - Dana Driver\"", screens[0]);
+            Assert.StartsWith("activity MainMenuActivity", screens[2]);
+            Assert.Contains("tvDriver TextView \"Dana Driver\"", screens[2]);
+            Assert.Equal(new[] { "1" }, StopTests.Rows(handheld, "MangoMobile.db", "SELECT DriverEmployeeID FROM TodaysRoute"));
+        }
+
+        [Fact]
         public void EachMainMenuButtonOpensItsScreen()
         {
             using Handheld handheld = office.WithRoute();
