@@ -199,6 +199,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ASurveyLeftWithoutSavingIsNotDoneAndOpensAgainWithItsDefaults()
+        {
+            using var handheld = office.WithRoute();
+            var after = Run(handheld, "pick lstStops 0", "type txtProductCode W3G", "type txtAmount 2", "tap btnSave", "type txtAmount 10.50",
+                "tap btnCloseTicket", "pick lstSurvey 0", "back", "dialog Yes", "pick lstSurvey 0");
+
+            Assert.Contains("[0] \"Service survey\"\n", after("dialog Yes", 1));
+            Assert.Contains("#10001 CheckBox \"Cooler cleaned\" checked", after("pick lstSurvey 0", 2));
+        }
+
+        [Fact]
         public void OnArrivalTheAlertAndDistanceShowThenAPastInvoiceIsEmailedTheAddressAndInstructionsChangedAndTheStopSkippedToANextDate()
         {
             using var handheld = office.WithRoute();
