@@ -254,6 +254,16 @@ namespace SelviZa.Tests
             foreach (string database in new[] { "MangoMobile.db", "MangoMobileTransaction.db" })
                 Assert.Equal(new[] { "4|0040|-8", "5|0050|-8" }, Rows(handheld, "SELECT CustomerStopID, SequenceNumber, CalendarType FROM ScheduledStop WHERE OffRouteScheduled ORDER BY ID", database));
         }
+
+        [Fact]
+        public void WithMajorAccountColoursOnTheOffRouteSearchListsItsStops()
+        {
+            using var handheld = office.WithRoute();
+            LiveTests.Sql(handheld, "UPDATE HandheldClass SET UseMajorAccountCodeColorForUnservicedStop = 1, ShowMajorAccountCodeColorForAllStops = 1");
+            var after = Run(handheld, "tap btnOffRoute", "tap btnName", "type txtOSASearchText Lake");
+
+            Assert.Contains("[0] \"\" | \"Lake Diner\" | \"9 Lake Dr\" | \"Springfield, IL 62707\"", after("type txtOSASearchText Lake", 1));
+        }
     }
 
     /// <summary>The Axon office: the shipped seed with the Axon module on, Corner Cafe's well, a disposal and the oil haul product.</summary>
