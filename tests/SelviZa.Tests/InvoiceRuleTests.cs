@@ -30,6 +30,22 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ACostPlusPriceListLineMarksUpTheCostOnceAndScalesItToTheProductsSize()
+        {
+            using var handheld = office.WithRoute();
+            // W3G is priced off W5G's cost, 5.00 a bottle, plus 10%, at 3 of its 5 gallons.
+            Patch(handheld, "UPDATE Product SET Gallons = 5 WHERE ID = 1");
+            Patch(handheld, "UPDATE Product SET Gallons = 3, CostPlusProductID = 1 WHERE ID = 2");
+            Patch(handheld, "INSERT INTO CostPlus (ProductID, Cost, ReplacementCost) VALUES (1, 5.00, 0)");
+            Patch(handheld, "INSERT INTO AdvancedPricingDetail (AdvancedPricingID, Type, Code, ProductID, ShowAsDefaultProduct, PricingType, Price, Quantity, CostPlusAmount, CostPlusType)" +
+                " VALUES (1, 1, 'W3G', 2, 0, 4, 0, 0, 10, 0)");
+            var after = Run(handheld, "pick lstStops 1", "type txtProductCode W3G", "type txtAmount 1");
+
+            // (5.00 + 0.50) * 3 / 5 = 3.30, the list's lowest price.
+            Assert.Contains("[1] \"[W3G] Spring water 3 gal  1 @ 3.30\"", after("type txtAmount 1"));
+        }
+
+        [Fact]
         public void SalesTaxIsChargedByAuthorityAndCategoryAndTotalledInTheCartTheSavedInvoiceAndItsPrint()
         {
             using var handheld = office.WithRoute();
