@@ -142,6 +142,21 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void GroupedByProductAndPriceTheReturnedEmptiesPrintTheRefundThatWasSaved()
+        {
+            using var handheld = office.WithRoute();
+            Patch(handheld, "UPDATE HandheldClass SET GroupInvoiceDetailByProductCodeAndPrice = 1");
+            Run(handheld, "pick lstStops 0", "type txtProductCode CUP", "type txtAmount 3",
+                "tap btnReturns", "pick lstDepositTypes 0", "type txtQuantity 3", "tap btnSave", "type txtAmount 0", "tap btnUp", "tap btnNext", "wait", "dialog No");
+
+            // The printed lines are grouped copies: making them moves no line of the invoice.
+            Assert.Equal(new[] { "-12.0|0.45" }, Rows(handheld, "MangoMobileTransaction", "SELECT Amount, Tax FROM TransactionInvoiceHeader"));
+            string printed = Printed(handheld);
+            Assert.Matches("\nBottle Refund +-18.00\n-+ Deposit Detail -+\n5 gal bottle\nDeliv: +0 Ret: +3 +Net: +-3 *\n", printed);
+            Assert.Matches("\nINVOICE TOTAL +-11.55\nPrevious Balance +650.00\nAccount Bal. +638.45\n", printed);
+        }
+
+        [Fact]
         public void ABuyTwoPromotionQualifiesPerTwoBoughtAndAddsItsGetLinesAtThePromotionPrice()
         {
             using var handheld = office.WithRoute();
