@@ -157,6 +157,16 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void AReturnCountOfALoneMinusSignCountsAsNone()
+        {
+            using var handheld = office.WithRoute();
+            var after = Run(handheld, "pick lstStops 0", "tap btnReturns", "pick lstDepositTypes 0", "type txtQuantity -");
+
+            Assert.DoesNotContain("crash:", after("type txtQuantity -"));
+            Assert.Contains("[0] \"[DEP] Bottle deposit  0 @ 6.00\"", after("type txtQuantity -"));
+        }
+
+        [Fact]
         public void ABuyTwoPromotionQualifiesPerTwoBoughtAndAddsItsGetLinesAtThePromotionPrice()
         {
             using var handheld = office.WithRoute();
