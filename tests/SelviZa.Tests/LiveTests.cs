@@ -104,6 +104,16 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void LiveStockOfAWarehouseIsStored()
+        {
+            // W5G in the main warehouse, which has no stock row yet: product code (5), warehouse (10), quantity (10).
+            Put(Route("orders", "stock.inv"), "W5G  MAIN      12        ");
+            using Handheld handheld = office.WithRoute();
+            Driver(handheld, Poll);
+            Assert.Equal("12.0", Scalar(handheld, "SELECT Quantity FROM WarehouseInventory WHERE WarehouseID = 1 AND ProductID = (SELECT ID FROM Product WHERE Code = 'W5G')"));
+        }
+
+        [Fact]
         public void ServerRequestedOptimizationReordersTheStopsAndReportsBack()
         {
             Put(Route("messages", "opt.msg"), "{OPT|OF|OPT7}");
