@@ -126,6 +126,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void TheMeterScreensReadingPromptWithNoLeftoverReadingLeavesTheScreenAsItIs()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back" },
+                SaleAtAStop, new[] { "tap btnMeter", "tap btnReadMeter", "tap button_current_reading_prompt" }));
+            Assert.Contains("activity LCRIIActivity", screens[^1]);
+            Assert.DoesNotContain("crash:", screens[^1]);
+            Assert.DoesNotContain("dialog:", screens[^1]);
+        }
+
+        [Fact]
         public void TheMeterCreepTestOfTheVehicleInspectionIsReadFromTheMeterAndPrinted()
         {
             using var handheld = office.WithRoute();
