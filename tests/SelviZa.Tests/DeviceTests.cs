@@ -126,6 +126,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void TheMeterScreensReadingPromptWithNoLeftoverReadingLeavesTheScreenAsItIs()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnBluetooth", "tap btnMeter", "pick lstPairedDevices 0", "back", "back" },
+                SaleAtAStop, new[] { "tap btnMeter", "tap btnReadMeter", "tap button_current_reading_prompt" }));
+            Assert.Contains("activity LCRIIActivity", screens[^1]);
+            Assert.DoesNotContain("crash:", screens[^1]);
+            Assert.DoesNotContain("dialog:", screens[^1]);
+        }
+
+        [Fact]
         public void TheMeterCreepTestOfTheVehicleInspectionIsReadFromTheMeterAndPrinted()
         {
             using var handheld = office.WithRoute();
@@ -183,6 +194,17 @@ namespace SelviZa.Tests
             Assert.Contains("dialog: Credit Card Expired", screens[21]);
             Assert.Contains("txtCardNumber EditText \"4111111111111111\"", screens[21]);
             Assert.Contains("txtCardNumber EditText \"4012888888881881\"", screens[24]);    // the card scanned by the camera
+        }
+
+        [Fact]
+        public void AnAmericanExpressCardTakesItsFourDigitSecurityCode()
+        {
+            using var handheld = office.WithRoute();
+            LiveTests.Sql(handheld, "UPDATE Branch SET RequireCreditCardCVV = 1");
+            string[] screens = handheld.Run(Commands(Login, SaleAtAStop.Take(5).ToArray(), new[] { "pick spnPaymentType 2", "tap btnCreditCardCharge",
+                "type txtCardNumber 378282246310005", "type txtCardCVV 1234" }));
+            Assert.StartsWith("activity PaymentCreditCardChargeNowActivity", screens[^3]);
+            Assert.Contains("txtCardCVV EditText \"1234\"", screens[^1]);
         }
 
         /// <summary>A QR code of the text, made with ZXing.Net, as an 8-bit greyscale PNG.</summary>

@@ -30,6 +30,22 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ACostPlusPriceListLineMarksUpTheCostOnceAndScalesItToTheProductsSize()
+        {
+            using var handheld = office.WithRoute();
+            // W3G is priced off W5G's cost, 5.00 a bottle, plus 10%, at 3 of its 5 gallons.
+            Patch(handheld, "UPDATE Product SET Gallons = 5 WHERE ID = 1");
+            Patch(handheld, "UPDATE Product SET Gallons = 3, CostPlusProductID = 1 WHERE ID = 2");
+            Patch(handheld, "INSERT INTO CostPlus (ProductID, Cost, ReplacementCost) VALUES (1, 5.00, 0)");
+            Patch(handheld, "INSERT INTO AdvancedPricingDetail (AdvancedPricingID, Type, Code, ProductID, ShowAsDefaultProduct, PricingType, Price, Quantity, CostPlusAmount, CostPlusType)" +
+                " VALUES (1, 1, 'W3G', 2, 0, 4, 0, 0, 10, 0)");
+            var after = Run(handheld, "pick lstStops 1", "type txtProductCode W3G", "type txtAmount 1");
+
+            // (5.00 + 0.50) * 3 / 5 = 3.30, the list's lowest price.
+            Assert.Contains("[1] \"[W3G] Spring water 3 gal  1 @ 3.30\"", after("type txtAmount 1"));
+        }
+
+        [Fact]
         public void SalesTaxIsChargedByAuthorityAndCategoryAndTotalledInTheCartTheSavedInvoiceAndItsPrint()
         {
             using var handheld = office.WithRoute();
@@ -90,6 +106,20 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void UnderATaxLimitAReturnAfterSalesOfExactlyTheLimitIsCreditedItsTax()
+        {
+            using var handheld = office.WithRoute();
+            Patch(handheld, "UPDATE SalesTaxCode SET TaxLimit = 1, TaxLimitMaximumSalesAmount = 9");
+            Patch(handheld, "UPDATE CustomerStop SET SalesTaxId = 1 WHERE ID = 2");
+            var after = Run(handheld, "pick lstStops 1", "type txtProductCode CUP", "type txtAmount 5", "pick lstDefaultProduct 0", "type txtQuantity -1",
+                "tap btnShoppingCart");
+
+            // The cups' 9.00 reach the limit; the returned bottle takes the taxed sales down to 2.00 and gets its
+            // 1% back: 0.675 - 0.07.
+            Assert.Contains("[4] \"0.61\" | \"Tax Total\"", after("tap btnShoppingCart"));
+        }
+
+        [Fact]
         public void ReturnedEmptiesCreditTheStopsDepositLineAndPrintAsARefund()
         {
             using var handheld = office.WithRoute();
@@ -109,6 +139,31 @@ namespace SelviZa.Tests
             string printed = Printed(handheld);
             Assert.Matches("\nBottle Refund +-18.00\n-+ Deposit Detail -+\n5 gal bottle\nDeliv: +0 Ret: +3 +Net: +-3 *\n", printed);
             Assert.Matches("\nINVOICE TOTAL +-11.55\nPrevious Balance +650.00\nAccount Bal. +638.45\n", printed);
+        }
+
+        [Fact]
+        public void GroupedByProductAndPriceTheReturnedEmptiesPrintTheRefundThatWasSaved()
+        {
+            using var handheld = office.WithRoute();
+            Patch(handheld, "UPDATE HandheldClass SET GroupInvoiceDetailByProductCodeAndPrice = 1");
+            Run(handheld, "pick lstStops 0", "type txtProductCode CUP", "type txtAmount 3",
+                "tap btnReturns", "pick lstDepositTypes 0", "type txtQuantity 3", "tap btnSave", "type txtAmount 0", "tap btnUp", "tap btnNext", "wait", "dialog No");
+
+            // The printed lines are grouped copies: making them moves no line of the invoice.
+            Assert.Equal(new[] { "-12.0|0.45" }, Rows(handheld, "MangoMobileTransaction", "SELECT Amount, Tax FROM TransactionInvoiceHeader"));
+            string printed = Printed(handheld);
+            Assert.Matches("\nBottle Refund +-18.00\n-+ Deposit Detail -+\n5 gal bottle\nDeliv: +0 Ret: +3 +Net: +-3 *\n", printed);
+            Assert.Matches("\nINVOICE TOTAL +-11.55\nPrevious Balance +650.00\nAccount Bal. +638.45\n", printed);
+        }
+
+        [Fact]
+        public void AReturnCountOfALoneMinusSignCountsAsNone()
+        {
+            using var handheld = office.WithRoute();
+            var after = Run(handheld, "pick lstStops 0", "tap btnReturns", "pick lstDepositTypes 0", "type txtQuantity -");
+
+            Assert.DoesNotContain("crash:", after("type txtQuantity -"));
+            Assert.Contains("[0] \"[DEP] Bottle deposit  0 @ 6.00\"", after("type txtQuantity -"));
         }
 
         [Fact]

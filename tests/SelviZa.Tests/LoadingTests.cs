@@ -148,6 +148,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void APreTripInspectionWithTheMileageClearedIsSignedAndKeepsTheMileage()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnMorning", "tap imageButtonVehicleInspection",
+                "type txtMileage ", "check #1000", "tap btnContinue", "sign cscvSignatureCaptureView", "tap ibSave");
+
+            Assert.Contains("dialog: Vehicle inspection submitted.", screens[^1]);
+            Assert.Equal("0 1", Query(handheld, "MangoMobile", "SELECT StartingMileage || ' ' || MorningVehicleInspection FROM TodaysRoute"));
+        }
+
+        [Fact]
         public void TakingInventoryAsksBeforeSavingAnAllZeroCountAndPrintsTheCount()
         {
             using var handheld = office.WithRoute();
@@ -212,6 +223,30 @@ namespace SelviZa.Tests
             Assert.Matches("activity TruckLoadVerificationBatchErrorActivity.*\n(.*\n)*?txtTotalRequired TextView \"10\"\nlstBatchNumbers ListView\n  \\[0\\] \"B101   6 / 0\"\n  \\[1\\] \"B102   4 / 0\"", load);
             Assert.StartsWith("activity DriverCheckerSignatureCaptureActivity: Driver Signature", screens[^1]);
             Assert.Equal("B101 6.0/6.0, B102 4.0/4.0", Query(handheld, "MangoMobileTransaction", "SELECT group_concat(Code || ' ' || Quantity || '/' || CheckerConfirmed, ', ') FROM (SELECT * FROM TransactionInventoryBatchCode WHERE LoadType = 0 AND ProductCode = 'WBC' ORDER BY Code)"));
+        }
+
+        [Fact]
+        public void ABatchQuantityClearedIsAskedForAgain()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnMorning", "tap imageButtonDriverLoad", "type txtPassword 11",
+                "tap btnBay1", "pick lstProduct 3", "type txtQuantity 10", "back", "tap btnProductionBatch", "pick lstBatchNumbers 0", "pick spinner 0", "type NumPad ");
+
+            Assert.Matches("activity AddProductionBatchActivity(.*\n)*toast: Please enter a quantity\\.", screens[^1]);
+            Assert.Equal("0", Query(handheld, "MangoMobileTransaction", "SELECT count(*) FROM TransactionInventoryBatchCode"));
+        }
+
+        [Fact]
+        public void ADriversRecountOfZeroKeepsTheCheckersCount()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run("type txtPassword 11", "tap btnLoadInOut", "tap btnMorning",
+                "tap imageButtonDriverLoad", "type txtPassword 11", "tap btnBay1", "pick lstProduct 1", "type txtQuantity 10", "back", "back",
+                "tap imageButtonCheckerLoad", "type txtPassword 22", "tap btnBay1", "pick lstProduct 1", "type txtQuantity 9", "back", "back",
+                "tap imageButtonVerifyLoad", "dialog Yes", "tap btnDriverQuantity", "type txtPassword 11", "type txtQuantity 0");
+
+            Assert.Matches("activity TruckLoadVerificationErrorActivity.*\n(.*\n)*?lblDriverQuantity TextView \"0\"\n(.*\n)*?lblCheckerQuantity TextView \"9\"", screens[^1]);
+            Assert.Equal("W3G 0.0/9.0", Query(handheld, "MangoMobile", "SELECT ProductCode || ' ' || QuantityDriver || '/' || QuantityChecker FROM TruckInventory WHERE LoadType = 0"));
         }
 
         [Fact]

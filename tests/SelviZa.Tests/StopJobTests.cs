@@ -141,6 +141,18 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void APromotionGivingAProductAndAClassIsCountedOnceWhenTaken()
+        {
+            using var handheld = office.WithRoute();
+            RulesOffice.Patch(handheld, "INSERT INTO PromotionalPriceDetail (ID, PromotionalPriceID, Type, ProductID, Quantity, Price, DiscountedPercentage) VALUES (3, 1, 1, 2, 1, 0, 0)");     // a 3 gal free too
+            var after = Run(handheld, "pick lstStops 0", "type txtProductCode W5G", "type txtAmount 4", "tap btnSave", "pick lstPromotionalHeader 0",
+                "tap btnContinue", "type txtQuantity 1", "tap btnContinue", "dialog Yes", "pick lstProducts 0", "type txtQuantity 1", "tap btnContinue");
+
+            // Taken once of the two it qualifies for: it is offered once more.
+            Assert.Matches("activity PromotionalAvailableActivity(.*\n)*  \\[0\\] \"W5GCUP\" \\| \"Two 5 gal, a cup sleeve free\" \\| \"1\"", after("tap btnContinue", 3));
+        }
+
+        [Fact]
         public void WorkTimeAndTheSaleExtrasAreSavedWithTheSale()
         {
             using var handheld = office.WithRoute();
@@ -172,6 +184,29 @@ namespace SelviZa.Tests
             Assert.Equal(new[] { "CUP|3.0|1" }, Rows(handheld, "SELECT ProductCode, Quantity, NewDefaultProduct FROM TransactionDefaultProduct"));
             Assert.Equal(new[] { "SVC|Q1|1" }, Rows(handheld, "SELECT h.Code, q.DetailKey, q.FieldValue FROM TransactionMangoSurveyHeader h JOIN TransactionMangoSurveyQuestion q ON q.TransactionMangoSurveyHeaderGuid = h.GUID"));
             Assert.Equal(new[] { "1|Pat Owner|1" }, Rows(handheld, "SELECT ManualLease, PrintName, length(Signature) > 0 FROM TransactionLeaseAgreement"));
+        }
+
+        [Fact]
+        public void ADeletedWorkTimeEntryLeavesNothingSelectedToDeleteAgain()
+        {
+            using var handheld = office.WithRoute();
+            var after = Run(handheld, "pick lstStops 0", "tap btnWorkTime", "tap btnAdd", "type txtHours 1.5", "tap btnSave", "pick lstWorkTime 0",
+                "tap btnDelete", "dialog Yes", "tap btnDelete");
+
+            Assert.Contains("dialog: Delete work time SVC (1.5 hours)?", after("tap btnDelete", 1));
+            Assert.Matches("^error: .*\nactivity ViewWorkTimeActivity(.*\n)*btnDelete ImageButton disabled", after("tap btnDelete", 2));
+            Assert.DoesNotContain("crash:", after("tap btnDelete", 2));
+        }
+
+        [Fact]
+        public void ASurveyLeftWithoutSavingIsNotDoneAndOpensAgainWithItsDefaults()
+        {
+            using var handheld = office.WithRoute();
+            var after = Run(handheld, "pick lstStops 0", "type txtProductCode W3G", "type txtAmount 2", "tap btnSave", "type txtAmount 10.50",
+                "tap btnCloseTicket", "pick lstSurvey 0", "back", "dialog Yes", "pick lstSurvey 0");
+
+            Assert.Contains("[0] \"Service survey\"\n", after("dialog Yes", 1));
+            Assert.Contains("#10001 CheckBox \"Cooler cleaned\" checked", after("pick lstSurvey 0", 2));
         }
 
         [Fact]
@@ -218,6 +253,16 @@ namespace SelviZa.Tests
 
             foreach (string database in new[] { "MangoMobile.db", "MangoMobileTransaction.db" })
                 Assert.Equal(new[] { "4|0040|-8", "5|0050|-8" }, Rows(handheld, "SELECT CustomerStopID, SequenceNumber, CalendarType FROM ScheduledStop WHERE OffRouteScheduled ORDER BY ID", database));
+        }
+
+        [Fact]
+        public void WithMajorAccountColoursOnTheOffRouteSearchListsItsStops()
+        {
+            using var handheld = office.WithRoute();
+            LiveTests.Sql(handheld, "UPDATE HandheldClass SET UseMajorAccountCodeColorForUnservicedStop = 1, ShowMajorAccountCodeColorForAllStops = 1");
+            var after = Run(handheld, "tap btnOffRoute", "tap btnName", "type txtOSASearchText Lake");
+
+            Assert.Contains("[0] \"\" | \"Lake Diner\" | \"9 Lake Dr\" | \"Springfield, IL 62707\"", after("type txtOSASearchText Lake", 1));
         }
     }
 

@@ -20,6 +20,12 @@ namespace SelviZa.Presentation
     /// </summary>
     public class PropaneInspectionApplianceDetailFragment : Fragment
     {
+        // Android recreates a fragment through this constructor; the activity then shows its
+        // first step again.
+        public PropaneInspectionApplianceDetailFragment()
+        {
+        }
+
         /// <summary>
         /// An index of -1 means a new appliance. Any other value must be a valid position in
         /// PropaneAppliances at the time the view is created.
@@ -279,7 +285,7 @@ namespace SelviZa.Presentation
             // current stop.
             var invoiceType = PropaneSetup.GetInspection(QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop.PropaneInspectionID);
 
-            if (this.txtSerialNumber.Text.Length == 0 && invoiceType.SerialNumberRequireForAppliance)
+            if (this.txtSerialNumber.Text.Length == 0 && invoiceType?.SerialNumberRequireForAppliance == true)
             {
                 var builder = new AlertDialog.Builder(Activity)
                                              .SetMessage(Resource.String.str_propaneinspectionappliedserialnumberrequire)
@@ -300,7 +306,7 @@ namespace SelviZa.Presentation
             }
 
             ((PropaneInspectionActivity)Activity).PropaneAppliances[index].PropaneApplianceID = this.spnType.SelectedItemId;
-            ((PropaneInspectionActivity)Activity).PropaneAppliances[index].ManufacturerID = manufacturer[spnManufacturer.SelectedItemPosition].ID;
+            ((PropaneInspectionActivity)Activity).PropaneAppliances[index].ManufacturerID = manufacturer[spnManufacturer.SelectedItemPosition].ID == long.MaxValue ? (long?)null : manufacturer[spnManufacturer.SelectedItemPosition].ID;
 
             ((PropaneInspectionActivity)Activity).PropaneAppliances[index].SerialNumber = this.txtSerialNumber.Text;
             ((PropaneInspectionActivity)Activity).PropaneAppliances[index].Vented = this.chkVented.Checked;
