@@ -19,7 +19,7 @@ namespace SelviZa.Tests
         { }
     }
 
-    // Issue 19: a stop opened by scanning its account number; the stop's account information from the quick entry.
+    // A stop opened by scanning its account number; the stop's account information from the quick entry.
     public class AccountTests : IClassFixture<AccountOffice>
     {
         readonly AccountOffice office;
