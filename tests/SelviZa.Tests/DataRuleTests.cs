@@ -5,7 +5,7 @@ using static SelviZa.Tests.RulesOffice;
 
 namespace SelviZa.Tests
 {
-    // Issue 5: the data rules the jobs rest on (the credit checks of Customer, the stop flags of CustomerStop,
+    // The data rules the jobs rest on (the credit checks of Customer, the stop flags of CustomerStop,
     // the truck inventory sums), through the rule office's route.
     [Collection("rules office")]
     public class DataRuleTests
