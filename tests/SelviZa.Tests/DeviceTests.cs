@@ -51,7 +51,7 @@ namespace SelviZa.Tests
     [CollectionDefinition("device office")]
     public class DeviceOfficeCollection : ICollectionFixture<DeviceOffice> { }
 
-    // Issue 11: the device jobs, from the launcher through the host and its device stand-ins.
+    // The device jobs, from the launcher through the host and its device stand-ins.
     [Collection("device office")]
     public class DeviceTests
     {
@@ -178,7 +178,7 @@ namespace SelviZa.Tests
             Assert.Equal("39.80172 -89.64371", invoices.ExecuteScalar<string>("select Latitude || ' ' || Longitude from TransactionInvoiceHeader"));
         }
 
-        // Issue 4: the card payment of a stop reads the card from the paired reader, through the app's checks.
+        // The card payment of a stop reads the card from the paired reader, through the app's checks.
         [Fact]
         public void TheCardChargeScreenReadsACardFromThePairedReaderAndRefusesAnExpiredOneAndScansOne()
         {
