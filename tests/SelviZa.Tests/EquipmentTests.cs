@@ -7,7 +7,7 @@ using static SelviZa.Tests.LoadingTests;
 
 namespace SelviZa.Tests
 {
-    // Issue 18: the warehouse of a load, the equipment loaded on the handheld, its service history and the truck
+    // The warehouse of a load, the equipment loaded on the handheld, its service history and the truck
     // status, on the seed route (each device given the branch or class setting the office would send).
     [Collection("office")]
     public class EquipmentTests
