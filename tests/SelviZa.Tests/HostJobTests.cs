@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 17: jobs that only the host and its stand-ins stopped: a TCS 3000 delivery, the server-settings link,
+    // Jobs that only the host and its stand-ins stopped: a TCS 3000 delivery, the server-settings link,
     // the support tool's download.
     [Collection("device office")]
     public class HostJobTests
@@ -67,7 +67,7 @@ namespace SelviZa.Tests
         }
     }
 
-    // Issue 17: the payment screen's COD and on-account choices are one radio group.
+    // The payment screen's COD and on-account choices are one radio group.
     [Collection("rules office")]
     public class HostPaymentJobTests
     {
