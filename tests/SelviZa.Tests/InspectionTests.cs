@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 12: inspections, notes, surveys and photos at a stop of the seed's route, as the driver does them; what each
+    // Inspections, notes, surveys and photos at a stop of the seed's route, as the driver does them; what each
     // job writes is read back from the device's databases, and what it prints from the receipt printer's jobs.
     [Collection("office")]
     public class InspectionTests
