@@ -4,7 +4,7 @@ using static SelviZa.Tests.RulesOffice;
 
 namespace SelviZa.Tests
 {
-    // Issue 6: the rules the invoice jobs rest on (pricing, promotions, sales tax, deposits, rounding, totals
+    // The rules the invoice jobs rest on (pricing, promotions, sales tax, deposits, rounding, totals
     // and the printed invoice), through sales at the rule office's stops.
     [Collection("rules office")]
     public class InvoiceRuleTests
