@@ -8,7 +8,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 13: the jobs beside the route (messaging, mapping, services, program update, crash reporting),
+    // The jobs beside the route (messaging, mapping, services, program update, crash reporting),
     // each from the launcher through the host, against the office server stand-in. The route's live
     // service polls the office each minute, so the live jobs wait a poll out.
     [Collection("office")]
