@@ -6,7 +6,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 10: loading, unloading, equipment, inspections and day end, on the seed route.
+    // Loading, unloading, equipment, inspections and day end, on the seed route.
     [Collection("office")]
     public class LoadingTests
     {
