@@ -27,7 +27,7 @@ namespace SelviZa.Tests
     [CollectionDefinition("menu office")]
     public class MenuOfficeCollection : ICollectionFixture<MenuOffice> { }
 
-    // Issue 8: login, the main menu and its screens, utilities, preferences (jobs J01, J02, J06, J07, J79, J80).
+    // Login, the main menu and its screens, utilities, preferences.
     [Collection("menu office")]
     public class MenuTests
     {
