@@ -27,7 +27,7 @@ namespace SelviZa.Tests
         }
     }
 
-    // J62 (issue 9, issue 13): "on my way home" from the off-route screen. The mapping add-on (stubs/MappingAddOn), installed
+    // "On my way home" from the off-route screen. The mapping add-on (stubs/MappingAddOn), installed
     // through the mapping menu, picks the low stops within the default 3 mile detour between the truck and the route's end;
     // the confirmation's map button shows the confirmed ones in it (mode 3).
     public class OnMyWayHomeTests : IClassFixture<HomewardOffice>
