@@ -17,7 +17,7 @@ namespace SelviZa.Tests
         }) { }
     }
 
-    // Issues 20 (item 1) and 21: the daily transaction report on the USB printer, the printer Utilities names, and the
+    // The daily transaction report on the USB printer, the printer Utilities names, and the
     // images (a drawn note, a customer's signature) on the Bluetooth printers, in each printer's own language.
     public class PrintingTests : IClassFixture<PrintingOffice>
     {
