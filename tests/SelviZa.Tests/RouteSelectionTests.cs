@@ -25,7 +25,7 @@ namespace SelviZa.Tests
         }
     }
 
-    // Issue 17: choosing stops. Off route near me, single rows ticked and unticked on the build and confirmation screens (a stop ID in
+    // Choosing stops. Off route near me, single rows ticked and unticked on the build and confirmation screens (a stop ID in
     // a check box's Tag), within the day's invoice numbers, which the route's downloaded stops do not hold; each customer's photos
     // (kept by the stop's RouteId); and the mapping add-on's stops map, whose picked stop opens in the app.
     public class RouteSelectionTests : IClassFixture<RouteSelectionOffice>
