@@ -2,7 +2,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 2: the start, from the launcher through the host.
+    // The start, from the launcher through the host.
     public class StartTests
     {
         [Fact]
