@@ -77,7 +77,7 @@ namespace SelviZa.Tests
         { }
     }
 
-    // Issue 9: the stop jobs beyond a plain sale, run from the route input on the stop jobs' seed; what each writes is read
+    // The stop jobs beyond a plain sale, run from the route input on the stop jobs' seed; what each writes is read
     // back from the device's databases.
     public class StopJobTests : IClassFixture<StopJobsOffice>
     {
@@ -277,7 +277,7 @@ namespace SelviZa.Tests
         { }
     }
 
-    // Issue 9: the Axon load ticket, from the Axon route input.
+    // The Axon load ticket, from the Axon route input.
     public class AxonTests : IClassFixture<AxonOffice>
     {
         readonly AxonOffice office;
