@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issues 18 and 19: the rules of a stop's arrival and save, its propane inspection, and the navigation after it,
+    // The rules of a stop's arrival and save, its propane inspection, and the navigation after it,
     // on the shipped seed (a setting changed on the device where the job needs it).
     [Collection("office")]
     public class StopRuleTests
@@ -87,7 +87,7 @@ namespace SelviZa.Tests
         }
     }
 
-    // Issue 19: metered deliveries through the LCR-II meter (read directly), from the stop to the day's reconciliation.
+    // Metered deliveries through the LCR-II meter (read directly), from the stop to the day's reconciliation.
     [Collection("device office")]
     public class MeteredStopTests
     {
