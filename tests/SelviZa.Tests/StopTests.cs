@@ -7,7 +7,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 9: stops serviced from the route input on the seed's route, as the driver does it; what each job
+    // Stops serviced from the route input on the seed's route, as the driver does it; what each job
     // writes is read back from the device's databases.
     [Collection("office")]
     public class StopTests
