@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issues 18 and 20: what the handheld and the office exchange after the morning download (load orders, the
+    // What the handheld and the office exchange after the morning download (load orders, the
     // route sequence), the error log and a program update that needs another mapping add-on; against the office
     // server stand-in shared with LiveTests.
     [Collection("office")]
