@@ -5,7 +5,7 @@ using Xunit;
 
 namespace SelviZa.Tests
 {
-    // Issue 7: transfers with the office server stand-in.
+    // Transfers with the office server stand-in.
     [Collection("office")]
     public class TransferTests
     {
