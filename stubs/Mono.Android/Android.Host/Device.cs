@@ -316,10 +316,10 @@ namespace Android.Host
                 s.OnStartCommand(intent, 0, ++startId);
                 foreach (var b in bindings.Where(b => b.type == type).ToList()) Connect(s, b.conn, b.intent);
             });
-            return new ComponentName(PackageManagerName, type.FullName);
+            return new ComponentName(AppPackageName, type.FullName);
         }
 
-        static string PackageManagerName { get { return Android.Content.PM.PackageManager.Manifest.Package; } }
+        static string AppPackageName { get { return Android.Content.PM.PackageManager.Manifest.Package; } }
 
         static Service RunService(Type type)
         {
@@ -346,7 +346,7 @@ namespace Android.Host
         static void Connect(Service s, IServiceConnection conn, Intent intent)
         {
             if (s.Binder == null) s.Binder = s.OnBind(intent);
-            conn.OnServiceConnected(new ComponentName(PackageManagerName, s.GetType().FullName), s.Binder);
+            conn.OnServiceConnected(new ComponentName(AppPackageName, s.GetType().FullName), s.Binder);
         }
 
         internal static void UnbindService(IServiceConnection conn)
