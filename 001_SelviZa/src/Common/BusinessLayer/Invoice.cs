@@ -39,7 +39,7 @@ namespace SelviZa.Common.BusinessLayer
         // Builds a new list on every read, in Data order, so changing it does not touch the stops.
         List<DefaultProductListItem> defaultProductListItemList = new List<DefaultProductListItem>();
         foreach (InvoiceDetailData datum in Data)
-          defaultProductListItemList.AddRange((IEnumerable<DefaultProductListItem>) datum.DefaultProducts);
+          defaultProductListItemList.AddRange(datum.DefaultProducts);
         return defaultProductListItemList;
       }
     }
@@ -50,7 +50,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         List<TransactionInvoiceDetail> invoiceDetailList = new List<TransactionInvoiceDetail>();
         foreach (InvoiceDetailData datum in Data)
-          invoiceDetailList.AddRange((IEnumerable<TransactionInvoiceDetail>) datum.Details);
+          invoiceDetailList.AddRange(datum.Details);
         return invoiceDetailList;
       }
     }
@@ -61,7 +61,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         List<TransactionInvoiceDetail> invoiceDetailList = new List<TransactionInvoiceDetail>();
         foreach (InvoiceDetailData datum in Data)
-          invoiceDetailList.AddRange((IEnumerable<TransactionInvoiceDetail>) datum.ForwardSaleDetails);
+          invoiceDetailList.AddRange(datum.ForwardSaleDetails);
         return invoiceDetailList;
       }
     }
@@ -72,7 +72,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         List<CustomerDepositListItem> customerDepositListItemList = new List<CustomerDepositListItem>();
         foreach (InvoiceDetailData datum in Data)
-          customerDepositListItemList.AddRange((IEnumerable<CustomerDepositListItem>) datum.DepositListItems);
+          customerDepositListItemList.AddRange(datum.DepositListItems);
         return customerDepositListItemList;
       }
     }
@@ -83,7 +83,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         List<TransactionWorkTime> transactionWorkTimeList = new List<TransactionWorkTime>();
         foreach (InvoiceDetailData datum in Data)
-          transactionWorkTimeList.AddRange((IEnumerable<TransactionWorkTime>) datum.WorkTime);
+          transactionWorkTimeList.AddRange(datum.WorkTime);
         return transactionWorkTimeList;
       }
     }
@@ -94,7 +94,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         List<CustomerEquipmentListItem> equipmentListItemList = new List<CustomerEquipmentListItem>();
         foreach (InvoiceDetailData datum in Data)
-          equipmentListItemList.AddRange((IEnumerable<CustomerEquipmentListItem>) datum.CustomerEquipment);
+          equipmentListItemList.AddRange(datum.CustomerEquipment);
         return equipmentListItemList;
       }
     }
@@ -107,7 +107,7 @@ namespace SelviZa.Common.BusinessLayer
         foreach (InvoiceDetailData datum in Data)
         {
           foreach (CustomerEquipmentListItem equipmentListItem in datum.CustomerEquipment)
-            equipmentServiceList.AddRange((IEnumerable<EquipmentService>) equipmentListItem.Services);
+            equipmentServiceList.AddRange(equipmentListItem.Services);
         }
         return equipmentServiceList;
       }
