@@ -211,7 +211,7 @@ namespace SelviZa.Common.BusinessLayer
       {
         // Only a non-null result is cached, so a miss is searched again on the next read.
         if (contractEquipment == null)
-          contractEquipment = AllCustomerEquipment.Where<CustomerEquipmentListItem>((Func<CustomerEquipmentListItem, bool>) (d =>
+          contractEquipment = AllCustomerEquipment.Where(d =>
           {
             if (Contract != null)
             {
@@ -224,7 +224,7 @@ namespace SelviZa.Common.BusinessLayer
               }
             }
             return false;
-          })).FirstOrDefault<CustomerEquipmentListItem>();
+          }).FirstOrDefault<CustomerEquipmentListItem>();
         return contractEquipment;
       }
     }
@@ -237,7 +237,7 @@ namespace SelviZa.Common.BusinessLayer
           return 0M;
         // Converts to gallons as Quantity times Product.Gallons, e.g. 3 units of a 5-gallon
         // product give 15.
-        return AllSaleDetails.Where<TransactionInvoiceDetail>((Func<TransactionInvoiceDetail, bool>) (d =>
+        return AllSaleDetails.Where(d =>
         {
           long productId = d.ProductID;
           long? contractProductId = Contract.ContractProductID;
@@ -245,7 +245,7 @@ namespace SelviZa.Common.BusinessLayer
           // exact match. CustomerMaxPrice accepts the range from price minus max discount up to
           // price, e.g. 5.00 and 0.50 accept 4.50 to 5.00.
           return productId == contractProductId.GetValueOrDefault() && contractProductId.HasValue && (Contract.ContractGallonsType == ContractGallonsType.Contracted && d.Price == ContractPrice || Contract.ContractGallonsType == ContractGallonsType.CustomerMaxPrice && d.Price >= ContractPrice - Contract.ContractMaxPriceDiscount && d.Price <= ContractPrice);
-        })).Sum<TransactionInvoiceDetail>((Func<TransactionInvoiceDetail, Decimal>) (d => d.Quantity * d.Product.Gallons));
+        }).Sum(d => d.Quantity * d.Product.Gallons);
       }
     }
 
@@ -256,12 +256,12 @@ namespace SelviZa.Common.BusinessLayer
         if (Contract == null)
           return 0M;
         // Uses the same line filter as ContractGallonsSold, but sums units instead of gallons.
-        return AllSaleDetails.Where<TransactionInvoiceDetail>((Func<TransactionInvoiceDetail, bool>) (d =>
+        return AllSaleDetails.Where(d =>
         {
           long productId = d.ProductID;
           long? contractProductId = Contract.ContractProductID;
           return productId == contractProductId.GetValueOrDefault() && contractProductId.HasValue && (Contract.ContractGallonsType == ContractGallonsType.Contracted && d.Price == ContractPrice || Contract.ContractGallonsType == ContractGallonsType.CustomerMaxPrice && d.Price >= ContractPrice - Contract.ContractMaxPriceDiscount && d.Price <= ContractPrice);
-        })).Sum<TransactionInvoiceDetail>((Func<TransactionInvoiceDetail, Decimal>) (d => d.Quantity));
+        }).Sum(d => d.Quantity);
       }
     }
 
@@ -341,7 +341,7 @@ namespace SelviZa.Common.BusinessLayer
           List<HandheldClassPaymentDiscountProducts> discountProducts = DataLayer.Utility.DataAccess.Database.Table<HandheldClassPaymentDiscountProducts>().ToList<HandheldClassPaymentDiscountProducts>();
           // An empty discount-product table qualifies any invoice, even one with no sales.
           // Otherwise at least one sellable line must be for a listed product.
-          if (discountProducts.Count == 0 || AllSaleDetails.Where<TransactionInvoiceDetail>((Func<TransactionInvoiceDetail, bool>) (d => d.Product.IsSellableProduct)).Any<TransactionInvoiceDetail>((Func<TransactionInvoiceDetail, bool>) (d => discountProducts.Any<HandheldClassPaymentDiscountProducts>((Func<HandheldClassPaymentDiscountProducts, bool>) (c => c.ProductID == d.ProductID)))))
+          if (discountProducts.Count == 0 || AllSaleDetails.Where(d => d.Product.IsSellableProduct).Any(d => discountProducts.Any(c => c.ProductID == d.ProductID)))
             flag = true;
         }
         return flag;
