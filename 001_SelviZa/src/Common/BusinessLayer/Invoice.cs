@@ -158,17 +158,17 @@ namespace SelviZa.Common.BusinessLayer
       // With ContractPrice 5.00 and max discount 0.50, prices above 5.00 or below 4.50 warn, and
       // 4.50 through 5.00 stay silent. The activity argument must be an Activity.
       if (price > contract.ContractPrice)
-        new AlertDialog.Builder((Context) (Activity) activity).SetMessage(Resource.String.invoice_contractMaxGreaterThanCustomerPrice).SetCancelable(false).SetPositiveButton(Resource.String.button_OK, (EventHandler<DialogClickEventArgs>) ((alertDialogSender, alertDialogEventArgs) =>
+        new AlertDialog.Builder((Activity) activity).SetMessage(Resource.String.invoice_contractMaxGreaterThanCustomerPrice).SetCancelable(false).SetPositiveButton(Resource.String.button_OK, (alertDialogSender, alertDialogEventArgs) =>
         {
           Common.BusinessLayer.Interface.Logging.SetupLogging().Debug(LoggingType.Debug, "MiscellaneousItemAddActivity - MaxDiscountContact - Non-contract sale (over)", true);
           QuickEntryInvoice.Instance.ShownMaxDiscountWarning = true;
-        })).Create().Show();
+        }).Create().Show();
       else if (price < contract.ContractPrice - contract.ContractMaxPriceDiscount)
-        new AlertDialog.Builder((Context) (Activity) activity).SetMessage(Resource.String.invoice_contractMaxLessThanCustomerPrice).SetCancelable(false).SetPositiveButton(Resource.String.button_OK, (EventHandler<DialogClickEventArgs>) ((alertDialogSender, alertDialogEventArgs) =>
+        new AlertDialog.Builder((Activity) activity).SetMessage(Resource.String.invoice_contractMaxLessThanCustomerPrice).SetCancelable(false).SetPositiveButton(Resource.String.button_OK, (alertDialogSender, alertDialogEventArgs) =>
         {
           Common.BusinessLayer.Interface.Logging.SetupLogging().Debug(LoggingType.Debug, "MiscellaneousItemAddActivity - MaxDiscountContact - Non-contract sale (under)", true);
           QuickEntryInvoice.Instance.ShownMaxDiscountWarning = true;
-        })).Create().Show();
+        }).Create().Show();
     }
 
     /// <summary>
