@@ -174,7 +174,7 @@ namespace SelviZa.Common.BusinessLayer
     /// <summary>
     /// Starts with an empty handler, so raising the event needs no null check.
     /// </summary>
-    public event EventHandler<EventArgs> PaymentDiscountRemoved = (EventHandler<EventArgs>) ((sender, e) => {});
+    public event EventHandler<EventArgs> PaymentDiscountRemoved = (sender, e) => {};
 
     private CustomerEquipmentListItem contractEquipment;
 
