@@ -295,13 +295,13 @@ namespace SelviZa.Common.BusinessLayer
     {
       get
       {
-        decimal num = 0M;
+        decimal price = 0M;
         // Reads the field, not Contract, so this is 0 until the contract has been loaded. With
         // ContractUseCustomerPrice it is the customer's price for quantity 1 of the contract
         // product, and a missing product ID is passed as 0.
         if (contract != null)
-          num = contract.ContractUseCustomerPrice ? Pricing.Price(QuickEntryInvoice.Instance.Customer, QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop, Product.Get(contract.ContractProductID.HasValue ? contract.ContractProductID.Value : 0L), (DefaultProduct) null, 1M, false, false) : contract.ContractPrice;
-        return num;
+          price = contract.ContractUseCustomerPrice ? Pricing.Price(QuickEntryInvoice.Instance.Customer, QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop, Product.Get(contract.ContractProductID.HasValue ? contract.ContractProductID.Value : 0L), (DefaultProduct) null, 1M, false, false) : contract.ContractPrice;
+        return price;
       }
     }
 
@@ -333,7 +333,7 @@ namespace SelviZa.Common.BusinessLayer
     {
       get
       {
-        bool flag = false;
+        bool qualifies = false;
         // Never offered again once AppliedFullPaymentDiscount is set, and never offered when the
         // discount amount is zero.
         if (!AppliedFullPaymentDiscount && PrimaryStop != null && (PrimaryStop.CustomerStop.AllowFullPaymentDiscounts && DataLayer.Utility.DataAccess.HandheldClassSettings.AllowFullPaymentDiscount) && DataLayer.Utility.DataAccess.HandheldClassSettings.FullPaymentDiscountAmount != 0M)
@@ -342,9 +342,9 @@ namespace SelviZa.Common.BusinessLayer
           // An empty discount-product table qualifies any invoice, even one with no sales.
           // Otherwise at least one sellable line must be for a listed product.
           if (discountProducts.Count == 0 || AllSaleDetails.Where(d => d.Product.IsSellableProduct).Any(d => discountProducts.Any(c => c.ProductID == d.ProductID)))
-            flag = true;
+            qualifies = true;
         }
-        return flag;
+        return qualifies;
       }
     }
 
