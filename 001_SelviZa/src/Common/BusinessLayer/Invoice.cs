@@ -152,8 +152,7 @@ namespace SelviZa.Common.BusinessLayer
       if (QuickEntryInvoice.Instance.ShownMaxDiscountWarning || contract == null || (contract.ContractGallonsType != ContractGallonsType.CustomerMaxPrice || !HasContractedGallons))
         return;
       long? contractProductId = contract.ContractProductID;
-      long num = productID;
-      if (contractProductId.GetValueOrDefault() != num || !contractProductId.HasValue)
+      if (contractProductId.GetValueOrDefault() != productID || !contractProductId.HasValue)
         return;
       // With ContractPrice 5.00 and max discount 0.50, prices above 5.00 or below 4.50 warn, and
       // 4.50 through 5.00 stay silent. The activity argument must be an Activity.
