@@ -218,8 +218,7 @@ namespace SelviZa.Common.BusinessLayer
               if (contractId.HasValue)
               {
                 contractId = d.ContractId;
-                long id = contract.ID;
-                return contractId.GetValueOrDefault() == id && contractId.HasValue;
+                return contractId.GetValueOrDefault() == contract.ID && contractId.HasValue;
               }
             }
             return false;
