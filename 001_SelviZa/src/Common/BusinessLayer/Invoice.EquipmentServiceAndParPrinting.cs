@@ -32,7 +32,7 @@ namespace SelviZa.Common.BusinessLayer
             bool flag2 = DataAccess.Database.Table<TodaysRoute>().Single<TodaysRoute>().IsMango;
             // The heading and the closing solid line print only when some equipment has services;
             // flag1 keeps the two paired.
-            if (customerEquipmentListItemList.Count<CustomerEquipmentListItem>((Func<CustomerEquipmentListItem, bool>)(item => item.Services != null && item.Services.Count > 0)) > 0)
+            if (customerEquipmentListItemList.Count(item => item.Services != null && item.Services.Count > 0) > 0)
             {
                 flag1 = true;
                 Decimal num = new Decimal();
@@ -76,7 +76,7 @@ namespace SelviZa.Common.BusinessLayer
             }
             foreach (InvoiceDetailData data in this.Data)
             {
-                source = data.CustomerEquipment.FindAll((Predicate<CustomerEquipmentListItem>)(item => item.Services != null && item.Services.Count > 0));
+                source = data.CustomerEquipment.FindAll(item => item.Services != null && item.Services.Count > 0);
                 if (source.Count > 0)
                 {
                     // Each stop gets its own header when printing a shopping cart, or a multi-stop
@@ -311,7 +311,7 @@ namespace SelviZa.Common.BusinessLayer
                 // The PAR is looked up on the current stop of the active quick-entry invoice, not
                 // in this invoice's data. The HasValue test keeps an item with no product from
                 // matching a detail whose ProductID is 0.
-                PAR par = (QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop).PARItems.Find((Predicate<PAR>)(data => data.ProductID.GetValueOrDefault() == detail.ProductID && data.ProductID.HasValue));
+                PAR par = (QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop).PARItems.Find(data => data.ProductID.GetValueOrDefault() == detail.ProductID && data.ProductID.HasValue);
                 if (par != null)
                     this.printer.Print(Printer.Font.A, Printer.Justification.Left, par.PrintString(this.printer.Settings.PrintWidth == 2));
             }
@@ -411,11 +411,11 @@ namespace SelviZa.Common.BusinessLayer
                 {
                     // Only questions set to print always or on invoices are printed, and a survey
                     // with none of them is skipped.
-                    List<MangoSurveyQuestion> list = DataAccess.Database.Table<MangoSurveyQuestion>().Where((System.Linq.Expressions.Expression<Func<MangoSurveyQuestion, bool>>)(d => d.MangoSurveyHeaderID == transaction.MangoSurveyHeaderID && (d.PrintType == MangoSurveyPrintType.Always || d.PrintType == MangoSurveyPrintType.Invoice))).ToList<MangoSurveyQuestion>();
+                    List<MangoSurveyQuestion> list = DataAccess.Database.Table<MangoSurveyQuestion>().Where(d => d.MangoSurveyHeaderID == transaction.MangoSurveyHeaderID && (d.PrintType == MangoSurveyPrintType.Always || d.PrintType == MangoSurveyPrintType.Invoice)).ToList<MangoSurveyQuestion>();
                     if (list.Count<MangoSurveyQuestion>() > 0)
                     {
                         this.printer.NewLine();
-                        DataAccess.Database.Table<MangoSurveyHeader>().Where((System.Linq.Expressions.Expression<Func<MangoSurveyHeader, bool>>)(d => d.ID == transaction.MangoSurveyHeaderID)).FirstOrDefault<MangoSurveyHeader>().PrintMangoSurvey(this.printer, transaction, list, true);
+                        DataAccess.Database.Table<MangoSurveyHeader>().Where(d => d.ID == transaction.MangoSurveyHeaderID).FirstOrDefault<MangoSurveyHeader>().PrintMangoSurvey(this.printer, transaction, list, true);
                     }
                 }
             }
@@ -512,10 +512,10 @@ namespace SelviZa.Common.BusinessLayer
                         // When the product has a related product, d adds the quantities of lines
                         // for the related code and the remaining batch quantities of lines for
                         // this code. Both sets of lines come from the active quick-entry invoice.
-                        List<TransactionInvoiceDetail> list1 = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll((Predicate<TransactionInvoiceDetail>)(find => find.ProductCode == relatedProduct.Code)).ToList<TransactionInvoiceDetail>();
+                        List<TransactionInvoiceDetail> list1 = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll(find => find.ProductCode == relatedProduct.Code).ToList<TransactionInvoiceDetail>();
                         foreach (TransactionInvoiceDetail detail in list1)
                             d += detail.Quantity;
-                        List<TransactionInvoiceDetail> list2 = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll((Predicate<TransactionInvoiceDetail>)(find => find.ProductCode == details[index].ProductCode)).ToList<TransactionInvoiceDetail>();
+                        List<TransactionInvoiceDetail> list2 = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll(find => find.ProductCode == details[index].ProductCode).ToList<TransactionInvoiceDetail>();
                         foreach (TransactionInvoiceDetail detail in list2)
                             d += detail.BatchQuantityRemaining;
                     }
