@@ -124,7 +124,7 @@ namespace SelviZa.Common.BusinessLayer
                                     // the description gets the line width less 19. At 48
                                     // characters it gets 29, and a full row is exactly 48.
                                     int num1 = this.printer.GetCharactersPerLine(Printer.Font.A) - 19;
-                                    EquipmentPart equipmentPart = DataAccess.Database.Find<EquipmentPart>((object)part.EquipmentPartId);
+                                    EquipmentPart equipmentPart = DataAccess.Database.Find<EquipmentPart>(part.EquipmentPartId);
                                     int charactersPerLine = this.printer.GetCharactersPerLine(Printer.Font.A);
                                     string str1 = equipmentPart.Description.Length > num1 ? equipmentPart.Description.Substring(num1) : "";
                                     string s = equipmentPart.Description.Length > num1 ? equipmentPart.Description.Substring(0, num1) : equipmentPart.Description;
@@ -153,7 +153,7 @@ namespace SelviZa.Common.BusinessLayer
                                     // product that exists.
                                     if (equipmentPart.BillingProductId.HasValue)
                                     {
-                                        Product product = DataAccess.Database.Find<Product>((object)equipmentPart.BillingProductId.Value);
+                                        Product product = DataAccess.Database.Find<Product>(equipmentPart.BillingProductId.Value);
                                         if (product != null)
                                         {
                                             // Prices and the price-times-quantity total are left
@@ -179,7 +179,7 @@ namespace SelviZa.Common.BusinessLayer
                     // && binds tighter than ||, so a shopping cart gets the dotted line after
                     // every stop, including the last. The last-stop test applies only to
                     // multi-stop invoices printed by stop.
-                    if (this.isShoppingCart || this.MultiStopInvoice && DataAccess.HandheldClassSettings.MultiStopEquipmentByStop && !data.Equals((object)this.Data[this.Data.Count - 1]))
+                    if (this.isShoppingCart || this.MultiStopInvoice && DataAccess.HandheldClassSettings.MultiStopEquipmentByStop && !data.Equals(this.Data[this.Data.Count - 1]))
                         this.printer.SeparatorLine('.');
                 }
             }
@@ -197,7 +197,7 @@ namespace SelviZa.Common.BusinessLayer
             // Nothing prints when the line has no part or the part is not found.
             if (!detail.EquipmentPartId.HasValue)
                 return;
-            EquipmentPart equipmentPart = DataAccess.Database.Find<EquipmentPart>((object)detail.EquipmentPartId.Value);
+            EquipmentPart equipmentPart = DataAccess.Database.Find<EquipmentPart>(detail.EquipmentPartId.Value);
             if (equipmentPart == null)
                 return;
             // Printers with width 4 start at 28 and lose one character for each Font A character
@@ -274,7 +274,7 @@ namespace SelviZa.Common.BusinessLayer
                     string str4 = "";
                     foreach (PAR par1 in par)
                     {
-                        Product product = DataAccess.Database.Find<Product>((object)par1.ProductID);
+                        Product product = DataAccess.Database.Find<Product>(par1.ProductID);
                         // PAR items whose product is not found are left out.
                         if (product != null)
                         {
