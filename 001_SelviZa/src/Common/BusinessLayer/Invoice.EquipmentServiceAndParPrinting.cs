@@ -244,8 +244,7 @@ namespace SelviZa.Common.BusinessLayer
                 List<PAR> par = new List<PAR>();
                 foreach (InvoiceDetailData data1 in this.Data)
                 {
-                    List<PAR> data2 = data1.PARItems.FindAll((Predicate<PAR>)(data => data.Modified));
-                    par.AddRange((IEnumerable<PAR>)data2);
+                    par.AddRange(data1.PARItems.FindAll(data => data.Modified));
                 }
                 if (par.Count > 0)
                 {
