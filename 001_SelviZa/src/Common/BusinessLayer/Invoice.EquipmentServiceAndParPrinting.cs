@@ -25,18 +25,18 @@ namespace SelviZa.Common.BusinessLayer
             // Prints each piece of serviced equipment with its services, faults, parts, billing
             // and comments, under one heading that shows the hours.
             logging.Debug(LoggingType.PrintInvoice, "Print Invoice - PrintEquipmentService - START", true);
-            bool flag1 = false;
+            bool printedHeading = false;
             List<CustomerEquipmentListItem> customerEquipmentListItemList = this.AllCustomerEquipment;
             List<CustomerEquipmentListItem> source = new List<CustomerEquipmentListItem>();
             // Single requires exactly one route row.
-            bool flag2 = DataAccess.Database.Table<TodaysRoute>().Single<TodaysRoute>().IsMango;
+            bool isMango = DataAccess.Database.Table<TodaysRoute>().Single<TodaysRoute>().IsMango;
             // The heading and the closing solid line print only when some equipment has services;
-            // flag1 keeps the two paired.
+            // printedHeading keeps the two paired.
             if (customerEquipmentListItemList.Count(item => item.Services != null && item.Services.Count > 0) > 0)
             {
-                flag1 = true;
-                Decimal num = new Decimal();
-                if (flag2)
+                printedHeading = true;
+                Decimal headingHours = new Decimal();
+                if (isMango)
                 {
                     Decimal totalHours;
                     // If the start time is unset, or no time passed between start and transaction,
@@ -48,7 +48,7 @@ namespace SelviZa.Common.BusinessLayer
                         totalHours = Convert.ToDecimal((this.Header.TransactionDate - this.Header.StartTime).TotalHours);
                     // Midpoints round away from zero, so 1.125 hours prints as 1.13 rather than
                     // 1.12.
-                    num = Math.Round(totalHours, 2, MidpointRounding.AwayFromZero);
+                    headingHours = Math.Round(totalHours, 2, MidpointRounding.AwayFromZero);
                 }
                 else
                 {
@@ -68,10 +68,10 @@ namespace SelviZa.Common.BusinessLayer
                         DateTime dateTime2 = time1.AddSeconds((double)(-1 * this.Header.StartTime.Second));
                         totalHours = Convert.ToDecimal((dateTime1 - dateTime2).TotalHours);
                     }
-                    num = Math.Round(totalHours, 2, MidpointRounding.AwayFromZero);
+                    headingHours = Math.Round(totalHours, 2, MidpointRounding.AwayFromZero);
                 }
                 // The hours suffix is left off when the total is zero or less.
-                this.printer.Print(Printer.Font.B, Printer.Justification.Center, "Equipment Serviced" + (num > Decimal.Zero ? " - [" + num.ToString("N2") + " Hours]" : ""));
+                this.printer.Print(Printer.Font.B, Printer.Justification.Center, "Equipment Serviced" + (headingHours > Decimal.Zero ? " - [" + headingHours.ToString("N2") + " Hours]" : ""));
                 this.printer.SeparatorLine();
             }
             foreach (InvoiceDetailData data in this.Data)
@@ -96,7 +96,7 @@ namespace SelviZa.Common.BusinessLayer
                             string ciCode = DataAccess.Database.Table<Branch>().Single<Branch>().CICode;
                             // Mango routes list every fault on a service; other routes print the
                             // single Fault.
-                            if (flag2)
+                            if (isMango)
                             {
                                 if (service.FaultList != null && service.FaultList.Any<EquipmentFault>())
                                 {
@@ -115,19 +115,19 @@ namespace SelviZa.Common.BusinessLayer
                                 // An empty label falls back to "Qty". The header right-aligns the
                                 // label after the 6 characters of "Parts:", so it must fit in the
                                 // line width less 6 or the padding count goes negative.
-                                string str = DataAccess.HandheldClassSettings.ReceiptQuantityLabel.Length == 0 ? "Qty" : DataAccess.HandheldClassSettings.ReceiptQuantityLabel;
-                                this.printer.Print(Printer.Font.B, Printer.Justification.Left, "Parts:" + new string(' ', this.printer.GetCharactersPerLine(Printer.Font.A) - 6 - str.Length) + str);
+                                string quantityLabel = DataAccess.HandheldClassSettings.ReceiptQuantityLabel.Length == 0 ? "Qty" : DataAccess.HandheldClassSettings.ReceiptQuantityLabel;
+                                this.printer.Print(Printer.Font.B, Printer.Justification.Left, "Parts:" + new string(' ', this.printer.GetCharactersPerLine(Printer.Font.A) - 6 - quantityLabel.Length) + quantityLabel);
                                 foreach (TransactionEquipmentPart part in service.PartList)
                                 {
                                     // A part row is 3 spaces, a 9-wide code column, the
                                     // description column and a 7-wide quantity column. That is why
                                     // the description gets the line width less 19. At 48
                                     // characters it gets 29, and a full row is exactly 48.
-                                    int num1 = this.printer.GetCharactersPerLine(Printer.Font.A) - 19;
+                                    int descriptionWidth = this.printer.GetCharactersPerLine(Printer.Font.A) - 19;
                                     EquipmentPart equipmentPart = DataAccess.Database.Find<EquipmentPart>(part.EquipmentPartId);
                                     int charactersPerLine = this.printer.GetCharactersPerLine(Printer.Font.A);
-                                    string str1 = equipmentPart.Description.Length > num1 ? equipmentPart.Description.Substring(num1) : "";
-                                    string s = equipmentPart.Description.Length > num1 ? equipmentPart.Description.Substring(0, num1) : equipmentPart.Description;
+                                    string remainingDescription = equipmentPart.Description.Length > descriptionWidth ? equipmentPart.Description.Substring(descriptionWidth) : "";
+                                    string descriptionPiece = equipmentPart.Description.Length > descriptionWidth ? equipmentPart.Description.Substring(0, descriptionWidth) : equipmentPart.Description;
                                     // A code over 7 characters would leave fewer than two spaces
                                     // before the description. Such a code goes on its own line,
                                     // and the description row is indented 12 (3 plus 9) so it
@@ -135,19 +135,19 @@ namespace SelviZa.Common.BusinessLayer
                                     if (equipmentPart.Code.Length > 7)
                                     {
                                         this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 3) + equipmentPart.Code);
-                                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 12) + s.PadRight(num1) + part.Quantity.ToString().PadLeft(7));
+                                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 12) + descriptionPiece.PadRight(descriptionWidth) + part.Quantity.ToString().PadLeft(7));
                                     }
                                     else
                                     {
-                                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 3) + equipmentPart.Code.PadRight(9) + s.PadRight(num1) + part.Quantity.ToString().PadLeft(7));
+                                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 3) + equipmentPart.Code.PadRight(9) + descriptionPiece.PadRight(descriptionWidth) + part.Quantity.ToString().PadLeft(7));
                                     }
                                     // Leftover description prints in pieces no wider than the
                                     // description column, each indented 12 to sit under the first
                                     // piece.
-                                    for (; str1.Length > 0; str1 = str1.Length > num1 ? str1.Substring(num1) : "")
+                                    for (; remainingDescription.Length > 0; remainingDescription = remainingDescription.Length > descriptionWidth ? remainingDescription.Substring(descriptionWidth) : "")
                                     {
-                                        s = str1.Length > 0 ? str1.Substring(0, str1.Length < num1 ? str1.Length : num1) : "";
-                                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 12) + s);
+                                        descriptionPiece = remainingDescription.Length > 0 ? remainingDescription.Substring(0, remainingDescription.Length < descriptionWidth ? remainingDescription.Length : descriptionWidth) : "";
+                                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', 12) + descriptionPiece);
                                     }
                                     // The billing line appears only when the part names a billing
                                     // product that exists.
@@ -159,9 +159,9 @@ namespace SelviZa.Common.BusinessLayer
                                             // Prices and the price-times-quantity total are left
                                             // off when the stop suppresses prices. A price of 2.50
                                             // at quantity 4 shows a total of 10.00.
-                                            string str2 = product.Code + (!this.PrimaryStop.CustomerStop.SuppressPrices ? " @ " + part.Price.ToPriceString(true) + " = " + (part.Price * part.Quantity).ToTotalString(true) : "");
+                                            string billingLine = product.Code + (!this.PrimaryStop.CustomerStop.SuppressPrices ? " @ " + part.Price.ToPriceString(true) + " = " + (part.Price * part.Quantity).ToTotalString(true) : "");
                                             this.printer.Print(Printer.Font.B, Printer.Justification.Left, new string(' ', 3) + "Billing: ", false);
-                                            this.printer.Print(Printer.Font.A, Printer.Justification.Left, str2);
+                                            this.printer.Print(Printer.Font.A, Printer.Justification.Left, billingLine);
                                         }
                                     }
                                     this.printer.NewLine();
@@ -183,7 +183,7 @@ namespace SelviZa.Common.BusinessLayer
                         this.printer.SeparatorLine('.');
                 }
             }
-            if (flag1)
+            if (printedHeading)
                 this.printer.SeparatorLine();
             logging.Debug(LoggingType.PrintInvoice, "Print Invoice - PrintEquipmentService - END", true);
         }
