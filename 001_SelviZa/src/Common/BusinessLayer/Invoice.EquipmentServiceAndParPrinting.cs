@@ -210,16 +210,16 @@ namespace SelviZa.Common.BusinessLayer
             // becomes 26.
             if (DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt)
                 charactersPerLine -= 4;
-            string str1 = equipmentPart.Description.Length > charactersPerLine ? equipmentPart.Description.Substring(charactersPerLine) : "";
-            string str2 = equipmentPart.Description.Length > charactersPerLine ? equipmentPart.Description.Substring(0, charactersPerLine) : equipmentPart.Description;
+            string remainingDescription = equipmentPart.Description.Length > charactersPerLine ? equipmentPart.Description.Substring(charactersPerLine) : "";
+            string descriptionPiece = equipmentPart.Description.Length > charactersPerLine ? equipmentPart.Description.Substring(0, charactersPerLine) : equipmentPart.Description;
             // Continuation lines are indented 6, the length of "Part: ", or 10 with the 4-space
             // line-number prefix, so they line up under the first piece of the description.
-            this.printer.PrintWrap(Printer.Font.A, Printer.Justification.Left, (DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt ? new string(' ', 4) : "") + "Part: " + str2);
-            while (str1.Length > 0)
+            this.printer.PrintWrap(Printer.Font.A, Printer.Justification.Left, (DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt ? new string(' ', 4) : "") + "Part: " + descriptionPiece);
+            while (remainingDescription.Length > 0)
             {
-                str2 = str1.Length > 0 ? str1.Substring(0, str1.Length < charactersPerLine ? str1.Length : charactersPerLine) : "";
-                str1 = str1.Length > charactersPerLine ? str1.Substring(charactersPerLine) : "";
-                this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt ? 10 : 6) + str2);
+                descriptionPiece = remainingDescription.Length > 0 ? remainingDescription.Substring(0, remainingDescription.Length < charactersPerLine ? remainingDescription.Length : charactersPerLine) : "";
+                remainingDescription = remainingDescription.Length > charactersPerLine ? remainingDescription.Substring(charactersPerLine) : "";
+                this.printer.Print(Printer.Font.A, Printer.Justification.Left, new string(' ', DataAccess.HandheldClassSettings.PrintLineItemNumberOnReceipt ? 10 : 6) + descriptionPiece);
             }
         }
 
