@@ -252,25 +252,25 @@ namespace SelviZa.Common.BusinessLayer
                     // The description column takes two thirds of the line less the 12-wide New PAR
                     // column. Remaining gets the rest, so any integer-division remainder lands
                     // there. At 40 characters the columns are 14, 12 and 14.
-                    int num1 = charactersPerLine / 3;
-                    int num2 = 12;
-                    int num3 = num1 * 2 - num2;
-                    int num4 = charactersPerLine - num3 - num2;
+                    int thirdOfLine = charactersPerLine / 3;
+                    int newParWidth = 12;
+                    int descriptionWidth = thirdOfLine * 2 - newParWidth;
+                    int remainingWidth = charactersPerLine - descriptionWidth - newParWidth;
                     string description = "Description";
-                    string str1 = DataAccess.HandheldClassSettings.NewPARLabel.Length == 0 ? "New PAR" : DataAccess.HandheldClassSettings.NewPARLabel;
-                    string str2 = "Remaining";
-                    string str3 = description.PadRight(num3) + str1.PadLeft(num2) + str2.PadLeft(num4);
+                    string newParLabel = DataAccess.HandheldClassSettings.NewPARLabel.Length == 0 ? "New PAR" : DataAccess.HandheldClassSettings.NewPARLabel;
+                    string remainingLabel = "Remaining";
+                    string heading = description.PadRight(descriptionWidth) + newParLabel.PadLeft(newParWidth) + remainingLabel.PadLeft(remainingWidth);
                     this.printer.NewLine();
                     this.printer.Print(Printer.Font.A, Printer.Justification.Center, "PAR Summary");
                     // A long custom New PAR label can make the full heading wider than the line,
                     // and then the shorter headings are used. PadLeft never cuts, so a label over
                     // 12 characters still widens the row.
-                    if (charactersPerLine < str3.Length)
-                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, "Desc.".PadRight(num3) + str1.PadLeft(num2) + "Remain".PadLeft(num4));
+                    if (charactersPerLine < heading.Length)
+                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, "Desc.".PadRight(descriptionWidth) + newParLabel.PadLeft(newParWidth) + "Remain".PadLeft(remainingWidth));
                     else
-                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, str3);
+                        this.printer.Print(Printer.Font.A, Printer.Justification.Left, heading);
                     this.printer.SeparatorLine();
-                    string str4 = "";
+                    string row = "";
                     foreach (PAR par1 in par)
                     {
                         Product product = DataAccess.Database.Find<Product>(par1.ProductID);
@@ -279,17 +279,17 @@ namespace SelviZa.Common.BusinessLayer
                         {
                             // Padding and then cutting makes the description exactly the column
                             // width. Quantities print with no decimals and at least one digit.
-                            str4 = product.Description.PadRight(num3).Substring(0, num3) + par1.QuantityNew.ToString("######0").PadLeft(num2) + par1.QuantityReported.ToString("######0").PadLeft(num4);
+                            row = product.Description.PadRight(descriptionWidth).Substring(0, descriptionWidth) + par1.QuantityNew.ToString("######0").PadLeft(newParWidth) + par1.QuantityReported.ToString("######0").PadLeft(remainingWidth);
                             // Quantities too wide for their columns push the row past the line. In
                             // that case the full description prints alone and the quantities go
                             // right-justified on the next line.
-                            if (str4.Length > charactersPerLine)
+                            if (row.Length > charactersPerLine)
                             {
                                 this.printer.Print(Printer.Font.A, Printer.Justification.Left, product.Description);
-                                this.printer.Print(Printer.Font.A, Printer.Justification.Right, par1.QuantityNew.ToString("######0").PadLeft(num2) + par1.QuantityReported.ToString("######0").PadLeft(num4));
+                                this.printer.Print(Printer.Font.A, Printer.Justification.Right, par1.QuantityNew.ToString("######0").PadLeft(newParWidth) + par1.QuantityReported.ToString("######0").PadLeft(remainingWidth));
                             }
                             else
-                                this.printer.Print(Printer.Font.A, Printer.Justification.Left, str4);
+                                this.printer.Print(Printer.Font.A, Printer.Justification.Left, row);
                         }
                     }
                 }
