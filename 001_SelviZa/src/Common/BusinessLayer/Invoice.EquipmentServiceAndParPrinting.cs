@@ -445,12 +445,12 @@ namespace SelviZa.Common.BusinessLayer
         internal bool LoadPrinter(object printingForm)
         {
             logging.Debug(LoggingType.PrintInvoice, "Print Invoice - LoadPrinter", true);
-            bool flag = false;
+            bool reloaded = false;
             // Returns false when no printer is loaded; otherwise it returns the result of
             // reloading the printer's settings.
             if (this.printer != null)
-                flag = this.printer.ReloadSettings();
-            return flag;
+                reloaded = this.printer.ReloadSettings();
+            return reloaded;
         }
         #endregion
 
@@ -465,14 +465,14 @@ namespace SelviZa.Common.BusinessLayer
             {
                 // True when there are no lines or every line quantity is zero. Forward-sale lines
                 // count only for future orders. The first non-zero quantity ends both loops.
-                bool flag = true;
+                bool empty = true;
                 foreach (InvoiceDetailData data in this.Data)
                 {
                     foreach (TransactionInvoiceDetail detail in data.Details)
                     {
                         if (!(detail.Quantity == Decimal.Zero))
                         {
-                            flag = false;
+                            empty = false;
                             break;
                         }
                     }
@@ -482,15 +482,15 @@ namespace SelviZa.Common.BusinessLayer
                         {
                             if (!(forwardSaleDetail.Quantity == Decimal.Zero))
                             {
-                                flag = false;
+                                empty = false;
                                 break;
                             }
                         }
                     }
-                    if (!flag)
+                    if (!empty)
                         break;
                 }
-                return flag;
+                return empty;
             }
         }
 
@@ -500,9 +500,9 @@ namespace SelviZa.Common.BusinessLayer
             {
                 // Holds the index into AllSaleDetails of the first line that still needs
                 // production batch codes, or -1 when none does. The loop stops at the first hit.
-                int num = -1;
+                int detailIndex = -1;
                 List<TransactionInvoiceDetail> details = this.AllSaleDetails;
-                for (int index = 0; num < 0 && index < details.Count; ++index)
+                for (int index = 0; detailIndex < 0 && index < details.Count; ++index)
                 {
                     Decimal d = new Decimal();
                     Product relatedProduct = details[index].Product.GetRelationProduct();
@@ -511,19 +511,19 @@ namespace SelviZa.Common.BusinessLayer
                         // When the product has a related product, d adds the quantities of lines
                         // for the related code and the remaining batch quantities of lines for
                         // this code. Both sets of lines come from the active quick-entry invoice.
-                        List<TransactionInvoiceDetail> list1 = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll(find => find.ProductCode == relatedProduct.Code).ToList<TransactionInvoiceDetail>();
-                        foreach (TransactionInvoiceDetail detail in list1)
+                        List<TransactionInvoiceDetail> relatedCodeDetails = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll(find => find.ProductCode == relatedProduct.Code).ToList<TransactionInvoiceDetail>();
+                        foreach (TransactionInvoiceDetail detail in relatedCodeDetails)
                             d += detail.Quantity;
-                        List<TransactionInvoiceDetail> list2 = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll(find => find.ProductCode == details[index].ProductCode).ToList<TransactionInvoiceDetail>();
-                        foreach (TransactionInvoiceDetail detail in list2)
+                        List<TransactionInvoiceDetail> sameCodeDetails = QuickEntryInvoice.Instance.CustomerInvoice.AllSaleDetails.FindAll(find => find.ProductCode == details[index].ProductCode).ToList<TransactionInvoiceDetail>();
+                        foreach (TransactionInvoiceDetail detail in sameCodeDetails)
                             d += detail.BatchQuantityRemaining;
                     }
                     // A line counts only if its remaining batch quantity plus d is non-zero. With
                     // 4 remaining and d of -4 the sum is zero, so the line is passed over.
                     if (details[index].RequiresProductionBatchCodes && details[index].BatchQuantityRemaining + d != Decimal.Zero)
-                        num = index;
+                        detailIndex = index;
                 }
-                return num;
+                return detailIndex;
             }
         }
 
