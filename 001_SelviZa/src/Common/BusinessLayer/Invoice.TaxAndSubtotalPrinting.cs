@@ -37,42 +37,42 @@ namespace SelviZa.Common.BusinessLayer
                     {
                         // The secondary description is used only when the handheld setting asks
                         // for it.
-                        string text = DataLayer.Utility.DataAccess.HandheldClassSettings.PrintSecondaryDescription ? detail.Product.SecondaryDescription : detail.Product.Description;
-                        string text2;
+                        string remainingDescription = DataLayer.Utility.DataAccess.HandheldClassSettings.PrintSecondaryDescription ? detail.Product.SecondaryDescription : detail.Product.Description;
+                        string descriptionPiece;
                         // Example at width 27: a 60-character description prints 27 characters
                         // beside the total, then lines of 27 and 6 characters. A description of 27
                         // or fewer prints on one line and the loop below does nothing.
-                        if (text.Length > lenght)
+                        if (remainingDescription.Length > lenght)
                         {
-                            text2 = text.Substring(0, lenght);
-                            text = text.Substring(lenght);
+                            descriptionPiece = remainingDescription.Substring(0, lenght);
+                            remainingDescription = remainingDescription.Substring(lenght);
                         }
                         else
                         {
-                            text2 = text;
-                            text = "";
+                            descriptionPiece = remainingDescription;
+                            remainingDescription = "";
                         }
                         // PadLeft right-aligns the total in the columns left after the first
                         // piece. With 40 characters per line and a 27-character piece, the total
                         // fills 13 columns. PadLeft never truncates, so a longer total makes the
                         // line wider. PadLeft throws if the characters per line are fewer than the
                         // piece length.
-                        printer.Print(SelviZa.BusinessLayer.Printer.Font.A, SelviZa.BusinessLayer.Printer.Justification.Left, text2 + detail.LineTotal.ToTotalString(true).PadLeft(printer.GetCharactersPerLine(SelviZa.BusinessLayer.Printer.Font.A) - text2.Length));
+                        printer.Print(SelviZa.BusinessLayer.Printer.Font.A, SelviZa.BusinessLayer.Printer.Justification.Left, descriptionPiece + detail.LineTotal.ToTotalString(true).PadLeft(printer.GetCharactersPerLine(SelviZa.BusinessLayer.Printer.Font.A) - descriptionPiece.Length));
                         // Continuation lines carry no amount, so the line total is printed only
                         // once per detail.
-                        while (text.Length > 0)
+                        while (remainingDescription.Length > 0)
                         {
-                            if (text.Length > lenght)
+                            if (remainingDescription.Length > lenght)
                             {
-                                text2 = text.Substring(0, lenght);
-                                text = text.Substring(lenght);
+                                descriptionPiece = remainingDescription.Substring(0, lenght);
+                                remainingDescription = remainingDescription.Substring(lenght);
                             }
                             else
                             {
-                                text2 = text;
-                                text = "";
+                                descriptionPiece = remainingDescription;
+                                remainingDescription = "";
                             }
-                            printer.Print(SelviZa.BusinessLayer.Printer.Font.A, SelviZa.BusinessLayer.Printer.Justification.Left, text2);
+                            printer.Print(SelviZa.BusinessLayer.Printer.Font.A, SelviZa.BusinessLayer.Printer.Justification.Left, descriptionPiece);
                         }
                     }
                 }
