@@ -59,13 +59,11 @@ namespace SelviZa.Common.BusinessLayer
                     }
                     else
                     {
-                        DateTime time1 = this.Header.TransactionDate;
                         // Seconds are dropped from both times before subtracting, so only whole
                         // minutes count. A start of 8:00:50 and an end of 9:30:10 become 8:00 and
                         // 9:30, which gives 1.50 hours instead of about 1.49.
-                        DateTime dateTime1 = time1.AddSeconds((double)(-1 * this.Header.TransactionDate.Second));
-                        time1 = this.Header.StartTime;
-                        DateTime dateTime2 = time1.AddSeconds((double)(-1 * this.Header.StartTime.Second));
+                        DateTime dateTime1 = this.Header.TransactionDate.AddSeconds(-1 * this.Header.TransactionDate.Second);
+                        DateTime dateTime2 = this.Header.StartTime.AddSeconds(-1 * this.Header.StartTime.Second);
                         totalHours = Convert.ToDecimal((dateTime1 - dateTime2).TotalHours);
                     }
                     headingHours = Math.Round(totalHours, 2, MidpointRounding.AwayFromZero);
