@@ -62,9 +62,9 @@ namespace SelviZa.Common.BusinessLayer
                         // Seconds are dropped from both times before subtracting, so only whole
                         // minutes count. A start of 8:00:50 and an end of 9:30:10 become 8:00 and
                         // 9:30, which gives 1.50 hours instead of about 1.49.
-                        DateTime dateTime1 = this.Header.TransactionDate.AddSeconds(-1 * this.Header.TransactionDate.Second);
-                        DateTime dateTime2 = this.Header.StartTime.AddSeconds(-1 * this.Header.StartTime.Second);
-                        totalHours = Convert.ToDecimal((dateTime1 - dateTime2).TotalHours);
+                        DateTime endWholeMinute = this.Header.TransactionDate.AddSeconds(-1 * this.Header.TransactionDate.Second);
+                        DateTime startWholeMinute = this.Header.StartTime.AddSeconds(-1 * this.Header.StartTime.Second);
+                        totalHours = Convert.ToDecimal((endWholeMinute - startWholeMinute).TotalHours);
                     }
                     headingHours = Math.Round(totalHours, 2, MidpointRounding.AwayFromZero);
                 }
