@@ -70,11 +70,11 @@ namespace SelviZa.Common.DataLayer.Data
             List<InventoryCode> damagedInventoryCodes = DataAccess.Database.Table<InventoryCode>().Where(item => item.DamagedGoods == true).ToList();
             List<string> damagedInventoryCodesList = damagedInventoryCodes.Select<InventoryCode, string>(code => code.Code).ToList();
             // customer invoices
-            List<TransactionInvoiceDetail> list2 = DataAccess.TransactionDatabase.Table<TransactionInvoiceDetail>().Where(item => item.Quantity != 0).ToList();
+            List<TransactionInvoiceDetail> invoiceDetails = DataAccess.TransactionDatabase.Table<TransactionInvoiceDetail>().Where(item => item.Quantity != 0).ToList();
 
             // Non-inventory products are left out. A line with no return code is a sale; a line
             // with one becomes CustomerDamaged, with its sign flipped, so a -2 return gives 2.
-            List<VarianceReportDetailData> salesDetails = list2
+            List<VarianceReportDetailData> salesDetails = invoiceDetails
                 .Where(detail => !detail.Product.NonInventoryProduct)
                 .Select<TransactionInvoiceDetail, VarianceReportDetailData>(detail => new VarianceReportDetailData {
                     Sold = 
