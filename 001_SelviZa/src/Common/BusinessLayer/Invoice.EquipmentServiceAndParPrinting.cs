@@ -27,7 +27,7 @@ namespace SelviZa.Common.BusinessLayer
             logging.Debug(LoggingType.PrintInvoice, "Print Invoice - PrintEquipmentService - START", true);
             bool printedHeading = false;
             List<CustomerEquipmentListItem> customerEquipmentListItemList = this.AllCustomerEquipment;
-            List<CustomerEquipmentListItem> source = new List<CustomerEquipmentListItem>();
+            List<CustomerEquipmentListItem> servicedEquipment = new List<CustomerEquipmentListItem>();
             // Single requires exactly one route row.
             bool isMango = DataAccess.Database.Table<TodaysRoute>().Single<TodaysRoute>().IsMango;
             // The heading and the closing solid line print only when some equipment has services;
@@ -74,8 +74,8 @@ namespace SelviZa.Common.BusinessLayer
             }
             foreach (InvoiceDetailData data in this.Data)
             {
-                source = data.CustomerEquipment.FindAll(item => item.Services != null && item.Services.Count > 0);
-                if (source.Count > 0)
+                servicedEquipment = data.CustomerEquipment.FindAll(item => item.Services != null && item.Services.Count > 0);
+                if (servicedEquipment.Count > 0)
                 {
                     // Each stop gets its own header when printing a shopping cart, or a multi-stop
                     // invoice set to group equipment by stop.
@@ -84,7 +84,7 @@ namespace SelviZa.Common.BusinessLayer
                         this.PrintMultiStopHeader(data);
                         this.printer.NewLine();
                     }
-                    foreach (CustomerEquipmentListItem customerEquipmentListItem in source)
+                    foreach (CustomerEquipmentListItem customerEquipmentListItem in servicedEquipment)
                     {
                         this.printer.Print(Printer.Font.B, Printer.Justification.Left, (EquipmentType.GetDescription(customerEquipmentListItem.EquipmentTypeID) + " " + Equipment.GetSerialNumber(new long?(customerEquipmentListItem.EquipmentID), DataAccess.HandheldClassSettings.PrintEquipmentId2)).Trim());
                         foreach (EquipmentService service in customerEquipmentListItem.Services)
