@@ -69,7 +69,7 @@ namespace SelviZa.Common.BusinessLayer
                                     Product item = DataAccess.Database.Find<Product>(detail.ProductID);
                                     if ((item != null) && (item.Type != ProductType.Rent))
                                     {
-                                        DefaultProductListItem productItem = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.DefaultProducts.Find(new Predicate<DefaultProductListItem>(data => (data.ProductID == detail.ProductID)));
+                                        DefaultProductListItem productItem = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.DefaultProducts.Find(data => (data.ProductID == detail.ProductID));
                                         if (productItem == null)
                                         {
                                             productItem = new DefaultProductListItem();
@@ -106,11 +106,11 @@ namespace SelviZa.Common.BusinessLayer
                     {
                         if (QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.FutureOrder)
                         { 
-                            details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.ForwardSaleDetails.FindAll(new Predicate<TransactionInvoiceDetail>(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.ForwardSaleSale || data.Type == LineItemType.ForwardSaleProduct || data.Type == LineItemType.ForwardSaleService)));
+                            details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.ForwardSaleDetails.FindAll(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.ForwardSaleSale || data.Type == LineItemType.ForwardSaleProduct || data.Type == LineItemType.ForwardSaleService));
                         }
                         else
                         {
-                            details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Details.FindAll(new Predicate<TransactionInvoiceDetail>(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.Sale || data.Type == LineItemType.Product || data.Type == LineItemType.Service)));
+                            details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Details.FindAll(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.Sale || data.Type == LineItemType.Product || data.Type == LineItemType.Service));
                         }
 
                         // Each line's combined regular and plan quantity is saved in list order,
@@ -133,7 +133,7 @@ namespace SelviZa.Common.BusinessLayer
 
                             // Matches by product for product details and by group for group
                             // details; the first match wins.
-                            product = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.PackagePlanProducts.Find(new Predicate<CustomerPackagePlanProduct>(data => ((((data.Type == PackagePlanDetailType.Product) && (data.ProductID == detail.ProductID) || (data.Type == PackagePlanDetailType.Group) && (data.PackagePlanGroupID == detail.PackagePlanGroupID))))));
+                            product = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.PackagePlanProducts.Find(data => ((((data.Type == PackagePlanDetailType.Product) && (data.ProductID == detail.ProductID) || (data.Type == PackagePlanDetailType.Group) && (data.PackagePlanGroupID == detail.PackagePlanGroupID)))));
                             if (product != null)
                             {
                                 product.QuantityNew += (int)(detail.Quantity * quantity);
@@ -159,11 +159,11 @@ namespace SelviZa.Common.BusinessLayer
                     // lists.
                     if (QuickEntryInvoice.Instance.CustomerInvoice.Header.SaleType == TransactionType.FutureOrder)
                     {
-                        details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.ForwardSaleDetails.FindAll(new Predicate<TransactionInvoiceDetail>(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.ForwardSaleSale || data.Type == LineItemType.ForwardSaleProduct || data.Type == LineItemType.ForwardSaleService)));
+                        details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.ForwardSaleDetails.FindAll(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.ForwardSaleSale || data.Type == LineItemType.ForwardSaleProduct || data.Type == LineItemType.ForwardSaleService));
                     }
                     else
                     {
-                        details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Details.FindAll(new Predicate<TransactionInvoiceDetail>(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.Sale || data.Type == LineItemType.Product || data.Type == LineItemType.Service)));
+                        details = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.Details.FindAll(data => (!data.PackagePlanSale && !data.PackagePlanProduct) && (data.Type == LineItemType.Sale || data.Type == LineItemType.Product || data.Type == LineItemType.Service));
                     }
 
                     int index = 0;
