@@ -51,7 +51,7 @@ namespace SelviZa.Presentation
             long longExtra = this.Intent.GetLongExtra("CustomerTypeID", -1L);
             if (longExtra > -1L)
             {
-                this.customerType = DataAccess.Database.Find<CustomerType>((object)longExtra);
+                this.customerType = DataAccess.Database.Find<CustomerType>(longExtra);
             }
 
             this.Title = this.GetString(Resource.String.NewCustomerTitle);
@@ -287,7 +287,7 @@ namespace SelviZa.Presentation
             this.FindViewById<ImageButton>(Resource.Id.btnCancel).Click += new System.EventHandler(this.btnCancel_Click);
             // Passes null sender and args; the handler reads only the text box, so this is safe
             // for the prefill check.
-            this.txtString_TextChanged((object)null, (Android.Text.TextChangedEventArgs)null);
+            this.txtString_TextChanged(null, null);
             this.Window.SetSoftInputMode(SoftInput.StateAlwaysVisible);
         }
 
