@@ -48,10 +48,10 @@ namespace SelviZa.Presentation
 
             // A missing extra gives -1, so no lookup runs and customerType stays null, which makes
             // every field required below.
-            long longExtra = this.Intent.GetLongExtra("CustomerTypeID", -1L);
-            if (longExtra > -1L)
+            long customerTypeId = this.Intent.GetLongExtra("CustomerTypeID", -1L);
+            if (customerTypeId > -1L)
             {
-                this.customerType = DataAccess.Database.Find<CustomerType>(longExtra);
+                this.customerType = DataAccess.Database.Find<CustomerType>(customerTypeId);
             }
 
             this.Title = this.GetString(Resource.String.NewCustomerTitle);
