@@ -76,9 +76,9 @@ namespace SelviZa.Presentation
 			CustomerStop customerStop = null;
 			try
 			{
-				long intExtra = Intent.GetLongExtra("CustomerStopID", 0L);
-				if (intExtra > 0L)
-					customerStop = DataAccess.Database.Find<CustomerStop>(intExtra);
+				long customerStopId = Intent.GetLongExtra("CustomerStopID", 0L);
+				if (customerStopId > 0L)
+					customerStop = DataAccess.Database.Find<CustomerStop>(customerStopId);
 			}
 			catch { }
 
