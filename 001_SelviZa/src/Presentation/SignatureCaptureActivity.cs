@@ -197,7 +197,7 @@ namespace SelviZa.Presentation
                     {
                         // Shows the counted and required pixels. The dialog cannot be cancelled;
                         // OK re-enables Save and keeps the drawing so the customer can add to it.
-                        new AlertDialog.Builder(this).SetMessage(string.Format(GetString(Resource.String.signatureNotLargeEnoughMessage), pixelCount.ToString(), SignatureCaptureActivity.MinimumSignaturePixels.ToString())).SetPositiveButton(Resource.String.Ok, (EventHandler<DialogClickEventArgs>)delegate { this.btnSave.Enabled = true; }).SetCancelable(false).Create().Show();
+                        new AlertDialog.Builder(this).SetMessage(string.Format(GetString(Resource.String.signatureNotLargeEnoughMessage), pixelCount.ToString(), SignatureCaptureActivity.MinimumSignaturePixels.ToString())).SetPositiveButton(Resource.String.Ok, delegate { this.btnSave.Enabled = true; }).SetCancelable(false).Create().Show();
                         return;
                     }
                 }
