@@ -186,8 +186,7 @@ namespace Com.Lorvatec.Sdk.Emv
             // Copies the managed array back into the Java array, so in-place changes the listener
             // made to the command bytes reach the Java caller. The reply was already converted
             // above, so this copy cannot alter it.
-            bool flag = value != null;
-            if (flag)
+            if (value != null)
             {
                 JNIEnv.CopyArray(value, native_p0);
             }
@@ -210,8 +209,7 @@ namespace Com.Lorvatec.Sdk.Emv
             byte[] array = (byte[])JNIEnv.GetArray(JNIEnv.CallObjectMethod(this.Handle, this.id_onExchangeApdu_arrayB, ptr), JniHandleOwnership.TransferLocalRef, typeof(byte));
             // Copies whatever the Java side wrote into its argument array back into p0, so both
             // sides hold the same bytes after the call.
-            bool flag = p0 != null;
-            if (flag)
+            if (p0 != null)
             {
                JNIEnv.CopyArray(intPtr, p0);
                 JNIEnv.DeleteLocalRef(intPtr);
@@ -266,8 +264,7 @@ namespace Com.Lorvatec.Sdk.Emv
             int result = object2.OnSelApp(arg);
             // Copies any entries the listener replaced back into the Java array before control
             // returns to Java.
-            bool flag = arg != null;
-            if (flag)
+            if (arg != null)
             {
                 JNIEnv.CopyArray(arg, native_p0);
             }
@@ -286,8 +283,7 @@ namespace Com.Lorvatec.Sdk.Emv
             JValue* ptr = stackalloc JValue[1];
             *ptr = new JValue(intPtr);
             int result = JNIEnv.CallIntMethod(this.Handle, this.id_onSelApp_arrayLjava_lang_String_, ptr);
-            bool flag = p0 != null;
-            if (flag)
+            if (p0 != null)
             {
                 JNIEnv.CopyArray(intPtr, p0);
                 JNIEnv.DeleteLocalRef(intPtr);
