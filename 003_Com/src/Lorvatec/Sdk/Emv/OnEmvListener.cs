@@ -109,9 +109,9 @@ namespace Com.Lorvatec.Sdk.Emv
         /// </summary>
         private static int n_OnCertVerify_ILjava_lang_String_(nint jnienv, nint native__this, int p0, nint native_p1)
         {
-            IOnEmvListener object2 = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            IOnEmvListener listener = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
             string value = JNIEnv.GetString(native_p1, JniHandleOwnership.DoNotTransfer);
-            return object2.OnCertVerify(p0, value);
+            return listener.OnCertVerify(p0, value);
         }
 
         /// <summary>
@@ -148,9 +148,9 @@ namespace Com.Lorvatec.Sdk.Emv
 
         private static int n_OnConfirmCardNo_Ljava_lang_String_(nint jnienv, nint native__this, nint native_p0)
         {
-            IOnEmvListener object2 = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            IOnEmvListener listener = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
             string value = JNIEnv.GetString(native_p0, JniHandleOwnership.DoNotTransfer);
-            return object2.OnConfirmCardNo(value);
+            return listener.OnConfirmCardNo(value);
         }
 
         private nint id_onConfirmCardNo_Ljava_lang_String_;
@@ -180,9 +180,9 @@ namespace Com.Lorvatec.Sdk.Emv
 
         private static nint n_OnExchangeApdu_arrayB(nint jnienv, nint native__this, nint native_p0)
         {
-            IOnEmvListener object2 = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            IOnEmvListener listener = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
             byte[] value = (byte[])JNIEnv.GetArray(native_p0, JniHandleOwnership.DoNotTransfer, typeof(byte));
-            nint result = JNIEnv.NewArray(object2.OnExchangeApdu(value));
+            nint result = JNIEnv.NewArray(listener.OnExchangeApdu(value));
             // Copies the managed array back into the Java array, so in-place changes the listener
             // made to the command bytes reach the Java caller. The reply was already converted
             // above, so this copy cannot alter it.
@@ -228,8 +228,8 @@ namespace Com.Lorvatec.Sdk.Emv
 
         private static int n_OnInputPIN_B(nint jnienv, nint native__this, sbyte p0)
         {
-            IOnEmvListener object2 = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            return object2.OnInputPIN(p0);
+            IOnEmvListener listener = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            return listener.OnInputPIN(p0);
         }
 
         private nint id_onInputPIN_B;
@@ -259,9 +259,9 @@ namespace Com.Lorvatec.Sdk.Emv
 
         private static int n_OnSelApp_arrayLjava_lang_String_(nint jnienv, nint native__this, nint native_p0)
         {
-            IOnEmvListener object2 = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            IOnEmvListener listener = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
             string[] arg = (string[])JNIEnv.GetArray(native_p0, JniHandleOwnership.DoNotTransfer, typeof(string));
-            int result = object2.OnSelApp(arg);
+            int result = listener.OnSelApp(arg);
             // Copies any entries the listener replaced back into the Java array before control
             // returns to Java.
             if (arg != null)
@@ -302,8 +302,8 @@ namespace Com.Lorvatec.Sdk.Emv
 
         private static int n_OnlineProc(nint jnienv, nint native__this)
         {
-            IOnEmvListener object2 = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
-            return object2.OnlineProc();
+            IOnEmvListener listener = Java.Lang.Object.GetObject<IOnEmvListener>(jnienv, native__this, JniHandleOwnership.DoNotTransfer);
+            return listener.OnlineProc();
         }
 
         private nint id_onlineProc;
