@@ -332,7 +332,7 @@ namespace SelviZa.BusinessLayer
                 Activity parent = (Activity)this.parent;
                 // The picker result comes back to the parent activity under this request code, and
                 // the caller handles it. The return value is always false.
-                parent.StartActivityForResult(typeof(BluetoothDevicesActivity), 2131099715);
+                parent.StartActivityForResult(typeof(BluetoothDevicesActivity), Resource.Id.btnCancelPrinting);
             }
 
             return retVal;
