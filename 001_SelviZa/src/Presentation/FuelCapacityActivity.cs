@@ -25,7 +25,7 @@ namespace SelviZa.Presentation
   [MangoMobileActivity(TitleResourceId = Resource.String.ButtonFuelCapacity)]
   public class FuelCapacityActivity : MangoMobileActivity
   {
-    private const int MeterTransferRequestCode = 2131230861;
+    private const int MeterTransferRequestCode = Resource.Layout.MeterTransfer;
 
     public TextView lblBeginningPercentage { get; set; }
 
