@@ -951,7 +951,7 @@ namespace SelviZa.Presentation
         {
             if (DataAccess.HandheldClassSettings.LoaderMenuOptionsOnly)
             {
-                StartActivityForResult(typeof(TransferMenuActivity), 2131099951);
+                StartActivityForResult(typeof(TransferMenuActivity), Resource.Id.btnTransferOptions);
             }
             else
             {
@@ -1217,7 +1217,7 @@ namespace SelviZa.Presentation
             // Check which request we're responding to  
             switch (requestCode)
             {
-                case 2131099738:
+                case Resource.Id.btnContinue:
                     if (resultCode == Result.Ok)
                     {
                         // The order ID comes back from the schedule alert dialog. Stamping
