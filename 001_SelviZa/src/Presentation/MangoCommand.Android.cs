@@ -16,14 +16,14 @@ namespace SelviZa.Presentation
 {
     public enum OffRouteSearchType
     {
-        [LanguageAttribute(2131362684)] Area = 0,
-        [LanguageAttribute(2131362685)] Distance = 1,
+        [LanguageAttribute(Resource.String.MakeRouteByArea)] Area = 0,
+        [LanguageAttribute(Resource.String.MakeRouteByDistance)] Distance = 1,
     }
 
     public enum Distance
     {
-        [LanguageAttribute(2131362842)] One = 1,
-        [LanguageAttribute(2131362472)] Five = 5,
-        [LanguageAttribute(2131363381)] Ten = 10,
+        [LanguageAttribute(Resource.String.OneMile)] One = 1,
+        [LanguageAttribute(Resource.String.FiveMiles)] Five = 5,
+        [LanguageAttribute(Resource.String.TenMiles)] Ten = 10,
     }
 }
