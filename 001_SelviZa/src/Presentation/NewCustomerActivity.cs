@@ -192,7 +192,7 @@ namespace SelviZa.Presentation
 		}
 	}
 	[Activity(Label = "@string/NewCustomerStartReasonGroupActivity", ScreenOrientation = ScreenOrientation.Portrait)]
-	[SelviZaActivity(TitleResourceId = 2131362768)]
+	[SelviZaActivity(TitleResourceId = Resource.String.NewCustomerStartReasonGroupActivity)]
 	public class NewCustomerStartReasonGroupActivity : SelviZaActivity
 	{
 		NewCustomerStartReasonGroupAdapter newCustomerStartReasonGroupAdapter;
@@ -374,7 +374,7 @@ namespace SelviZa.Presentation
 	}
 
 	[Activity(Label = "@string/NewCustomerStartReasonActivity", ScreenOrientation = ScreenOrientation.Portrait)]
-	[SelviZaActivity(TitleResourceId = 2131362767)]
+	[SelviZaActivity(TitleResourceId = Resource.String.NewCustomerStartReasonActivity)]
 	public class NewCustomerStartReasonActivity : SelviZaActivity
 	{
 		NewCustomerStartReasonAdapter newCustomerStartReasonAdapter;
