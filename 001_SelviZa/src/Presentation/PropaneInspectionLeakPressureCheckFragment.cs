@@ -136,8 +136,8 @@ namespace SelviZa.Presentation
             // whatever value the loaded test carries.
             if (propaneInspection?.DisableTimeEntryForLockFlowTests == true)
             {
-                view.FindViewById<LinearLayout>(2131100615).Visibility = ViewStates.Gone;
-                view.FindViewById<LinearLayout>(2131100630).Visibility = ViewStates.Gone;
+                view.FindViewById<LinearLayout>(Resource.Id.llFlowTimeHeld).Visibility = ViewStates.Gone;
+                view.FindViewById<LinearLayout>(Resource.Id.llLockTimeHeld).Visibility = ViewStates.Gone;
             }
             else
             {
