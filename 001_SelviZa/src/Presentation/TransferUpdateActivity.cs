@@ -142,7 +142,7 @@ namespace SelviZa.Presentation
 
         private void btnTransferParameters_Click(object sender, EventArgs e)
         {
-            StartActivityForResult(typeof(TransferParametersActivity), 2131099951);
+            StartActivityForResult(typeof(TransferParametersActivity), Resource.Id.btnTransferOptions);
         }
 
         protected override void OnActivityResult(int requestCode, [GeneratedEnum] Android.App.Result resultCode, Intent data)
