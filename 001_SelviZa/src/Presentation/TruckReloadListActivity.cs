@@ -16,7 +16,7 @@ namespace SelviZa.Presentation
     /// Landscape only; the reload list is shown in landscape orientation.
     /// </summary>
     [Activity(Label = "@string/TruckReloadListActivity", ScreenOrientation = ScreenOrientation.Landscape)]
-    [MangoMobileActivity(TitleResourceId = 2131363471)]
+    [MangoMobileActivity(TitleResourceId = Resource.String.TruckReloadListActivity)]
     public class TruckReloadListActivity : MangoMobileActivity
     {
         private ListView lstReload;
@@ -87,7 +87,7 @@ namespace SelviZa.Presentation
             intent.PutExtra("HideCurrentTruck", true);
             // This request code routes the truck picker's result to the branch that creates a new
             // truck reload.
-            StartActivityForResult(intent, 2131099954);
+            StartActivityForResult(intent, Resource.Id.btnTruckNumber);
         }
 
         void btnWarehouse_Click(object sender, EventArgs e)
@@ -112,7 +112,7 @@ namespace SelviZa.Presentation
         {
             base.OnActivityResult(requestCode, resultCode, data);
             // A cancelled truck pick falls through both branches and leaves the list unchanged.
-            if (requestCode == 2131099954 && resultCode == Result.Ok)
+            if (requestCode == Resource.Id.btnTruckNumber && resultCode == Result.Ok)
             {
                 // Zero is the fallback when no ID extra is present.
                 var truck = Truck.Get(data.GetLongExtra("ID", 0));
