@@ -123,19 +123,19 @@ namespace SelviZa.Common.Utilities
 			string tempPath = null;
             if (fromFileName != null)
             {
-                int num = 0;
+                int attempt = 0;
 			    int second = DateHelper.CurrentTime.Second;
 			    fromFileName = Path.GetFileName(fromFileName);
-			    string tempPath2 = Path.GetTempPath();
+			    string tempFolder = Path.GetTempPath();
 			    while (tempPath == null)
 			    {
 				    // The name is built from the source name, the current second and a counter.
 				    // "a.pdf" at second 42 tries "a.pdf.420.tmp", then "a.pdf.421.tmp", and so on.
 				    // Null input returns null.
-				    string text = Path.Combine(tempPath2, string.Format("{0}.{1}{2}.tmp", fromFileName, second, num++));
-				    if (!global::System.IO.File.Exists(text))
+				    string candidatePath = Path.Combine(tempFolder, string.Format("{0}.{1}{2}.tmp", fromFileName, second, attempt++));
+				    if (!global::System.IO.File.Exists(candidatePath))
 				    {
-					    tempPath = text;
+					    tempPath = candidatePath;
 				    }
 			    }
             }
