@@ -240,9 +240,9 @@ namespace SelviZa.Common.BusinessLayer
             if (!this.isShoppingCart && DataAccess.HandheldClassSettings.PrintPARSummary)
             {
                 List<PAR> par = new List<PAR>();
-                foreach (InvoiceDetailData data1 in this.Data)
+                foreach (InvoiceDetailData stopData in this.Data)
                 {
-                    par.AddRange(data1.PARItems.FindAll(data => data.Modified));
+                    par.AddRange(stopData.PARItems.FindAll(data => data.Modified));
                 }
                 if (par.Count > 0)
                 {
@@ -269,22 +269,22 @@ namespace SelviZa.Common.BusinessLayer
                         this.printer.Print(Printer.Font.A, Printer.Justification.Left, heading);
                     this.printer.SeparatorLine();
                     string row = "";
-                    foreach (PAR par1 in par)
+                    foreach (PAR parItem in par)
                     {
-                        Product product = DataAccess.Database.Find<Product>(par1.ProductID);
+                        Product product = DataAccess.Database.Find<Product>(parItem.ProductID);
                         // PAR items whose product is not found are left out.
                         if (product != null)
                         {
                             // Padding and then cutting makes the description exactly the column
                             // width. Quantities print with no decimals and at least one digit.
-                            row = product.Description.PadRight(descriptionWidth).Substring(0, descriptionWidth) + par1.QuantityNew.ToString("######0").PadLeft(newParWidth) + par1.QuantityReported.ToString("######0").PadLeft(remainingWidth);
+                            row = product.Description.PadRight(descriptionWidth).Substring(0, descriptionWidth) + parItem.QuantityNew.ToString("######0").PadLeft(newParWidth) + parItem.QuantityReported.ToString("######0").PadLeft(remainingWidth);
                             // Quantities too wide for their columns push the row past the line. In
                             // that case the full description prints alone and the quantities go
                             // right-justified on the next line.
                             if (row.Length > charactersPerLine)
                             {
                                 this.printer.Print(Printer.Font.A, Printer.Justification.Left, product.Description);
-                                this.printer.Print(Printer.Font.A, Printer.Justification.Right, par1.QuantityNew.ToString("######0").PadLeft(newParWidth) + par1.QuantityReported.ToString("######0").PadLeft(remainingWidth));
+                                this.printer.Print(Printer.Font.A, Printer.Justification.Right, parItem.QuantityNew.ToString("######0").PadLeft(newParWidth) + parItem.QuantityReported.ToString("######0").PadLeft(remainingWidth));
                             }
                             else
                                 this.printer.Print(Printer.Font.A, Printer.Justification.Left, row);
