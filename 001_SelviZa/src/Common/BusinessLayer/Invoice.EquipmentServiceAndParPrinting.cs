@@ -43,7 +43,7 @@ namespace SelviZa.Common.BusinessLayer
                     // the heading uses the sum of the hours entered on each service. Otherwise
                     // elapsed clock time is used instead of those entries.
                     if (!(this.Header.StartTime != DateTime.MinValue) || (this.Header.TransactionDate - this.Header.StartTime).TotalHours == 0.0)
-                        totalHours = customerEquipmentListItemList.Sum<CustomerEquipmentListItem>((Func<CustomerEquipmentListItem, Decimal>)(item => item.Services.Sum<EquipmentService>((Func<EquipmentService, Decimal>)(d => d.Hours))));
+                        totalHours = customerEquipmentListItemList.Sum(item => item.Services.Sum(d => d.Hours));
                     else
                         totalHours = Convert.ToDecimal((this.Header.TransactionDate - this.Header.StartTime).TotalHours);
                     // Midpoints round away from zero, so 1.125 hours prints as 1.13 rather than
@@ -55,7 +55,7 @@ namespace SelviZa.Common.BusinessLayer
                     Decimal totalHours;
                     if (!(this.Header.StartTime != DateTime.MinValue) || (this.Header.TransactionDate - this.Header.StartTime).TotalHours == 0.0)
                     {
-                        totalHours = customerEquipmentListItemList.Sum<CustomerEquipmentListItem>((Func<CustomerEquipmentListItem, Decimal>)(item => item.Services.Sum<EquipmentService>((Func<EquipmentService, Decimal>)(d => d.Hours))));
+                        totalHours = customerEquipmentListItemList.Sum(item => item.Services.Sum(d => d.Hours));
                     }
                     else
                     {
