@@ -308,7 +308,7 @@ namespace SelviZa.Common.BusinessLayer
       get
       {
         if (contractProduct == null && HasContractPricing && contract.ContractProductID.HasValue)
-          contractProduct = DataLayer.Utility.DataAccess.Database.Find<Product>((object) contract.ContractProductID.Value);
+          contractProduct = DataLayer.Utility.DataAccess.Database.Find<Product>(contract.ContractProductID.Value);
         return contractProduct;
       }
     }
