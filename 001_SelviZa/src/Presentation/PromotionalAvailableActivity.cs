@@ -211,7 +211,7 @@ namespace SelviZa.Presentation
                     break;
 
                 // Class product quantities.
-                case 2131230927:
+                case Resource.Layout.PromotionalGetClassProductQuantities:
                     if (resultCode == Result.Ok)
                     {
                         int takenQuantity = data.GetIntExtra("TakenQuantity", 0);
@@ -324,7 +324,7 @@ namespace SelviZa.Presentation
                         intent.PutExtra("RequireAllQuantity", this.promotionList[this.lstPromotions.CheckedItemPosition].RequireRedemptionOfFullQuantity);
                         // This request code has to match the case in OnActivityResult.
                         classScreenOpened = true;
-                        this.StartActivityForResult(intent, 2131230927);
+                        this.StartActivityForResult(intent, Resource.Layout.PromotionalGetClassProductQuantities);
                     }
                 }
             }
