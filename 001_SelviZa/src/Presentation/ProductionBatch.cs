@@ -24,18 +24,12 @@ namespace SelviZa.Presentation
         Activity activity;
         private bool showQuantity;
         List<TransactionInventoryBatchCode> batches = new List<TransactionInventoryBatchCode>();
-        private Dictionary<string, bool> productsShown = new Dictionary<string, bool>();
 
         public ProductionBatchAdapter(Activity activity, List<TransactionInventoryBatchCode> batches, bool showQuantity = false)
         {
             this.activity = activity;
             this.batches = batches;
             this.showQuantity = showQuantity;
-        }
-
-        internal void InitializeForRedraw()
-        {
-            productsShown = new Dictionary<string, bool>();
         }
 
         public override TransactionInventoryBatchCode this[int position] { get { return batches[position]; } }
@@ -55,15 +49,9 @@ namespace SelviZa.Presentation
                 v = activity.LayoutInflater.Inflate(Resource.Layout.ListRow_ProductionBatchCode, parent, false);
             }
 
-            // Position 0 is taken as the start of a fresh pass over the list, so the record of
-            // which products already got a header is cleared there. Without this, after scrolling
-            // back to the top no header would be drawn again.
-            if (position == 0)
-            { InitializeForRedraw(); }
-
-            bool productHasBeenShown;
             // A product header is drawn only on the first row of each run of the same product
-            // code. The list is therefore expected to be grouped by product code.
+            // code, so later rows for the product take the else branch. The list is therefore
+            // expected to be grouped by product code.
             // Rows with a blank product code never get a header.
             if (!string.IsNullOrWhiteSpace(batches[position].ProductCode) && (position == 0 || batches[position - 1].ProductCode != batches[position].ProductCode))
             {
@@ -73,9 +61,6 @@ namespace SelviZa.Presentation
                 v.FindViewById<TextView>(Resource.Id.inventoryForProduct).Text = batches[position].Product.Code + " - " + batches[position].Product.Description;
                 v.FindViewById<TextView>(Resource.Id.loadedQty).Text = "Loaded Qty: " + batches[position].TotalQuantityLoaded.ToString();
                 v.FindViewById<TextView>(Resource.Id.batchQty).Text = "Batch Qty: " + batches[position].TotalQuantityBatches.ToString();
-                // The code is recorded only after its header is drawn. Later rows for the same
-                // product take the else branch because the previous row has the same code.
-                productsShown[batches[position].ProductCode] = true;
             }
             else
             {
