@@ -27,12 +27,12 @@ namespace SelviZa.Common.BusinessLayer
         {
             logging.Debug(SelviZa.Data.Enum.LoggingType.MobileCore, "Print Invoice - PrintSedimentAndWater - START");
 
-            // The eight rows are created once, outside the loop over Data, so each later table
-            // also carries the columns of every earlier entry; a null row appends as empty, so an
-            // entry with no tests prints bare labels.
-            var lines = new string[8];
+            // The eight rows are created afresh for each entry in Data, so each table carries only
+            // that entry's columns; a null row appends as empty, so an entry with no tests prints
+            // bare labels.
             foreach (var fd in Data)
             {
+                var lines = new string[8];
                 foreach (var swtest in fd.SedimentAndWater)
                 {
                     // The tier is looked up against the master account of the customer on the
