@@ -679,12 +679,12 @@ namespace SelviZa.Presentation
                                 var _PerpetualInventoryQuery = "SELECT ProductID, Code, Description, SUM(TruckQty) AS TruckQty, SUM(StockQty) AS StockQty FROM";
                                 // Products flagged NonInventoryProduct are left out of every part.
                                 _PerpetualInventoryQuery += "(SELECT a.ProductID, " + ((CommonDataUtility.DataAccess.BranchSettings.ShowSecondaryProductCode) ? "b.AlternateProductCode" : "b.Code") + " AS Code, b.Description, SUM(a.QuantityChecker + a.QuantityStarting) AS TruckQty, 0 AS StockQty FROM TruckInventory a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct AND (LoadType == ? OR LoadType == ?) GROUP BY ProductID";
-                                _PerpetualInventoryQuery += " UNION ";
+                                _PerpetualInventoryQuery += " UNION ALL ";
                                 _PerpetualInventoryQuery += "SELECT a.ProductID, " + ((CommonDataUtility.DataAccess.BranchSettings.ShowSecondaryProductCode) ? "b.AlternateProductCode" : "b.Code") + " AS Code, b.Description, (SUM(a.QuantityChecker) * -1) AS TruckQty, 0 AS StockQty FROM TruckInventory a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct AND (LoadType == ? OR LoadType == ?) GROUP BY ProductID";
-                                _PerpetualInventoryQuery += " UNION ";
+                                _PerpetualInventoryQuery += " UNION ALL ";
                                 _PerpetualInventoryQuery += "SELECT a.ProductID, " + ((CommonDataUtility.DataAccess.BranchSettings.ShowSecondaryProductCode) ? "b.AlternateProductCode" : "b.Code") + " AS Code, b.Description, (SUM(a.Quantity) * -1) AS TruckQty, 0 AS StockQty FROM TransactionInvoiceDetail a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct AND a.Type <> " + ((int)DataEnum.LineItemType.FreeProduct).ToString();
                                 _PerpetualInventoryQuery += " AND (a.ReturnCode is null OR NOT EXISTS(SELECT InventoryCode.Code From InventoryCode WHERE InventoryCode.Code = a.ReturnCode AND InventoryCode.DamagedGoods = 1)) GROUP BY ProductID";
-                                _PerpetualInventoryQuery += " UNION ";
+                                _PerpetualInventoryQuery += " UNION ALL ";
                                 _PerpetualInventoryQuery += "SELECT a.ProductID, " + ((CommonDataUtility.DataAccess.BranchSettings.ShowSecondaryProductCode) ? "b.AlternateProductCode" : "b.Code") + " AS Code, b.Description, 0 AS TruckQty, SUM(a.QuantityChecker) AS StockQty FROM TruckInventory a LEFT JOIN Product b ON b.ID == a.ProductID WHERE NOT b.NonInventoryProduct AND (LoadType == ?) GROUP BY ProductID";
                                 _PerpetualInventoryQuery += ") GROUP BY ProductID";
                                 // The five arguments fill the placeholders in order. The first
