@@ -217,9 +217,9 @@ namespace SelviZa.Common.BusinessLayer
         {
             if (QuickEntryInvoice.Instance.CustomerInvoice.AppliedFullPaymentDiscount)
             {
-                    // Discounts are totalled as a negative number, so they are negated before
-                    // comparing. The full-payment discount is withdrawn when the discounts are
-                    // smaller than the invoice total.
+                    // The Discounts total is the payments, totalled as a negative number, so it is
+                    // negated before comparing. The full-payment discount is withdrawn when less
+                    // than the invoice total was paid.
                     if ((-Total(TotalType.Discounts)) < InvoiceTotal)
                     {
                         bool discountRemoved = false;
