@@ -63,6 +63,21 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void WithTheConfirmationSkippedTheRequiredPurchaseOrderIsAskedAndNextThenSavesTheSale()
+        {
+            using var handheld = office.WithRoute();
+            LiveTests.Sql(handheld, "UPDATE HandheldClass SET SkipConfirmSaleScreen = 1");
+            LiveTests.Sql(handheld, "UPDATE CustomerStop SET RequirePurchaseOrder = 1 WHERE ID = 1");
+            string[] screens = handheld.Run(Office.ToRoute.Concat(new[] {
+                "pick lstStops 0", "sleep 2", "tap btnSave", "type txtAmount 0", "type txtPurchaseOrderNumber PO-5", "tap btnNext" }).ToArray());
+
+            Assert.StartsWith("activity PurchaseOrderNumberActivity", screens[^3]);
+            Assert.Matches("activity ConfirmSaleActivity(.*\n)*btnNext ImageButton\n", screens[^2]);
+            Assert.StartsWith("activity RouteInputActivity", screens[^1]);
+            Assert.Equal(new[] { "PO-5" }, Rows(handheld, "SELECT PurchaseOrderNumber FROM TransactionInvoiceHeader"));
+        }
+
+        [Fact]
         public void APropaneInspectionKeepsAnExtraPartAndTwoCappedOpeningsAndPrintsThem()
         {
             using var handheld = office.WithRoute();

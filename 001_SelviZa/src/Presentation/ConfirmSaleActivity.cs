@@ -50,10 +50,7 @@ namespace SelviZa.Presentation
         protected override void OnResume()
         {
             base.OnResume();
-            if (!DataAccess.HandheldClassSettings.SkipConfirmSaleScreen)
-            {
-                btnNext.Enabled = true;
-            }
+            btnNext.Enabled = true;
         }
 
         protected override void OnCreate(Bundle bundle)
@@ -525,8 +522,8 @@ namespace SelviZa.Presentation
                     StartActivityForResult(h, Resource.Id.btnSetLastCylinderCount_Click); 
                 }
 
-                // With SkipConfirmSaleScreen the checks start at once. OnResume then leaves Next
-                // disabled.
+                // With SkipConfirmSaleScreen the checks start at once. A step that comes back without
+                // going on (a cancel, the purchase order screen) leaves Next for the driver to tap.
                 if(DataAccess.HandheldClassSettings.SkipConfirmSaleScreen)
                 {
                     btnNext_Click(this, null);
