@@ -38,7 +38,8 @@ namespace SelviZa.Tests
                 ""MangoSurveyReportVariables"": ""A\nB"" }]");
             Upsert(seed, "MangoSurveyQuestion", @"[
                 { ""ID"": 1, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q1"", ""Text"": ""Tank 1 gallons"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 1, ""WriteMangoSurveyReportVariable"": ""A"" },
-                { ""ID"": 2, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q2"", ""Text"": ""Tank 2 gallons"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 2, ""WriteMangoSurveyReportVariable"": ""B"" },
+                { ""ID"": 2, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q2"", ""Text"": ""Tank 2 gallons"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 2, ""WriteMangoSurveyReportVariable"": ""B"",
+                  ""NumericInputMinimum"": 10, ""NumericInputMaximum"": 500 },
                 { ""ID"": 3, ""MangoSurveyHeaderID"": 1, ""DetailKey"": ""Q3"", ""Text"": ""Fill with reserve"", ""QuestionType"": 2, ""DefaultValue"": """", ""SortOrder"": 3, ""ReadMangoSurveyReportVariables"": ""A\nB"",
                   ""CalculationType"": 9, ""CustomCalculation"": ""([A]+[B])*1.1"" }]");
             Upsert(seed, "Truck", @"[{ ""ID"": 1, ""Code"": ""T1"", ""Description"": ""Truck 1"", ""TruckClassID"": 1 }]");
@@ -162,6 +163,7 @@ namespace SelviZa.Tests
                 "tap btnBottomButton", "dialog No" }));
             Assert.Contains("activity MangoSurveyActivity: Survey - Tank check", screens[11]);
             Assert.Contains("#10003 EditText \"132.0\" disabled", screens[12]);
+            Assert.Contains("#10002 EditText \"80\"", screens[13]);          // its first key, 8, is below the minimum of 10
             Assert.Contains("#10003 EditText \"220.0\" disabled", screens[13]);
             Assert.Contains("[0] \"Tank check  (done)\"", screens[15]);
         }

@@ -107,8 +107,10 @@ namespace SelviZa.BusinessLayer
             }
             if (minValue != null)
             {
-                // The minimum is checked last, so if the bounds overlap the minimum wins.
-                if (val < minValue)
+                // The minimum is checked last, so if the bounds overlap it wins for a negative
+                // value. Only a negative value is raised to it, as more keys only lower it; a value
+                // from 0 up (or an empty field) can still be typed up into range.
+                if (val < minValue && val < 0)
                     text = minValue.ToString();
             }
 
