@@ -127,7 +127,7 @@ namespace SelviZa.BusinessLayer
 
             public void UpdateMaxWholeLength(int maxWholeLength)
             {
-                this.maxWholeLength = maxWholeLength;
+                Init(maxWholeLength, maxDecimalLength, allowNegative);
             }
         }
 
