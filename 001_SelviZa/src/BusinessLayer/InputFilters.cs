@@ -171,11 +171,12 @@ namespace SelviZa.BusinessLayer
                     string previousMask = "";
 
                     // The mask character used is the one at the last position of the new text,
-                    // which fits typing at the end.
-                    if (newVal.Length > 0)
+                    // which fits typing at the end. Past the end of the mask (a max length beyond
+                    // it) any character passes.
+                    if (newVal.Length > 0 && newVal.Length <= inputMask.Length)
                         thisMask = inputMask[(newVal.Length - 1)].ToString();
 
-                    if (newVal.Length > 1)
+                    if (newVal.Length > 1 && newVal.Length <= inputMask.Length)
                         previousMask = inputMask[(newVal.Length - 2)].ToString();
 
                     // 9/Y are digits, A is anything, X is a letter; M and D are two-digit month
