@@ -55,6 +55,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void APropaneRegulatorIsListedWithItsManufacturer()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(AtConfirmSale.Concat(new[] {
+                "tap btnAlternateHeading", "pick spnType 0", "type txtPhysicalLocation Behind garage", "tap mdbContinue",
+                "tap btnRegulatorAdd", "type txtSerialNumber RG-300", "type txtModelNumber M-9", "tap btnSave" }).ToArray());
+
+            Assert.Contains("lstRegulators ListView\n  [0] \"RG-300\" | \"\" | \"Regco\"", screens[^1]);
+        }
+
+        [Fact]
         public void ASiteInspectionKeepsItsReasonsNoteAndSketch()
         {
             using var handheld = office.WithRoute();

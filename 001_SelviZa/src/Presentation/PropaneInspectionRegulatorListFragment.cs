@@ -165,7 +165,7 @@ namespace SelviZa.Presentation
             // when no type matches.
             view.FindViewById<TextView>(Resource.Id.txtRegType).Text = DataAccess.Database.Find<PropaneRegulatorType>(find => find.ID == lookupID)?.Description ?? "";
             lookupID = regulatorList[position].ManufacturerID;
-            view.FindViewById<TextView>(Resource.Id.txtRegManufacturer).Text = regulatorList[position].ModelNumber;
+            view.FindViewById<TextView>(Resource.Id.txtRegManufacturer).Text = DataAccess.Database.Find<Manufacturer>(find => find.ID == lookupID)?.Description ?? regulatorList[position].ManufacturerCode;
 
 
             return view;
