@@ -110,6 +110,18 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void AStopPhotoIsSharedAsAFileOfTheAppsFileProvider()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(AtConfirmSale.Concat(new[] {
+                "tap btnCapturePhoto", "camera " + Picture(handheld), "tap btnCapture", "pick lvPhotoList 0", "tap btnSend" }).ToArray());
+
+            var stream = System.Text.RegularExpressions.Regex.Match(screens[^1], "to another app: .*act=android.intent.action.SEND .*android.intent.extra.STREAM=content://com.priredex.mango.mobile.provider/root(/\\S+)");
+            Assert.True(stream.Success, screens[^1]);
+            Assert.True(File.Exists(Uri.UnescapeDataString(stream.Groups[1].Value)));
+        }
+
+        [Fact]
         public void ACustomerSurveyIsRefusedUntilAnsweredThenPrintedAndSavedWithTheSale()
         {
             using var handheld = office.WithRoute();

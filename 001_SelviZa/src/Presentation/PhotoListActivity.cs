@@ -182,7 +182,8 @@ namespace SelviZa.Presentation
             System.IO.File.WriteAllBytes(fileSendPhoto.AbsolutePath, bitmap);
 
             var intent = new Intent(Intent.ActionSend);
-            intent.PutExtra(Intent.ExtraStream, Android.Net.Uri.FromFile(fileSendPhoto));
+            intent.PutExtra(Intent.ExtraStream, FileProvider.GetUriForFile(this, this.ApplicationContext.PackageName + ".provider", fileSendPhoto));
+            intent.AddFlags(ActivityFlags.GrantReadUriPermission);
             intent.PutExtra(Intent.ExtraText, message);
             intent.PutExtra(Intent.ExtraSubject, string.Format(GetString(Resource.String.SendPhotoSubjectFormat), QuickEntryInvoice.Instance.Customer.AccountNumber));
             intent.SetType("image/jpeg");
