@@ -76,6 +76,17 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void AnOlderArchiveWithoutItsRouteIsShownInvalid()
+        {
+            using var handheld = office.WithRoute();
+            using (var archive = new SQLite.SQLiteConnection(Path.Combine(handheld.Folder, "Documents", "MangoMobileArch1.db")))
+                archive.Execute("CREATE TABLE TransactionInvoiceHeader (ID integer primary key)");    // a day archived without today's route table
+            string[] screens = handheld.Run(LoginAndSell.Take(2).Concat(new[] { "tap btnLoadInOut", "tap btnTransferOptions", "tap btnUpload", "tap UploadButton2",
+                "pick spnEmployees 0", "type txtPassword 11" }).ToArray());
+            Assert.Contains("UploadButton1 Button \"Invalid archive\"", screens[^1]);
+        }
+
+        [Fact]
         public void TheDayEndTransfersUploadAndDownload()
         {
             using var handheld = office.WithRoute();

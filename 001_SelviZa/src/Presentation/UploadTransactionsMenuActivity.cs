@@ -472,8 +472,7 @@ namespace SelviZa.Presentation
                 using (MangoDatabase connection = new MangoDatabase(System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal), dbName),
                                                                     MangoDatabase.DatabaseType.Archive, false))
                 {
-                    // If the archive has no TodaysRoute table, the tag is returned with its
-                    // defaults: not Invalid, ArchiveNumber 0 and zero counts.
+                    // An archive with no TodaysRoute table is an old one and is marked Invalid.
                     if (connection.TableExists<TodaysRoute>())
                     {
                         // Today's database is described by the live route settings. An archive is
@@ -494,6 +493,8 @@ namespace SelviZa.Presentation
                             archiveInformation.PaymentTotal = connection.Table<TransactionPayment>().Sum(data => data.Amount);
                         }
                     }
+                    else // Old archive, cannot be uploaded
+                        archiveInformation.Invalid = true;
                     connection.Close();
                 }
             }
