@@ -251,7 +251,7 @@ namespace SelviZa.Presentation
 						if (hadToCreateHeader)
 						{
 							etNumericField.Text = question.DefaultValue;
-							TransactionMangoSurveyQuestion.FieldValue = question.DefaultValue;
+							TransactionMangoSurveyQuestion.FieldValue = question.DefaultValue ?? "";
 						}
 						else
 							etNumericField.Text = TransactionMangoSurveyQuestion.FieldValue;
@@ -301,7 +301,7 @@ namespace SelviZa.Presentation
 						if (hadToCreateHeader)
 						{
 							etTextField.Text = question.DefaultValue;
-							TransactionMangoSurveyQuestion.FieldValue = question.DefaultValue;
+							TransactionMangoSurveyQuestion.FieldValue = question.DefaultValue ?? "";
 						}
 						else
 							etTextField.Text = TransactionMangoSurveyQuestion.FieldValue;
