@@ -108,6 +108,19 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ASupportUploadTheServerDoesNotTakeSaysSoAndFreesTheScreen()
+        {
+            using var handheld = office.WithRoute();
+            using var sftp = new SftpServer();
+            File.SetUnixFileMode(sftp.Folder, UnixFileMode.UserRead | UnixFileMode.UserExecute);      // the login works, the server's folder takes no file
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnHelp", "tap btnTransferDatabase", "dialog Send",
+                "type txtUser " + SftpServer.User, "type txtPassword " + sftp.Password, "wait dialog:", "dialog OK", "back" }));
+            Assert.Contains("dialog: Failed", screens[9]);
+            Assert.Contains("btnTransferDatabase Button \"\"\n", screens[10]);
+            Assert.StartsWith("activity UtilitiesActivity", screens[11]);
+        }
+
+        [Fact]
         public void AMeteredDeliveryAtAStopPutsTheMeteredGallonsOnTheInvoice()
         {
             using var handheld = office.WithRoute();

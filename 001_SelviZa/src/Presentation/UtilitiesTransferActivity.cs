@@ -211,22 +211,19 @@ namespace SelviZa.Presentation
 
                 ftp.Disconnect();
 
-                if (success)
+                this.RunOnUiThread(new Action(() =>
                 {
-                    this.RunOnUiThread(new Action(() =>
-                    {
-                        SetProgressBarVisiblity(ViewStates.Invisible);
+                    SetProgressBarVisiblity(ViewStates.Invisible);
 
-                        Android.App.Dialog alertDialog = new Android.App.AlertDialog.Builder(this).
-                            SetMessage(Resource.String.UtilitiesTransferProgressSuccess).
-                            SetPositiveButton(Resource.String.General_OK, new EventHandler<DialogClickEventArgs>((alertDialogSender, alertDialogEventArgs) =>
-                            {
-                            })).
-                            SetCancelable(false).
-                            Create();
-                        alertDialog.Show();
-                    }));
-                }
+                    Android.App.Dialog alertDialog = new Android.App.AlertDialog.Builder(this).
+                        SetMessage(success ? Resource.String.UtilitiesTransferProgressSuccess : Resource.String.failed).
+                        SetPositiveButton(Resource.String.General_OK, new EventHandler<DialogClickEventArgs>((alertDialogSender, alertDialogEventArgs) =>
+                        {
+                        })).
+                        SetCancelable(false).
+                        Create();
+                    alertDialog.Show();
+                }));
             }
             else
             {
