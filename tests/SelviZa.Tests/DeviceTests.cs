@@ -121,6 +121,19 @@ namespace SelviZa.Tests
         }
 
         [Fact]
+        public void ASupportUploadWhoseFilesCannotAllBeGatheredSaysItFailed()
+        {
+            using var handheld = office.WithRoute();
+            using var sftp = new SftpServer();
+            // An outbound RMLive file that is listed, but sent and gone by the time it is copied.
+            File.CreateSymbolicLink(Path.Combine(handheld.Folder, "Documents", "T_" + Guid.NewGuid() + "_RMLive.db"), Path.Combine(handheld.Folder, "sent"));
+            string[] screens = handheld.Run(Commands(Login, new[] { "tap btnUtilities", "tap btnHelp", "tap btnTransferDatabase", "dialog Send",
+                "type txtUser " + SftpServer.User, "type txtPassword " + sftp.Password, "wait dialog:" }));
+            Assert.Contains("dialog: Failed", screens[9]);
+            Assert.Empty(Directory.GetFiles(sftp.Folder));
+        }
+
+        [Fact]
         public void AMeteredDeliveryAtAStopPutsTheMeteredGallonsOnTheInvoice()
         {
             using var handheld = office.WithRoute();

@@ -175,7 +175,15 @@ namespace SelviZa.Presentation
             }));
 
             string fileToSend = DataAccess.BranchSettings.CICode + "_" + DataAccess.TodaysRouteSettings.DisplayRoute + "_" + DataAccess.TodaysRouteSettings.DeliveryDate.ToString("yyyyMMdd") + "_" + DateHelper.CurrentTime.ToString("yyyyMMddHHmmss") + ".zip";
-            CreateFileToSend(fileToSend);
+            try
+            {
+                CreateFileToSend(fileToSend);
+            }
+            catch (Exception ex)
+            {
+                // No archive is left to send, so the upload below fails and says so.
+                Logging.SetupLogging().Error(Data.Enum.LoggingType.Exception, "Error creating the support files", ex, false);
+            }
 
             this.RunOnUiThread(new Action(() =>
             {
