@@ -71,7 +71,7 @@ namespace SelviZa.Presentation
             try
             {
                 string savePath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.MyDocuments), "TeamViewerQS.apk");
-                WebClient client = new WebClient();
+                using WebClient client = new WebClient();
                 string apkUrl = "https://download.teamviewer.com/mobile/TeamViewerQS.apk";
                 // DOWNLOAD_SERVER ("host:port"), when set, names a plain HTTP server reached in place of the download host, as FTPUTILITY_SERVER does for the upload.
                 string server = System.Environment.GetEnvironmentVariable("DOWNLOAD_SERVER");
