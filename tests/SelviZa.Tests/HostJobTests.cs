@@ -54,10 +54,11 @@ namespace SelviZa.Tests
             {
                 server.StandardOutput.ReadLine();       // it listens
                 Environment.SetEnvironmentVariable("DOWNLOAD_SERVER", "127.0.0.1:" + port);
-                string[] screens = handheld.Run(Login.Concat(new[] { "tap btnUtilities", "tap btnHelp", "tap btnDownloadTVQS" }).ToArray());
+                string[] screens = handheld.Run(Login.Concat(new[] { "tap btnUtilities", "tap btnHelp", "tap btnDownloadTVQS", "back" }).ToArray());
                 string saved = Path.Combine(handheld.Folder, "Documents", Path.GetFileName(tool));
                 Assert.Equal(File.ReadAllBytes(tool), File.ReadAllBytes(saved));
                 Assert.Contains("to another app: Intent { act=android.intent.action.VIEW dat=file://" + saved + " typ=application/vnd.android.package-archive }", screens[5]);
+                Assert.StartsWith("activity UtilitiesActivity", screens[6]);
             }
             finally
             {

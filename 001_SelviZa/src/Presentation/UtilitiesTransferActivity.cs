@@ -62,6 +62,7 @@ namespace SelviZa.Presentation
             btnDownloadTVQS.Click += BtnDownloadTVQS_Click;
 
             this.llProgressBar = this.FindViewById<LinearLayout>(Resource.Id.llProgressBar);
+            this.llProgressBar.Visibility = ViewStates.Invisible;
             this.txtTransfer = this.FindViewById<TextView>(Resource.Id.txtTransfer);
             this.pbTransfer = this.FindViewById<ProgressBar>(Resource.Id.pbTransfer);
         }
