@@ -99,7 +99,7 @@ namespace SelviZa.Tests
             Assert.Contains("dialog: Copy the file to " + zip + "?", screens[5]);
             using (ZipArchive copy = ZipFile.OpenRead(zip))
                 Assert.Contains(copy.Entries, e => e.FullName.EndsWith("MangoMobile.db"));
-            Assert.Matches("to another app: .*act=android.intent.action.SEND .*EMAIL=\\[support@vendor.example\\] .*STREAM=file://" + zip, screens[8]);
+            Assert.Matches("to another app: .*act=android.intent.action.SEND .*EMAIL=\\[support@vendor.example\\] .*STREAM=content://com.priredex.mango.mobile.provider/root" + zip, screens[8]);
             Assert.Contains("dialog: Transfer successful.", screens[13]);
             string sent = Directory.GetFiles(sftp.Folder).Single();
             Assert.Matches("SZ01_101_\\d{8}_\\d{14}\\.zip$", sent);

@@ -347,7 +347,7 @@ namespace SelviZa.Presentation
 
                             Java.IO.File zip = new Java.IO.File(System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.ToString(), fileToSend));
                             zip.SetReadable(true, false);
-                            Android.Net.Uri contentUri = Android.Net.Uri.FromFile(zip);
+                            Android.Net.Uri contentUri = Android.Support.V4.Content.FileProvider.GetUriForFile(this, this.ApplicationContext.PackageName + ".provider", zip);
 
                             // Create an email with the file attached
                             var email = new Intent(Android.Content.Intent.ActionSend);
@@ -364,6 +364,7 @@ namespace SelviZa.Presentation
                             email.PutExtra(Android.Content.Intent.ExtraSubject, "Mango Mobile Databases/Logs");
                             email.PutExtra(Android.Content.Intent.ExtraText, "Databases from: " + DataAccess.BranchSettings.Name + " - " + DataAccess.BranchSettings.CICode);
                             email.PutExtra(Android.Content.Intent.ExtraStream, contentUri);
+                            email.AddFlags(ActivityFlags.GrantReadUriPermission);
 
                             // Required for GMAIL
                             email.SetType("message/rfc822");
