@@ -105,6 +105,7 @@ namespace SelviZa.Tests
             Assert.Matches("SZ01_101_\\d{8}_\\d{14}\\.zip$", sent);
             using (ZipArchive upload = ZipFile.OpenRead(sent))
                 Assert.Contains(upload.Entries, e => e.FullName.EndsWith("MangoMobileTransaction.db"));
+            Assert.False(File.Exists(Path.Combine(handheld.Folder, "sdcard", Path.GetFileName(sent))));    // the upload's archive is not left on shared storage
         }
 
         [Fact]

@@ -250,6 +250,9 @@ namespace SelviZa.Presentation
                     alertDialog.Show();
                 }));
             }
+
+            // Nothing reads the upload's archive once the transfer is over.
+            System.IO.File.Delete(System.IO.Path.Combine(Android.OS.Environment.ExternalStorageDirectory.ToString(), fileToSend));
         }
 
         private void CreateFileToSend(string zipToCreate)
