@@ -286,9 +286,10 @@ namespace SelviZa.Common.BusinessLayer
 						invoiceData.Add(listItem);
 					}
 
-					// InvoiceDetail is dereferenced here without a check, so this branch relies on
-					// invoiceData being present to set it through Add.
-					listItem.InvoiceDetail.PriceOverride = true;
+					// Only an item that invoiceData gave an invoice detail through Add has its price
+					// marked as overridden.
+					if (listItem.InvoiceDetail != null)
+						listItem.InvoiceDetail.PriceOverride = true;
 					listItem.Price = row.Price;
 					listItem.DefaultQuantity = row.Quantity;
 					if (!clearQuantities)
@@ -667,15 +668,16 @@ namespace SelviZa.Common.BusinessLayer
 
 					listItem.Quantity = row.Quantity;
 
-					if (listItem.InvoiceDetail != null && !listItem.InvoiceDetail.PriceOverride)
+					if (listItem.InvoiceDetail == null || !listItem.InvoiceDetail.PriceOverride)
 					{
+						// Without an invoice detail (invoiceDetail null) the item takes the
+						// charge's price too.
 						listItem.Price = row.Price;
-						listItem.InvoiceDetail.PriceOverride = true;
+						if (listItem.InvoiceDetail != null)
+							listItem.InvoiceDetail.PriceOverride = true;
 					}
 					else
 					{
-						// This branch also runs when InvoiceDetail is null, which happens when
-						// invoiceDetail is null.
 						listItem.price = listItem.InvoiceDetail.Price;
 					}
 
