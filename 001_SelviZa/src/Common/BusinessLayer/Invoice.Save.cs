@@ -111,7 +111,7 @@ namespace SelviZa.Common.BusinessLayer
                 // For a customer created through the new-customer wizard, the account number is
                 // used as the route id. The same rule is applied to the payments and ROA items
                 // below.
-                if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard) {
+                if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && Header.CustomerStopID == DataAccess.HandheldClassSettings.NewCustomerStopID) {
                     Header.RouteId = Header.AccountNumber;
                 }
 
@@ -163,7 +163,7 @@ namespace SelviZa.Common.BusinessLayer
 
                         paymentsOnThisInvoice += t.Amount;
                         t.TransactionInvoiceHeaderGuid = Header.GUID;
-                        if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard) {
+                        if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && Header.CustomerStopID == DataAccess.HandheldClassSettings.NewCustomerStopID) {
                             t.RouteId = Header.AccountNumber;
                         }
                         DataAccess.TransactionDatabase.Insert(t, database);
@@ -175,7 +175,7 @@ namespace SelviZa.Common.BusinessLayer
                         }
 
                         roaOpenItem.TransactionInvoiceHeaderGuid = Header.GUID;
-                        if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard) {
+                        if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && Header.CustomerStopID == DataAccess.HandheldClassSettings.NewCustomerStopID) {
                             roaOpenItem.RouteId = Header.AccountNumber;
                         }
                         DataAccess.TransactionDatabase.Insert(roaOpenItem, database);
@@ -555,7 +555,7 @@ namespace SelviZa.Common.BusinessLayer
 
                     SaveEquipment(database);
 
-                    if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard) {
+                    if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && Header.CustomerStopID == DataAccess.HandheldClassSettings.NewCustomerStopID) {
                         QuickEntryNewCustomer.NewCustomer.TransactionInvoiceHeaderGuid = Header.GUID;
                         DataAccess.TransactionDatabase.Insert(QuickEntryNewCustomer.NewCustomer, database);
                     }

@@ -430,15 +430,15 @@ namespace SelviZa.Common.DataLayer.Data
         }
 
         /// <summary>
-        /// Ignored by sqlite-net. While a quick-entry new customer exists and has a non-empty
-        /// account number, that number is returned instead of this stop's stored one. It throws if
-        /// NewCustomer is set but its AccountNumber is null.
+        /// Ignored by sqlite-net. For the new-customer stop, while a quick-entry new customer exists
+        /// and has a non-empty account number, that number is returned instead of this stop's stored
+        /// one. It throws if NewCustomer is set but its AccountNumber is null.
         /// </summary>
         [Ignore]     
         public String AccountNumber {
             get {
                 string _accountNumber = "";
-                if( QuickEntryNewCustomer.NewCustomer != null && QuickEntryNewCustomer.NewCustomer.AccountNumber.Length > 0)
+                if( QuickEntryNewCustomer.NewCustomer != null && ID == DataAccess.HandheldClassSettings.NewCustomerStopID && QuickEntryNewCustomer.NewCustomer.AccountNumber.Length > 0)
                     _accountNumber = QuickEntryNewCustomer.NewCustomer.AccountNumber;
                 else
                     _accountNumber = _internalAccountNumber;

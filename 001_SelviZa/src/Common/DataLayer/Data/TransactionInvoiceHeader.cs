@@ -44,10 +44,10 @@ namespace SelviZa.Common.DataLayer.Data {
 				// overrides it, so a new customer's number always wins over the customer table or
 				// route prefix.
 				if ( DataLayer.Utility.DataAccess.HandheldClassSettings.UseNewCustomerWizard ){
-					// The static quick-entry customer takes priority over any saved record, so
-					// every header read while it is set reports that customer's number, whatever
-					// its own CustomerID.
-					if ( QuickEntryNewCustomer.NewCustomer != null ) { // New Customer Added
+					// The static quick-entry customer takes priority over any saved record for a
+					// header of the new-customer stop; a header of any other stop keeps its own
+					// number while it is set.
+					if ( QuickEntryNewCustomer.NewCustomer != null && CustomerStopID == DataLayer.Utility.DataAccess.HandheldClassSettings.NewCustomerStopID ) { // New Customer Added
 						accountNumber = QuickEntryNewCustomer.NewCustomer.AccountNumber ;
 					} else {
 						TransactionNewCustomer tnc = DataLayer.Utility.DataAccess.TransactionDatabase.Find<TransactionNewCustomer>( row => row.TransactionInvoiceHeaderGuid == this.GUID ) ;
