@@ -225,6 +225,19 @@ namespace SelviZa.Tests
             Assert.Contains("txtCardNumber EditText \"4012888888881881\"", screens[24]);    // the card scanned by the camera
         }
 
+        // A card charged from the payment screen and approved by the gateway: the payment keeps the gateway's response.
+        [Fact]
+        public void AnApprovedCardPaymentKeepsTheGatewaysResponse()
+        {
+            using var handheld = office.WithRoute();
+            string[] screens = handheld.Run(Commands(Login, SaleAtAStop.Take(5).ToArray(), new[] { "pick spnPaymentType 2", "tap btnCreditCardCharge",
+                "type txtCardHolder JOHN DOE", "type txtCardNumber 4111111111111111", "pick cardExpYear 3", "tap btnContinue", "type txtAmount 15.00", "tap btnContinue",
+                "dialog positive", "pick spnPaymentNumber 1", "type txtAmount 0", "tap btnNext" }));
+            Assert.Contains("dialog: Credit card approved.", screens[15]);
+            Assert.StartsWith("activity RouteInputActivity", screens[^1]);
+            Assert.Equal(new[] { "15.0|1|Approved" }, StopTests.Rows(handheld, "MangoMobileTransaction.db", "SELECT Amount, CreditCardResponseCode, CreditCardResponseText FROM TransactionPayment WHERE Type = 3"));
+        }
+
         [Fact]
         public void AnAmericanExpressCardTakesItsFourDigitSecurityCode()
         {

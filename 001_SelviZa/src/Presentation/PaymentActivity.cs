@@ -362,8 +362,8 @@ namespace SelviZa.Presentation
                             QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardTransactionId = QuickEntryInvoice.Instance.CreditCard.TransactionID;
                             QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardOrderId = QuickEntryInvoice.Instance.CreditCard.OrderId;
                             QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardAVSResultCode = QuickEntryInvoice.Instance.CreditCard.TransactionID;
-                            QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardResponseCode = QuickEntryInvoice.Instance.CreditCard.TransactionID;
-                            QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardResponseText = QuickEntryInvoice.Instance.CreditCard.TransactionID;
+                            QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardResponseCode = QuickEntryInvoice.Instance.CreditCard.ResponseCode;
+                            QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardResponseText = QuickEntryInvoice.Instance.CreditCard.Message;
                             QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].CreditCardPaymentKey = QuickEntryInvoice.Instance.CreditCard.PaymentKey;
                             QuickEntryInvoice.Instance.CustomerInvoice.Payments[currentPaymentNumber].Type = PaymentType.CreditCard;
 
