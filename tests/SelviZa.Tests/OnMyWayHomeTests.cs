@@ -55,6 +55,9 @@ namespace SelviZa.Tests
             foreach (string database in new[] { "MangoMobile.db", "MangoMobileTransaction.db" })
                 Assert.Equal(new[] { "1|0010|-2", "2|0020|-2", "3|0030|-2", "8|0040|-8", "5|0050|-8" }.Skip(database == "MangoMobile.db" ? 0 : 3),
                     StopTests.Rows(handheld, database, "SELECT CustomerStopID, SequenceNumber, CalendarType FROM ScheduledStop ORDER BY SequenceNumber"));
+            // The add-on's package was kept and installed from the app's own folder, not the shared storage other apps write.
+            string sdcard = Path.Combine(handheld.Folder, "sdcard");
+            Assert.Empty(Directory.Exists(sdcard) ? Directory.GetFiles(sdcard, "*.apk", SearchOption.AllDirectories) : new string[0]);
         }
     }
 }

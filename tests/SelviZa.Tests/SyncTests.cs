@@ -83,6 +83,9 @@ namespace SelviZa.Tests
                 Assert.Contains("dialog: Mapping Required", screens[1]);
                 Assert.Matches(@"^activity LoginActivity(.*\n)*uninstall com.priredex.mobile.mapping\ninstall .*/session1/package \(" + new FileInfo(map).Length +
                     @" bytes\)\ninstall .*/session2/package \(" + new FileInfo(program).Length + " bytes\\)", screens[2]);
+                // Both packages were kept and installed from the app's own folder, not the shared storage other apps write.
+                string sdcard = Path.Combine(handheld.Folder, "sdcard");
+                Assert.Empty(Directory.Exists(sdcard) ? Directory.GetFiles(sdcard, "*.apk", SearchOption.AllDirectories) : new string[0]);
                 LiveTests.Sql(handheld, "UPDATE HandheldClass SET MangoMappingLevel = 1");
                 screens = handheld.Run("pick spnEmployees 0", "type txtPassword 11", "tap btnGPS");
                 Assert.StartsWith("activity LoginActivity", screens[0]);

@@ -30,7 +30,7 @@ namespace SelviZa.Utilities
 
 		public static string MappingInstallFile
 		{
-			get { return System.IO.Path.Combine (Android.OS.Environment.ExternalStorageDirectory.ToString (), "MangoMapping-Aligned.apk"); }
+			get { return System.IO.Path.Combine (System.Environment.GetFolderPath (System.Environment.SpecialFolder.Personal), "MangoMapping-Aligned.apk"); }
 		}
 
 		public static string PACKAGE_INSTALLED_ACTION {

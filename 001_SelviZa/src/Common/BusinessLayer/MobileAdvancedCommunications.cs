@@ -70,7 +70,7 @@ namespace SelviZa.Common.BusinessLayer
         public static bool DownloadComplete { get; set; }
 
         private static string Personal => System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal);
-        public static string ProgramUpdateFilename => Path.Combine(Android.OS.Environment.ExternalStorageDirectory.ToString(), "MangoMobile-Aligned.apk");
+        public static string ProgramUpdateFilename => Path.Combine(Personal, "MangoMobile-Aligned.apk");
         public static string InstallErrorLogFilename => Path.Combine(Android.OS.Environment.ExternalStorageDirectory.ToString(), "InstallErrorLog.txt");
 
         /// <summary>
