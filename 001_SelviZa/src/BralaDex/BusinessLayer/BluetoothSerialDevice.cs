@@ -23,6 +23,7 @@ namespace SelviZa.BralaDex.BusinessLayer
         private BluetoothSocket socket;
         private bool forcedBT = false;
         private bool isOpen = false;
+        private System.Threading.Tasks.Task<byte[]> pendingRead;
         /// <summary>
         /// Static, so once the secure fallback connects, every later instance skips the insecure
         /// attempt and goes straight to the secure socket.
@@ -199,15 +200,17 @@ namespace SelviZa.BralaDex.BusinessLayer
         }
         /// <summary>
         /// Waits at most timeout ms for a single read. On timeout the read keeps running in the
-        /// background, and whatever it later receives is lost to the caller.
+        /// background, and the next call waits on it instead of starting another, so whatever it
+        /// later receives is returned then.
         /// </summary>
         public byte[] ReceiveBytesAsync(int timeout)
         {
             byte[] buffer;
             try
             {
-                System.Threading.Tasks.Task<byte[]> TaskRead = ReadAsync(socket); //Call our asynchronous function.
+                System.Threading.Tasks.Task<byte[]> TaskRead = pendingRead ?? ReadAsync(socket); //Call our asynchronous function, or take up the one a timeout left running.
                 TaskRead.Wait(timeout);                                    //Wait on our buffer for the designated threshold.
+                pendingRead = TaskRead.IsCompleted ? null : TaskRead;
 
                 if (TaskRead.IsCompleted)                                      //If the asynchronous function completed, do the following.
                 {
@@ -352,6 +355,7 @@ namespace SelviZa.BralaDex.BusinessLayer
                     // down.
                     System.Threading.Thread.Sleep(200); //hack ...wait a short while more (2/10th of a second)
                     socket.Close();
+                    pendingRead = null;
                     isOpen = false;
                 }
                 catch (Exception ex)
