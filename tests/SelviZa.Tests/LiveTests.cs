@@ -61,7 +61,7 @@ namespace SelviZa.Tests
             Assert.Contains("[0] \"OF\" | \"Please call the office\"", screens[6]);
             Assert.Contains("On my way", screens[9]);
             Assert.Matches(@"REPLY\|101\|T1\|\|T1D\|\d{14}\|", Received);
-            Assert.Contains("REPLY|101|T1|T1|||On my way", Received);
+            Assert.Contains("REPLY|101|T1|OF|||On my way", Received);
         }
 
         [Fact]
@@ -79,7 +79,7 @@ namespace SelviZa.Tests
             Assert.Contains("Need more cups?\\n- OF", screens[11]);
             Assert.Equal("6.0", Scalar(handheld, "SELECT Quantity FROM DeliveryOrderDetail"));
             Assert.Equal("Ring the bell|1", Scalar(handheld, "SELECT DeliveryMessage || '|' || HighPriorityOverride FROM DeliveryOrder"));
-            Assert.Matches(@"REPLY\|101\|T9\|T9\|T9D\|\d{14}\|Two sleeves", Received);
+            Assert.Matches(@"REPLY\|101\|T9\|OF\|T9D\|\d{14}\|Two sleeves", Received);
         }
 
         [Fact]

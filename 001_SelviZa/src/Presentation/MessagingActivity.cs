@@ -186,11 +186,11 @@ namespace SelviZa.Presentation
 			//Save the message to the transaction database and run RMLive.Process
 			using (MangoDatabase transactionDatabase = new MangoDatabase(DataAccess.TransactionDatabaseFilePath, MangoDatabase.DatabaseType.Transaction, false))
 			{
-				// Queued with zero attempts; the Data field joins HeaderKey and text with a pipe,
+				// Queued with zero attempts; the Data field joins the initials and text with a pipe,
 				// so a pipe inside the text also ends up in the payload.
 				TransactionRMLiveResponse messageToSend = new TransactionRMLiveResponse();
 				messageToSend.Attempts = 0;
-				messageToSend.Data = $"{this.headerKey}|{mDMMessagingDetail.MessageText}";
+				messageToSend.Data = $"{this.messageEmployee}|{mDMMessagingDetail.MessageText}";
 				messageToSend.Date = DateHelper.CurrentTime;
 				messageToSend.FileName = $"{this.headerKey}.msg";
 				messageToSend.RMLiveResponse = Data.Enum.RMLiveResponse.Message;

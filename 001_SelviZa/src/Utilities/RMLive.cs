@@ -3036,9 +3036,9 @@ namespace SelviZa.Utilities
                                 {
                                     TransactionRMLiveResponse response = new TransactionRMLiveResponse();
                                     response.Attempts = 0;
-                                    // Stored as headerKey|reply|detailKey|yyyyMMddHHmmss and split
+                                    // Stored as initials|reply|detailKey|yyyyMMddHHmmss and split
                                     // by position in SendRMLiveResponses.
-                                    response.Data = replyMessageHeaderKey + "|" + replyMessage + "|" + messageDetailKey + "|" + messageReadTime.Value.ToString("yyyyMMddHHmmss");
+                                    response.Data = replyMessageInitials + "|" + replyMessage + "|" + messageDetailKey + "|" + messageReadTime.Value.ToString("yyyyMMddHHmmss");
                                     response.Date = DateHelper.CurrentTime;
                                     response.FileName = messageFile;
                                     response.RMLiveResponse = RMLiveResponse.Message;
@@ -3109,7 +3109,7 @@ namespace SelviZa.Utilities
                             {
                                 TransactionRMLiveResponse response = new TransactionRMLiveResponse();
                                 response.Attempts = 0;
-                                response.Data = replyMessageHeaderKey + "|" + replyMessage + "|" + messageDetailKey + "|" + messageReadTime.Value.ToString("yyyyMMddHHmmss");
+                                response.Data = replyMessageInitials + "|" + replyMessage + "|" + messageDetailKey + "|" + messageReadTime.Value.ToString("yyyyMMddHHmmss");
                                 response.Date = DateHelper.CurrentTime;
                                 response.FileName = messageDetail.HeaderKey;
                                 response.RMLiveResponse = RMLiveResponse.Message;
