@@ -75,7 +75,8 @@ namespace SelviZa.Presentation
 
       // New Wizard
       if ((SelviZa.Common.DataLayer.Data.QuickEntryNewCustomer.NewCustomer != null) &&
-        (SelviZa.Common.DataLayer.Utility.DataAccess.HandheldClassSettings.UseNewCustomerWizard))
+        (SelviZa.Common.DataLayer.Utility.DataAccess.HandheldClassSettings.UseNewCustomerWizard) &&
+        (customerStopID == SelviZa.Common.DataLayer.Utility.DataAccess.HandheldClassSettings.NewCustomerStopID))
       {
         routeId = SelviZa.Common.DataLayer.Data.QuickEntryNewCustomer.NewCustomer.AccountNumber;
       }

@@ -155,7 +155,7 @@ namespace SelviZa.Presentation
 						savedNote.CustomerStopID = customerStop.ID;
 						savedNote.RouteId = customerStop.RouteId;
 
-						if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard)
+						if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && customerStop.ID == DataAccess.HandheldClassSettings.NewCustomerStopID)
 						{
 							savedNote.RouteId = QuickEntryNewCustomer.NewCustomer.AccountNumber;
 						}
@@ -353,9 +353,8 @@ namespace SelviZa.Presentation
 					savedNote.InvoiceNumber = "DRVRNOTE";
 				}
 
-				// Applied for driver notes too, which is unlike the typed-note path where it needs
-				// a stop.
-				if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard)
+				// Applied, as on the typed-note path, only to a note of the new-customer stop.
+				if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && customerStop != null && customerStop.ID == DataAccess.HandheldClassSettings.NewCustomerStopID)
 				{
 					savedNote.RouteId = QuickEntryNewCustomer.NewCustomer.AccountNumber;
 				}

@@ -266,9 +266,10 @@ namespace SelviZa.Presentation
                 routeId = QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.CustomerStop.RouteId;
             }
 
-            // When the new customer wizard is on, photos are keyed by the new customer's account
-            // number instead of a route ID. This must match what OnActivityResult stores.
-            if(QuickEntryNewCustomer.NewCustomer != null && HandheldClassSettings.UseNewCustomerWizard)
+            // When the new customer wizard is on, the new-customer stop's photos are keyed by the
+            // new customer's account number instead of a route ID. This must match what
+            // OnActivityResult stores.
+            if(QuickEntryNewCustomer.NewCustomer != null && HandheldClassSettings.UseNewCustomerWizard && QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.CustomerStop.ID == HandheldClassSettings.NewCustomerStopID)
             {
                 routeId = QuickEntryNewCustomer.NewCustomer.AccountNumber;
             }
@@ -390,7 +391,7 @@ namespace SelviZa.Presentation
                                 transactionNote.RouteId = QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.CustomerStop.RouteId;
                             }
 
-                            if (QuickEntryNewCustomer.NewCustomer != null && HandheldClassSettings.UseNewCustomerWizard)
+                            if (QuickEntryNewCustomer.NewCustomer != null && HandheldClassSettings.UseNewCustomerWizard && QuickEntryInvoice.Instance.CustomerInvoice.PrimaryStop.CustomerStop.ID == HandheldClassSettings.NewCustomerStopID)
                             {
                                 transactionNote.RouteId = QuickEntryNewCustomer.NewCustomer.AccountNumber;
                             }

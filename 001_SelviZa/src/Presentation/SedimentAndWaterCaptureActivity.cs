@@ -48,9 +48,9 @@ namespace SelviZa.Presentation
                 else
                     routeId = QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop.RouteId;
 
-                // With the new customer wizard, photos are filed under the new account number
-                // instead of a route id, so the lookup has to use the same key.
-                if(QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard == true)
+                // With the new customer wizard, the new-customer stop's photos are filed under the
+                // new account number instead of a route id, so the lookup has to use the same key.
+                if(QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard == true && QuickEntryInvoice.Instance.CustomerInvoice.CurrentStop.CustomerStop.ID == DataAccess.HandheldClassSettings.NewCustomerStopID)
                     routeId = QuickEntryNewCustomer.NewCustomer.AccountNumber;
 
                 List<TransactionNote> photos = DataAccess.TransactionDatabase.Table<TransactionNote>().Where(data => data.Type == Data.Enum.NoteType.Photo && data.RouteId == routeId && data.Tank == this.tank).ToList();

@@ -55,12 +55,12 @@ namespace SelviZa.Presentation
 				// click handlers and no print button.
 				if(customerStop != null)
 				{
-					// By default the account number shown is the stop's own. A pending new
-					// customer replaces it below.
+					// By default the account number shown is the stop's own. For the new-customer
+					// stop, a pending new customer replaces it below.
 					string AccountNumber = customerStop.AccountNumber;
 
 					// if this is a new customer, insert customer info from local variable
-					if(QuickEntryNewCustomer.NewCustomer != null && QuickEntryNewCustomer.NewCustomer.AccountNumber.Length > 0){
+					if(QuickEntryNewCustomer.NewCustomer != null && customerStop.ID == DataAccess.HandheldClassSettings.NewCustomerStopID && QuickEntryNewCustomer.NewCustomer.AccountNumber.Length > 0){
 						
 						// These changes only alter the in-memory stop used for display. Nothing
 						// here writes them back to the database.

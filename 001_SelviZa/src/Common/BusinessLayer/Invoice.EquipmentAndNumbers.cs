@@ -416,7 +416,7 @@ namespace SelviZa.Common.BusinessLayer
                     // formatted number even if the advanced counter was not saved. In that case a
                     // later call can hand out the same number again.
                     ssql.TodaysRouteSettings.NextInvoiceNumber = ssql.TodaysRouteSettings.NextInvoiceNumber + 1;
-                        if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard)
+                        if (QuickEntryNewCustomer.NewCustomer != null && DataAccess.HandheldClassSettings.UseNewCustomerWizard && QuickEntryInvoice.Instance.CustomerInvoice.Header.CustomerStopID == DataAccess.HandheldClassSettings.NewCustomerStopID)
                             DataAccess.TodaysRouteSettings.NewCustomerCount++; // Need another new customer number inclement
                     
                     // The counter and the new-customer count are saved together in one update of

@@ -258,11 +258,12 @@ namespace SelviZa.Common.DataLayer.Data
                             if (this.DepositListItem != null && this.DepositListItem.InvoiceDetail != null && diff != 0)
                             {
                                 // Deposit returns are recorded automatically only when return
-                                // deposits are not forced to be entered, and not for a new
-                                // customer that already has an account number.
+                                // deposits are not forced to be entered, and not at the
+                                // new-customer stop for a new customer that already has an
+                                // account number.
                                 if (!DataAccess.HandheldClassSettings.ForceInputOfReturnDeposit)
                                 {
-                                    if (QuickEntryNewCustomer.NewCustomer == null || QuickEntryNewCustomer.NewCustomer.AccountNumber.Length <= 0)
+                                    if (QuickEntryNewCustomer.NewCustomer == null || this.DepositListItem.CustomerStopID != DataAccess.HandheldClassSettings.NewCustomerStopID || QuickEntryNewCustomer.NewCustomer.AccountNumber.Length <= 0)
                                     {
                                         this.DepositListItem.ReturnedQuantity += (long)diff;
                                     }
