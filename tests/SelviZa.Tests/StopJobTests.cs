@@ -120,7 +120,7 @@ namespace SelviZa.Tests
         }
 
         // While the wizard's new customer is still set, the other customers keep their own account numbers: Corner Cafe's
-        // invoice reprinted, Hill School's alert, and Hill School's sale, which is no new customer's.
+        // invoice reprinted, Hill School's alert, and Hill School's note and sale, which are no new customer's nor count as one.
         [Fact]
         public void TheOtherCustomersKeepTheirOwnAccountsAfterTheWizardsSale()
         {
@@ -130,13 +130,16 @@ namespace SelviZa.Tests
                 "tap btnOffRoute", "tap btnNewCustomer", "pick lstCustomerType 0", "tap btnContinue", "pick lstReasonGroup 0", "tap btnContinue",
                 "pick lstReason 0", "tap btnContinue", "type txtString Maple Dental", "type txtString 5 Maple Ave", "type txtString Springfield",
                 "pick lstSalesTax 0", "tap btnSave", "type txtAmount 15.00", "tap btnNext", "pick lstStops 0", "dialog Yes", "dialog No",
-                "pick lstStops 2", "tap btnContinue", "type txtProductCode W3G", "type txtAmount 2", "tap btnSave", "type txtAmount 10.50", "tap btnNext");
+                "pick lstStops 2", "tap btnContinue", "tap btnSalesNotes", "tap btnKeyboardInput", "type txtInput Ring twice", "dialog No", "back",
+                "type txtProductCode W3G", "type txtAmount 2", "tap btnSave", "type txtAmount 10.50", "tap btnNext");
 
             Assert.Contains("\nAccount # 001001\n", RulesOffice.Printed(handheld));
             Assert.Contains("lblAlertMessageAccountNo TextView \"Account No.: 001003-", after("pick lstStops 2", 1));
             Assert.Contains("activity RouteInputActivity", after("tap btnNext", 3));
             Assert.Equal(new[] { "1|00100100", "6|101-0001", "3|00100300" }, Rows(handheld, "SELECT CustomerStopID, RouteId FROM TransactionInvoiceHeader ORDER BY ID"));
             Assert.Equal(new[] { "6|101-0001" }, Rows(handheld, "SELECT h.CustomerStopID, n.AccountNumber FROM TransactionNewCustomer n JOIN TransactionInvoiceHeader h ON h.GUID = n.TransactionInvoiceHeaderGuid"));
+            Assert.Equal(new[] { "3|00100300|Ring twice" }, Rows(handheld, "SELECT CustomerStopID, RouteId, Text FROM TransactionNote"));
+            Assert.Equal(new[] { "1" }, Rows(handheld, "SELECT NewCustomerCount FROM TodaysRoute", "MangoMobile.db"));
         }
 
         [Fact]
